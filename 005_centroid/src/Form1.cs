@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+using networkdll;
+
+namespace centroid
+{
+    public partial class Form1 : Form
+    {
+    }
+}
