@@ -59,13 +59,13 @@ namespace Application1
 
 		public void generate_temp(ArrayList asensor,double now)
 		{
-			Class1.Trace anytrace = new Class1.Trace();
-			foreach (Class1.WirelessSensor asensor_t in asensor)
+			AnchorMobility.Trace anytrace = new AnchorMobility.Trace();
+			foreach (AnchorMobility.WirelessSensor asensor_t in asensor)
 			{
 				// Seeds from node ID plus current clock ticks, so nodes created in the same tick
 				// still draw different sequences, but runs are not reproducible; replay depends on
 				// the saved scenario files instead.
-				Class1.Rand random_temp = new Class1.Rand((long)(asensor_t.ID + (int)DateTime.Now.Ticks), true);
+				AnchorMobility.Rand random_temp = new AnchorMobility.Rand((long)(asensor_t.ID + (int)DateTime.Now.Ticks), true);
 				double new_temp= random_temp.NextGuass_Double(avg_temp,std_dev);
 				asensor_t.temperature= Math.Abs(new_temp); // to make that all temperatures standon the positive numbers and don't have any negative!!!
 				string temp_str= asensor_t.temperature.ToString();
@@ -103,8 +103,8 @@ namespace Application1
 
 		public void sense_temperature(ArrayList asensors,string path)
 		{
-			Class1.Battery anyBattery = new Class1.Battery();
-			Class1.Trace anytrace = new Class1.Trace();
+			AnchorMobility.Battery anyBattery = new AnchorMobility.Battery();
+			AnchorMobility.Trace anytrace = new AnchorMobility.Trace();
 			// The trace file is recreated only on the first step; later steps append to it.
 			if(now == 0)   //to create the trace file just the first time
 			{ // create a file for the trace
@@ -115,7 +115,7 @@ namespace Application1
 					aStreamWriter.WriteLine("======================================================");
 				}
 			} 
-			foreach (Class1.WirelessSensor asensor in asensors)
+			foreach (AnchorMobility.WirelessSensor asensor in asensors)
 			{
 				// Energy is charged before the trace line, so the logged residual energy already
 				// includes this step's sensing cost.

@@ -54,8 +54,8 @@ namespace Secure_MP
         /// </summary>
         public void localize(ArrayList asensor, float locatorRadius, string path, string path1, int delimiter, int SensorModel, double initialenergy)
         {
-            Class1.Trace s = new Class1.Trace();
-            Class1.Battery sm = new Class1.Battery();
+            AnchorMobility.Trace s = new AnchorMobility.Trace();
+            AnchorMobility.Battery sm = new AnchorMobility.Battery();
             double speedX = 0, relX = 0, speedY = 0, relY = 0, travelTime = 0;
             double ds = sensorRadius;
             double maxTravel = 0;
@@ -121,7 +121,7 @@ namespace Secure_MP
                 errorSum = 0;
                 avgError = 0;
 
-                foreach (Class1.WirelessSensor S in asensor)
+                foreach (AnchorMobility.WirelessSensor S in asensor)
                 {
                     if (S.ResidualEnergy > 0)
                     {
@@ -170,7 +170,7 @@ namespace Secure_MP
 
                             if (S.apkts_sec.Count != 0)
                             {
-                                foreach (Class1.pkt psamp in S.apkts_sec)
+                                foreach (AnchorMobility.AnchorPacket psamp in S.apkts_sec)
                                 {
                                     minx = (int)Math.Min((float)minx, psamp.x + locatorRadius);
                                     miny = (int)Math.Min((float)miny, psamp.y + locatorRadius);
@@ -209,13 +209,13 @@ namespace Secure_MP
 
                                     int countex = 0;
                                     int cp = 0;
-                                    foreach (Class1.pkt anchor in S.apkts_sec)
+                                    foreach (AnchorMobility.AnchorPacket anchor in S.apkts_sec)
                                     {
                                         float dis = (float)Math.Sqrt(Math.Pow(anchor.x - xpos22, 2) + Math.Pow(anchor.y - ypos22, 2));
                                         if (dis <= locatorRadius)
                                             countex++;
                                     }
-                                    foreach (Class1.two_hop_apkts ex in S.two_hop_apkts)
+                                    foreach (AnchorMobility.two_hop_apkts ex in S.two_hop_apkts)
                                     {
                                         float dis = (float)Math.Sqrt(Math.Pow(ex.x - xpos22, 2) + Math.Pow(ex.y - ypos22, 2));
                                         if ((dis >= locatorRadius) && (dis <= (2 * locatorRadius)))
@@ -514,14 +514,14 @@ namespace Secure_MP
 
                     for (int ve = 0; ve < asensor.Count; ve++)
                     {
-                        Class1.WirelessSensor S = (Class1.WirelessSensor)asensor[ve];
+                        AnchorMobility.WirelessSensor S = (AnchorMobility.WirelessSensor)asensor[ve];
                         if (S.ResidualEnergy > 0)
                         {
                             // radii_pkt is rebuilt every slot. A neighbour whose file is missing
                             // or unreadable is skipped silently by the catch, so it adds no
                             // constraint.
                             S.radii_pkt = new ArrayList();
-                            foreach (Class1.spkt Node1 in S.spkts)
+                            foreach (AnchorMobility.SensorPacket Node1 in S.spkts)
                             {
                                 string distributionfile1 = path + "\\slot" + ((counter / slot_duration) - 1) + "_sectors_of_sensor" + Node1.ID + "." + countable;
                                 float r1 = 0, r2 = 0, r3 = 0, r4 = 0, r5 = 0, r6 = 0, r7 = 0, r8 = 0, r9 = 0, r10 = 0;
@@ -556,7 +556,7 @@ namespace Secure_MP
                                     // rpkt.estx and rpkt.esty.
                                     r9 = (float)xcal[4, 0];
                                     r10 = (float)xcal[4, 1];
-                                    S.radii_pkt.Add(new Class1.radii_pkt(Node1.ID, r1, r2, r3, r4, r5, r6, r7, r8, r9, r10));
+                                    S.radii_pkt.Add(new AnchorMobility.radii_pkt(Node1.ID, r1, r2, r3, r4, r5, r6, r7, r8, r9, r10));
                                 }
                                 catch
                                 {
@@ -567,7 +567,7 @@ namespace Secure_MP
                     // count is reset so that file names and result rows use the same list index as
                     // on slot 0.
                     count = 0;
-                    foreach (Class1.WirelessSensor S in asensor)
+                    foreach (AnchorMobility.WirelessSensor S in asensor)
                     {
                         if (S.ResidualEnergy > 0)
                         {
@@ -714,14 +714,14 @@ namespace Secure_MP
 
                                             int countxx = 0;
                                             int countloc1 = 0;
-                                            foreach (Class1.pkt p1 in S.apkts_sec)
+                                            foreach (AnchorMobility.AnchorPacket p1 in S.apkts_sec)
                                             {
                                                 float dist = (float)Math.Sqrt(Math.Pow(p1.x - lxpos, 2) + Math.Pow(p1.y - lypos, 2));
 
                                                 if (dist <= locatorRadius)
                                                     countxx++;
                                             }
-                                            foreach (Class1.two_hop_apkts p1 in S.two_hop_apkts)
+                                            foreach (AnchorMobility.two_hop_apkts p1 in S.two_hop_apkts)
                                             {
                                                 float dist = (float)Math.Sqrt(Math.Pow(p1.x - lxpos, 2) + Math.Pow(p1.y - lypos, 2));
                                                 if ((dist >= locatorRadius) && (dist <= (2 * locatorRadius)))
@@ -933,7 +933,7 @@ namespace Secure_MP
                                         // sensorRadius. A sample must fall in every neighbour's
                                         // ring. A neighbour that saved no sectors makes matched
                                         // stay below the count, so the sample is rejected.
-                                        foreach (Class1.radii_pkt rpkt in S.radii_pkt)
+                                        foreach (AnchorMobility.radii_pkt rpkt in S.radii_pkt)
                                         {
                                             float p1 = 0;
                                             float distance = (float)Math.Sqrt(Math.Pow(rpkt.estx - xpos2, 2) + Math.Pow(rpkt.esty - ypos2, 2));
@@ -1265,7 +1265,7 @@ namespace Secure_MP
                                             inDirection++;
                                         }
 
-                                        foreach (Class1.radii_pkt rpkt in S.radii_pkt)
+                                        foreach (AnchorMobility.radii_pkt rpkt in S.radii_pkt)
                                         {
                                             float p1 = 0;
                                             float distance = (float)Math.Sqrt(Math.Pow(rpkt.estx - xpos2, 2) + Math.Pow(rpkt.esty - ypos2, 2));

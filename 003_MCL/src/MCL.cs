@@ -54,8 +54,8 @@ namespace MCL
 			double initialenergy)
 		{	
 			int countLocalized = 0;						//number of localized nodes at each cycle			
-			networkdll.Class1.Trace T = new networkdll.Class1.Trace();
-			networkdll.Class1.Battery batt = new networkdll.Class1.Battery();
+			networkdll.AnchorMobility.Trace T = new networkdll.AnchorMobility.Trace();
+			networkdll.AnchorMobility.Battery batt = new networkdll.AnchorMobility.Battery();
 			string timer = "";
 			// The start time is taken before the slot check, so the reported time includes the
 			// anchor file writes.
@@ -106,7 +106,7 @@ namespace MCL
 			{
 				string ff = "";
 				int anchorNo = 0;
-				foreach(networkdll.Class1.Locator l in alocator)
+				foreach(networkdll.AnchorMobility.Locator l in alocator)
 				{
 					ff= counter/slot_duration + "," + l.x + "," + l.y;
 					// Each anchor appends one line per slot to its own file, numbered by its
@@ -125,7 +125,7 @@ namespace MCL
 
 				er = 0;
 				n = 0;
-				foreach(networkdll.Class1.WirelessSensor s in asensor)
+				foreach(networkdll.AnchorMobility.WirelessSensor s in asensor)
 				{						
 					// Nodes whose ResidualEnergy is zero or below are skipped. They are neither
 					// localized nor charged, but they still advance MC.
@@ -147,7 +147,7 @@ namespace MCL
 							float tx=0,ty=0,rx=0,ry=0,errx,erry;
 							int x1=0,y1=0;
 							//determine begining of x and y
-							foreach(networkdll.Class1.pkt p in s.apkts)
+							foreach(networkdll.AnchorMobility.AnchorPacket p in s.apkts)
 							{
 								x1=p.x;
 								y1=p.y;
@@ -173,13 +173,13 @@ namespace MCL
 									{
 										int numberOfAnchorsInsideUseableRegion = 0;				//number of apkts
 										int numberOfAnchorsInsideUnuseableRegion = 0;				//number of two_hop_apkts
-										foreach(networkdll.Class1.pkt p in s.apkts)
+										foreach(networkdll.AnchorMobility.AnchorPacket p in s.apkts)
 										{
 											float radius1 = (float)Math.Sqrt(Math.Pow((double)(p.x-xs),2)+Math.Pow((double)(p.y-ys),2));
 											if(radius1 <= locatorRadius)
 												numberOfAnchorsInsideUseableRegion++;
 										}
-										foreach(networkdll.Class1.two_hop_apkts p in s.two_hop_apkts)
+										foreach(networkdll.AnchorMobility.two_hop_apkts p in s.two_hop_apkts)
 										{
 											float radius2 = (float)Math.Sqrt(Math.Pow((double)(p.x-xs),2)+Math.Pow((double)(p.y-ys),2));
 											// A two-hop hint counts only when the point lies in
@@ -361,13 +361,13 @@ namespace MCL
 												{						
 													numberOfAnchorsInsideUseableRegion = 0;				//number of apkts
 													numberOfAnchorsInsideUnuseableRegion = 0;				//number of two_hop_apkts								
-													foreach(networkdll.Class1.pkt p in s.apkts)
+													foreach(networkdll.AnchorMobility.AnchorPacket p in s.apkts)
 													{
 														float radius1 = (float)Math.Sqrt(Math.Pow((double)(p.x-xUseAbelRegion),2)+Math.Pow((double)(p.y-px),2));
 														if(radius1 <= locatorRadius)
 															numberOfAnchorsInsideUseableRegion++;
 													}
-													foreach(networkdll.Class1.two_hop_apkts p in s.two_hop_apkts)
+													foreach(networkdll.AnchorMobility.two_hop_apkts p in s.two_hop_apkts)
 													{
 														float radius2 = (float)Math.Sqrt(Math.Pow((double)(p.x-xUseAbelRegion),2)+Math.Pow((double)(p.y-px),2));
 														if(radius2 >= locatorRadius && radius2 <=2*locatorRadius)
@@ -483,7 +483,7 @@ namespace MCL
 										samplesBoth = "";
 										x1 = 0;
 										y1 = 0;
-										foreach(networkdll.Class1.pkt p in s.apkts)
+										foreach(networkdll.AnchorMobility.AnchorPacket p in s.apkts)
 										{
 											x1=p.x;
 											y1=p.y;
@@ -504,13 +504,13 @@ namespace MCL
 												{
 													numberOfAnchorsInsideUseableRegion = 0;				//number of apkts
 													numberOfAnchorsInsideUnuseableRegion = 0;				//number of two_hop_apkts
-													foreach(networkdll.Class1.pkt p in s.apkts)
+													foreach(networkdll.AnchorMobility.AnchorPacket p in s.apkts)
 													{
 														float radius1 = (float)Math.Sqrt(Math.Pow((double)(p.x-xs),2)+Math.Pow((double)(p.y-ys),2));
 														if(radius1 <= locatorRadius)
 															numberOfAnchorsInsideUseableRegion++;
 													}
-													foreach(networkdll.Class1.two_hop_apkts p in s.two_hop_apkts)
+													foreach(networkdll.AnchorMobility.two_hop_apkts p in s.two_hop_apkts)
 													{
 														float radius2 = (float)Math.Sqrt(Math.Pow((double)(p.x-xs),2)+Math.Pow((double)(p.y-ys),2));
 														if(radius2 >= locatorRadius && radius2 <=2*locatorRadius)
@@ -621,7 +621,7 @@ namespace MCL
 								x1 = 0;
 								y1 = 0;
 								//determine begining of x and y
-								foreach(networkdll.Class1.pkt p in s.apkts)
+								foreach(networkdll.AnchorMobility.AnchorPacket p in s.apkts)
 								{
 									x1=p.x;
 									y1=p.y;
@@ -645,13 +645,13 @@ namespace MCL
 										{
 											numberOfAnchorsInsideUseableRegion = 0;				//number of apkts
 											numberOfAnchorsInsideUnuseableRegion = 0;				//number of two_hop_apkts
-											foreach(networkdll.Class1.pkt p in s.apkts)
+											foreach(networkdll.AnchorMobility.AnchorPacket p in s.apkts)
 											{
 												float radius1 = (float)Math.Sqrt(Math.Pow((double)(p.x-xs),2)+Math.Pow((double)(p.y-ys),2));
 												if(radius1 <= locatorRadius)
 													numberOfAnchorsInsideUseableRegion++;
 											}
-											foreach(networkdll.Class1.two_hop_apkts p in s.two_hop_apkts)
+											foreach(networkdll.AnchorMobility.two_hop_apkts p in s.two_hop_apkts)
 											{
 												float radius2 = (float)Math.Sqrt(Math.Pow((double)(p.x-xs),2)+Math.Pow((double)(p.y-ys),2));
 												if(radius2 >= locatorRadius && radius2 <=2*locatorRadius)

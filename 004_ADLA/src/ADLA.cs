@@ -85,13 +85,13 @@ namespace ADLA
 		{
 			// Connections and packets are reset per sensor, so running this again never adds to
 			// results from a previous run.
-			foreach ( Class1.WirelessSensor s in asensor)
+			foreach ( AnchorMobility.WirelessSensor s in asensor)
 			{
 				s.apkts = new ArrayList();
 				s.Connections = new ArrayList();
 				for (int c = 0; c < alocator.Count; c++)
 				{
-					Class1.Locator l = (Class1.Locator) alocator[c];
+					AnchorMobility.Locator l = (AnchorMobility.Locator) alocator[c];
 					// Only the first eight locators get a sector start angle; any further ones
 					// keep whatever sangle they already had.
 					if (c == 0)
@@ -131,7 +131,7 @@ namespace ADLA
 						{
 							if (sector_angle >= l.sangle && sector_angle <= l.sangle + sweepangle)
 							{
-								s.Connections.Add(new Class1.WirelessSensorConnection(l, s, l.sangle));
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l, s, l.sangle));
 							}
 							continue;
 						}
@@ -139,7 +139,7 @@ namespace ADLA
 						{
 							if (sector_angle3 >= l.sangle && sector_angle3 <= l.sangle + sweepangle)
 							{
-								s.Connections.Add(new Class1.WirelessSensorConnection(l, s, l.sangle));
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l, s, l.sangle));
 							}
 							continue;
 						}
@@ -147,13 +147,13 @@ namespace ADLA
 						{
 							if (sector_angle4 >= l.sangle && sector_angle4 <= l.sangle + sweepangle)
 							{
-								s.Connections.Add(new Class1.WirelessSensorConnection(l, s, l.sangle));
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l, s, l.sangle));
 							}
 							continue;
 						}
 						if (s.x > l.x && s.y < l.y && sector_angle5 >= l.sangle && sector_angle5 <= l.sangle + sweepangle)
 						{
-							s.Connections.Add(new Class1.WirelessSensorConnection(l, s, l.sangle));
+							s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l, s, l.sangle));
 						}
 					}
 				}
@@ -162,13 +162,13 @@ namespace ADLA
 
 		public void send(ArrayList asensor)
 		{
-			foreach ( Class1.WirelessSensor sensorsList in asensor)
+			foreach ( AnchorMobility.WirelessSensor sensorsList in asensor)
 			{
-				foreach ( Class1.WirelessSensorConnection lConnections in sensorsList.Connections)
+				foreach ( AnchorMobility.WirelessSensorConnection lConnections in sensorsList.Connections)
 				{
 					// One packet per connection records the locator's id, position and sector
 					// start, in connection order.
-					sensorsList.apkts.Add(new Class1.pkt(lConnections.sLocator.id, lConnections.sLocator.x, lConnections.sLocator.y, lConnections.sLocator.sangle));
+					sensorsList.apkts.Add(new AnchorMobility.AnchorPacket(lConnections.sLocator.id, lConnections.sLocator.x, lConnections.sLocator.y, lConnections.sLocator.sangle));
 				}
 			}
 		}
@@ -187,7 +187,7 @@ namespace ADLA
 			int errorSum2 = 0;
 			int count2 = 0;
 			long ticks = DateTime.Now.Ticks;
-			foreach ( Class1.WirelessSensor s in asensor)
+			foreach ( AnchorMobility.WirelessSensor s in asensor)
 			{
 				// Up to nine packets fit per sensor; a tenth would overflow these arrays.
 				int[] xs = new int[9];
@@ -195,7 +195,7 @@ namespace ADLA
 				int[] ss = new int[9];
 				int[] ang = new int[9];
 				int j = 0;
-				foreach ( Class1.pkt p in s.apkts)
+				foreach ( AnchorMobility.AnchorPacket p in s.apkts)
 				{
 					xs[j] = p.x;
 					ys[j] = p.y;

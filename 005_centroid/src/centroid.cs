@@ -59,19 +59,19 @@ namespace centroid
             {
                 // The packet and connection lists are replaced on every run. Packets from an
                 // earlier run are never reused when the radius or layout changes.
-                networkdll.Class1.WirelessSensor s = (networkdll.Class1.WirelessSensor)asensor[j];
+                networkdll.AnchorMobility.WirelessSensor s = (networkdll.AnchorMobility.WirelessSensor)asensor[j];
                 s.apkts = new ArrayList();
                 s.Connections = new ArrayList();
 
                 for (int i = 0; i < alocator.Count; i++)
                 {
-                    networkdll.Class1.Locator l = (networkdll.Class1.Locator)alocator[i];
+                    networkdll.AnchorMobility.Locator l = (networkdll.AnchorMobility.Locator)alocator[i];
                     //distance between sensor and locator
                     float distance = (float)Math.Sqrt(Math.Pow(l.x - s.x, 2) + Math.Pow(l.y - s.y, 2));
                         //if not greater than the locatorRadius, connect them
                     if (!(distance > locatorRadius))
                     {
-                        s.Connections.Add(new networkdll.Class1.WirelessSensorConnection(l, s));
+                        s.Connections.Add(new networkdll.AnchorMobility.WirelessSensorConnection(l, s));
                     }
                 }//endof for locators
             }//endof for sensors
@@ -81,13 +81,13 @@ namespace centroid
         public void send(ArrayList asensor)
         {
             //send packets
-            foreach (Class1.WirelessSensor s in asensor)
+            foreach (AnchorMobility.WirelessSensor s in asensor)
             {
-                foreach (Class1.WirelessSensorConnection w in s.Connections)
+                foreach (AnchorMobility.WirelessSensorConnection w in s.Connections)
                 {
                     // One packet per in-range beacon, carrying its id and position. The sensor's
                     // own position is never put in a packet.
-                    s.apkts.Add(new Class1.pkt(w.sLocator.id, w.sLocator.x, w.sLocator.y));  
+                    s.apkts.Add(new AnchorMobility.AnchorPacket(w.sLocator.id, w.sLocator.x, w.sLocator.y));  
                 }
             }
         }
@@ -134,7 +134,7 @@ namespace centroid
             int count8 = 0;
             
             //localize each sensor with only the packets received
-            foreach (Class1.WirelessSensor s in asensor)
+            foreach (AnchorMobility.WirelessSensor s in asensor)
             {
                 // Nine slots per sensor. A sensor with more than nine packets in range makes the
                 // next store throw IndexOutOfRangeException.
@@ -145,7 +145,7 @@ namespace centroid
                 int count = 0;
 
                 //get the informations from the received packets
-                foreach (Class1.pkt pkt in s.apkts)
+                foreach (AnchorMobility.AnchorPacket pkt in s.apkts)
                 {
                     id[count]=pkt.ID;
                     x[count]=pkt.x;

@@ -113,7 +113,7 @@ namespace DIL
         {
             for (int i = 0; i < asensor.Count; i++)
             {
-                Class1.WirelessSensor s = (Class1.WirelessSensor)asensor[i];
+                AnchorMobility.WirelessSensor s = (AnchorMobility.WirelessSensor)asensor[i];
                 // Emptied here, before send appends to it, so packets never pile up across runs on
                 // the same sensor objects.
                 s.bpkts = new ArrayList();
@@ -122,7 +122,7 @@ namespace DIL
 
                 for (int j = 0; j < alocator.Count; j++)
                 {
-                    Class1.Locator l = (Class1.Locator)alocator[j];
+                    AnchorMobility.Locator l = (AnchorMobility.Locator)alocator[j];
                     // Only locators at indices 0 to 7 get a preset starting angle. Any further
                     // locator keeps whatever sangle it already holds.
                     if (j == 0) l.sangle = sangle1;
@@ -159,7 +159,7 @@ namespace DIL
                     // each pass can add a connection.
                     for (int k = 0; k < abeacon.Count; k++)
                     {
-                        Class1.Beacon b = (Class1.Beacon)abeacon[k];
+                        AnchorMobility.Beacon b = (AnchorMobility.Beacon)abeacon[k];
                         float beaconSensorDist = (float)Math.Sqrt(Math.Pow((b.x - s.x), 2) + Math.Pow((b.y - s.y), 2));
                         // Both range tests must hold. A sensor within locator range but with no
                         // beacon in range gets no connection from that locator.
@@ -186,7 +186,7 @@ namespace DIL
                                     // recorded without rotating the locator.
                                     if (angle1 == l.sangle && angle1 <= l.sangle + sweepangle)
                                     {
-                                        s.Connections.Add(new Class1.WirelessSensorConnection(b, l, s,(l.sangle - error)));
+                                        s.Connections.Add(new AnchorMobility.WirelessSensorConnection(b, l, s,(l.sangle - error)));
                                     }
                                     else
                                     {
@@ -201,7 +201,7 @@ namespace DIL
                                         {
                                             if (angle1 == l.sangle)
                                             {
-                                                s.Connections.Add(new Class1.WirelessSensorConnection(b, l, s, (l.sangle - error)));
+                                                s.Connections.Add(new AnchorMobility.WirelessSensorConnection(b, l, s, (l.sangle - error)));
                                                 break;
                                             }
 
@@ -224,7 +224,7 @@ namespace DIL
 
                                     if (angle3 == l.sangle && angle3 <= l.sangle + sweepangle)
                                     {
-                                        s.Connections.Add(new Class1.WirelessSensorConnection(b, l, s, (l.sangle - error)));
+                                        s.Connections.Add(new AnchorMobility.WirelessSensorConnection(b, l, s, (l.sangle - error)));
                                     }
                                     else
                                     {
@@ -232,7 +232,7 @@ namespace DIL
                                         {
                                             if (angle3 == l.sangle)
                                             {
-                                                s.Connections.Add(new Class1.WirelessSensorConnection(b, l, s, (l.sangle - error)));
+                                                s.Connections.Add(new AnchorMobility.WirelessSensorConnection(b, l, s, (l.sangle - error)));
                                                 break;
                                             }
 
@@ -255,7 +255,7 @@ namespace DIL
                                     if (angle4 == l.sangle && angle4 <= l.sangle + sweepangle)
                                     {
 
-                                        s.Connections.Add(new Class1.WirelessSensorConnection(b, l, s, (l.sangle - error)));
+                                        s.Connections.Add(new AnchorMobility.WirelessSensorConnection(b, l, s, (l.sangle - error)));
                                     }
                                     else
                                     {
@@ -263,7 +263,7 @@ namespace DIL
                                         {
                                             if (angle4 == l.sangle)
                                             {
-                                                s.Connections.Add(new Class1.WirelessSensorConnection(b, l, s, (l.sangle - error)));
+                                                s.Connections.Add(new AnchorMobility.WirelessSensorConnection(b, l, s, (l.sangle - error)));
                                                 break;
                                             }
                                             l.sangle = l.sangle + 1;
@@ -283,7 +283,7 @@ namespace DIL
 
                                     if (angle5 == l.sangle && angle5 <= l.sangle + sweepangle)
                                     {
-                                        s.Connections.Add(new Class1.WirelessSensorConnection(b, l, s, (l.sangle - error)));
+                                        s.Connections.Add(new AnchorMobility.WirelessSensorConnection(b, l, s, (l.sangle - error)));
                                     }
                                     else
                                     {
@@ -291,7 +291,7 @@ namespace DIL
                                         {
                                             if (angle5 == l.sangle)
                                             {
-                                                s.Connections.Add(new Class1.WirelessSensorConnection(b, l, s, (l.sangle - error)));
+                                                s.Connections.Add(new AnchorMobility.WirelessSensorConnection(b, l, s, (l.sangle - error)));
                                                 break;
                                             }
                                             l.sangle = l.sangle + 1;
@@ -319,9 +319,9 @@ namespace DIL
         /// </summary>
         public void send(ArrayList asensor)
         {
-            foreach (Class1.WirelessSensor s in asensor)
-                foreach (Class1.WirelessSensorConnection c in s.Connections)
-                    s.bpkts.Add(new Class1.bpkt(c.sBeacon.id, c.sBeacon.x, c.sBeacon.y, c.sLocator.id, c.sLocator.x, c.sLocator.y, c.Sangle));
+            foreach (AnchorMobility.WirelessSensor s in asensor)
+                foreach (AnchorMobility.WirelessSensorConnection c in s.Connections)
+                    s.bpkts.Add(new AnchorMobility.bpkt(c.sBeacon.id, c.sBeacon.x, c.sBeacon.y, c.sLocator.id, c.sLocator.x, c.sLocator.y, c.Sangle));
 
         }
 
@@ -363,7 +363,7 @@ namespace DIL
             start = DateTime.Now.Ticks;
 
 
-            foreach (Class1.WirelessSensor s in asensor)
+            foreach (AnchorMobility.WirelessSensor s in asensor)
             {
                 // Fixed capacity of 100 packets per sensor. A sensor with more than 100 packets
                 // makes the stores below throw IndexOutOfRangeException. Only indices 0 and 1 are
@@ -378,7 +378,7 @@ namespace DIL
                 // x counts this sensor's packets seen so far, and is checked against 2 below.
                 int x = 0;
 
-                foreach (Class1.bpkt p in s.bpkts)
+                foreach (AnchorMobility.bpkt p in s.bpkts)
                 {
                     lidarray[x] = p.lID;
 

@@ -6,10 +6,10 @@ using System.Windows.Forms;
 using System.IO;
 using System.Text;
 using networkdll;
-using WirelessSensor = networkdll.Class1.WirelessSensor;
-using WirelessSensorConnection = networkdll.Class1.WirelessSensorConnection;
-using Locator = networkdll.Class1.Locator;
-using pkt = networkdll.Class1.pkt;
+using WirelessSensor = networkdll.AnchorMobility.WirelessSensor;
+using WirelessSensorConnection = networkdll.AnchorMobility.WirelessSensorConnection;
+using Locator = networkdll.AnchorMobility.Locator;
+using pkt = networkdll.AnchorMobility.AnchorPacket;
 
 namespace HADLA
 {

@@ -49,8 +49,8 @@ namespace Kalman_Filter
             double q, double r_x, double r_y, double r_vx, double r_vy,
             double ax_noise, double ay_noise,int SensorModel, double initialenergy)
         {
-            networkdll.Class1.Trace PRE = new networkdll.Class1.Trace();
-            networkdll.Class1.Battery energy = new networkdll.Class1.Battery();
+            networkdll.AnchorMobility.Trace PRE = new networkdll.AnchorMobility.Trace();
+            networkdll.AnchorMobility.Battery energy = new networkdll.AnchorMobility.Battery();
 
             string timeForComputation = "";
             long t1 = DateTime.Now.Ticks;
@@ -89,7 +89,7 @@ namespace Kalman_Filter
             // with duration 10 is slot 3.
             if (counter % slot_duration == 0)
             {
-                foreach (Class1.WirelessSensor sensor in asensor)
+                foreach (AnchorMobility.WirelessSensor sensor in asensor)
                 {
                     // A sensor with no packets keeps a zero estimate, and that zero is stored into
                     // estx and esty below.
@@ -103,7 +103,7 @@ namespace Kalman_Filter
                         double speed_x = sensor.speed * Math.Cos((360 - sensor.direction) * Math.PI / 180);
                         double speed_y = sensor.speed * Math.Sin((360 - sensor.direction) * Math.PI / 180);
 
-                        foreach (Class1.pkt pkt in sensor.apkts)
+                        foreach (AnchorMobility.AnchorPacket pkt in sensor.apkts)
                         {
                             mean_virtual_x += pkt.x;
                             mean_virtual_y += pkt.y;

@@ -3,11 +3,12 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using networkdll;
-using static networkdll.Class1;
+using static networkdll.AnchorMobility;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.IO;
+using localizationAlgorithms;
 
 namespace Kalman_Filter_Secure
 {
@@ -604,7 +605,7 @@ namespace Kalman_Filter_Secure
                     byte[] decryptePKT2 = System.Text.Encoding.UTF8.GetBytes(data1);
                     byte[] EncPKT2 = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT2);
                     string Encrypted2 = System.Text.Encoding.UTF8.GetString(EncPKT2);
-                    ls.sLocator.enc_pkt_LHs.Add(new enc_pkt_LHs(EncPKT2, privatekey.PublicKey, privateSendKey));
+                    ls.sLocator.enc_pkt_LHs.Add(new EncryptedLocatorPacket(EncPKT2, privatekey.PublicKey, privateSendKey));
                 
                  
                 //this pkt is always encrypted with thier own private key but different public key
@@ -627,7 +628,7 @@ namespace Kalman_Filter_Secure
                     byte[] decryptePKT = System.Text.Encoding.UTF8.GetBytes(data1);
                     byte[] EncPKT = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT);
                     string Encrypted = System.Text.Encoding.UTF8.GetString(EncPKT);
-                    s.enc_apkts.Add(new enc_pkt(EncPKT, privatekey.PublicKey, privateSendKey));
+                    s.enc_apkts.Add(new EncryptedPacket(EncPKT, privatekey.PublicKey, privateSendKey));
                     encr = encr + Encrypted + "\n";
                     
                     
@@ -644,7 +645,7 @@ namespace Kalman_Filter_Secure
                         byte[] decryptePKT = System.Text.Encoding.UTF8.GetBytes(data1);
                         byte[] EncPKT = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT);
                         string Encrypted = System.Text.Encoding.UTF8.GetString(EncPKT);
-                        s.enc_apkts.Add(new enc_pkt(EncPKT, privatekey.PublicKey, privateSendKey));
+                        s.enc_apkts.Add(new EncryptedPacket(EncPKT, privatekey.PublicKey, privateSendKey));
 
                     }
                 }
@@ -662,7 +663,7 @@ namespace Kalman_Filter_Secure
                         byte[] decryptePKT = System.Text.Encoding.UTF8.GetBytes(data1);
                         byte[] EncPKT = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT);
                         string Encrypted = System.Text.Encoding.UTF8.GetString(EncPKT);
-                        s.enc_apkts.Add(new enc_pkt(EncPKT, privatekey.PublicKey, privateSendKey));
+                        s.enc_apkts.Add(new EncryptedPacket(EncPKT, privatekey.PublicKey, privateSendKey));
                     }
                 }
 
@@ -694,7 +695,7 @@ namespace Kalman_Filter_Secure
                         byte[] decryptePKT = System.Text.Encoding.UTF8.GetBytes(data1);
                         byte[] EncPKT = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT);
                         string Encrypted = System.Text.Encoding.UTF8.GetString(EncPKT);
-                        s.enc_apkts.Add(new enc_pkt(EncPKT, privatekey.PublicKey, privateSendKey));
+                        s.enc_apkts.Add(new EncryptedPacket(EncPKT, privatekey.PublicKey, privateSendKey));
                     }
                 }
 
@@ -713,7 +714,7 @@ namespace Kalman_Filter_Secure
                         byte[] decryptePKT = System.Text.Encoding.UTF8.GetBytes(data1);
                         byte[] EncPKT = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT);
                         string Encrypted = System.Text.Encoding.UTF8.GetString(EncPKT);
-                        s.enc_apkts.Add(new enc_pkt(EncPKT, privatekey.PublicKey, privateSendKey));
+                        s.enc_apkts.Add(new EncryptedPacket(EncPKT, privatekey.PublicKey, privateSendKey));
 
                     }
                 }
@@ -735,7 +736,7 @@ namespace Kalman_Filter_Secure
             {
                 foreach (WirelessSensor s in asensor)
                 {
-                    foreach (enc_pkt pkt in s.enc_apkts)
+                    foreach (EncryptedPacket pkt in s.enc_apkts)
                     {
                         byte[] Decrypted_pkt = Elliptic_Curve_Cryptography.Decrypt(pkt.sensor_private_key, pkt.anchor_public_key, pkt.Encrypted);
                         string PKT = System.Text.Encoding.UTF8.GetString(Decrypted_pkt);
@@ -759,7 +760,7 @@ namespace Kalman_Filter_Secure
 
                                     if (idpn == s.ID && noncpn == nonc)
                                     {
-                                        s.apkts.Add(new pkt(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
+                                        s.apkts.Add(new AnchorPacket(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
                                             int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1))));
 
                                         decrp = decrp + PKT.Substring(0, PKT.IndexOf(",")) + " (" + PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1) + ","
@@ -783,7 +784,7 @@ namespace Kalman_Filter_Secure
 
                                     if (idpn == s.ID && noncpn == nonc)
                                     {
-                                        s.apkts.Add(new pkt(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
+                                        s.apkts.Add(new AnchorPacket(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
                                             int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1))));
 
                                         decrp = decrp + PKT.Substring(0, PKT.IndexOf(",")) + " (" + PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1) + ","
@@ -807,7 +808,7 @@ namespace Kalman_Filter_Secure
                 foreach (WirelessSensor s in asensor)
                 {
                     int z = 0;
-                    foreach (enc_pkt pkt in s.enc_apkts)
+                    foreach (EncryptedPacket pkt in s.enc_apkts)
                     {
                         // When the sensor has a replay connection, every packet except the last
                         // one in enc_apkts is kept. Replayed packets are appended after the
@@ -818,7 +819,7 @@ namespace Kalman_Filter_Secure
                             byte[] Decrypted_pkt = Elliptic_Curve_Cryptography.Decrypt(pkt.sensor_private_key, pkt.anchor_public_key, pkt.Encrypted);
                             string PKT = System.Text.Encoding.UTF8.GetString(Decrypted_pkt);
 
-                            s.apkts.Add(new pkt(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
+                            s.apkts.Add(new AnchorPacket(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
                                             int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1))));
 
                             decrp = decrp + PKT.Substring(0, PKT.IndexOf(",")) + " (" + PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1) + ","
@@ -834,7 +835,7 @@ namespace Kalman_Filter_Secure
                                 string PKT = System.Text.Encoding.UTF8.GetString(Decrypted_pkt);
 
 
-                                s.apkts.Add(new pkt(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
+                                s.apkts.Add(new AnchorPacket(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
                                     int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1))));
 
                                 decrp = decrp + PKT.Substring(0, PKT.IndexOf(",")) + " (" + PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1) + ","
@@ -853,7 +854,7 @@ namespace Kalman_Filter_Secure
 
                     ArrayList arltl = new ArrayList();
 
-                    foreach (enc_pkt pkt in s.enc_apkts)
+                    foreach (EncryptedPacket pkt in s.enc_apkts)
                     {
 
 
@@ -866,7 +867,7 @@ namespace Kalman_Filter_Secure
                         // With no spoofing neighbour, every packet is accepted without checks.
                         if (s.AdvSpoofConnection.Count == 0)
                         {
-                            s.apkts.Add(new pkt(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
+                            s.apkts.Add(new AnchorPacket(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
                                 int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1))));
 
                         }
@@ -912,7 +913,7 @@ namespace Kalman_Filter_Secure
                             // connection.
                             if (counter == s.apkts_spoof.Count && neighbor == true)
                             {
-                                s.apkts.Add(new pkt(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
+                                s.apkts.Add(new AnchorPacket(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
                                     int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1))));
                             }
                         }
@@ -925,13 +926,13 @@ namespace Kalman_Filter_Secure
             {
                 foreach (WirelessSensor s in asensor)
                 {
-                    foreach (enc_pkt pkt in s.enc_apkts)
+                    foreach (EncryptedPacket pkt in s.enc_apkts)
                     {
                         byte[] Decrypted_pkt = Elliptic_Curve_Cryptography.Decrypt(pkt.sensor_private_key, pkt.anchor_public_key, pkt.Encrypted);
                         string PKT = System.Text.Encoding.UTF8.GetString(Decrypted_pkt);
 
 
-                        s.apkts.Add(new pkt(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
+                        s.apkts.Add(new AnchorPacket(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
                             int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1))));
 
                         decrp = decrp + PKT.Substring(0, PKT.IndexOf(",")) + " (" + PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1) + ","
@@ -1019,7 +1020,7 @@ namespace Kalman_Filter_Secure
 
                     string AMtxt, AMlask;
 
-                    Kalman K = new Kalman();
+                    Kalman_Filter.Kalman K = new Kalman_Filter.Kalman();
                     Random rnd = new Random();
                     double velocity, vx, vy, velocity_theta;
                     velocity = 0;
@@ -1098,7 +1099,7 @@ namespace Kalman_Filter_Secure
                     vy = velocity * Math.Sin((360 - velocity_theta) * Math.PI / 180);
 
 
-                    foreach (pkt ppkt in s.apkts)
+                    foreach (AnchorPacket ppkt in s.apkts)
                     {
                         xSum = xSum + ppkt.x;
                         ySum = ySum + ppkt.y;

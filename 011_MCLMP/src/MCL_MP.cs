@@ -3,7 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 using System.Text;
-using WirelessSensor = networkdll.Class1.WirelessSensor;
+using WirelessSensor = networkdll.AnchorMobility.WirelessSensor;
 
 namespace MCL_MP
 {
@@ -44,8 +44,8 @@ int scheme, int no_locators, bool Check_DOI, double DOI)
 
 public void localize(ArrayList asensor, float locatorRadius, string path, string path1, int delimiter, double MP_range,int SensorModel,double initialenergy)
 		{		
-		networkdll.Class1.Trace trace = new networkdll.Class1.Trace();	
-		networkdll.Class1.Battery energy = new networkdll.Class1.Battery(); 
+		networkdll.AnchorMobility.Trace trace = new networkdll.AnchorMobility.Trace();	
+		networkdll.AnchorMobility.Battery energy = new networkdll.AnchorMobility.Battery(); 
 		double n=MP_range;
 		int p=0;
 		int q=0;
@@ -249,7 +249,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 				{
 				// The radii list is rebuilt each slot, so only packets heard in this slot count.
 				wsensor.radii_pkt = new ArrayList();
-				foreach (networkdll.Class1.spkt packet in wsensor.spkts)
+				foreach (networkdll.AnchorMobility.SensorPacket packet in wsensor.spkts)
 					{
 					// Neighbour radii come from the sector file each neighbour wrote in the
 					// previous slot, named by packet ID.
@@ -272,7 +272,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 							}
 						// If the file has no separator the packet is still added with all radii
 						// and position zero; if reading throws, no entry is added.
-						wsensor.radii_pkt.Add(new networkdll.Class1.radii_pkt(packet.ID, values[0], values[1], values[2], values[3], values[4], values[5], values[6], values[7], values[8], values[9]));
+						wsensor.radii_pkt.Add(new networkdll.AnchorMobility.radii_pkt(packet.ID, values[0], values[1], values[2], values[3], values[4], values[5], values[6], values[7], values[8], values[9]));
 						}
 					catch {}
 					}
@@ -577,7 +577,7 @@ private static int SectorOf(double angle)
 		return -1;
 		}
 
-private static float RadiusOf(networkdll.Class1.radii_pkt packet, int sector)
+private static float RadiusOf(networkdll.AnchorMobility.radii_pkt packet, int sector)
 		{
 		switch (sector)
 			{
@@ -623,7 +623,7 @@ private static string SectorsText(float[] radii, float estX, float estY, string 
 private static int OneHopCount(WirelessSensor wsensor, float px, float py, float locatorRadius)
 		{
 		int count = 0;
-		foreach (networkdll.Class1.pkt packet in wsensor.apkts)
+		foreach (networkdll.AnchorMobility.AnchorPacket packet in wsensor.apkts)
 			{
 			float distance = (float)Math.Sqrt(Math.Pow((double)(packet.x - px), 2) + Math.Pow((double)(packet.y - py), 2));
 			if (distance <= locatorRadius)
@@ -635,7 +635,7 @@ private static int OneHopCount(WirelessSensor wsensor, float px, float py, float
 private static int TwoHopCount(WirelessSensor wsensor, float px, float py, float locatorRadius)
 		{
 		int count = 0;
-		foreach (networkdll.Class1.two_hop_apkts two_hop_packet in wsensor.two_hop_apkts)
+		foreach (networkdll.AnchorMobility.two_hop_apkts two_hop_packet in wsensor.two_hop_apkts)
 			{
 			float distance = (float)Math.Sqrt(Math.Pow((double)(two_hop_packet.x - px), 2) + Math.Pow((double)(two_hop_packet.y - py), 2));
 			// A two-hop anchor agrees with a point only if it lies in the ring from one to two
@@ -649,7 +649,7 @@ private static int TwoHopCount(WirelessSensor wsensor, float px, float py, float
 private int RadiiHits(WirelessSensor wsensor, float px, float py)
 		{
 		int hits = 0;
-		foreach (networkdll.Class1.radii_pkt packet in wsensor.radii_pkt)
+		foreach (networkdll.AnchorMobility.radii_pkt packet in wsensor.radii_pkt)
 			{
 			float distance = (float)Math.Sqrt(Math.Pow((double)(packet.estx - px), 2) + Math.Pow((double)(packet.esty - py), 2));
 			int sector = SectorOf(SectorAngle(packet.estx, packet.esty, px, py, false));
@@ -672,7 +672,7 @@ private static void GridSamples(WirelessSensor wsensor, float locatorRadius, str
 		int lastY = 0;
 		// The grid is centred on the last one-hop anchor heard; with none it starts at the origin
 		// side and every point fails the one-hop count.
-		foreach (networkdll.Class1.pkt packet in wsensor.apkts)
+		foreach (networkdll.AnchorMobility.AnchorPacket packet in wsensor.apkts)
 			{
 			lastX = packet.x;
 			lastY = packet.y;

@@ -1,4 +1,5 @@
 using System;
+using localizationAlgorithms;
 
 namespace MCL_Kalman_Secure
 {
@@ -45,8 +46,8 @@ namespace MCL_Kalman_Secure
 		/// </summary>
 		public void localize(System.Collections.ArrayList asensor, float locatorRadius, string path, string path1, int delimiter, double q, double r_x, double r_y, double r_vx, double r_vy, double ax_noise, double ay_noise, bool checkWormholeAttack, bool checkSybilAttack, bool checkReplayAttack, bool checkSpoofingAttack, bool checkWormhole_Sybil_Defense, bool checkSpoofingAttack_Defense, bool checkReplayAttack_Defense, int SensorModel, double initialenergy)
 		{
-			networkdll.Class1.Trace            tr = new networkdll.Class1.Trace();
-			networkdll.Class1.Battery          battery = new networkdll.Class1.Battery();
+			networkdll.AnchorMobility.Trace            tr = new networkdll.AnchorMobility.Trace();
+			networkdll.AnchorMobility.Battery          battery = new networkdll.AnchorMobility.Battery();
 			int                                i = 0, rcv = 0, rmatch = 0;
 			int                                both = 0, err = 0;
 			int                                tpacket = 0;
@@ -56,13 +57,13 @@ namespace MCL_Kalman_Secure
 			float              s_estx = 0, s_esty = 0, nodeEstX = 0, nodeEstY = 0;
 			double                             x = 0, y = 0;
 			double                             energy_rate;
-			Kalman                             am;
+			Kalman_Filter.Kalman                           am;
 			int                                anchorX = 0, anchorY = 0, gridX, gridY;
 			int                                num_nei, num_2nei;
-			networkdll.Class1.pkt              p;
+			networkdll.AnchorMobility.AnchorPacket              p;
 			int                                j, k;
 			float                              d;
-			networkdll.Class1.two_hop_apkts    h;
+			networkdll.AnchorMobility.two_hop_apkts    h;
 			float                              es_x = 0, es_y = 0, es_x2 = 0, es_y2 = 0;
 			System.IO.FileStream               ff;
 			System.IO.StreamWriter             sw;
@@ -97,7 +98,7 @@ namespace MCL_Kalman_Secure
 			if (counter % slot_duration == 0)
 			{
 				both = 0; err = 0;
-				foreach (networkdll.Class1.WirelessSensor s in asensor)
+				foreach (networkdll.AnchorMobility.WirelessSensor s in asensor)
 				{
 					
 					nodeEstX = 0; nodeEstY = 0;
@@ -106,7 +107,7 @@ namespace MCL_Kalman_Secure
 						// A new filter object is made for every sensor each slot. Any state
 						// carried between slots has to come from Reset/Update through the sensor
 						// index and path.
-						am = new Kalman();
+						am = new Kalman_Filter.Kalman();
 						
 						Random rand = new Random();
 						// Velocity components use the angle (360 - direction) degrees. For
@@ -129,9 +130,9 @@ namespace MCL_Kalman_Secure
 							
 							// Only the last secured one-hop packet sets the grid origin. With no
 							// packets the anchor stays at (0,0).
-							foreach (networkdll.Class1.pkt pp in s.apkts_sec)
+							foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 							{
-								p = (networkdll.Class1.pkt)pp;
+								p = (networkdll.AnchorMobility.AnchorPacket)pp;
 								anchorX = p.x;
 								anchorY = p.y;
 							}
@@ -148,15 +149,15 @@ namespace MCL_Kalman_Secure
 									{
 										num_nei = 0;
 										num_2nei = 0;
-										foreach (networkdll.Class1.pkt pp in s.apkts_sec)
+										foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 										{
-											p = (networkdll.Class1.pkt)pp;
+											p = (networkdll.AnchorMobility.AnchorPacket)pp;
 											d = (float)Math.Sqrt(Math.Pow((p.x - gridX), 2) + Math.Pow((p.y - gridY), 2));
 											if (d <= locatorRadius) { num_nei++; }
 										}
-										foreach (networkdll.Class1.two_hop_apkts hh in s.two_hop_apkts)
+										foreach (networkdll.AnchorMobility.two_hop_apkts hh in s.two_hop_apkts)
 										{
-											h = (networkdll.Class1.two_hop_apkts)hh;
+											h = (networkdll.AnchorMobility.two_hop_apkts)hh;
 											d = (float)Math.Sqrt(Math.Pow((h.x - gridX), 2) + Math.Pow((h.y - gridY), 2));
 											if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei++; }
 										}
@@ -263,15 +264,15 @@ namespace MCL_Kalman_Secure
 												{
 													num_nei = 0;
 													num_2nei = 0;
-													foreach (networkdll.Class1.pkt pp in s.apkts_sec)
+													foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 													{
-														p = (networkdll.Class1.pkt)pp;
+														p = (networkdll.AnchorMobility.AnchorPacket)pp;
 														d = (float)Math.Sqrt(Math.Pow((p.x - estX), 2) + Math.Pow((p.y - estY), 2));
 														if (d <= locatorRadius) { num_nei = num_nei + 1; }
 													}
-													foreach (networkdll.Class1.two_hop_apkts hh  in s.two_hop_apkts)
+													foreach (networkdll.AnchorMobility.two_hop_apkts hh  in s.two_hop_apkts)
 													{
-														h = (networkdll.Class1.two_hop_apkts)hh;
+														h = (networkdll.AnchorMobility.two_hop_apkts)hh;
 														d = (float)Math.Sqrt(Math.Pow((h.x - estX), 2) + Math.Pow((h.y - estY), 2));
 														if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei = num_2nei + 1; }
 													}
@@ -351,9 +352,9 @@ namespace MCL_Kalman_Secure
 										es_x = 0; es_y = 0; es_x2 = 0; es_y2 = 0;
 										anchorX = 0; anchorY = 0;
 										
-										foreach (networkdll.Class1.pkt pp  in s.apkts_sec)
+										foreach (networkdll.AnchorMobility.AnchorPacket pp  in s.apkts_sec)
 										{
-											p = (networkdll.Class1.pkt)pp;
+											p = (networkdll.AnchorMobility.AnchorPacket)pp;
 											anchorX = p.x;
 											anchorY = p.y;
 										}
@@ -367,15 +368,15 @@ namespace MCL_Kalman_Secure
 												{
 													num_nei = 0;
 													num_2nei = 0;
-													foreach (networkdll.Class1.pkt pp in s.apkts_sec)
+													foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 													{
-														p = (networkdll.Class1.pkt)pp;
+														p = (networkdll.AnchorMobility.AnchorPacket)pp;
 														d = (float)Math.Sqrt(Math.Pow((p.x - gridX), 2) + Math.Pow((p.y - gridY), 2));
 														if (d <= locatorRadius) { num_nei++; }
 													}
-													foreach (networkdll.Class1.two_hop_apkts hh in s.two_hop_apkts)
+													foreach (networkdll.AnchorMobility.two_hop_apkts hh in s.two_hop_apkts)
 													{
-														h = (networkdll.Class1.two_hop_apkts)hh;
+														h = (networkdll.AnchorMobility.two_hop_apkts)hh;
 														d = (float)Math.Sqrt(Math.Pow((h.x - gridX), 2) + Math.Pow((h.y - gridY), 2));
 														if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei++; }
 													}
@@ -438,9 +439,9 @@ namespace MCL_Kalman_Secure
 								mis = 0; rmatch = 0;
 								es_x = 0; es_y = 0; es_x2 = 0; es_y2 = 0;
 								anchorX = 0; anchorY = 0;
-								foreach (networkdll.Class1.pkt pp in s.apkts_sec)
+								foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 								{
-									p = (networkdll.Class1.pkt)pp;
+									p = (networkdll.AnchorMobility.AnchorPacket)pp;
 									anchorX = p.x;
 									anchorY = p.y;
 								}
@@ -454,15 +455,15 @@ namespace MCL_Kalman_Secure
 										{
 											num_nei = 0;
 											num_2nei = 0;
-											foreach (networkdll.Class1.pkt pp in s.apkts_sec)
+											foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 											{
-												p = (networkdll.Class1.pkt)pp;
+												p = (networkdll.AnchorMobility.AnchorPacket)pp;
 												d = (float)Math.Sqrt(Math.Pow((p.x - gridX), 2) + Math.Pow((p.y - gridY), 2));
 												if (d <= locatorRadius) { num_nei++; }
 											}
-											foreach (networkdll.Class1.two_hop_apkts hh in s.two_hop_apkts)
+											foreach (networkdll.AnchorMobility.two_hop_apkts hh in s.two_hop_apkts)
 											{
-												h = (networkdll.Class1.two_hop_apkts)hh;
+												h = (networkdll.AnchorMobility.two_hop_apkts)hh;
 												d = (float)Math.Sqrt(Math.Pow((h.x - gridX), 2) + Math.Pow((h.y - gridY), 2));
 												if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei++; }
 											}

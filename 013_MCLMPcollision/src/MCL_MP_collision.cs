@@ -7,15 +7,15 @@ using System.Text;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using networkdll;
-using WirelessSensor = networkdll.Class1.WirelessSensor;
-using Locator = networkdll.Class1.Locator;
-using WirelessSensorConnection = networkdll.Class1.WirelessSensorConnection;
-using RTS = networkdll.Class1.RTS;
-using CTS = networkdll.Class1.CTS;
-using pkt = networkdll.Class1.pkt;
-using two_hop_apkts = networkdll.Class1.two_hop_apkts;
-using spkt = networkdll.Class1.spkt;
-using radii_pkt = networkdll.Class1.radii_pkt;
+using WirelessSensor = networkdll.AnchorMobility.WirelessSensor;
+using Locator = networkdll.AnchorMobility.Locator;
+using WirelessSensorConnection = networkdll.AnchorMobility.WirelessSensorConnection;
+using RTS = networkdll.AnchorMobility.RTS;
+using CTS = networkdll.AnchorMobility.CTS;
+using pkt = networkdll.AnchorMobility.AnchorPacket;
+using two_hop_apkts = networkdll.AnchorMobility.two_hop_apkts;
+using spkt = networkdll.AnchorMobility.SensorPacket;
+using radii_pkt = networkdll.AnchorMobility.radii_pkt;
 
 namespace MCL_MP_collision
 {

@@ -81,7 +81,7 @@ namespace SeRLoc
 			{
 				// localization of sensor
 
-				networkdll.Class1.WirelessSensor ws = (networkdll.Class1.WirelessSensor) asensor[i];
+				networkdll.AnchorMobility.WirelessSensor ws = (networkdll.AnchorMobility.WirelessSensor) asensor[i];
 
 
 				// clearing variables
@@ -96,7 +96,7 @@ namespace SeRLoc
 					// The start angle is written onto the shared locator object, once per sensor,
 					// always with the same value. With an empty sensor list no locator is updated.
 					// Locators beyond position 7 keep whatever sangle they already had.
-					networkdll.Class1.Locator locator = (networkdll.Class1.Locator) alocator[loc_id];
+					networkdll.AnchorMobility.Locator locator = (networkdll.AnchorMobility.Locator) alocator[loc_id];
 					// allocate sangle
 
 					if(loc_id == 0)
@@ -163,28 +163,28 @@ namespace SeRLoc
 							{
 								// The connection records the start angle the locator was given in
 								// this pass.
-								ws.Connections.Add(new networkdll.Class1.WirelessSensorConnection(locator,ws,locator.sangle)); //if conitons are true, they are connected.
+								ws.Connections.Add(new networkdll.AnchorMobility.WirelessSensorConnection(locator,ws,locator.sangle)); //if conitons are true, they are connected.
 							}
 						}
 						else if (ws.x < locator.x && ws.y >= locator.y) //Quadrant 2
 						{
 							if(sangley1>= locator.sangle && sangley1 <= (locator.sangle + sweepangle))
 							{
-								ws.Connections.Add(new networkdll.Class1.WirelessSensorConnection(locator,ws,locator.sangle)); //if conitons are true, they are connected.
+								ws.Connections.Add(new networkdll.AnchorMobility.WirelessSensorConnection(locator,ws,locator.sangle)); //if conitons are true, they are connected.
 							}
 						}
 						else if (ws.x <= locator.x && ws.y < locator.y) //Quadrant 3
 						{
 							if(sanglex1>= locator.sangle && sanglex1 <= (locator.sangle + sweepangle))
 							{
-								ws.Connections.Add(new networkdll.Class1.WirelessSensorConnection(locator,ws,locator.sangle)); //if conitons are true, they are connected.
+								ws.Connections.Add(new networkdll.AnchorMobility.WirelessSensorConnection(locator,ws,locator.sangle)); //if conitons are true, they are connected.
 							}
 						}
 						else if (ws.x > locator.x && ws.y < locator.y) //Quadrant 4
 						{
 							if(sangley2>= locator.sangle && sangley2 <= (locator.sangle + sweepangle))
 							{
-								ws.Connections.Add(new networkdll.Class1.WirelessSensorConnection(locator,ws,locator.sangle));//if conitons are true, they are connected.
+								ws.Connections.Add(new networkdll.AnchorMobility.WirelessSensorConnection(locator,ws,locator.sangle));//if conitons are true, they are connected.
 							}
 						}
 					}
@@ -201,11 +201,11 @@ namespace SeRLoc
 		/// </summary>
 		public void send ( ArrayList asensor)
 		{
-			foreach(networkdll.Class1.WirelessSensor ws in asensor) // sending beacons from locators to sensor
+			foreach(networkdll.AnchorMobility.WirelessSensor ws in asensor) // sending beacons from locators to sensor
 			{
-				foreach(networkdll.Class1.WirelessSensorConnection wsc in ws.Connections )
+				foreach(networkdll.AnchorMobility.WirelessSensorConnection wsc in ws.Connections )
 				{
-					ws.apkts.Add(new networkdll.Class1.pkt(wsc.sLocator.id,wsc.sLocator.x,wsc.sLocator.y,wsc.sLocator.sangle));
+					ws.apkts.Add(new networkdll.AnchorMobility.AnchorPacket(wsc.sLocator.id,wsc.sLocator.x,wsc.sLocator.y,wsc.sLocator.sangle));
 				}
 			}
 		}// end of function
@@ -262,7 +262,7 @@ namespace SeRLoc
 			int i2 = 0;
 			int tot1 = 0;
 			int i1 = 0;
-			foreach(networkdll.Class1.WirelessSensor ws in asensor)
+			foreach(networkdll.AnchorMobility.WirelessSensor ws in asensor)
 			{
 				// Nine slots hold the beacons in arrival order. A sensor that heard more than nine
 				// locators would run past the end and throw.
@@ -275,7 +275,7 @@ namespace SeRLoc
 				// The estimation blocks sit inside the beacon loop, but each fires only when ap
 				// equals the full beacon count. That happens after the last beacon is stored, so
 				// all slots are filled and each sensor is estimated at most once.
-				foreach(networkdll.Class1.pkt pkt in ws.apkts)
+				foreach(networkdll.AnchorMobility.AnchorPacket pkt in ws.apkts)
 				{
 					pktID[ap]= pkt.ID;
 					pktx[ap]= pkt.x;

@@ -669,7 +669,6 @@ namespace networkdll
             public WirelessSensor Sender;
             public ArrayList M_node_list;
 
-            public double pdelay;
             public int Num_nodes;
             public string path;
             public int propagationmodel;

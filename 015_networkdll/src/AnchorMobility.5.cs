@@ -297,6 +297,16 @@ namespace networkdll {
             public ArrayList bpkts = null;
             #endregion
 
+            #region Connections to the anchors, sensors and adversaries heard
+            public ArrayList Connections;
+            public ArrayList sConnection;
+            public ArrayList two_hop_Connections;
+            public ArrayList AdvWormConnection;
+            public ArrayList AdvSybilConnection;
+            public ArrayList AdvRepConnection;
+            public ArrayList AdvSpoofConnection;
+            #endregion
+
             #region Structures to handle MCL_KALMAN Filter algorithm
             public ArrayList BSS_FEL;
             #endregion
@@ -1356,6 +1366,16 @@ namespace networkdll {
                 this.sReceiver = sReceiver;
                 this.Seq_No = Seq_No;
                 this.rcvtime = rcvtime;
+            }
+
+            public WirelessSensorConnection(Locator sLocator, WirelessSensor sReceiver) {
+                this.sLocator = sLocator;
+                this.sReceiver = sReceiver;
+            }
+
+            public WirelessSensorConnection(WirelessSensor sSender, WirelessSensor sReceiver) {
+                this.sSender = sSender;
+                this.sReceiver = sReceiver;
             }
 
             public WirelessSensorConnection(Locator sLocator, WirelessSensor sReceiver, short Prlevel) {

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace networkdll
 {
-    public class AnchorMobility
+    public partial class AnchorMobility
     {
 
 
@@ -16,10 +16,8 @@ namespace networkdll
         /// or toward random waypoints. Each call can also save or replay the turn choices so a
         /// scenario runs the same way twice.
         /// </summary>
-        public class Sensorlist
+        public partial class Sensorlist
         {
-            public System.Collections.ArrayList aSensors;
-            private Random random;
 
             #region random_manhattan
             /// <summary>

@@ -847,11 +847,10 @@ namespace networkdll
                         }
                         else if(check_Unsec_kalman)
                         {
-                            MCL_Kalman.MCL_Kalman kalmanMCL = new MCL_Kalman.MCL_Kalman(arrayList1, arrayList2, counter, slot_duration, MCL_kalman_location, trace_location, (float)LocatorRadius, (float)sensorRadius,
+                            Kalman_Filter.Kalman_Filter kalmanMCL = new Kalman_Filter.Kalman_Filter(arrayList1, counter, slot_duration, MCL_kalman_location, trace_location, (float)LocatorRadius, (float)sensorRadius,
                                                                                         file_extention,
                                                                                         ProcessNoise, MeasurementNoiseX, MeasurementNoiseY, MeasurementNoiseVx, MeasurementNoiseVy, ax_noise, ay_noise,
-                                                                                        checkWormholeAttack, checkSybilAttack, checkReplyAttack, checkSpoofAttack, sensormodel,
-                                                                                        initialenergy, combo2, Check_DOI, DegreeOfIrregularity);
+                                                                                        sensormodel, initialenergy);
                         }else if(check_Sec_kalman)
                         {
                             MCL_Kalman_Secure.MCL_Kalman_Secure kalmanMCL = new MCL_Kalman_Secure.MCL_Kalman_Secure(arrayList1, counter, slot_duration, MCL_kalman_secure_location, trace_location, (float)LocatorRadius, (float)sensorRadius,

@@ -10,24 +10,9 @@ namespace networkdll
     {       
         #region Wireless_Channel
         //Wireless Channel class
-        public  class WirelessChannel
+        public partial class WirelessChannel
         {
-            public ArrayList M_node_list;
             public double pdelay = 0;
-            public string path;//for the trace file
-            public int propagationmodel;        
-            public double Correct_Reception_Rate;   //correct reception   
-            public double StandardDeviation;   //standard deviation 
-            public double Path_Loss;
-            public double TransmitPower;
-            public double ReceivePower;
-            public double Frequency;
-            public double Data_Rate;
-            public double now;
-            public float locatorRadius;
-            public ArrayList alocator ;
-            public ArrayList asensor ;
-            public double Pkt_size;
             /// <summary>
             /// Simulates attack traffic reaching each sensor that still has energy. Wormhole is
             /// checked first and excludes the others; if it is off, only one of Sybil, replay or

@@ -59,8 +59,8 @@ namespace RAL
 		}
 		public void connect(ArrayList asensor,ArrayList alocator)
 		{
-			Class1.WirelessSensor s;
-			Class1.Locator l;
+			AnchorMobility.WirelessSensor s;
+			AnchorMobility.Locator l;
 			float distance;
 			int angle1;
 			int angle2;
@@ -70,7 +70,7 @@ namespace RAL
 			int i=0;
 			while(i<asensor.Count)
 			{
-				 s=(Class1.WirelessSensor) asensor[i];
+				 s=(AnchorMobility.WirelessSensor) asensor[i];
 				 // Packet and connection lists are rebuilt each run, so repeated runs do not pile
 				 // up entries.
 				 s.apkts= new ArrayList();
@@ -80,7 +80,7 @@ namespace RAL
 				while(j<alocator.Count)
 				{			
 					
-				 l=(Class1.Locator)alocator[j];
+				 l=(AnchorMobility.Locator)alocator[j];
 				 // Locators beyond the eighth keep whatever start angle they already had.
 				 if (j==0) 
 					   l.sangle=sangle1;
@@ -117,7 +117,7 @@ namespace RAL
 						if (angle1 >= l.sangle &&  angle1<= l.sangle + sweepangle)
 						{
 							if (angle1 == l.sangle &&  angle1 <= l.sangle + sweepangle){
-								s.Connections.Add(new Class1.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
 							}
 							else{
 								// The locator's start angle is stepped up one degree at a time
@@ -131,7 +131,7 @@ namespace RAL
 									}
 									else
 									{
-										s.Connections.Add(new Class1.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
 										break;
 									}//if-then-else sweepangle
 								}//for 
@@ -145,7 +145,7 @@ namespace RAL
 						if (angle2 >= l.sangle &&  angle2<= l.sangle + sweepangle)
 						{
 							if (angle2 == l.sangle &&  angle2 <= l.sangle + sweepangle){
-								s.Connections.Add(new Class1.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
 							}
 							else
 							{
@@ -157,7 +157,7 @@ namespace RAL
 									}
 									else
 									{
-										s.Connections.Add(new Class1.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
 									    break;
 									}//if-then-else sweepangle
 								}//for 
@@ -171,7 +171,7 @@ namespace RAL
 						if (angle3 >= l.sangle &&  angle3 <= l.sangle + sweepangle)
 						{
 							if (angle3 == l.sangle &&  angle3 <= l.sangle + sweepangle){
-								s.Connections.Add(new Class1.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
 							}
 							else
 							{
@@ -183,7 +183,7 @@ namespace RAL
 									}
 									else
 									{                                      
-										s.Connections.Add(new Class1.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
 										break;
 									}//if-then-else sweepangle
 								}//for 
@@ -197,7 +197,7 @@ namespace RAL
 						if (angle4 >= l.sangle &&  angle4 <=l.sangle+sweepangle)
 						{
 							if (angle4 == l.sangle &&  angle4 <= l.sangle + sweepangle){
-								s.Connections.Add(new Class1.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
 							}
 							else
 							{
@@ -209,7 +209,7 @@ namespace RAL
 									}
 									else
 									{                        
-										s.Connections.Add(new Class1.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
 										break;
 									}//if-then-else sweepangle
 								}//for 
@@ -228,13 +228,13 @@ namespace RAL
 
 		public void send(ArrayList asensor)
 		{
-			foreach (Class1.WirelessSensor s in asensor)
+			foreach (AnchorMobility.WirelessSensor s in asensor)
 			{
-				foreach (Class1.WirelessSensorConnection c in s.Connections)
+				foreach (AnchorMobility.WirelessSensorConnection c in s.Connections)
 				{
 					// One packet per connection, in the same order, so localize reads the locators
 					// in link order.
-					s.apkts.Add(new Class1.pkt(c.sLocator.id,c.sLocator.x,c.sLocator.y,c.Sangle));	
+					s.apkts.Add(new AnchorMobility.AnchorPacket(c.sLocator.id,c.sLocator.x,c.sLocator.y,c.Sangle));	
 				}//for connections received
 			}//for counter
 		}
@@ -249,7 +249,7 @@ namespace RAL
 			int nox=0;
 			int sum=0;
 			start = System.DateTime.Now.Ticks;   
-		    foreach (Class1.WirelessSensor s in asensor)
+		    foreach (AnchorMobility.WirelessSensor s in asensor)
 			{
 				// Room for nine packets; a sensor with more connections would overflow these
 				// arrays.
@@ -258,7 +258,7 @@ namespace RAL
 				int[] y = new int[9];
 				int[] angle =new int [9];
 				int j=0;
-				foreach (Class1.pkt p in s.apkts)
+				foreach (AnchorMobility.AnchorPacket p in s.apkts)
 				{
 					id[j]=p.ID;
 					x[j]=p.x;
