@@ -1,0 +1,51 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using Xunit;
+using static networkdll.AnchorMobility;
+
+namespace WSNSimulator.Tests
+{
+    public class SecureTests
+    {
+        // The anchors a sensor heard in this slot, as (id, x, y), from its FEL events.
+        private static string[] Heard(WirelessSensor s) => s.FELs.Cast<Event>().Select(e => e.sLocator.id + "," + e.sLocator.x + "," + e.sLocator.y).OrderBy(a => a).ToArray();
+
+        private static string[] Packets(ArrayList apkts) => apkts.Cast<AnchorPacket>().Select(p => p.ID + "," + p.x + "," + p.y).OrderBy(a => a).ToArray();
+
+        [Fact]
+        public void SecureMclKalmanLocalizesFromTheDecryptedAnchorPackets()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Network.Deploy(folder, checkBSS: true, check_Sec_kalman: true, Simulation_Duration: 1);
+            net.RunSimulation();
+
+            var sensors = net.aSensors.Cast<WirelessSensor>().ToList();
+            Assert.All(sensors, s => Assert.Equal(Heard(s), Packets(s.apkts_sec)));
+            // A sensor's candidate grid points come first in its file, one "x,y" a line, up to the blank line.
+            var located = sensors.Select((s, i) => (s, file: Path.Combine(folder, "sensor" + i + ".xls"))).Where(t => File.Exists(t.file)).ToList();
+            Assert.NotEmpty(located);
+            foreach (var (s, file) in located)
+            {
+                string[] candidates = File.ReadAllLines(file).TakeWhile(l => l != "").ToArray();
+                Assert.NotEmpty(candidates);
+                foreach (int[] c in candidates.Select(l => l.Split(',').Select(int.Parse).ToArray()))
+                    Assert.All(s.apkts_sec.Cast<AnchorPacket>(), p => Assert.True(Math.Sqrt((p.x - c[0]) * (p.x - c[0]) + (p.y - c[1]) * (p.y - c[1])) <= net.LocatorRadius));
+            }
+            Assert.StartsWith("0,", File.ReadAllLines(Path.Combine(folder, "Secure_MCL_Kalman_total_results.xls"))[2]);
+        }
+
+        [Fact]
+        public void WormholeSybilDefenceDropsTheSybilBeacons()
+        {
+            WirelessSensorNetwork net = Network.Deploy(checkBSS: true, check_Sec_kalman: true, Simulation_Duration: 1, checkAdversary: true,
+                checkSybilAttack: true, checkWormhole_Sybil_Defense: true);
+            net.RunSimulation();
+
+            var sensors = net.aSensors.Cast<WirelessSensor>().ToList();
+            Assert.Contains(sensors, s => s.AdvSybilFEL.Count > 0 && s.enc_apkts.Count > s.FELs.Count);
+            Assert.All(sensors, s => Assert.Equal(Heard(s), Packets(s.apkts_sec)));
+        }
+    }
+}
