@@ -184,6 +184,7 @@ namespace networkdll
             public double temp_std_dev;
             public string trace_location;
             public bool check_MCL, check_IMCL, check_MP, check_Unsec_kalman, check_Sec_kalman;
+            public bool check_Sec_MP, check_application1, check_application2;
             public double DegreeOfIrregularity;
             public int wormholelink;
             public bool checkWormholeAttack, checkSybilAttack, checkReplyAttack, checkSpoofAttack;
@@ -817,14 +818,20 @@ namespace networkdll
                     if(counter%slot_duration== 0)
                     {
                         //Generate Temperature
+                        if (check_application1 || check_application2)
+                            new Application1.Application1(arrayList1, avg_temp, max_temp, temp_std_dev, scenario, trace_location, Generate_Scenario, Read_Scenario,
+                                                         Simulation_Duration, counter / slot_duration, slot_duration, counter, initialenergy, check_application1, check_application2);
+                        else
+                        {
                         TemperatureDataGenerator Temp = new TemperatureDataGenerator(arrayList1, avg_temp, max_temp, temp_std_dev, scenario, trace_location, Generate_Scenario, Read_Scenario,
                                                                                     Simulation_Duration, counter / slot_duration, slot_duration, counter, initialenergy);
+                        }
                         //Generate seed packets
                         WirelessChannel W_C = new WirelessChannel(counter, trace_location, LocatorRadius, sensorRadius, BSSRadius, arrayList2, arrayList1, aBase_Stations, aAdversaries, AdversaryRadius, wormholelink, checkWormholeAttack, 
                             checkSybilAttack, checkReplyAttack, checkSpoofAttack, sensormodel, comboPropagation, shadowing_reception, shadowing_std_dv, shadowing_pathloss, Packet_Size, Negotiation_pkt, Ack_packet, max_temp, check_IMCL,check_MP);
                         //Routing
                         Routing R_P = new Routing(counter, trace_location, scenario, arrayList1, arrayList2, checkWormholeAttack, 
-                            checkSybilAttack, checkReplyAttack, checkSpoofAttack, checkWormhole_Sybil_Defense,checkReplayAttack_Defense,checkSpoofingAttack_Defense,LocatorRadius,check_Sec_kalman,
+                            checkSybilAttack, checkReplyAttack, checkSpoofAttack, checkWormhole_Sybil_Defense,checkReplayAttack_Defense,checkSpoofingAttack_Defense,LocatorRadius,check_Sec_kalman || check_Sec_MP,
                             sensormodel, Packet_Size, Corruption_Unit, Pkt_Err_Rate, check_MCL, check_IMCL, check_MP, check_Unsec_kalman, check_Sec_kalman, Generate_Scenario,Read_Scenario);
 
                         //MCL Execution
@@ -859,6 +866,10 @@ namespace networkdll
                                                                                                                     checkWormholeAttack, checkSybilAttack, checkReplyAttack, checkSpoofAttack, checkWormhole_Sybil_Defense,
                                                                                                                     checkSpoofingAttack_Defense, checkReplayAttack_Defense, sensormodel,
                                                                                                                     initialenergy, combo2, Check_DOI, DegreeOfIrregularity);
+                        }
+                        else if(check_Sec_MP)
+                        {
+                            Secure_MP.Secure_MCL_MP SMP = new Secure_MP.Secure_MCL_MP(arrayList1, counter, slot_duration, MP_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, sensormodel, initialenergy);
                         }
 
                         // Sensed data is collected from the same sensor list that the generator,
