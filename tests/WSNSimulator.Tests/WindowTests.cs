@@ -1,0 +1,86 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Simulator;
+using Xunit;
+
+namespace WSNSimulator.Tests
+{
+    /// <summary>The main window's jobs, driven through its own controls (needs a display: xvfb-run).</summary>
+    public class WindowTests
+    {
+        /// <summary>A shown window whose folders all lie in a fresh temporary folder.</summary>
+        private static MainForm Window(string folder)
+        {
+            MainForm form = new MainForm();
+            foreach (TextBox box in new[] { form.scenario, form.trace_location, form.MCL_location, form.IMCL_location, form.MP_location,
+                form.MCL_kalman_location, form.MCL_kalman_secure_location })
+                box.Text = Path.Combine(folder, box.Text);
+            form.textbox.Text = Path.Combine(folder, "report.xls");
+            form.thread_sleep.Text = "0";
+            form.Show();
+            return form;
+        }
+
+        private static Bitmap Paint(MainForm form)
+        {
+            Bitmap bitmap = new Bitmap(600, 600);
+            using (Graphics g = Graphics.FromImage(bitmap))
+                form.drawingPanel_Paint(form.drawingPanel, new PaintEventArgs(g, new Rectangle(0, 0, 600, 600)));
+            return bitmap;
+        }
+
+        private static bool Drawn(Bitmap bitmap, Color color)
+        {
+            for (int x = 0; x < bitmap.Width; x += 2)
+                for (int y = 0; y < bitmap.Height; y += 2)
+                    if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb())
+                        return true;
+            return false;
+        }
+
+        [Fact]
+        public void DeployDrawsTheNetworkAndRunsTheChosenPaintLocalizer()
+        {
+            string folder = Network.NewFolder();
+            using (MainForm form = Window(folder))
+            {
+                form.combo1.SelectedIndex = 2;
+                form.Localization.SelectedIndex = 4;
+                form.Deploy.PerformClick();
+
+                Bitmap bitmap = Paint(form);
+                Assert.Equal(10, form.network.aSensors.Count);
+                Assert.True(Drawn(bitmap, Color.Red));
+                Assert.True(Drawn(bitmap, Color.Blue));
+                Assert.Contains("Average Localization Error", File.ReadAllText(form.textbox.Text));
+            }
+        }
+
+        [Fact]
+        public void MclMpWithCollisionsLocalizesDuringARunWithMobileAnchors()
+        {
+            string folder = Network.NewFolder();
+            using (MainForm form = Window(folder))
+            {
+                form.mobileanchors.Checked = true;
+                form.Simulation_Duration.Text = "2";
+                form.slot_duration.Text = "1";
+                form.collision_percent.Text = "0";
+                form.Localization.SelectedIndex = 7;
+                form.Deploy.PerformClick();
+                form.network.RunSimulation();
+                form.network.bRunningSimulation = true;
+                form.network.timeStart = DateTime.Now;
+
+                Bitmap bitmap = Paint(form);
+                string[] estimates = Directory.GetFiles(form.MP_location.Text, "slot0_sensor*_estimated.xls");
+                Assert.NotEmpty(estimates);
+                Assert.True(Drawn(bitmap, Color.Red));
+                Assert.Contains("EstX", File.ReadAllText(Path.Combine(form.MP_location.Text, "MCL_MP_collision_total_results.xls")));
+            }
+        }
+    }
+}
