@@ -579,7 +579,7 @@ namespace Simulator
             this.pausetime.Location = new System.Drawing.Point(128, 892);
             this.pausetime.Name = "pausetime";
             this.pausetime.Size = new System.Drawing.Size(150, 20);
-            this.pausetime.Text = "0";
+            this.pausetime.Text = "1";
             // label_No_roads
             this.label_No_roads.AutoSize = true;
             this.label_No_roads.Location = new System.Drawing.Point(8, 921);
