@@ -52,6 +52,9 @@ namespace Simulator
                 D(Pkt_Err_Rate), file_extention.SelectedIndex, Folder(MCL_location), Folder(IMCL_location), D(MP_range),
                 Folder(MP_location), D(q), D(r_x), D(r_y), D(r_vx), D(r_vy), D(ax_noise), D(ay_noise),
                 Folder(MCL_kalman_location), Folder(MCL_kalman_secure_location), Check_DOI.Checked);
+            network.check_Sec_MP = check_Sec_MP.Checked;
+            network.check_application1 = check_application1.Checked;
+            network.check_application2 = check_application2.Checked;
             drawingPanel.Invalidate();
         }
 
