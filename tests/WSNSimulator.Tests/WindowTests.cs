@@ -79,7 +79,9 @@ namespace WSNSimulator.Tests
                 string[] estimates = Directory.GetFiles(form.MP_location.Text, "slot0_sensor*_estimated.xls");
                 Assert.NotEmpty(estimates);
                 Assert.True(Drawn(bitmap, Color.Red));
-                Assert.Contains("EstX", File.ReadAllText(Path.Combine(form.MP_location.Text, "MCL_MP_collision_total_results.xls")));
+                string[] slot0 = File.ReadAllLines(Path.Combine(form.MP_location.Text, "MCL_MP_collision_total_results.xls")).Last().Split(',');
+                Assert.Equal("0", slot0[0]);
+                Assert.True(double.Parse(slot0[4]) > 0);
             }
         }
     }
