@@ -84,5 +84,32 @@ namespace WSNSimulator.Tests
                 Assert.True(double.Parse(slot0[4]) > 0);
             }
         }
+
+        [Fact]
+        public void SecureKalmanFilterShowsItsEncryptedAndDecryptedTextDuringARun()
+        {
+            string folder = Network.NewFolder();
+            using (MainForm form = Window(folder))
+            {
+                form.mobileanchors.Checked = true;
+                form.checkBSS.Checked = true;
+                form.Simulation_Duration.Text = "2";
+                form.slot_duration.Text = "1";
+                form.collision_percent.Text = "0";
+                form.Localization.SelectedIndex = 8;
+                form.Deploy.PerformClick();
+                form.network.RunSimulation();
+                form.network.bRunningSimulation = true;
+                form.network.timeStart = DateTime.Now;
+
+                Bitmap bitmap = Paint(form);
+                Assert.NotEqual("Encrypted:", form.encrypt_label.Text);
+                Assert.NotEqual("Decrypted:", form.decrypt_label.Text);
+                string[] rows = File.ReadAllLines(Path.Combine(form.MCL_kalman_secure_location.Text, "Kalman_of_slot0.xls"));
+                foreach (networkdll.AnchorMobility.WirelessSensor s in form.network.aSensors)
+                    Assert.Contains(rows, r => r.StartsWith(s.ID + ",") && r.Contains("," + s.x + "," + s.y + ","));
+                Assert.True(Drawn(bitmap, Color.Blue));
+            }
+        }
     }
 }
