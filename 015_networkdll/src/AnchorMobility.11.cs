@@ -928,11 +928,10 @@ namespace networkdll
                                         cntr += 1;
                                     }
                                 }
-                                // This reads row counter - 1, although the file was written only
-                                // on move steps. With a pausetime above 1, rows and steps line up
-                                // only if the same indexing was used when the file was written.
-                                p = dx_dy[counter - 1, 0];
-                                q = dx_dy[counter - 1, 1];
+                                // The file was written only on move steps, so move step
+                                // counter/pausetime reads row counter/pausetime - 1.
+                                p = dx_dy[counter / pausetime - 1, 0];
+                                q = dx_dy[counter / pausetime - 1, 1];
                                 // The recorded p and q already contain the chosen signs. The
                                 // branches only decide whether to apply them, using the same
                                 // conditions as generation.

@@ -982,9 +982,9 @@ namespace networkdll
                                         j++;
                                     }
                                 }
-                                // The saved row is taken by counter - 1. That assumes the inc file
-                                // has a row for each step index up to counter.
-                                r1 = inc[counter - 1, 0]; r2 = inc[counter - 1, 1];
+                                // The file has one row per move step, so move step counter/pausetime
+                                // reads row counter/pausetime - 1.
+                                r1 = inc[counter / pausetime - 1, 0]; r2 = inc[counter / pausetime - 1, 1];
                                 if (x.distance % 100 == 0)
                                 { //more biased to appraoch centur area of scenario
 
