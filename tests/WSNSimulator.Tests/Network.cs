@@ -28,11 +28,11 @@ namespace WSNSimulator.Tests
             double DOI = 0, int wormholelink = 0, bool checkWormholeAttack = false, bool checkSybilAttack = false, bool checkReplyAttack = false,
             bool checkSpoofAttack = false, int comboPropagation = 0, double Pkt_Err_Rate = 0, int Corruption_Unit = 0,
             bool checkWormhole_Sybil_Defense = false, bool checkReplayAttack_Defense = false, bool checkSpoofingAttack_Defense = false,
-            int file_extention = 0, double MP_range = 100, bool Check_DOI = false)
+            int file_extention = 0, double MP_range = 100, bool Check_DOI = false, int stepx = 1, int stepy = 1)
         {
             folder = folder ?? NewFolder();
             return new WirelessSensorNetwork(NoSensors, iMaxX, iMaxY, LocatorRadius, sensorRadius,
-                sangle, sangle, sangle, sangle, sangle, sangle, sangle, sangle, Sweepangle, 1, 1, radio1, radio2, combo1, combo2, combo3,
+                sangle, sangle, sangle, sangle, sangle, sangle, sangle, sangle, Sweepangle, stepx, stepy, radio1, radio2, combo1, combo2, combo3,
                 BeaconRadius, noBeacons, checkBeacons, noMobSensors, noRLocators, pausetime, staticanchors, mobileanchors,
                 combo4, 0, No_roads, folder, gen_scenario, checkBSS, RPGM_combo, no_adversary, checkAdversary, AdversaryRadius,
                 sensormodel, initialenergy, Simulation_Duration, generate_scenario, read_scenario, slot_duration, 25, 50,
