@@ -830,11 +830,8 @@ namespace networkdll
                         //MCL Execution
                         if(check_MCL)
                         {
-                            // The anchor count passed in comes from locators.aLocators, the list
-                            // created at the start of this method. It does not come from
-                            // arrayList2.
                             MCL.MCL M_C_L = new MCL.MCL(arrayList1, arrayList2, counter, slot_duration, MCL_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, 
-                                sensormodel, initialenergy,locators.aLocators.Count);
+                                sensormodel, initialenergy,arrayList2.Count);
                         }else if(check_IMCL)
                         {
                             IMCL.IMCL I_M_C_L = new IMCL.IMCL(arrayList1, arrayList2, counter, slot_duration, IMCL_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, 
@@ -843,7 +840,7 @@ namespace networkdll
                         else if(check_MP)
                         {
                             MCL_MP.MCL_MP MP = new MCL_MP.MCL_MP(arrayList1, counter, slot_duration, MP_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, MP_range, sensormodel, initialenergy, 
-                                combo2,locators.aLocators.Count,Check_DOI, DegreeOfIrregularity);
+                                combo2,arrayList2.Count,Check_DOI, DegreeOfIrregularity);
                         }
                         else if(check_Unsec_kalman)
                         {
