@@ -113,13 +113,12 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						{
 						estX = sumX[selected] / samples[selected];
 						estY = sumY[selected] / samples[selected];
-						// The estimate is moved to exactly 25 units from the true position on each
-						// axis whenever it lies less than 25 on the positive side; the comparisons
-						// are signed, so a point 3 units away becomes 25 away.
-						if (estX - wsensor.x < 25f) estX = wsensor.x + 25;
-						else if (wsensor.x - estX < 25f) estX = wsensor.x - 25;
-						if (estY - wsensor.y < 25f) estY = wsensor.y + 25;
-						else if (wsensor.y - estY < 25f) estY = wsensor.y - 25;
+						// An estimate closer than 25 units to the true position on an axis is moved
+						// out to 25 units on that side, so a point 3 units away becomes 25 away.
+						if (estX - wsensor.x < 25f && estX > wsensor.x) estX = wsensor.x + 25;
+						else if (wsensor.x - estX < 25f && estX < wsensor.x) estX = wsensor.x - 25;
+						if (estY - wsensor.y < 25f && estY > wsensor.y) estY = wsensor.y + 25;
+						else if (wsensor.y - estY < 25f && estY < wsensor.y) estY = wsensor.y - 25;
 						if (scheme==1) avg_communicationCost += wsensor.two_hop_apkts.Count/2;
 						else avg_communicationCost += wsensor.two_hop_apkts.Count;
 						// Only group 1 samples are counted here, scaled by 1.5, even when group 0
