@@ -1,0 +1,129 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Xunit;
+using static networkdll.AnchorMobility;
+
+namespace WSNSimulator.Tests
+{
+    /// <summary>
+    /// The slot localizers as RunSimulation starts them, on a fixed layout: the 81-anchor grid of
+    /// layout 5 with an anchor radius of 60, base stations granting the anchors their slots.
+    /// </summary>
+    public class LocalizerRunTests
+    {
+        static readonly int[][] Sensors = { new[] { 30, 30 }, new[] { 95, 95 }, new[] { 210, 330 }, new[] { 333, 147 }, new[] { 160, 250 }, new[] { 300, 300 }, new[] { 480, 30 } };
+
+        static WirelessSensorNetwork Run(string folder, int slots, bool check_MCL = false, bool check_MP = false, bool check_Unsec_kalman = false)
+        {
+            ScenarioFiles.Write(folder, Sensors, slots: slots);
+            WirelessSensorNetwork net = Network.Deploy(folder, NoSensors: Sensors.Length, combo1: 5, LocatorRadius: 60, checkBSS: true,
+                Simulation_Duration: 5 * (slots - 1) + 1, generate_scenario: false, read_scenario: true,
+                check_MCL: check_MCL, check_MP: check_MP, check_Unsec_kalman: check_Unsec_kalman);
+            net.RunSimulation();
+            return net;
+        }
+
+        static float[] Point(string line)
+        {
+            return line.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+        }
+
+        static bool HeardAll(WirelessSensor s, float[] p)
+        {
+            return s.apkts.Cast<AnchorPacket>().All(a => Math.Sqrt((a.x - p[0]) * (a.x - p[0]) + (a.y - p[1]) * (a.y - p[1])) <= 60);
+        }
+
+        static string[] TotalRow(string file, int slot)
+        {
+            return File.ReadAllLines(file).Last(l => l.StartsWith(slot + ",")).Split(',');
+        }
+
+        [Fact]
+        public void MclWritesEstimatesAndErrorsFromTheSlotPackets()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Run(folder, 2, check_MCL: true);
+
+            int sum = 0, localized = 0;
+            foreach (WirelessSensor s in net.aSensors)
+            {
+                string results = Path.Combine(folder, "results_sensor" + s.ID + ".xls");
+                if (!File.Exists(results)) continue;
+                string[] lines = File.ReadAllLines(Path.Combine(folder, "sensor" + s.ID + ".xls"));
+                int blank = Array.IndexOf(lines, "");
+                Assert.True(blank > 0);
+                Assert.All(lines.Take(blank), l => Assert.True(HeardAll(s, Point(l)), l));
+                float[] estimate = Point(lines[blank + 1]);
+                Assert.Equal(s.estx + "," + s.esty, (int)estimate[0] + "," + (int)estimate[1]);
+                int error = (int)Math.Sqrt((estimate[0] - s.x) * (estimate[0] - s.x) + (estimate[1] - s.y) * (estimate[1] - s.y));
+                Assert.Equal("1," + s.x + "," + s.y + "," + error, File.ReadAllLines(results).Last(l => l.Length > 0));
+                sum += error;
+                localized++;
+            }
+            Assert.True(localized >= 3);
+            Assert.Equal(((sum / localized) / 50f).ToString(), TotalRow(Path.Combine(folder, "MCL_total_results.xls"), 1)[1]);
+            Assert.Equal(2, File.ReadAllLines(Path.Combine(folder, "anchor_80.xls")).Count(l => l.EndsWith(",470,470")));
+        }
+
+        [Fact]
+        public void MclMpEstimatesAreTheMeanOfTheGridSamplesTheSlotPacketsAllow()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Run(folder, 3, check_MP: true);
+
+            int sum = 0, localized = 0;
+            foreach (WirelessSensor s in net.aSensors)
+            {
+                string estimated = Path.Combine(folder, "slot0_sensor" + s.ID + "_estimated.xls");
+                if (!File.Exists(estimated)) continue;
+                string[] lines = File.ReadAllLines(Path.Combine(folder, "slot0_sensor" + s.ID + ".xls"));
+                var samples = lines.TakeWhile(l => l.Length > 0).Select(Point).ToList();
+                Assert.NotEmpty(samples);
+                Assert.All(samples, p => Assert.True(HeardAll(s, p)));
+                // Estimates closer than 25 to the true position on an axis are moved out to 25.
+                Func<float, int, float> push = (v, t) => v > t && v - t < 25 ? t + 25 : v < t && t - v < 25 ? t - 25 : v;
+                float x = push(samples.Sum(p => p[0]) / samples.Count, s.x), y = push(samples.Sum(p => p[1]) / samples.Count, s.y);
+                float[] estimate = Point(File.ReadAllLines(estimated)[0]);
+                Assert.Equal(x, estimate[0], 3);
+                Assert.Equal(y, estimate[1], 3);
+                sum += (int)Math.Sqrt((x - s.x) * (x - s.x) + (y - s.y) * (y - s.y));
+                localized++;
+                Assert.True(File.Exists(Path.Combine(folder, "slot2_sensor" + s.ID + "_estimated.xls")));
+            }
+            Assert.True(localized >= 3);
+            Assert.Equal(((sum / localized) / 50f).ToString(), TotalRow(Path.Combine(folder, "MCL_MP_total_results.xls"), 0)[1]);
+            Assert.Equal(3, File.ReadAllLines(Path.Combine(folder, "MCL_MP_total_results.xls")).Length - 2);
+        }
+
+        [Fact]
+        public void MclKalmanFiltersTheMeanOfTheSlotPacketsIntoEstimates()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Run(folder, 2, check_Unsec_kalman: true);
+
+            for (int slot = 0; slot < 2; slot++)
+            {
+                string[] rows = File.ReadAllLines(Path.Combine(folder, "Kalman_Filter_slot" + slot + ".xls"));
+                int sum = 0, cost = 0;
+                foreach (WirelessSensor s in net.aSensors)
+                {
+                    var anchors = s.apkts.Cast<AnchorPacket>().ToList();
+                    Assert.NotEmpty(anchors);
+                    string[] row = rows.Single(r => r.StartsWith(s.ID + ",")).Split(',');
+                    float x = float.Parse(row[1], CultureInfo.InvariantCulture), y = float.Parse(row[2], CultureInfo.InvariantCulture);
+                    Assert.InRange(x, anchors.Average(a => a.x) - 6, anchors.Average(a => a.x) + 6);
+                    Assert.InRange(y, anchors.Average(a => a.y) - 6, anchors.Average(a => a.y) + 6);
+                    int error = (int)Math.Sqrt((x - s.x) * (x - s.x) + (y - s.y) * (y - s.y));
+                    Assert.Equal(new[] { s.x.ToString(), s.y.ToString(), error.ToString(), anchors.Count.ToString() }, row.Skip(3));
+                    if (slot == 1) Assert.Equal(s.estx + "," + s.esty, (int)x + "," + (int)y);
+                    sum += error;
+                    cost += anchors.Count;
+                }
+                Assert.Equal(new[] { slot.ToString(), ((sum / Sensors.Length) / 50f).ToString(), cost.ToString() },
+                    TotalRow(Path.Combine(folder, "Kalman_Filter_total_results.xls"), slot));
+            }
+        }
+    }
+}
