@@ -105,6 +105,8 @@ namespace WSNSimulator.Tests
                 string.Join(" ", net.aLocators.Cast<Locator>().Select(l => l.x + "," + l.y)) + " | " +
                 string.Join(" ", net.aAdversaries.Cast<Adversary>().Select(a => a.x + "," + a.y));
             Assert.Equal(layout(generated), layout(replayed));
+            // One temperature per slot, drawn around avg_temp 25 with deviation 2.
+            Assert.All(File.ReadAllLines(Path.Combine(folder, "Temp_sen_4_.txt")).Select(double.Parse), t => Assert.InRange(t, 19, 31));
             Assert.Equal(2, File.ReadAllLines(Path.Combine(folder, "Temp_sen_4_.txt")).Length);
         }
 
