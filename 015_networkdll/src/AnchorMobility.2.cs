@@ -129,6 +129,10 @@ namespace networkdll
                 if (bPainting == false)
                     bPaint = true;
 
+                // One step lasts thread_sleep milliseconds, so the window can show each move.
+                if (bSleep)
+                    System.Threading.Thread.Sleep(thread_sleep);
+
                 return process;
             }
         }

@@ -842,7 +842,7 @@ namespace networkdll
                         }else if(check_IMCL)
                         {
                             IMCL.IMCL I_M_C_L = new IMCL.IMCL(arrayList1, arrayList2, counter, slot_duration, IMCL_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, 
-                                sensormodel, initialenergy, combo2,Check_DOI,DegreeOfIrregularity,locators.aLocators.Count);
+                                sensormodel, initialenergy, combo2,Check_DOI,DegreeOfIrregularity,arrayList2.Count);
                         }
                         else if(check_MP)
                         {
