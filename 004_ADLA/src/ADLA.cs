@@ -189,11 +189,11 @@ namespace ADLA
 			long ticks = DateTime.Now.Ticks;
 			foreach ( AnchorMobility.WirelessSensor s in asensor)
 			{
-				// Up to nine packets fit per sensor; a tenth would overflow these arrays.
-				int[] xs = new int[9];
-				int[] ys = new int[9];
-				int[] ss = new int[9];
-				int[] ang = new int[9];
+				// Nine slots per sensor, or one per packet when more arrived.
+				int[] xs = new int[Math.Max(9, s.apkts.Count)];
+				int[] ys = new int[Math.Max(9, s.apkts.Count)];
+				int[] ss = new int[Math.Max(9, s.apkts.Count)];
+				int[] ang = new int[Math.Max(9, s.apkts.Count)];
 				int j = 0;
 				foreach ( AnchorMobility.AnchorPacket p in s.apkts)
 				{

@@ -136,11 +136,11 @@ namespace centroid
             //localize each sensor with only the packets received
             foreach (AnchorMobility.WirelessSensor s in asensor)
             {
-                // Nine slots per sensor. A sensor with more than nine packets in range makes the
-                // next store throw IndexOutOfRangeException.
-                int[] id = new int[9];
-                int[] x = new int[9];
-                int[] y = new int[9];
+                // Nine slots per sensor, or one per packet when more arrived; a sensor with more
+                // than eight packets gets no estimate.
+                int[] id = new int[Math.Max(9, s.apkts.Count)];
+                int[] x = new int[Math.Max(9, s.apkts.Count)];
+                int[] y = new int[Math.Max(9, s.apkts.Count)];
 
                 int count = 0;
 

@@ -365,16 +365,15 @@ namespace DIL
 
             foreach (AnchorMobility.WirelessSensor s in asensor)
             {
-                // Fixed capacity of 100 packets per sensor. A sensor with more than 100 packets
-                // makes the stores below throw IndexOutOfRangeException. Only indices 0 and 1 are
-                // ever read.
-                int[] bidarray = new int[100];
-                int[] bxarray = new int[100];
-                int[] byarray = new int[100];
-                int[] lidarray = new int[100];
-                int[] lxarray = new int[100];
-                int[] lyarray = new int[100];
-                int[] angles = new int[100];
+                // Capacity of 100 packets per sensor, or one per packet when more arrived. Only
+                // indices 0 and 1 are ever read.
+                int[] bidarray = new int[Math.Max(100, s.bpkts.Count)];
+                int[] bxarray = new int[Math.Max(100, s.bpkts.Count)];
+                int[] byarray = new int[Math.Max(100, s.bpkts.Count)];
+                int[] lidarray = new int[Math.Max(100, s.bpkts.Count)];
+                int[] lxarray = new int[Math.Max(100, s.bpkts.Count)];
+                int[] lyarray = new int[Math.Max(100, s.bpkts.Count)];
+                int[] angles = new int[Math.Max(100, s.bpkts.Count)];
                 // x counts this sensor's packets seen so far, and is checked against 2 below.
                 int x = 0;
 

@@ -362,12 +362,12 @@ namespace HADLA
             foreach (WirelessSensor s in asensor)
             {
                 int[] id, x, y, sa;
-                // Nine slots per sensor, one per received packet. Only slot 0 is used for the
-                // estimate.
-                id = new int[9];
-                x = new int[9];
-                y = new int[9];
-                sa = new int[9];
+                // Nine slots per sensor, or one per packet when more arrived. Only slot 0 is used
+                // for the estimate.
+                id = new int[Math.Max(9, s.apkts.Count)];
+                x = new int[Math.Max(9, s.apkts.Count)];
+                y = new int[Math.Max(9, s.apkts.Count)];
+                sa = new int[Math.Max(9, s.apkts.Count)];
                 int i = 0;
 
                 // Iterate through the sensor node's locator packet arraylist

@@ -264,12 +264,12 @@ namespace SeRLoc
 			int i1 = 0;
 			foreach(networkdll.AnchorMobility.WirelessSensor ws in asensor)
 			{
-				// Nine slots hold the beacons in arrival order. A sensor that heard more than nine
-				// locators would run past the end and throw.
-				int[] pktID = new int[9];
-				int[] pktx = new int[9];
-				int[] pkty= new int[9];
-				int[] pktsangle = new int[9];
+				// Nine slots, or one per beacon when more arrived, hold the beacons in arrival
+				// order.
+				int[] pktID = new int[Math.Max(9, ws.apkts.Count)];
+				int[] pktx = new int[Math.Max(9, ws.apkts.Count)];
+				int[] pkty= new int[Math.Max(9, ws.apkts.Count)];
+				int[] pktsangle = new int[Math.Max(9, ws.apkts.Count)];
 				int ap = 0;
 
 				// The estimation blocks sit inside the beacon loop, but each fires only when ap

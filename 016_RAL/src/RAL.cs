@@ -251,12 +251,11 @@ namespace RAL
 			start = System.DateTime.Now.Ticks;   
 		    foreach (AnchorMobility.WirelessSensor s in asensor)
 			{
-				// Room for nine packets; a sensor with more connections would overflow these
-				// arrays.
-				int[] id=new int[9];
-				int[] x = new int[9];
-				int[] y = new int[9];
-				int[] angle =new int [9];
+				// Room for nine packets, or one per packet when more arrived.
+				int[] id=new int[Math.Max(9, s.apkts.Count)];
+				int[] x = new int[Math.Max(9, s.apkts.Count)];
+				int[] y = new int[Math.Max(9, s.apkts.Count)];
+				int[] angle =new int [Math.Max(9, s.apkts.Count)];
 				int j=0;
 				foreach (AnchorMobility.AnchorPacket p in s.apkts)
 				{
