@@ -60,6 +60,29 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void RunMovesMobileSensorsOnTheSimulationThreadAndTheTickedLocalizerWritesItsFiles()
+        {
+            string folder = Network.NewFolder();
+            using (MainForm form = Window(folder))
+            {
+                form.radio2.Checked = true;
+                form.stepx.Text = "5";
+                form.stepy.Text = "2";
+                form.checkBSS.Checked = true;
+                form.check_MCL.Checked = true;
+                form.Simulation_Duration.Text = "4";
+                form.slot_duration.Text = "2";
+                form.Deploy.PerformClick();
+                form.Run.PerformClick();
+                Assert.True(form.network.tSimulation.Join(60000));
+
+                Assert.Equal(20, form.network.sensors.aSensors.Count);
+                Assert.Contains(form.network.sensors.aSensors.Cast<networkdll.AnchorMobility.WirelessSensor>(), s => s.distance > 0);
+                Assert.True(File.Exists(Path.Combine(form.MCL_location.Text, "MCL_total_results.xls")));
+            }
+        }
+
+        [Fact]
         public void MclMpWithCollisionsLocalizesDuringARunWithMobileAnchors()
         {
             string folder = Network.NewFolder();
