@@ -32,6 +32,23 @@ namespace WSNSimulator.Tests
             return bitmap;
         }
 
+        /// <summary>
+        /// Deploys with mobile anchors, runs two one-step slots, then paints as the window does
+        /// while the run is going, at its first second.
+        /// </summary>
+        private static Bitmap PaintDuringARunWithMobileAnchors(MainForm form)
+        {
+            form.mobileanchors.Checked = true;
+            form.Simulation_Duration.Text = "2";
+            form.slot_duration.Text = "1";
+            form.collision_percent.Text = "0";
+            form.Deploy.PerformClick();
+            form.network.RunSimulation();
+            form.network.bRunningSimulation = true;
+            form.network.timeStart = DateTime.Now;
+            return Paint(form);
+        }
+
         private static bool Drawn(Bitmap bitmap, Color color)
         {
             for (int x = 0; x < bitmap.Width; x += 2)
@@ -88,17 +105,8 @@ namespace WSNSimulator.Tests
             string folder = Network.NewFolder();
             using (MainForm form = Window(folder))
             {
-                form.mobileanchors.Checked = true;
-                form.Simulation_Duration.Text = "2";
-                form.slot_duration.Text = "1";
-                form.collision_percent.Text = "0";
                 form.Localization.SelectedIndex = 7;
-                form.Deploy.PerformClick();
-                form.network.RunSimulation();
-                form.network.bRunningSimulation = true;
-                form.network.timeStart = DateTime.Now;
-
-                Bitmap bitmap = Paint(form);
+                Bitmap bitmap = PaintDuringARunWithMobileAnchors(form);
                 string[] estimates = Directory.GetFiles(form.MP_location.Text, "slot0_sensor*_estimated.xls");
                 Assert.NotEmpty(estimates);
                 Assert.True(Drawn(bitmap, Color.Red));
@@ -114,18 +122,9 @@ namespace WSNSimulator.Tests
             string folder = Network.NewFolder();
             using (MainForm form = Window(folder))
             {
-                form.mobileanchors.Checked = true;
                 form.checkBSS.Checked = true;
-                form.Simulation_Duration.Text = "2";
-                form.slot_duration.Text = "1";
-                form.collision_percent.Text = "0";
                 form.Localization.SelectedIndex = 8;
-                form.Deploy.PerformClick();
-                form.network.RunSimulation();
-                form.network.bRunningSimulation = true;
-                form.network.timeStart = DateTime.Now;
-
-                Bitmap bitmap = Paint(form);
+                Bitmap bitmap = PaintDuringARunWithMobileAnchors(form);
                 Assert.NotEqual("Encrypted:", form.encrypt_label.Text);
                 Assert.NotEqual("Decrypted:", form.decrypt_label.Text);
                 string[] rows = File.ReadAllLines(Path.Combine(form.MCL_kalman_secure_location.Text, "Kalman_of_slot0.xls"));
