@@ -79,7 +79,7 @@ namespace Simulator
         {
             if (network.bPaint || !network.bRunningSimulation)
                 drawingPanel.Invalidate();
-            if (!network.bRunningSimulation && !network.tSimulation.IsAlive)
+            if (!network.bRunningSimulation)
                 timer1.Stop();
         }
 
