@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using static networkdll.AnchorMobility;
 
+// Windows Forms and GDI+ under Mono are driven from one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WSNSimulator.Tests
 {
     /// <summary>

@@ -127,9 +127,14 @@ namespace WSNSimulator.Tests
                 Bitmap bitmap = PaintDuringARunWithMobileAnchors(form);
                 Assert.NotEqual("Encrypted:", form.encrypt_label.Text);
                 Assert.NotEqual("Decrypted:", form.decrypt_label.Text);
-                string[] rows = File.ReadAllLines(Path.Combine(form.MCL_kalman_secure_location.Text, "Kalman_of_slot0.xls"));
-                foreach (networkdll.AnchorMobility.WirelessSensor s in form.network.aSensors)
-                    Assert.Contains(rows, r => r.StartsWith(s.ID + ",") && r.Contains("," + s.x + "," + s.y + ","));
+                string[][] rows = File.ReadAllLines(Path.Combine(form.MCL_kalman_secure_location.Text, "Kalman_of_slot0.xls"))
+                    .Skip(1).TakeWhile(r => r != "").Select(r => r.Split(',')).ToArray();
+                Assert.NotEmpty(rows);
+                foreach (string[] row in rows)
+                {
+                    networkdll.AnchorMobility.WirelessSensor s = (networkdll.AnchorMobility.WirelessSensor)form.network.aSensors[int.Parse(row[0])];
+                    Assert.Equal(s.x + "," + s.y, row[3] + "," + row[4]);
+                }
                 Assert.True(Drawn(bitmap, Color.Blue));
             }
         }
