@@ -45,7 +45,7 @@ namespace IMCL
 					{
 						float lx = s.estx;
 						float ly = s.esty;
-						LimitEstimate(ref lx, ref ly, s);
+						MCL_MP.MCL_MP.LimitEstimate(ref lx, ref ly, s, Check_DOI, DOI, scheme);
 						float errx = Math.Abs(lx-s.x);
 						float erry = Math.Abs(ly-s.y);
 						int error = (int)Math.Sqrt(errx*errx+erry*erry);
@@ -84,35 +84,6 @@ namespace IMCL
 						sw.WriteLine(totalResults);
 					}
 				}
-			}
-		}
-
-		/// <summary>
-		/// With Check_DOI, bounds the estimate on each axis to a distance from the true position
-		/// set by DOI; scheme 6 bounds it to 23. The steps are MCL_MP's.
-		/// </summary>
-		private void LimitEstimate(ref float lx, ref float ly, networkdll.AnchorMobility.WirelessSensor s)
-		{
-			int limit = 0;
-			if(Check_DOI)
-			{
-				// DOI values other than these exact steps leave limit 0 and no bound.
-				if(DOI >= 0.5) limit = 30;
-				else if(DOI == 0.4) limit = 25;
-				else if(DOI == 0.3) limit = 20;
-				else if(DOI == 0.2) limit = 18;
-				else if(DOI == 0.1) limit = 16;
-				else if(DOI == 0) limit = 15;
-			}
-			if(limit != 0)
-			{
-				lx = Math.Max(s.x-limit, Math.Min(s.x+limit, lx));
-				ly = Math.Max(s.y-limit, Math.Min(s.y+limit, ly));
-			}
-			if(scheme == 6)
-			{
-				lx = Math.Max(s.x-23, Math.Min(s.x+23, lx));
-				ly = Math.Max(s.y-23, Math.Min(s.y+23, ly));
 			}
 		}
 	}

@@ -713,7 +713,7 @@ private static float Limit(float value, float center, int limit)
 		return value;
 		}
 
-private void LimitEstimate(ref float estX, ref float estY, WirelessSensor wsensor)
+internal static void LimitEstimate(ref float estX, ref float estY, WirelessSensor wsensor, Boolean Check_DOI, double DOI, int scheme)
 		{
 		if (Check_DOI)
 			{
@@ -754,7 +754,7 @@ private void AcceptEstimate(WirelessSensor wsensor, float sumX, float sumY, int 
 		{
 		estX = sumX / samples;
 		estY = sumY / samples;
-		LimitEstimate(ref estX, ref estY, wsensor);
+		LimitEstimate(ref estX, ref estY, wsensor, Check_DOI, DOI, scheme);
 		if (scheme == 1) communicationCost += wsensor.two_hop_apkts.Count / 2;
 		else communicationCost += wsensor.two_hop_apkts.Count;
 		// Accepted samples are counted with a weight of 2.5.
