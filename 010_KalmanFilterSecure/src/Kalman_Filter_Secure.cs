@@ -585,9 +585,8 @@ namespace Kalman_Filter_Secure
                 // One nonce per sensor, shared by every packet it builds in this pass. The range
                 // is 1 to 999, which keeps 0 free as the value the nonce check rejects.
                 nonce = random.Next(1, 1000);
-                // The array holds ten ids, so a sensor with more than ten direct locator
-                // connections throws IndexOutOfRangeException here.
-                int[] ArrLH = new int[10];
+                // The array holds ten ids, or one per direct locator connection when more arrived.
+                int[] ArrLH = new int[Math.Max(10, s.Connections.Count)];
                 int x = 0;
                 foreach (WirelessSensorConnection ls in s.Connections)
                 {

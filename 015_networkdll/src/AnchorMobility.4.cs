@@ -41,9 +41,8 @@ namespace networkdll
                     double txtime = del.txtime(Pkt_size, Data_Rate);
                     double rcvtime = del.rcvtime(Pkt_size, Data_Rate);
 
-                    // Holds at most 10 locator IDs. A sensor with more than 10 FEL events throws
-                    // IndexOutOfRangeException here.
-                    int[] C1_ID = new int[10];
+                    // Ten locator IDs, or one per FEL event when more arrived.
+                    int[] C1_ID = new int[Math.Max(10, sensor.FELs.Count)];
                     int j = 0;
 
                     // The ID list is filled before the next loop so that every pkt_nonce_LHs entry

@@ -37,6 +37,18 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void SecureMclKalmanRunsEverySlotWhenASensorHearsMoreThanTenAnchors()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Network.Deploy(folder, combo1: 6, checkBSS: true, check_Sec_kalman: true, Simulation_Duration: 2, slot_duration: 1);
+            net.RunSimulation();
+
+            Assert.Contains(net.aSensors.Cast<WirelessSensor>(), s => s.FELs.Count > 10);
+            string[] rows = File.ReadAllLines(Path.Combine(folder, "Secure_MCL_Kalman_total_results.xls")).Skip(2).Where(r => r != "").ToArray();
+            Assert.Equal(new[] { "0", "1" }, rows.Select(r => r.Split(',')[0]));
+        }
+
+        [Fact]
         public void WormholeSybilDefenceDropsTheSybilBeacons()
         {
             WirelessSensorNetwork net = Network.Deploy(checkBSS: true, check_Sec_kalman: true, Simulation_Duration: 1, checkAdversary: true,

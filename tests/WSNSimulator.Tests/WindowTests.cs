@@ -124,6 +124,7 @@ namespace WSNSimulator.Tests
             {
                 form.checkBSS.Checked = true;
                 form.Localization.SelectedIndex = 8;
+                form.noRLocators.Text = "30";
                 Bitmap bitmap = PaintDuringARunWithMobileAnchors(form);
                 Assert.NotEqual("Encrypted:", form.encrypt_label.Text);
                 Assert.NotEqual("Decrypted:", form.decrypt_label.Text);
