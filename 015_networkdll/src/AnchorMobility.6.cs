@@ -44,9 +44,10 @@ namespace networkdll
                 // file named just "_sensors.txt".
                 string scenario_name = "";
 
-                // Next(3) returns 0, 1 or 2. This draw happens even in read mode, so the Random
-                // sequence advances the same way whichever branch runs.
-                int SignX = random.Next(3);
+                // Next(4) returns 0 to 3, one of the four diagonal directions. This draw happens
+                // even in read mode, so the Random sequence advances the same way whichever branch
+                // runs.
+                int SignX = random.Next(4);
                 int speedx_direction = 0;
                 int speedy_direction = 0;
                 if (scenario == 0)
@@ -362,7 +363,7 @@ namespace networkdll
                 // The full-area position drawn here is kept only when RPGM_combo is not 0 to 3.
                 // Otherwise the cluster draw below replaces it, after these two draws have already
                 // consumed random numbers.
-                int SignX = random.Next(3);
+                int SignX = random.Next(4);
                 int sensorX = random.Next(30, 500);
                 int sensorY = random.Next(30, 500);
 
@@ -434,8 +435,7 @@ namespace networkdll
                         sensorY = random.Next(290, 510);
                     }
                 }
-                // This uses the same diagonal sign pattern as deploy. Since SignX comes from
-                // Next(3), only the first three patterns occur.
+                // This uses the same diagonal sign pattern as deploy.
                 int speedx_direction = 0;
                 int speedy_direction = 0;
                 if (SignX == 0)

@@ -87,6 +87,17 @@ namespace WSNSimulator.Tests
             Assert.All(traces, t => Assert.Equal(t.Substring(0, t.Length / 2), t.Substring(t.Length / 2)));
         }
 
+        [Theory]
+        [InlineData(0)] [InlineData(6)]
+        public void MobileSensorsSetOutInAllFourDiagonalDirections(int model)
+        {
+            WirelessSensorNetwork net = Network.Deploy(radio1: false, radio2: true, combo2: model, noMobSensors: 60, RPGM_combo: 0, Simulation_Duration: 1);
+
+            net.RunSimulation();
+
+            Assert.Equal(4, net.sensors.aSensors.Cast<WirelessSensor>().Select(s => Math.Sign(s.dx) + "," + Math.Sign(s.dy)).Distinct().Count());
+        }
+
         [Fact]
         public void ReplayReadsBackTheStaticLayoutAdversariesAndTemperatures()
         {
