@@ -409,8 +409,8 @@ namespace networkdll
                                 //This is the buffer string where all the change in directions and speeds
                                 //need to be saved
                                 buffer2 = l.dx + " "+l.dy;
-                                //The node/anchor speed and direction file is created
-                                using (FileStream fs = new FileStream(location + "\\inc_anch_" + l.id + "_.txt", FileMode.Append))
+                                //The node/anchor speed and direction file is created afresh on the first step
+                                using (FileStream fs = new FileStream(location + "\\inc_anch_" + l.id + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                                 using (StreamWriter ts = new StreamWriter(fs, Encoding.UTF8))
                                 
                                 ts.WriteLine(buffer2);
@@ -624,9 +624,10 @@ namespace networkdll
                             }
                             
                             // Unlike RPGM, the freeway record is "x dy": the lane x and the
-                            // vertical speed, which replay restores together.
+                            // vertical speed, which replay restores together. The first step
+                            // starts the file afresh.
                             buffer2 = l.x + " " + l.dy;
-                            using (FileStream fs = new FileStream(location + "\\inc_anch_" + l.id + "_.txt", FileMode.Append))
+                            using (FileStream fs = new FileStream(location + "\\inc_anch_" + l.id + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                             using (StreamWriter ts = new StreamWriter(fs, Encoding.UTF8))
                             
                             ts.WriteLine(buffer2);

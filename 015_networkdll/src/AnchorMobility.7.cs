@@ -64,11 +64,10 @@ namespace networkdll
                                 else if (ws.x > (1000/2+20)) { ws.dx = -random.Next(minspeed, maxspeed); }
                             if (ws.y < 20) { ws.dy = random.Next(minspeed, maxspeed); }
                                 else if (ws.y > (1000/2+20)) { ws.dy = -random.Next(minspeed, maxspeed); }
-                                // One line per node per step is appended, but only when a leader
-                                // is on a border, so the file holds bounce events, not one row per
-                                // step.
+                                // One line per leader per step is appended; the first step starts
+                                // the file afresh, so generating again replaces the old rows.
                                 str_direc = ws.dx + " " + ws.dy;
-                                using (fs_rand_dir = new FileStream(location + "\\inc_sen_" + ws.ID + "_.txt", FileMode.Append))
+                                using (fs_rand_dir = new FileStream(location + "\\inc_sen_" + ws.ID + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                                 using (sw_rand_dir = new StreamWriter(fs_rand_dir, Encoding.UTF8))
                                 {
                                     sw_rand_dir.WriteLine(str_direc);
@@ -100,10 +99,8 @@ namespace networkdll
                                     }
                                 } // end using
 
-                                // Replay picks row counter-1, which assumes the file has a row for
-                                // every step. Since generation writes rows only on bounces, this
-                                // row and the step do not always line up, and missing rows read as
-                                // 0.
+                                // Replay picks row counter-1: generation writes a row for every
+                                // step from counter 1, and missing rows read as 0.
                                 X_dir = arr_dir[counter - 1, 0];
                                 Y_dir = arr_dir[counter - 1, 1];
 
@@ -252,8 +249,9 @@ namespace networkdll
                             }
                             // The record stores the lane x position, not dx, and replay assigns it
                             // back to x. Only dy is stored, so dx stays whatever it was before.
+                            // The first step starts the file afresh.
                             str_direc = ws.x + " " + ws.dy;
-                            using (fs_rand_dir = new FileStream(location + "\\inc_sen_" + ws.ID + "_.txt", FileMode.Append))
+                            using (fs_rand_dir = new FileStream(location + "\\inc_sen_" + ws.ID + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                             using (sw_rand_dir = new StreamWriter(fs_rand_dir, Encoding.UTF8))
                             {
                                 sw_rand_dir.WriteLine(str_direc);
