@@ -357,6 +357,8 @@ namespace networkdll
             {
                 //This is the buffer that collects the anchors' updated locations and speeds, which is written to the scenario file
                 string buffer1 = "";
+                // The leader's step of this call, which its followers take too.
+                double step_dx = 0, step_dy = 0;
                 // Leader IDs are computed from aLocators.Count, not from the Noanchors used at
                 // deploy time. Grouping therefore matches deploy only if the list holds exactly
                 // those anchors with IDs 0 to Count - 1.
@@ -373,6 +375,8 @@ namespace networkdll
                         if (l.ResidualEnergy > 0)
                         {
                             //This line add the dx and dy of the anchor to its current location, which results in an updated location
+                            step_dx = l.dx;
+                            step_dy = l.dy;
                             l.x += (int)(l.dx);
                             // The move is applied before the boundary check below. An anchor can
                             // therefore step past 20 or 520 and is only turned back on the next
@@ -510,13 +514,12 @@ namespace networkdll
 
                                  if (l.ResidualEnergy > 0)
                                  {
-                                     // Followers step by the leader's dx and dy, so a group moves
-                                     // rigidly. Their own dx and dy are left as set at deploy.
-                                     lm.x += (int)(l.dx);
-                                     lm.y += (int)(l.dy);
-                                     // Distance and speed here use the follower's own dx and dy,
-                                     // not the step it just took.
-                                     lm.distance += (int)(Math.Sqrt(lm.dx * lm.dx + lm.dy * lm.dy));
+                                     // Followers take the leader's step of this call, so a group
+                                     // moves rigidly. Their own dx and dy are left as set at deploy.
+                                     lm.x += (int)(step_dx);
+                                     lm.y += (int)(step_dy);
+                                     // Distance, speed and direction here use that step.
+                                     lm.distance += (int)(Math.Sqrt(step_dx * step_dx + step_dy * step_dy));
                                      lm.speed = lm.distance / counter;
                                      // The energy check above is on the leader, so a follower
                                      // moves whenever its leader has energy.
@@ -526,37 +529,37 @@ namespace networkdll
                                          lm.x + " " + lm.y + " " + lm.speed + (char)34 + "\n";
 
                                      //Updating the directions
-                                     if (lm.dx == 0)
+                                     if (step_dx == 0)
                                      {
                                          // Angles are measured counterclockwise with y growing
                                          // downward: dy > 0 gives 270 and dy < 0 gives 90. When
                                          // both dx and dy are 0, the previous direction is kept.
-                                         if (lm.dy > 0) lm.direction = 270;
-                                         else if (lm.dy < 0) lm.direction = 90;
+                                         if (step_dy > 0) lm.direction = 270;
+                                         else if (step_dy < 0) lm.direction = 90;
                                      }
-                                     else if (lm.dx > 0 && lm.dy > 0)
+                                     else if (step_dx > 0 && step_dy > 0)
                                      {
                                          // For dx = 3, dy = 3, Atan(1) is 45 degrees, so the
                                          // direction is 315.
-                                         lm.direction = 360 - (Math.Atan((double)lm.dy / lm.dx) * 180 / Math.PI);
+                                         lm.direction = 360 - (Math.Atan((double)step_dy / step_dx) * 180 / Math.PI);
                                      }
-                                     else if (lm.dx < 0 && lm.dy < 0)
+                                     else if (step_dx < 0 && step_dy < 0)
                                      {
                                          // For dx = -3, dy = -3, Atan(1) is 45 degrees, so the
                                          // direction is 135.
-                                         lm.direction = 180 - (Math.Atan((double)lm.dy / lm.dx) * 180 / Math.PI);
+                                         lm.direction = 180 - (Math.Atan((double)step_dy / step_dx) * 180 / Math.PI);
                                      }
-                                     else if (lm.dx < 0 && lm.dy > 0)
+                                     else if (step_dx < 0 && step_dy > 0)
                                      {
                                          // For dx = -3, dy = 3, the result is 180 + 45 = 225.
-                                         lm.direction = 180 + (Math.Atan((double)lm.dy / -(lm.dx)) * 180 / Math.PI);
+                                         lm.direction = 180 + (Math.Atan((double)step_dy / -(step_dx)) * 180 / Math.PI);
                                      }
-                                     else if (lm.dx > 0 && lm.dy < 0)
+                                     else if (step_dx > 0 && step_dy < 0)
                                      {
                                          // For dx = 3, dy = -3, Atan(-1) is -45 degrees, so the
                                          // direction is 45. A nonzero dx with dy = 0 matches no
                                          // branch in this method and keeps the old direction.
-                                         lm.direction = -(Math.Atan((double)lm.dy / lm.dx) * 180 / Math.PI);
+                                         lm.direction = -(Math.Atan((double)step_dy / step_dx) * 180 / Math.PI);
                                      }
 
                                  }

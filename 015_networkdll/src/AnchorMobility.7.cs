@@ -23,6 +23,8 @@ namespace networkdll
                 StreamWriter sw_rand_dir;
                 int X_dir = 0;
                 int Y_dir = 0;
+                // The leader's step of this call, which its followers take too.
+                double step_dx = 0, step_dy = 0;
                 int[,] arr_dir;
                 StreamReader sr_result_r;
 
@@ -40,6 +42,8 @@ namespace networkdll
                        {
                             // Position is advanced with the previous step's heading before any new
                             // heading is chosen, so a bounce takes effect on the next call.
+                            step_dx = ws.dx;
+                            step_dy = ws.dy;
                             ws.x += (int)ws.dx;
                             ws.y += (int)ws.dy;
                            
@@ -154,27 +158,31 @@ namespace networkdll
                             // a powered leader move even with no energy of their own.
                             if (ws.ResidualEnergy > 0) //if the sensor has energy
                             {
-                                // Followers take the leader's displacement, but distance and
-                                // heading below use their own dx and dy.
-                                ws_peer.x += (int)ws.dx;
-                                ws_peer.y += (int)ws.dy;
+                                // Followers take the leader's step of this call, and distance and
+                                // heading below use that step too.
+                                ws_peer.x += (int)step_dx;
+                                ws_peer.y += (int)step_dy;
                               
-                                ws_peer.distance += (int)Math.Sqrt(ws_peer.dx * ws_peer.dx + ws_peer.dy * ws_peer.dy);
+                                ws_peer.distance += (int)Math.Sqrt(step_dx * step_dx + step_dy * step_dy);
                                 ws_peer.speed = ws_peer.distance / counter;
                             
                                 str_sen_info += "WSN at " + counter + " \"sensor_(" + ws_peer.ID + ") setdest " + ws_peer.x + " " + ws_peer.y + " " + ws_peer.speed + "\"\n" ;
                              
-                                // Unlike the leader branch, there is no dy==0 case here, so a
-                                // follower with dy 0 keeps its previous direction.
-                                if (ws_peer.dx == 0)
+                                // The same heading cases as the leader branch.
+                                if (step_dx == 0)
                                 {
-                                    if (ws_peer.dy > 0) ws_peer.direction = 270;
-                                    else if (ws_peer.dy < 0) ws_peer.direction = 90;
+                                    if (step_dy > 0) ws_peer.direction = 270;
+                                    else if (step_dy < 0) ws_peer.direction = 90;
                                 }
-                                else if (ws_peer.dx > 0 && ws_peer.dy > 0) { ws_peer.direction = 360 - (double)(Math.Atan(ws_peer.dy / ws_peer.dx) * 180 / Math.PI); }
-                                else if (ws_peer.dx < 0 && ws_peer.dy < 0) { ws_peer.direction = 180 - (double)(Math.Atan(ws_peer.dy / ws_peer.dx) * 180 / Math.PI); }
-                                else if (ws_peer.dx < 0 && ws_peer.dy > 0) { ws_peer.direction = 180 + (double)(Math.Atan(ws_peer.dy / -ws_peer.dx) * 180 / Math.PI); }
-                                else if (ws_peer.dx > 0 && ws_peer.dy < 0) { ws_peer.direction = -(double)(Math.Atan(ws_peer.dy / ws_peer.dx) * 180 / Math.PI); }
+                                else if (step_dy == 0)
+                                {
+                                    if (step_dx > 0) ws_peer.direction = 0;
+                                    else if (step_dx < 0) ws_peer.direction = 180;
+                                }
+                                else if (step_dx > 0 && step_dy > 0) { ws_peer.direction = 360 - (double)(Math.Atan(step_dy / step_dx) * 180 / Math.PI); }
+                                else if (step_dx < 0 && step_dy < 0) { ws_peer.direction = 180 - (double)(Math.Atan(step_dy / step_dx) * 180 / Math.PI); }
+                                else if (step_dx < 0 && step_dy > 0) { ws_peer.direction = 180 + (double)(Math.Atan(step_dy / -step_dx) * 180 / Math.PI); }
+                                else if (step_dx > 0 && step_dy < 0) { ws_peer.direction = -(double)(Math.Atan(step_dy / step_dx) * 180 / Math.PI); }
 
                             }
                         }

@@ -105,6 +105,29 @@ namespace WSNSimulator.Tests
             Assert.Equal(run(false), run(true));
         }
 
+        [Fact]
+        public void RpgmFollowersKeepTheirPlaceAndTheirLeadersSpeedWhenTheLeaderTurnsAtAnEdge()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Network.Deploy(folder, radio1: false, radio2: true, combo2: 6, noMobSensors: 4,
+                staticanchors: false, mobileanchors: true, combo4: 6, noRLocators: 4, RPGM_combo: 0,
+                stepx: 12, stepy: 4, Simulation_Duration: 100, slot_duration: 100);
+
+            net.RunSimulation();
+
+            // RPGM_combo 0: node 0 leads, the others follow; 99 steps of 4 to 11 units reach an edge.
+            var sensors = net.sensors.aSensors.Cast<WirelessSensor>().Select(s => new { s.x, s.y, s.speed, File = "topo_sen_" + s.ID + "_.txt" });
+            var anchors = net.locators.aLocators.Cast<Locator>().Select(l => new { l.x, l.y, l.speed, File = "topo_anch_" + l.id + "_.txt" });
+            foreach (var group in new[] { sensors.ToList(), anchors.ToList() })
+                foreach (var n in group)
+                {
+                    Func<string, int[]> start = name => File.ReadAllLines(Path.Combine(folder, name))[0].Split(' ').Select(int.Parse).ToArray();
+                    int[] s0 = start(group[0].File), s = start(n.File);
+                    Assert.Equal((s[0] - s0[0]) + "," + (s[1] - s0[1]), (n.x - group[0].x) + "," + (n.y - group[0].y));
+                    Assert.Equal(group[0].speed, n.speed);
+                }
+        }
+
         [Theory]
         [InlineData(0)] [InlineData(6)]
         public void MobileSensorsSetOutInAllFourDiagonalDirections(int model)
