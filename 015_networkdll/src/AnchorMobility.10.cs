@@ -512,7 +512,7 @@ namespace networkdll
                              {
                                  //Just as how the previous steps, the location and speed updating is achieved using the same
 
-                                 if (l.ResidualEnergy > 0)
+                                 if (l.ResidualEnergy > 0 && lm.ResidualEnergy > 0)
                                  {
                                      // Followers take the leader's step of this call, so a group
                                      // moves rigidly. Their own dx and dy are left as set at deploy.
@@ -521,8 +521,6 @@ namespace networkdll
                                      // Distance, speed and direction here use that step.
                                      lm.distance += (int)(Math.Sqrt(step_dx * step_dx + step_dy * step_dy));
                                      lm.speed = lm.distance / counter;
-                                     // The energy check above is on the leader, so a follower
-                                     // moves whenever its leader has energy.
                                      buffer1 = buffer1 +
 
                                          "WSN at " + counter + " " + (char)34 + "anchor_(" + lm.id + ") setdest " +

@@ -154,9 +154,8 @@ namespace networkdll
                               RPGM_combo == 3 && ws.ID == aSensors.Count * 3 / 4 && ws_peer.ID > aSensors.Count * 3 / 4)
 
                         {
-                            // The energy check is on the leader, not the follower, so followers of
-                            // a powered leader move even with no energy of their own.
-                            if (ws.ResidualEnergy > 0) //if the sensor has energy
+                            // Both the leader and the follower must have energy.
+                            if (ws.ResidualEnergy > 0 && ws_peer.ResidualEnergy > 0) //if the sensor has energy
                             {
                                 // Followers take the leader's step of this call, and distance and
                                 // heading below use that step too.
