@@ -61,9 +61,9 @@ namespace networkdll
                             // keeps line counter - 1 of the prob file aligned with step counter
                             // for replay.
                             st1 = ran1 + " " + ran2;
-                            // The file is opened in Append mode, so repeated runs in the same
-                            // folder keep adding lines after the old ones.
-                            using (StreamWriter sw = new StreamWriter(new FileStream((location + "\\prob_anch_" + loc.id + "_.txt"), System.IO.FileMode.Append), Encoding.UTF8))
+                            // The first step starts the file afresh, so a second run in the same
+                            // folder replaces the old lines.
+                            using (StreamWriter sw = new StreamWriter(new FileStream((location + "\\prob_anch_" + loc.id + "_.txt"), counter == 1 ? System.IO.FileMode.Create : System.IO.FileMode.Append), Encoding.UTF8))
                             {
                                 sw.WriteLine(st1);
                             }
@@ -408,7 +408,7 @@ namespace networkdll
                             // The resulting velocity is recorded, whether or not it changed. One
                             // line per step feeds the replay.
                             st0 = loc.dx + " " + loc.dy;
-                            using (StreamWriter sw = new StreamWriter(new FileStream((location + "\\inc_anch_" + loc.id + "_.txt"), System.IO.FileMode.Append), Encoding.UTF8))
+                            using (StreamWriter sw = new StreamWriter(new FileStream((location + "\\inc_anch_" + loc.id + "_.txt"), counter == 1 ? System.IO.FileMode.Create : System.IO.FileMode.Append), Encoding.UTF8))
                             {
                                 sw.WriteLine(st0);
                             }
@@ -900,9 +900,10 @@ namespace networkdll
                                         loc.dy = -loc.dy - random.Next(1, 2);
                                 }
                                 // A line is written on every move step. Pause steps write nothing,
-                                // so the line count matches the move steps, not counter.
+                                // so the line count matches the move steps, not counter. The first
+                                // move step (counter == pausetime) starts the file afresh.
                                 st0 = loc.dx + " " + loc.dy;
-                                using (StreamWriter sw = new StreamWriter(new FileStream((location + "\\inc_anch_" + loc.id + "_.txt"), System.IO.FileMode.Append), Encoding.UTF8))
+                                using (StreamWriter sw = new StreamWriter(new FileStream((location + "\\inc_anch_" + loc.id + "_.txt"), counter == pausetime ? System.IO.FileMode.Create : System.IO.FileMode.Append), Encoding.UTF8))
                                 {
                                     sw.WriteLine(st0);
                                 }

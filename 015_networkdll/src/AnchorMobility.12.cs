@@ -105,9 +105,9 @@ namespace networkdll
                             // below.
                             anchor_inc = l.dx + " " + l.dy;
 
-                            // Append mode adds to a file left by an earlier run. The replay reads
-                            // from the first line, so old lines come before new ones.
-                            using (var fs_recon = new FileStream(location + @"\inc_anch_" + l.id + "_.txt", FileMode.Append))
+                            // The first step starts the file afresh, so a file left by an earlier
+                            // run does not put its old lines before the new ones.
+                            using (var fs_recon = new FileStream(location + @"\inc_anch_" + l.id + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                             using (var sw = new StreamWriter(fs_recon, Encoding.UTF8))
                             {
 
@@ -284,7 +284,7 @@ namespace networkdll
                             // Written every step, so the file row for step n is always line n.
                             anchor_inc = l.dx + " " + l.dy;
 
-                            using (var fs_recon = new FileStream(location + @"\inc_anch_" + l.id + "_.txt", FileMode.Append))
+                            using (var fs_recon = new FileStream(location + @"\inc_anch_" + l.id + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                             using (var sw = new StreamWriter(fs_recon, Encoding.UTF8))
                             {
 
@@ -433,7 +433,7 @@ namespace networkdll
                             // Written every step so that line n matches step n for replay.
                             anchor_inc = l.dx + " " + l.dy;
 
-                            using (var fs_recon = new FileStream(location + @"\inc_anch_" + l.id + "_.txt", FileMode.Append))
+                            using (var fs_recon = new FileStream(location + @"\inc_anch_" + l.id + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                             using (var sw = new StreamWriter(fs_recon, Encoding.UTF8))
                             {
 

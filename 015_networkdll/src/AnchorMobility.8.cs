@@ -65,10 +65,9 @@ namespace networkdll
                             // The two draws are saved before they are used. A replay then reads
                             // them back as z1 and z2.
                             text_for_sen_prob_txt = r1 + " " + r2;
-                            // FileMode.Append keeps rows from earlier runs. A replay indexes from
-                            // the first line, so stale files have to be removed before generating
-                            // again.
-                            using (FileStream fs = new FileStream(location + "\\prob_sen_" + x.ID + "_.txt", FileMode.Append))
+                            // The first step starts the file afresh and later steps append, so a
+                            // replay indexing from the first line reads this generation's rows.
+                            using (FileStream fs = new FileStream(location + "\\prob_sen_" + x.ID + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                             using (StreamWriter w = new StreamWriter(fs, Encoding.UTF8))
                             {
                                 w.WriteLine(text_for_sen_prob_txt);
@@ -429,7 +428,7 @@ namespace networkdll
                             // The velocity is saved after the decision, signs included. A replay
                             // assigns these values directly and does not draw new speeds.
                             text_for_sen_inc_txt = x.dx + " " + x.dy;
-                            using (FileStream fs = new FileStream(location + "\\inc_sen_" + x.ID + "_.txt", FileMode.Append))
+                            using (FileStream fs = new FileStream(location + "\\inc_sen_" + x.ID + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                             using (StreamWriter w = new StreamWriter(fs, Encoding.UTF8))
                             {
                                 w.WriteLine(text_for_sen_inc_txt);
@@ -952,9 +951,10 @@ namespace networkdll
 
                                 }
                                 // The row is written on every move step, whether or not the
-                                // velocity changed, so that each move has its own row.
+                                // velocity changed, so that each move has its own row. The first
+                                // move step (counter == pausetime) starts the file afresh.
                                 text_for_sen_inc_txt = x.dx + " " + x.dy;
-                                using (FileStream fs = new FileStream(location + "\\inc_sen_" + x.ID + "_.txt", FileMode.Append))
+                                using (FileStream fs = new FileStream(location + "\\inc_sen_" + x.ID + "_.txt", counter == pausetime ? FileMode.Create : FileMode.Append))
                                 using (StreamWriter w = new StreamWriter(fs, Encoding.UTF8))
                                 {
                                     w.WriteLine(text_for_sen_inc_txt);
