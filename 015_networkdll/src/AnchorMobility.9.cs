@@ -94,10 +94,9 @@ namespace networkdll
                             // the order of the rounds.
                             temp = ws.dx + " " + ws.dy;
 
-                            // The file is opened in Append mode, so files left over from an
-                            // earlier generation run get extra lines at the end. Replay then reads
-                            // more rows than one run produced.
-                            using (System.IO.FileStream fs = new System.IO.FileStream(location + "\\inc_sen_" + ws.ID + "_.txt", System.IO.FileMode.Append))
+                            // The first round starts the file afresh, so a file left over from an
+                            // earlier generation run does not keep its lines.
+                            using (System.IO.FileStream fs = new System.IO.FileStream(location + "\\inc_sen_" + ws.ID + "_.txt", counter == 1 ? System.IO.FileMode.Create : System.IO.FileMode.Append))
                             {
                                 using (System.IO.StreamWriter w = new System.IO.StreamWriter(fs, System.Text.Encoding.UTF8))
                                 {
@@ -258,7 +257,7 @@ namespace networkdll
 
                             temp = ws.dx + " " + ws.dy;
 
-                            using (System.IO.FileStream fs = new System.IO.FileStream(location + "\\inc_sen_" + ws.ID + "_.txt", System.IO.FileMode.Append))
+                            using (System.IO.FileStream fs = new System.IO.FileStream(location + "\\inc_sen_" + ws.ID + "_.txt", counter == 1 ? System.IO.FileMode.Create : System.IO.FileMode.Append))
                             {
                                 using (System.IO.StreamWriter w = new System.IO.StreamWriter(fs, System.Text.Encoding.UTF8))
                                 {
@@ -386,7 +385,7 @@ namespace networkdll
                             }
                             temp = ws.dx + " " + ws.dy;
 
-                            using (System.IO.FileStream fs = new System.IO.FileStream(location + "\\inc_sen_" + ws.ID + "_.txt", System.IO.FileMode.Append))
+                            using (System.IO.FileStream fs = new System.IO.FileStream(location + "\\inc_sen_" + ws.ID + "_.txt", counter == 1 ? System.IO.FileMode.Create : System.IO.FileMode.Append))
                             {
                                 using (System.IO.StreamWriter w = new System.IO.StreamWriter(fs, System.Text.Encoding.UTF8))
                                 {
