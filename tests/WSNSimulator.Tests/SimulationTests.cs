@@ -62,6 +62,24 @@ namespace WSNSimulator.Tests
         }
 
         [Theory]
+        [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)]
+        public void ReplayAfterGeneratingTwiceIntoOneFolderReadsOnlyTheSecondGeneration(int model)
+        {
+            string folder = Network.NewFolder();
+            Func<bool, string> run = replay =>
+            {
+                WirelessSensorNetwork net = Network.Deploy(folder, radio1: false, radio2: true, combo2: model, noMobSensors: 5,
+                    staticanchors: false, mobileanchors: true, combo4: model, noRLocators: 4, pausetime: 2,
+                    stepx: 12, stepy: 4, Simulation_Duration: 100, slot_duration: 100, generate_scenario: !replay, read_scenario: replay);
+                net.RunSimulation();
+                return string.Join(" ", net.sensors.aSensors.Cast<WirelessSensor>().Select(s => s.x + "," + s.y)) + " | " +
+                    string.Join(" ", net.locators.aLocators.Cast<Locator>().Select(l => l.x + "," + l.y));
+            };
+            run(false);
+            Assert.Equal(run(false), run(true));
+        }
+
+        [Theory]
         [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)]
         public void ReplayOfAGeneratedScenarioMakesTheSameMoves(int model)
         {
