@@ -53,15 +53,20 @@ namespace networkdll
                         sensors.RPGM_Update(stepx, stepy, counter, scenario, gen_scenario, RPGM_combo, Generate_Scenario, Read_Scenario, Simulation_Duration);
                     }
                     else
+                    {
+                        // With combo2 outside 0..6 no deploy could top up the nodes below, so the
+                        // run stops here.
                         System.Windows.Forms.MessageBox.Show("Please, select sensor's mobility model");
+                        bAbort = true;
+                        return false;
+                    }
 
 
                     // i is the index passed to each deploy, starting from 0 on every step rather
                     // than from the current count.
                     int i = 0;
                     // This tops up nodes that were lost during the update. The loop ends only when
-                    // a deploy call adds a node. With combo2 outside 0..6, no deploy runs, so the
-                    // loop never ends.
+                    // a deploy call adds a node.
                     while (sensors.aSensors.Count < noMobSensors)
                     {
                         if (combo2 == 0 || combo2 == 1 || combo2 == 2 || combo2 == 3)
@@ -106,11 +111,15 @@ namespace networkdll
                         locators.RPGM_Update(stepx, stepy, counter, scenario, gen_scenario, RPGM_combo, Generate_Scenario, Read_Scenario, Simulation_Duration);
                     }
                     else
+                    {
+                        // As for sensors: with combo4 outside 0..6 the run stops here.
                         System.Windows.Forms.MessageBox.Show("Please, select anchor's mobility model");
+                        bAbort = true;
+                        return false;
+                    }
 
                     int i = 0;
-                    // Same top-up rule as for sensors. A combo4 outside 0..6 adds nothing, so this
-                    // loop would not end.
+                    // Same top-up rule as for sensors.
                     while (locators.aLocators.Count < noRLocators)
                     {
                         if (combo4 == 0 || combo4 == 1 || combo4 == 2 || combo4 == 3)

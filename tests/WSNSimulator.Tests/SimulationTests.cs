@@ -3,6 +3,8 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 using static networkdll.AnchorMobility;
 
@@ -59,6 +61,29 @@ namespace WSNSimulator.Tests
                     Assert.Equal(leader.x - start(n.Trace, n.Name, leader.ID), n.x - x0);
                 }
             }
+        }
+
+        [Theory]
+        [InlineData(true)] [InlineData(false)]
+        public void ARunWithNoMobilityModelChosenShowsTheMessageAndStops(bool mobileSensors)
+        {
+            WirelessSensorNetwork net = Network.Deploy(radio1: !mobileSensors, radio2: mobileSensors, combo2: -1, noMobSensors: 4,
+                staticanchors: mobileSensors, mobileanchors: !mobileSensors, combo4: -1, noRLocators: 4, Simulation_Duration: 4);
+            int shown = 0;
+            Thread run = new Thread(() =>
+            {
+                // Closes the message box from its own modal loop, as a user pressing OK would.
+                var ok = new System.Windows.Forms.Timer { Interval = 100 };
+                ok.Tick += (o, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) { shown++; f.Close(); } };
+                ok.Start();
+                net.RunSimulation();
+                ok.Stop();
+            }) { IsBackground = true };
+            run.Start();
+
+            Assert.True(run.Join(30000));
+            Assert.Equal(1, net.iProcessTime);
+            Assert.Equal(1, shown);
         }
 
         [Theory]
