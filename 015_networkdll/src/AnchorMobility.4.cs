@@ -585,9 +585,9 @@ double now, double initialenergy)
 
                     if (generate_scenario)
                     {
-                        // Appends one value per call, so the file grows by one line for each slot
-                        // generated.
-                        using (FileStream fs = new FileStream(location + "\\Temp_sen_" + sensor.ID + "_.txt", FileMode.Append))
+                        // Slot 0 starts the file afresh and each later slot appends its value, so
+                        // the file holds one line for each slot generated.
+                        using (FileStream fs = new FileStream(location + "\\Temp_sen_" + sensor.ID + "_.txt", slot == 0 ? FileMode.Create : FileMode.Append))
                         using (StreamWriter writer = new StreamWriter(fs, Encoding.UTF8))
                             writer.WriteLine(S);
                     }

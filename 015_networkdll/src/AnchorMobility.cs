@@ -281,10 +281,10 @@ namespace networkdll
                                 sx = Rng.Next(iMaxX - 10) + 5;
                                 sy = Rng.Next(iMaxY - 10) + 5;
                                 scpt_ = "" + sx + " " + sy;
-                                // The file is opened in append mode once per sensor. Generating
-                                // twice into the same folder adds to the old lines instead of
-                                // replacing them.
-                                using (FileStream file = new FileStream(scenario + "\\" + "sensor_topology.txt", FileMode.Append, System.IO.FileAccess.Write))
+                                // The first sensor starts the file afresh and each further one
+                                // appends its line, so generating twice into the same folder
+                                // replaces the old lines.
+                                using (FileStream file = new FileStream(scenario + "\\" + "sensor_topology.txt", ss == 0 ? FileMode.Create : FileMode.Append, System.IO.FileAccess.Write))
                                 using (StreamWriter writer = new StreamWriter(file, Encoding.UTF8))
                                 {
                                     writer.WriteLine(scpt_);
@@ -348,7 +348,7 @@ namespace networkdll
                         sx = Rng.Next(iMaxX - 10);
                         sy = Rng.Next(iMaxY - 10);
                         scpt_ = "" + sx + " " + sy;
-                        using (FileStream file = new FileStream(scenario + "\\" + "adv_topology.txt", FileMode.Append, System.IO.FileAccess.Write))
+                        using (FileStream file = new FileStream(scenario + "\\" + "adv_topology.txt", ss == 0 ? FileMode.Create : FileMode.Append, System.IO.FileAccess.Write))
                         using (StreamWriter writer = new StreamWriter(file, Encoding.UTF8))
                         {
                             writer.WriteLine(scpt_);
@@ -403,13 +403,13 @@ namespace networkdll
                             int y = 0;
                             string scpt_ = "";
                             // Layout 0 saves its random anchor positions to topology.txt,
-                            // appending one line per anchor.
+                            // one line per anchor, starting the file afresh.
                             while (aLocators.Count < noRLocators)
                             {                                
                                 x = Rng.Next(iMaxX - 10) + 5;
                                 y = Rng.Next(iMaxY - 10) + 5;
                                 scpt_ = "" + x  + " " + y ;
-                                using (FileStream file = new FileStream(scenario + "\\" + "topology.txt", FileMode.Append, System.IO.FileAccess.Write))
+                                using (FileStream file = new FileStream(scenario + "\\" + "topology.txt", ai == 0 ? FileMode.Create : FileMode.Append, System.IO.FileAccess.Write))
                                 using (StreamWriter writer = new StreamWriter(file, Encoding.UTF8))
                                 {
                                     writer.WriteLine(scpt_);

@@ -113,7 +113,7 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
-        public void ReplayReadsBackTheStaticLayoutAdversariesAndTemperatures()
+        public void ReplayReadsBackTheStaticLayoutAdversariesAndTemperaturesLastGenerated()
         {
             string folder = Network.NewFolder();
             Func<bool, WirelessSensorNetwork> run = replay =>
@@ -123,6 +123,8 @@ namespace WSNSimulator.Tests
                 net.RunSimulation();
                 return net;
             };
+            // Generating again into the same folder starts its files afresh.
+            run(false);
             WirelessSensorNetwork generated = run(false), replayed = run(true);
 
             Func<WirelessSensorNetwork, string> layout = net =>
