@@ -317,11 +317,12 @@ namespace networkdll
                         int q = 0;
                         foreach (EncryptedPacket pkt_ in sensor.enc_apkts)
                         {
-                            // When replay beacons were injected, every packet except the last one
-                            // in enc_apkts is accepted. The counter q only advances on acceptance,
-                            // so the final packet fails the q < Count - 1 test. With no replay
-                            // events, the else branch accepts every packet.
-                            if ((q < sensor.enc_apkts.Count - 1) && (sensor.AdvRepFEL.Count != 0))
+                            // enc_apkts holds one genuine beacon per FEL event, then one replayed
+                            // beacon per AdvRepFEL event, then any wormhole, sybil and spoofed
+                            // ones. q is the packet's position, so when replay beacons were
+                            // injected every packet but the replayed ones is accepted. With no
+                            // replay events, the else branch accepts every packet.
+                            if ((q < sensor.FELs.Count || q >= sensor.FELs.Count + sensor.AdvRepFEL.Count) && (sensor.AdvRepFEL.Count != 0))
                             {
                                 byte[] DecryptedData = Routing.Elliptic_Curve_Cryptography.Decrypt(pkt_.sensor_private_key, pkt_.anchor_public_key, pkt_.Encrypted);
 
@@ -330,8 +331,6 @@ namespace networkdll
                                 sensor.apkts_sec.Add(new AnchorPacket(Int32.Parse(canonicalParts1.Substring(0, canonicalParts1.IndexOf(','))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)))));
 
                                 ew = ew + canonicalParts1.Substring(0, canonicalParts1.IndexOf(',')) + " (" + canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1)) + "," + canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)) + ")" + canonicalParts1.Substring((canonicalParts1.IndexOf(':') + 1), (canonicalParts1.IndexOf('.')) - (canonicalParts1.IndexOf(':') + 1)) + "\n";
-
-                                q++;
                             }
                             else if (sensor.AdvRepFEL.Count == 0)
                             {
@@ -344,6 +343,7 @@ namespace networkdll
                                 ew = ew + canonicalParts1.Substring(0, canonicalParts1.IndexOf(',')) + " (" + canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1)) + "," + canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)) + ")" + canonicalParts1.Substring((canonicalParts1.IndexOf(':') + 1), (canonicalParts1.IndexOf('.')) - (canonicalParts1.IndexOf(':') + 1)) + "\n";
                             }
 
+                            q++;
                         }
                     }
                 }

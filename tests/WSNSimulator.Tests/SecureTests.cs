@@ -59,5 +59,17 @@ namespace WSNSimulator.Tests
             Assert.Contains(sensors, s => s.AdvSybilFEL.Count > 0 && s.enc_apkts.Count > s.FELs.Count);
             Assert.All(sensors, s => Assert.Equal(Heard(s), Packets(s.apkts_sec)));
         }
+
+        [Fact]
+        public void ReplayDefenceDropsEveryReplayedBeacon()
+        {
+            WirelessSensorNetwork net = Network.Deploy(checkBSS: true, check_Sec_kalman: true, Simulation_Duration: 1, checkAdversary: true,
+                checkReplyAttack: true, checkReplayAttack_Defense: true);
+            net.RunSimulation();
+
+            var sensors = net.aSensors.Cast<WirelessSensor>().ToList();
+            Assert.Contains(sensors, s => s.AdvRepFEL.Count > 1);
+            Assert.All(sensors, s => Assert.Equal(Heard(s), Packets(s.apkts_sec)));
+        }
     }
 }
