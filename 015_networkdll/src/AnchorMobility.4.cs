@@ -655,7 +655,7 @@ double now, double initialenergy)
         {
             public int node_id, msgType, priority, eventType;
             public double timestamp;
-            public ArrayList AppDataList;
+            public ArrayList AppDataList = new ArrayList();
             public Sensed_Data(ArrayList aSensors)
             {
                 send_alarm(aSensors);

@@ -180,6 +180,20 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void SensedDataKeepsTheLastHundredEntries()
+        {
+            WirelessSensorNetwork net = Network.Deploy(Simulation_Duration: 1);
+            net.RunSimulation();
+            Sensed_Data data = new Sensed_Data(net.aSensors);
+
+            Assert.False(data.existsData());
+            for (int i = 0; i <= 100; i++)
+                data.insert_new_data(new ArrayList { i });
+            Assert.True(data.existsData());
+            Assert.Equal(Enumerable.Range(1, 100), data.get_data().Cast<ArrayList>().Select(d => (int)d[0]));
+        }
+
+        [Fact]
         public void TheErrorModelCorruptsByUnitAndRateAndNeverForAnUnknownUnit()
         {
             Error_Model errors = new Error_Model();
