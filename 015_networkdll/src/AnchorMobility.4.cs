@@ -80,8 +80,9 @@ namespace networkdll
 
 
                         // This record uses a different layout from the beacon form; Defense reads
-                        // its position from "(x,y)" when checking for spoofing.
-                        canonicalMessage = sensor.ID + "." + nonce + ";" + C1_ID + "(" + e.sLocator.x + "," + e.sLocator.y + ")" + e.sLocator.id + "'";
+                        // its position from "(x,y)" when checking for spoofing, so the locator IDs
+                        // before it are kept apart by spaces, not commas.
+                        canonicalMessage = sensor.ID + "." + nonce + ";" + string.Join(" ", C1_ID) + "(" + e.sLocator.x + "," + e.sLocator.y + ")" + e.sLocator.id + "'";
 
 
                         byte[] CanonicalMessageData = Encoding.UTF8.GetBytes(canonicalMessage);

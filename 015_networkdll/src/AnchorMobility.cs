@@ -634,7 +634,7 @@ namespace networkdll
                             {
                                 x = 395;
                                 y = 400;
-                                Locator op = new Locator(ai, x, y, LocatorRadius, sangle5, initialenergy);
+                                Locator op = new Locator(ai, x, y, LocatorRadius, sangle6, initialenergy);
                                 aLocators.Insert(ai, op);
 
                             }
@@ -793,11 +793,12 @@ namespace networkdll
                 // whole part of DOI times 10. For example, 0.3 and 0.7 both give seed 0, and 1.5
                 // gives seed 10. Equal whole parts therefore draw the same radius on every run.
                 var rand_num = new Random((int)DegreeOfIrregularity*10);
-                if (Check_DOI)
+                if (Check_DOI && counter == 0)
                 {
                     // The radius is drawn from [LocatorRadius, (1 + DOI) * LocatorRadius]. The +1
                     // is there because Random.Next treats its upper bound as exclusive. With DOI 0
-                    // the range is [R, R+1), so the radius stays R.
+                    // the range is [R, R+1), so the radius stays R. It is drawn once, before the
+                    // first tick; a run that continues keeps it rather than drawing on it again.
                     if (DegreeOfIrregularity == 0)
                         LocatorRadius = rand_num.Next(LocatorRadius, (int)((1.0 + DegreeOfIrregularity) * LocatorRadius) + 1);
                     else
