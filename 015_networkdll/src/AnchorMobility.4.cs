@@ -80,8 +80,9 @@ namespace networkdll
 
 
                         // This record uses a different layout from the beacon form; Defense reads
-                        // its position from "(x,y)" when checking for spoofing.
-                        canonicalMessage = sensor.ID + "." + nonce + ";" + C1_ID + "(" + e.sLocator.x + "," + e.sLocator.y + ")" + e.sLocator.id + "'";
+                        // its position from "(x,y)" when checking for spoofing, so the locator IDs
+                        // before it are kept apart by spaces, not commas.
+                        canonicalMessage = sensor.ID + "." + nonce + ";" + string.Join(" ", C1_ID) + "(" + e.sLocator.x + "," + e.sLocator.y + ")" + e.sLocator.id + "'";
 
 
                         byte[] CanonicalMessageData = Encoding.UTF8.GetBytes(canonicalMessage);
@@ -317,11 +318,12 @@ namespace networkdll
                         int q = 0;
                         foreach (EncryptedPacket pkt_ in sensor.enc_apkts)
                         {
-                            // When replay beacons were injected, every packet except the last one
-                            // in enc_apkts is accepted. The counter q only advances on acceptance,
-                            // so the final packet fails the q < Count - 1 test. With no replay
-                            // events, the else branch accepts every packet.
-                            if ((q < sensor.enc_apkts.Count - 1) && (sensor.AdvRepFEL.Count != 0))
+                            // enc_apkts holds one genuine beacon per FEL event, then one replayed
+                            // beacon per AdvRepFEL event, then any wormhole, sybil and spoofed
+                            // ones. q is the packet's position, so when replay beacons were
+                            // injected every packet but the replayed ones is accepted. With no
+                            // replay events, the else branch accepts every packet.
+                            if ((q < sensor.FELs.Count || q >= sensor.FELs.Count + sensor.AdvRepFEL.Count) && (sensor.AdvRepFEL.Count != 0))
                             {
                                 byte[] DecryptedData = Routing.Elliptic_Curve_Cryptography.Decrypt(pkt_.sensor_private_key, pkt_.anchor_public_key, pkt_.Encrypted);
 
@@ -330,8 +332,6 @@ namespace networkdll
                                 sensor.apkts_sec.Add(new AnchorPacket(Int32.Parse(canonicalParts1.Substring(0, canonicalParts1.IndexOf(','))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)))));
 
                                 ew = ew + canonicalParts1.Substring(0, canonicalParts1.IndexOf(',')) + " (" + canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1)) + "," + canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)) + ")" + canonicalParts1.Substring((canonicalParts1.IndexOf(':') + 1), (canonicalParts1.IndexOf('.')) - (canonicalParts1.IndexOf(':') + 1)) + "\n";
-
-                                q++;
                             }
                             else if (sensor.AdvRepFEL.Count == 0)
                             {
@@ -344,6 +344,7 @@ namespace networkdll
                                 ew = ew + canonicalParts1.Substring(0, canonicalParts1.IndexOf(',')) + " (" + canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1)) + "," + canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)) + ")" + canonicalParts1.Substring((canonicalParts1.IndexOf(':') + 1), (canonicalParts1.IndexOf('.')) - (canonicalParts1.IndexOf(':') + 1)) + "\n";
                             }
 
+                            q++;
                         }
                     }
                 }
@@ -585,9 +586,9 @@ double now, double initialenergy)
 
                     if (generate_scenario)
                     {
-                        // Appends one value per call, so the file grows by one line for each slot
-                        // generated.
-                        using (FileStream fs = new FileStream(location + "\\Temp_sen_" + sensor.ID + "_.txt", FileMode.Append))
+                        // Slot 0 starts the file afresh and each later slot appends its value, so
+                        // the file holds one line for each slot generated.
+                        using (FileStream fs = new FileStream(location + "\\Temp_sen_" + sensor.ID + "_.txt", slot == 0 ? FileMode.Create : FileMode.Append))
                         using (StreamWriter writer = new StreamWriter(fs, Encoding.UTF8))
                             writer.WriteLine(S);
                     }
@@ -655,7 +656,7 @@ double now, double initialenergy)
         {
             public int node_id, msgType, priority, eventType;
             public double timestamp;
-            public ArrayList AppDataList;
+            public ArrayList AppDataList = new ArrayList();
             public Sensed_Data(ArrayList aSensors)
             {
                 send_alarm(aSensors);

@@ -281,10 +281,10 @@ namespace networkdll
                                 sx = Rng.Next(iMaxX - 10) + 5;
                                 sy = Rng.Next(iMaxY - 10) + 5;
                                 scpt_ = "" + sx + " " + sy;
-                                // The file is opened in append mode once per sensor. Generating
-                                // twice into the same folder adds to the old lines instead of
-                                // replacing them.
-                                using (FileStream file = new FileStream(scenario + "\\" + "sensor_topology.txt", FileMode.Append, System.IO.FileAccess.Write))
+                                // The first sensor starts the file afresh and each further one
+                                // appends its line, so generating twice into the same folder
+                                // replaces the old lines.
+                                using (FileStream file = new FileStream(scenario + "\\" + "sensor_topology.txt", ss == 0 ? FileMode.Create : FileMode.Append, System.IO.FileAccess.Write))
                                 using (StreamWriter writer = new StreamWriter(file, Encoding.UTF8))
                                 {
                                     writer.WriteLine(scpt_);
@@ -348,7 +348,7 @@ namespace networkdll
                         sx = Rng.Next(iMaxX - 10);
                         sy = Rng.Next(iMaxY - 10);
                         scpt_ = "" + sx + " " + sy;
-                        using (FileStream file = new FileStream(scenario + "\\" + "adv_topology.txt", FileMode.Append, System.IO.FileAccess.Write))
+                        using (FileStream file = new FileStream(scenario + "\\" + "adv_topology.txt", ss == 0 ? FileMode.Create : FileMode.Append, System.IO.FileAccess.Write))
                         using (StreamWriter writer = new StreamWriter(file, Encoding.UTF8))
                         {
                             writer.WriteLine(scpt_);
@@ -403,13 +403,13 @@ namespace networkdll
                             int y = 0;
                             string scpt_ = "";
                             // Layout 0 saves its random anchor positions to topology.txt,
-                            // appending one line per anchor.
+                            // one line per anchor, starting the file afresh.
                             while (aLocators.Count < noRLocators)
                             {                                
                                 x = Rng.Next(iMaxX - 10) + 5;
                                 y = Rng.Next(iMaxY - 10) + 5;
                                 scpt_ = "" + x  + " " + y ;
-                                using (FileStream file = new FileStream(scenario + "\\" + "topology.txt", FileMode.Append, System.IO.FileAccess.Write))
+                                using (FileStream file = new FileStream(scenario + "\\" + "topology.txt", ai == 0 ? FileMode.Create : FileMode.Append, System.IO.FileAccess.Write))
                                 using (StreamWriter writer = new StreamWriter(file, Encoding.UTF8))
                                 {
                                     writer.WriteLine(scpt_);
@@ -634,7 +634,7 @@ namespace networkdll
                             {
                                 x = 395;
                                 y = 400;
-                                Locator op = new Locator(ai, x, y, LocatorRadius, sangle5, initialenergy);
+                                Locator op = new Locator(ai, x, y, LocatorRadius, sangle6, initialenergy);
                                 aLocators.Insert(ai, op);
 
                             }
@@ -793,11 +793,12 @@ namespace networkdll
                 // whole part of DOI times 10. For example, 0.3 and 0.7 both give seed 0, and 1.5
                 // gives seed 10. Equal whole parts therefore draw the same radius on every run.
                 var rand_num = new Random((int)DegreeOfIrregularity*10);
-                if (Check_DOI)
+                if (Check_DOI && counter == 0)
                 {
                     // The radius is drawn from [LocatorRadius, (1 + DOI) * LocatorRadius]. The +1
                     // is there because Random.Next treats its upper bound as exclusive. With DOI 0
-                    // the range is [R, R+1), so the radius stays R.
+                    // the range is [R, R+1), so the radius stays R. It is drawn once, before the
+                    // first tick; a run that continues keeps it rather than drawing on it again.
                     if (DegreeOfIrregularity == 0)
                         LocatorRadius = rand_num.Next(LocatorRadius, (int)((1.0 + DegreeOfIrregularity) * LocatorRadius) + 1);
                     else

@@ -3,6 +3,8 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 using static networkdll.AnchorMobility;
 
@@ -62,14 +64,14 @@ namespace WSNSimulator.Tests
         }
 
         [Theory]
-        [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)]
+        [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)]
         public void ReplayAfterGeneratingTwiceIntoOneFolderReadsOnlyTheSecondGeneration(int model)
         {
             string folder = Network.NewFolder();
             Func<bool, string> run = replay =>
             {
                 WirelessSensorNetwork net = Network.Deploy(folder, radio1: false, radio2: true, combo2: model, noMobSensors: 5,
-                    staticanchors: false, mobileanchors: true, combo4: model, noRLocators: 4, pausetime: 2,
+                    staticanchors: false, mobileanchors: true, combo4: model, noRLocators: 4, RPGM_combo: 2, pausetime: 2,
                     stepx: 12, stepy: 4, Simulation_Duration: 100, slot_duration: 100, generate_scenario: !replay, read_scenario: replay);
                 net.RunSimulation();
                 return string.Join(" ", net.sensors.aSensors.Cast<WirelessSensor>().Select(s => s.x + "," + s.y)) + " | " +
@@ -77,6 +79,29 @@ namespace WSNSimulator.Tests
             };
             run(false);
             Assert.Equal(run(false), run(true));
+        }
+
+        [Theory]
+        [InlineData(true)] [InlineData(false)]
+        public void ARunWithNoMobilityModelChosenShowsTheMessageAndStops(bool mobileSensors)
+        {
+            WirelessSensorNetwork net = Network.Deploy(radio1: !mobileSensors, radio2: mobileSensors, combo2: -1, noMobSensors: 4,
+                staticanchors: mobileSensors, mobileanchors: !mobileSensors, combo4: -1, noRLocators: 4, Simulation_Duration: 4);
+            int shown = 0;
+            Thread run = new Thread(() =>
+            {
+                // Closes the message box from its own modal loop, as a user pressing OK would.
+                var ok = new System.Windows.Forms.Timer { Interval = 100 };
+                ok.Tick += (o, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) { shown++; f.Close(); } };
+                ok.Start();
+                net.RunSimulation();
+                ok.Stop();
+            }) { IsBackground = true };
+            run.Start();
+
+            Assert.True(run.Join(30000));
+            Assert.Equal(1, net.iProcessTime);
+            Assert.Equal(1, shown);
         }
 
         [Theory]
@@ -103,24 +128,6 @@ namespace WSNSimulator.Tests
             string[] traces = Directory.GetFiles(folder, "*_sensors.txt").Concat(Directory.GetFiles(folder, "*_anchors.txt")).Select(File.ReadAllText).ToArray();
             Assert.Contains(traces, t => t.Contains("setdest"));
             Assert.All(traces, t => Assert.Equal(t.Substring(0, t.Length / 2), t.Substring(t.Length / 2)));
-        }
-
-        [Theory]
-        [InlineData(5)] [InlineData(6)]
-        public void ReplayAfterGeneratingTwiceIntoOneFolderMakesTheLastGeneratedMoves(int model)
-        {
-            string folder = Network.NewFolder();
-            Func<bool, string> run = replay =>
-            {
-                WirelessSensorNetwork net = Network.Deploy(folder, radio1: false, radio2: true, combo2: model, noMobSensors: 5,
-                    staticanchors: false, mobileanchors: true, combo4: model, noRLocators: 4, RPGM_combo: 2,
-                    stepx: 12, stepy: 4, Simulation_Duration: 100, slot_duration: 100, generate_scenario: !replay, read_scenario: replay);
-                net.RunSimulation();
-                return string.Join(" ", net.sensors.aSensors.Cast<WirelessSensor>().Select(s => s.x + "," + s.y)) + " | " +
-                    string.Join(" ", net.locators.aLocators.Cast<Locator>().Select(l => l.x + "," + l.y));
-            };
-            run(false);
-            Assert.Equal(run(false), run(true));
         }
 
         [Fact]
@@ -158,7 +165,7 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
-        public void ReplayReadsBackTheStaticLayoutAdversariesAndTemperatures()
+        public void ReplayReadsBackTheStaticLayoutAdversariesAndTemperaturesLastGenerated()
         {
             string folder = Network.NewFolder();
             Func<bool, WirelessSensorNetwork> run = replay =>
@@ -168,6 +175,8 @@ namespace WSNSimulator.Tests
                 net.RunSimulation();
                 return net;
             };
+            // Generating again into the same folder starts its files afresh.
+            run(false);
             WirelessSensorNetwork generated = run(false), replayed = run(true);
 
             Func<WirelessSensorNetwork, string> layout = net =>
@@ -220,6 +229,20 @@ namespace WSNSimulator.Tests
             Assert.All(drops.Select(l => l.Split(new[] { "  " }, StringSplitOptions.None)[2]).Where(from => from.StartsWith("A")),
                 from => Assert.Contains(int.Parse(from.Substring(1)), corrupted));
             Assert.Contains(trace, l => l.StartsWith("r ") && l.Contains("  MAC  "));
+        }
+
+        [Fact]
+        public void SensedDataKeepsTheLastHundredEntries()
+        {
+            WirelessSensorNetwork net = Network.Deploy(Simulation_Duration: 1);
+            net.RunSimulation();
+            Sensed_Data data = new Sensed_Data(net.aSensors);
+
+            Assert.False(data.existsData());
+            for (int i = 0; i <= 100; i++)
+                data.insert_new_data(new ArrayList { i });
+            Assert.True(data.existsData());
+            Assert.Equal(Enumerable.Range(1, 100), data.get_data().Cast<ArrayList>().Select(d => (int)d[0]));
         }
 
         [Fact]
