@@ -509,8 +509,9 @@ namespace networkdll {
             }
 
             public void Percent_Residual_Energy(System.String path, System.Collections.ArrayList aSensors, int slot, double initialenergy) {
+                // Residual is a field, so it is cleared first and each call sums this slot alone.
+                Residual = 0;
                 foreach (WirelessSensor sensor in aSensors) {
-                    // Residual is a field, so each call adds onto whatever value it already holds.
                     Residual = Residual + sensor.ResidualEnergy;
                 }
                 

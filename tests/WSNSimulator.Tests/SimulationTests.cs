@@ -153,6 +153,19 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void EachSlotsResidualEnergyPercentageCountsThatSlotAlone()
+        {
+            string folder = Network.NewFolder();
+            ArrayList sensors = new ArrayList { new WirelessSensor(0, 100, 100) { ResidualEnergy = 500 }, new WirelessSensor(1, 200, 200) { ResidualEnergy = 300 } };
+            Trace trace = new Trace();
+
+            trace.Percent_Residual_Energy(folder, sensors, 0, 1000);
+            trace.Percent_Residual_Energy(folder, sensors, 1, 1000);
+
+            Assert.Equal(new[] { "Slot,Residual Energy %", "0,40", "1,40" }, File.ReadAllLines(Path.Combine(folder, "Residual_Energy.xls")));
+        }
+
+        [Fact]
         public void TheErrorModelCorruptsByUnitAndRateAndNeverForAnUnknownUnit()
         {
             Error_Model errors = new Error_Model();
