@@ -565,7 +565,7 @@ namespace networkdll {
         /// This is to generate random number
         /// </summary>
         public class RandomSource {
-            public long seed_val;
+            public long seed_val = 1;
             public double rand;
 
             /// <summary>
@@ -574,8 +574,8 @@ namespace networkdll {
             /// <param name="seed">initial seed</param>
             public void set_seed(long seed) // sets initial seed for random number generator
             {
-                if (seed == 0) //should not use 0 as initial seed
-                    set_seed(seed);
+                if (seed == 0) //should not use 0 as initial seed, so the default seed 1 is used
+                    set_seed(1);
                 else
                 {
                     long[] A;
@@ -587,13 +587,13 @@ namespace networkdll {
                     {
                         A[i] = seed;
                     }
+                    seed_val = seed;
                 }
             }
 
             public long seed()
             {
-                long[] A = { 0, 0, 0, 0, 0, 0 };
-                return A[0];
+                return seed_val;
             }
 
             /// <summary>
@@ -605,12 +605,12 @@ namespace networkdll {
                 long A, B, C;
 
                 C = 16807;
-                A = C * seed_val;
+                A = C * (seed_val & 0xffff);
                 B = C * (seed_val >> 16);
                 // Together with the lines below this keeps the state inside 1 to 2147483647 (2^31
                 // - 1). Subtracting the modulus and then adding it back when the value is not
                 // above zero means a state of zero is never returned.
-                seed_val = (B << 16) + A;
+                seed_val = ((B & 0x7fff) << 16) + A;
                 seed_val -= 2147483647;
                 seed_val += (B >> 15);
 

@@ -179,6 +179,21 @@ namespace WSNSimulator.Tests
             Assert.Equal(0, errors.CorruptBit(512, 0, 0));
         }
 
+        [Fact]
+        public void TheRandomSourceRunsTheMinimalStandardSequenceFromItsSeed()
+        {
+            RandomSource random = new RandomSource();
+            // Unseeded, or seeded with 0, it starts from the default seed 1.
+            Assert.Equal(16807, random.next());
+            random.set_seed(0);
+            Assert.Equal(16807, random.next());
+            random.set_seed(1);
+            Assert.Equal(1, random.seed());
+            long value = 0;
+            for (int i = 0; i < 10000; i++) value = random.next();
+            Assert.Equal(1043618065, value);
+        }
+
         [Theory]
         [InlineData("WORMHOLE")] [InlineData("SYBIL")] [InlineData("REPLY")] [InlineData("SPOOF")]
         public void AttackPacketsReachTheSensors(string attack)
