@@ -207,7 +207,8 @@ namespace networkdll {
             public void allocdata(int n) {
                 datalen = n;
 
-                if (data.Capacity == 0) {
+                if (data == null) {
+                    data = new ArrayList(n);
                 }
             }
 

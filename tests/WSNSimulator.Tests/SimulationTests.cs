@@ -194,6 +194,15 @@ namespace WSNSimulator.Tests
             Assert.Equal(1043618065, value);
         }
 
+        [Fact]
+        public void APacketAllocatesRoomForTheDataItIsGiven()
+        {
+            Packet packet = new Packet().alloc(4);
+
+            Assert.Equal(4, packet.datalen);
+            Assert.Equal(4, packet.accessdata().Capacity);
+        }
+
         [Theory]
         [InlineData("WORMHOLE")] [InlineData("SYBIL")] [InlineData("REPLY")] [InlineData("SPOOF")]
         public void AttackPacketsReachTheSensors(string attack)
