@@ -765,10 +765,10 @@ double now, double initialenergy)
 
         public partial class Mobile_Node : Node
         {
-            private int x;
-            private int y;
-            private double speed;
-            private double dx, dy;
+            public int x;                         //the position of the locator, sensor or adversary
+            public int y;
+            public double speed;                  //moving speed
+            public double dx, dy;                 //the x and y dimensions of the moving direction
             private int dest_x, dest_y;
             private double position_update_time;
             public int position_update_interval;

@@ -19,8 +19,7 @@ namespace networkdll {
             /// Update the position of a mobile node.
             /// </summary>
             public void update_position() {
-                Scheduler sim = new Scheduler();
-                double now = sim.clock;
+                double now = Scheduler.clock;
                 double t = now - position_update_time;
                 // A zero elapsed time means the node has not moved, so no update is needed.
                 if (t == 0) return;                                             // not moved
@@ -56,16 +55,6 @@ namespace networkdll {
             public int id;
 
             /// <summary>
-            /// The x coordinate of the locator.
-            /// </summary>
-            public int x;
-
-            /// <summary>
-            /// The y coordinate of the locator.
-            /// </summary>
-            public int y;
-
-            /// <summary>
             /// The angle of that can be sensed by locator.
             /// </summary>
             public int sangle;
@@ -76,10 +65,7 @@ namespace networkdll {
             /// </summary>
             public int LocatorRadius;
             public short prlevel;
-            public double dx;
-            public double dy;
             public double direction;
-            public double speed;
 
             /// <summary>
             /// A list of wireless sensor objects that can "hear" this anchor.
@@ -260,17 +246,12 @@ namespace networkdll {
             public System.Collections.ArrayList RTS;
             public System.Collections.ArrayList CTS;
             public System.Collections.ArrayList Slot;
-            public int x;
-            public int y;
             public int sensorRadius;
             public int distance;
             public int ID;  //Identification of the sensor node
             public int estx;
             public int esty;
-            public double dx;                     //the x dimension of the moving direction
-            public double dy;                     //the y dimension of the moving direction
             public double direction;              //moving direction
-            public double speed;                  //moving speed
             public System.Collections.ArrayList AppList;
 
             public int instructionsPersecond;
@@ -1157,7 +1138,7 @@ namespace networkdll {
 
 
             AnchorMobility.Event queue;                //Future event queue
-            public double clock;                //Current time
+            public static double clock;                //Current time, shared by every scheduler
 
             /// <summary>
             /// Get the head of the event queue
@@ -1288,8 +1269,6 @@ namespace networkdll {
         public class Adversary : Mobile_Node
         {
             public int id;              //adversarys' Identification.
-            public int x;
-            public int y;
             public int AdvRadius;
 
             public ArrayList AdvWormConnection;

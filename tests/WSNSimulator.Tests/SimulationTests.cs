@@ -195,6 +195,18 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void AnAnchorMovesTowardsItsDestinationAsTheSchedulerClockAdvances()
+        {
+            Locator anchor = new Locator(0, 100, 100, 250, 0, 1000);
+            anchor.set_destination(200, 100, 10);
+            new Scheduler().dispatch(new Event(5, 0));
+
+            anchor.update_position();
+
+            Assert.Equal("150,100", anchor.x + "," + anchor.y);
+        }
+
+        [Fact]
         public void APacketAllocatesRoomForTheDataItIsGiven()
         {
             Packet packet = new Packet().alloc(4);
