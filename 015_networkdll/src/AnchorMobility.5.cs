@@ -1174,7 +1174,8 @@ namespace networkdll {
                 e = queue;
                 if (e != null)
                 {
-                    queue = e;
+                    // The queue holds a single event, so taking the head leaves it empty.
+                    queue = null;
                 }
 
                 return e;
@@ -1188,12 +1189,12 @@ namespace networkdll {
             {
                 AnchorMobility.Event e = new Event();
                
-                while (e == dequeue())
+                while ((e = dequeue()) != null)
                 {
                     dispatch(e, e.time);
                 }
 
-                return e.time;
+                return clock;
             }
 
             /// <summary>
