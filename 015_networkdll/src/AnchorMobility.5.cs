@@ -1222,9 +1222,8 @@ namespace networkdll {
                 {
                     MessageBox.Show("Scheduler: UID space exhausted!\n");
                 }
-                // Post-increment assigns back the old value, so scheduler_id is unchanged by this
-                // line.
-                e.scheduler_id = e.scheduler_id++;
+                // The event takes the next scheduler id.
+                e.scheduler_id++;
                 // The fire time is relative to the current clock. For example, clock 2.5 plus
                 // delay 0.4 gives 2.9.
                 fire_time = clock + delay;
