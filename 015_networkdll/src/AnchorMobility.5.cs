@@ -19,8 +19,7 @@ namespace networkdll {
             /// Update the position of a mobile node.
             /// </summary>
             public void update_position() {
-                Scheduler sim = new Scheduler();
-                double now = sim.clock;
+                double now = Scheduler.clock;
                 double t = now - position_update_time;
                 // A zero elapsed time means the node has not moved, so no update is needed.
                 if (t == 0) return;                                             // not moved
@@ -56,16 +55,6 @@ namespace networkdll {
             public int id;
 
             /// <summary>
-            /// The x coordinate of the locator.
-            /// </summary>
-            public int x;
-
-            /// <summary>
-            /// The y coordinate of the locator.
-            /// </summary>
-            public int y;
-
-            /// <summary>
             /// The angle of that can be sensed by locator.
             /// </summary>
             public int sangle;
@@ -76,10 +65,7 @@ namespace networkdll {
             /// </summary>
             public int LocatorRadius;
             public short prlevel;
-            public double dx;
-            public double dy;
             public double direction;
-            public double speed;
 
             /// <summary>
             /// A list of wireless sensor objects that can "hear" this anchor.
@@ -207,7 +193,8 @@ namespace networkdll {
             public void allocdata(int n) {
                 datalen = n;
 
-                if (data.Capacity == 0) {
+                if (data == null) {
+                    data = new ArrayList(n);
                 }
             }
 
@@ -259,17 +246,12 @@ namespace networkdll {
             public System.Collections.ArrayList RTS;
             public System.Collections.ArrayList CTS;
             public System.Collections.ArrayList Slot;
-            public int x;
-            public int y;
             public int sensorRadius;
             public int distance;
             public int ID;  //Identification of the sensor node
             public int estx;
             public int esty;
-            public double dx;                     //the x dimension of the moving direction
-            public double dy;                     //the y dimension of the moving direction
             public double direction;              //moving direction
-            public double speed;                  //moving speed
             public System.Collections.ArrayList AppList;
 
             public int instructionsPersecond;
@@ -509,8 +491,9 @@ namespace networkdll {
             }
 
             public void Percent_Residual_Energy(System.String path, System.Collections.ArrayList aSensors, int slot, double initialenergy) {
+                // Residual is a field, so it is cleared first and each call sums this slot alone.
+                Residual = 0;
                 foreach (WirelessSensor sensor in aSensors) {
-                    // Residual is a field, so each call adds onto whatever value it already holds.
                     Residual = Residual + sensor.ResidualEnergy;
                 }
                 
@@ -564,7 +547,7 @@ namespace networkdll {
         /// This is to generate random number
         /// </summary>
         public class RandomSource {
-            public long seed_val;
+            public long seed_val = 1;
             public double rand;
 
             /// <summary>
@@ -573,8 +556,8 @@ namespace networkdll {
             /// <param name="seed">initial seed</param>
             public void set_seed(long seed) // sets initial seed for random number generator
             {
-                if (seed == 0) //should not use 0 as initial seed
-                    set_seed(seed);
+                if (seed == 0) //should not use 0 as initial seed, so the default seed 1 is used
+                    set_seed(1);
                 else
                 {
                     long[] A;
@@ -586,13 +569,13 @@ namespace networkdll {
                     {
                         A[i] = seed;
                     }
+                    seed_val = seed;
                 }
             }
 
             public long seed()
             {
-                long[] A = { 0, 0, 0, 0, 0, 0 };
-                return A[0];
+                return seed_val;
             }
 
             /// <summary>
@@ -604,12 +587,12 @@ namespace networkdll {
                 long A, B, C;
 
                 C = 16807;
-                A = C * seed_val;
+                A = C * (seed_val & 0xffff);
                 B = C * (seed_val >> 16);
                 // Together with the lines below this keeps the state inside 1 to 2147483647 (2^31
                 // - 1). Subtracting the modulus and then adding it back when the value is not
                 // above zero means a state of zero is never returned.
-                seed_val = (B << 16) + A;
+                seed_val = ((B & 0x7fff) << 16) + A;
                 seed_val -= 2147483647;
                 seed_val += (B >> 15);
 
@@ -1155,7 +1138,7 @@ namespace networkdll {
 
 
             AnchorMobility.Event queue;                //Future event queue
-            public double clock;                //Current time
+            public static double clock;                //Current time, shared by every scheduler
 
             /// <summary>
             /// Get the head of the event queue
@@ -1191,7 +1174,8 @@ namespace networkdll {
                 e = queue;
                 if (e != null)
                 {
-                    queue = e;
+                    // The queue holds a single event, so taking the head leaves it empty.
+                    queue = null;
                 }
 
                 return e;
@@ -1205,12 +1189,12 @@ namespace networkdll {
             {
                 AnchorMobility.Event e = new Event();
                
-                while (e == dequeue())
+                while ((e = dequeue()) != null)
                 {
                     dispatch(e, e.time);
                 }
 
-                return e.time;
+                return clock;
             }
 
             /// <summary>
@@ -1238,9 +1222,8 @@ namespace networkdll {
                 {
                     MessageBox.Show("Scheduler: UID space exhausted!\n");
                 }
-                // Post-increment assigns back the old value, so scheduler_id is unchanged by this
-                // line.
-                e.scheduler_id = e.scheduler_id++;
+                // The event takes the next scheduler id.
+                e.scheduler_id++;
                 // The fire time is relative to the current clock. For example, clock 2.5 plus
                 // delay 0.4 gives 2.9.
                 fire_time = clock + delay;
@@ -1286,8 +1269,6 @@ namespace networkdll {
         public class Adversary : Mobile_Node
         {
             public int id;              //adversarys' Identification.
-            public int x;
-            public int y;
             public int AdvRadius;
 
             public ArrayList AdvWormConnection;

@@ -246,6 +246,19 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void EachSlotsResidualEnergyPercentageCountsThatSlotAlone()
+        {
+            string folder = Network.NewFolder();
+            ArrayList sensors = new ArrayList { new WirelessSensor(0, 100, 100) { ResidualEnergy = 500 }, new WirelessSensor(1, 200, 200) { ResidualEnergy = 300 } };
+            Trace trace = new Trace();
+
+            trace.Percent_Residual_Energy(folder, sensors, 0, 1000);
+            trace.Percent_Residual_Energy(folder, sensors, 1, 1000);
+
+            Assert.Equal(new[] { "Slot,Residual Energy %", "0,40", "1,40" }, File.ReadAllLines(Path.Combine(folder, "Residual_Energy.xls")));
+        }
+
+        [Fact]
         public void TheErrorModelCorruptsByUnitAndRateAndNeverForAnUnknownUnit()
         {
             Error_Model errors = new Error_Model();
@@ -257,6 +270,42 @@ namespace WSNSimulator.Tests
                 }
             Assert.Equal(0, errors.corrupt(512, 3, 1, 0));
             Assert.Equal(0, errors.CorruptBit(512, 0, 0));
+        }
+
+        [Fact]
+        public void TheRandomSourceRunsTheMinimalStandardSequenceFromItsSeed()
+        {
+            RandomSource random = new RandomSource();
+            // Unseeded, or seeded with 0, it starts from the default seed 1.
+            Assert.Equal(16807, random.next());
+            random.set_seed(0);
+            Assert.Equal(16807, random.next());
+            random.set_seed(1);
+            Assert.Equal(1, random.seed());
+            long value = 0;
+            for (int i = 0; i < 10000; i++) value = random.next();
+            Assert.Equal(1043618065, value);
+        }
+
+        [Fact]
+        public void AnAnchorMovesTowardsItsDestinationAsTheSchedulerClockAdvances()
+        {
+            Locator anchor = new Locator(0, 100, 100, 250, 0, 1000);
+            anchor.set_destination(200, 100, 10);
+            new Scheduler().dispatch(new Event(5, 0));
+
+            anchor.update_position();
+
+            Assert.Equal("150,100", anchor.x + "," + anchor.y);
+        }
+
+        [Fact]
+        public void APacketAllocatesRoomForTheDataItIsGiven()
+        {
+            Packet packet = new Packet().alloc(4);
+
+            Assert.Equal(4, packet.datalen);
+            Assert.Equal(4, packet.accessdata().Capacity);
         }
 
         [Theory]
