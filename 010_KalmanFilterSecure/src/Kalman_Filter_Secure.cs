@@ -167,11 +167,12 @@ namespace Kalman_Filter_Secure
                     // them only after connect has finished.
                     l.pkt_nonce_LHs = new ArrayList();
                     l.enc_pkt_LHs = new ArrayList();
+                    slot = -1;
                     foreach (Slot tslot in l.Slot)
                     {
                         // After this loop, slot holds the last slot stamped on the locator. When
-                        // the list is empty, slot keeps whatever value it had from an earlier
-                        // node.
+                        // the list is empty, slot stays -1, which no counter1.Milliseconds
+                        // matches.
                         slot = tslot.slot;
                     }
                     // A direct link needs the locator within locatorRadius and holding the current
@@ -187,6 +188,7 @@ namespace Kalman_Filter_Secure
                             float dist2Loc = (float)Math.Sqrt(Math.Pow((l2.x - l.x), 2) + Math.Pow((l2.y - l.y), 2));
                             float dist2S = (float)Math.Sqrt(Math.Pow((l2.x - s.x), 2) + Math.Pow((l2.y - s.y), 2));
 
+                            slot = -1;
                             foreach (Slot tslot in l2.Slot)
                             {
                                 slot = tslot.slot;
@@ -211,6 +213,7 @@ namespace Kalman_Filter_Secure
                     float dist = (float)Math.Sqrt(Math.Pow((s2.x - s.x), 2) + Math.Pow((s2.y - s.y), 2));
 
 
+                    slot2 = -1;
                     foreach (Slot tslot in s2.Slot)
                     {
                         slot2 = tslot.slot;
@@ -229,6 +232,7 @@ namespace Kalman_Filter_Secure
                             float dist2_v_a = (float)Math.Sqrt(Math.Pow((l2.x - s.x), 2) + Math.Pow((l2.y - s.y), 2));
 
 
+                            slot = -1;
                             foreach (Slot tslot in l2.Slot)
                             {
                                 slot = tslot.slot;
@@ -415,6 +419,7 @@ namespace Kalman_Filter_Secure
                     l.enc_pkt_LHs = new ArrayList();
 
 
+                    slot = -1;
                     foreach (Slot tslot in l.Slot)
                     {
                         slot = tslot.slot;
@@ -433,6 +438,7 @@ namespace Kalman_Filter_Secure
                             float dist2Loc = (float)Math.Sqrt(Math.Pow((l2.x - l.x), 2) + Math.Pow((l2.y - l.y), 2));
                             float dist2S = (float)Math.Sqrt(Math.Pow((l2.x - s.x), 2) + Math.Pow((l2.y - s.y), 2));
 
+                            slot = -1;
                             foreach (Slot tslot in l2.Slot)
                             {
                                 slot = tslot.slot;
@@ -449,6 +455,7 @@ namespace Kalman_Filter_Secure
                 {
                     WirelessSensor s2 = (WirelessSensor)asensor[z];
                     float dist = (float)Math.Sqrt(Math.Pow((s2.x - s.x), 2) + Math.Pow((s2.y - s.y), 2));
+                    slot2 = -1;
                     foreach (Slot tslot in s2.Slot)
                     {
                         slot2 = tslot.slot;
@@ -465,6 +472,7 @@ namespace Kalman_Filter_Secure
                             float dist_v_a = (float)Math.Sqrt(Math.Pow((l2.x - s.x), 2) + Math.Pow((l2.y - s.y), 2));
 
 
+                            slot = -1;
                             foreach (Slot tslot in l2.Slot)
                             {
                                 slot = tslot.slot;
@@ -809,11 +817,12 @@ namespace Kalman_Filter_Secure
                     int z = 0;
                     foreach (EncryptedPacket pkt in s.enc_apkts)
                     {
-                        // When the sensor has a replay connection, every packet except the last
-                        // one in enc_apkts is kept. Replayed packets are appended after the
-                        // genuine ones. When the sensor has no replay connection, all packets are
-                        // kept by the else branch.
-                        if (z < s.enc_apkts.Count - 1 && s.AdvRepConnection.Count != 0)
+                        // When the sensor has a replay connection, every packet except the
+                        // replayed ones is kept. Encrypt_Send appends one replayed packet per
+                        // replay connection right after the genuine ones, one per direct link.
+                        // When the sensor has no replay connection, all packets are kept by the
+                        // else branch.
+                        if ((z < s.Connections.Count || z >= s.Connections.Count + (checkReplayAttack ? s.AdvRepConnection.Count : 0)) && s.AdvRepConnection.Count != 0)
                         {
                             byte[] Decrypted_pkt = Elliptic_Curve_Cryptography.Decrypt(pkt.sensor_private_key, pkt.anchor_public_key, pkt.Encrypted);
                             string PKT = System.Text.Encoding.UTF8.GetString(Decrypted_pkt);
@@ -823,7 +832,6 @@ namespace Kalman_Filter_Secure
 
                             decrp = decrp + PKT.Substring(0, PKT.IndexOf(",")) + " (" + PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1) + ","
                                                     + PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1) + ")" + PKT.Substring(PKT.IndexOf(":") + 1, PKT.IndexOf(".") - PKT.IndexOf(":") - 1) + "\n";
-                            z++;
                         }
                         else
                         {
@@ -842,6 +850,7 @@ namespace Kalman_Filter_Secure
                             }
 
                         }
+                        z++;
                     }
                 }
             }
@@ -1076,9 +1085,9 @@ namespace Kalman_Filter_Secure
                             else if (oldx == newx && newy < oldy) velocity_theta = 90;
                             else if (oldy == newy && newx < oldx) velocity_theta = 180;
                             else if (oldy == newy && newx > oldx) velocity_theta = 0;
-                            else velocity_theta = Math.Atan((newy - oldy) / (oldx - newx)) * 57;
+                            else velocity_theta = Math.Atan2(oldy - newy, newx - oldx) * 57;
 
-                            if (velocity_theta < 0) velocity_theta = -velocity_theta;
+                            if (velocity_theta < 0) velocity_theta = 360 + velocity_theta;
                             // Speed is the distance moved per second across one slot. For example,
                             // moving 30 units with slot_duration 5 gives 6.
                             velocity = Math.Sqrt((newy - oldy) * (newy - oldy) + (oldx - newx) * (oldx - newx)) / slot_duration;

@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 using static networkdll.AnchorMobility;
 
@@ -13,6 +15,69 @@ namespace WSNSimulator.Tests
         private static string[] Heard(WirelessSensor s) => s.FELs.Cast<Event>().Select(e => e.sLocator.id + "," + e.sLocator.x + "," + e.sLocator.y).OrderBy(a => a).ToArray();
 
         private static string[] Packets(ArrayList apkts) => apkts.Cast<AnchorPacket>().Select(p => p.ID + "," + p.x + "," + p.y).OrderBy(a => a).ToArray();
+
+        /// <summary>The secure Kalman filter as the main window paints it at the given second of a run,
+        /// with the network's settings; the base stations reach bssRadius.</summary>
+        private static void SecureKalman(WirelessSensorNetwork n, string folder, int second, float bssRadius = 250)
+        {
+            using (Bitmap bitmap = new Bitmap(600, 600))
+            using (Graphics g = Graphics.FromImage(bitmap))
+                new Kalman_Filter_Secure.Kalman_Filter_Secure(null, new PaintEventArgs(g, new Rectangle(0, 0, 600, 600)), n.aSensors, n.aLocators,
+                    n.locators?.aLocators, TimeSpan.FromSeconds(second), n.slot_duration, folder, n.LocatorRadius, n.sensorRadius, n.mobileanchors,
+                    n.file_extention, 0, bssRadius, n.aBase_Stations, n.ProcessNoise, n.MeasurementNoiseX, n.MeasurementNoiseY,
+                    n.MeasurementNoiseVx, n.MeasurementNoiseVy, n.ax_noise, n.ay_noise, new Label(), new Label(), n.aAdversaries,
+                    n.AdversaryRadius, n.checkWormhole_Sybil_Defense, n.checkWormholeAttack, n.checkSybilAttack, n.checkReplyAttack,
+                    n.checkReplayAttack_Defense, n.checkSpoofAttack, n.checkSpoofingAttack_Defense, n.wormholelink);
+        }
+
+        private static double Distance(Locator l, WirelessSensor s) => Math.Sqrt(Math.Pow(l.x - s.x, 2) + Math.Pow(l.y - s.y, 2));
+
+        [Fact]
+        public void SecureKalmanFilterLinksOnlyNodesThatHoldASlotStamp()
+        {
+            // Base stations reaching 200 stamp layout 1's corner anchors but not its edge midpoints.
+            WirelessSensorNetwork net = Network.Deploy(combo1: 1, checkBSS: true);
+            SecureKalman(net, Network.NewFolder(), 0, 200);
+
+            var sensors = net.aSensors.Cast<WirelessSensor>().ToList();
+            Assert.Contains(sensors, s => net.aLocators.Cast<Locator>().Any(l => l.Slot.Count == 0 && Distance(l, s) <= net.LocatorRadius));
+            foreach (WirelessSensor s in sensors)
+            {
+                Assert.All(s.Connections.Cast<WirelessSensorConnection>().Concat(s.two_hop_Connections.Cast<WirelessSensorConnection>()),
+                    c => Assert.NotEmpty(c.sLocator.Slot));
+                Assert.All(s.sConnection.Cast<WirelessSensorConnection>(), c => Assert.NotEmpty(c.sSender.Slot));
+            }
+        }
+
+        [Fact]
+        public void SecureKalmanReplayDefenceKeepsTheGenuinePacketsOnly()
+        {
+            WirelessSensorNetwork net = Network.Deploy(checkBSS: true, checkAdversary: true, checkReplyAttack: true, checkReplayAttack_Defense: true);
+            SecureKalman(net, Network.NewFolder(), 0);
+
+            var sensors = net.aSensors.Cast<WirelessSensor>().ToList();
+            Assert.Contains(sensors, s => s.AdvRepConnection.Count >= 2 && s.Connections.Count > 0);
+            Assert.All(sensors, s => Assert.Equal(s.Connections.Cast<WirelessSensorConnection>().Select(c => c.sLocator.id),
+                s.apkts.Cast<AnchorPacket>().Select(p => p.ID)));
+        }
+
+        [Fact]
+        public void SecureKalmanVelocityFollowsADiagonalMove()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Network.Deploy(combo1: 1, checkBSS: true);
+            SecureKalman(net, folder, 0);
+            int id = net.aSensors.Cast<WirelessSensor>().ToList().FindIndex(s => s.apkts.Count > 0);
+            // Saved states: (100, 100) two slots back, (130, 130) one slot back: right and down.
+            File.WriteAllLines(Path.Combine(folder, "state(0)_Sensor(" + id + ").xls"), new[] { "100", "100", "0", "0" });
+            File.WriteAllLines(Path.Combine(folder, "state(1)_Sensor(" + id + ").xls"), new[] { "130", "130", "0", "0" });
+            SecureKalman(net, folder, 2 * net.slot_duration);
+
+            // The measured velocity of slot 2: slot, x, y, vx, vy.
+            double[] row = File.ReadAllLines(Path.Combine(folder, "Measurement_Sensor(" + id + ").xls")).Last(r => r.StartsWith("2,")).Split(',').Select(double.Parse).ToArray();
+            Assert.InRange(row[3], 5, 7);
+            Assert.InRange(row[4], 5, 7);
+        }
 
         [Fact]
         public void SecureMclKalmanLocalizesFromTheDecryptedAnchorPackets()
