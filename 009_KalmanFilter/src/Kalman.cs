@@ -148,9 +148,9 @@ namespace Kalman_Filter
         }
 
         /// <summary>
-        /// Seeds one sensor: writes its initial state as state(0) and its P file. It also writes
-        /// the R and Q files, which have no sensor number and are shared by every sensor in path.
-        /// The last Reset wins.
+        /// Seeds one sensor: writes its initial state as state(0) and state_Sensor, and its P file.
+        /// It also writes the R and Q files, which have no sensor number and are shared by every
+        /// sensor in path. The last Reset wins.
         /// </summary>
         public void Reset(int sensor_ID, string path, double q, double dt, double r_x, double r_y, double r_vx, double r_vy, double ix, double iy, double mvx, double mvy)
         {
@@ -233,6 +233,10 @@ namespace Kalman_Filter
             
             w.Dispose();
             f.Dispose();
+
+            // state_Sensor is Update's first fallback, so it must start from this state too,
+            // not from the last corrected state of an earlier run.
+            File.Copy(path + "\\state(" + 0 + ")_Sensor(" + sensor_ID + ").xls", path + "\\state_Sensor(" + sensor_ID + ").xls", true);
 
             f = new FileStream(path + "\\P_Sensor(" + sensor_ID + ").xls", FileMode.Create);
             w = new StreamWriter(f, System.Text.Encoding.UTF8);

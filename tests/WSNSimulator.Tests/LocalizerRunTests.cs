@@ -125,5 +125,17 @@ namespace WSNSimulator.Tests
                     TotalRow(Path.Combine(folder, "Kalman_Filter_total_results.xls"), slot));
             }
         }
+
+        [Fact]
+        public void MclKalmanRunAgainInTheSameFolderStartsSlot0FromTheInitialState()
+        {
+            string folder = Network.NewFolder();
+            Run(folder, 2, check_Unsec_kalman: true);
+            WirelessSensorNetwork net = Run(folder, 2, check_Unsec_kalman: true);
+
+            // Reset's state is (0, 0) at rest, so slot 0 predicts (0, 0) at rest.
+            for (int id = 0; id < net.aSensors.Count; id++)
+                Assert.Equal("0,0,0,0,0", File.ReadAllLines(Path.Combine(folder, "Predicted_State_Sensor(" + id + ").xls"))[1]);
+        }
     }
 }
