@@ -156,10 +156,9 @@ namespace SeRLoc
 						// first quadrant when x is larger and in the second when x is smaller.
 						if(ws.x >= locator.x && ws.y >= locator.y) //Quadrant 1
 						{
-							// The sector is compared without wrapping at 360. With sangle 330 and
-							// sweepangle 60 the covered band is 330 to 390, and bearings 0 to 30
-							// never match.
-							if(sanglex>= locator.sangle && sanglex <= (locator.sangle + sweepangle) )
+							// The sector wraps at 360. With sangle 330 and sweepangle 60 the
+							// covered band is 330 to 390, so bearings 0 to 30 match as 360 to 390.
+							if(sanglex>= locator.sangle && sanglex <= (locator.sangle + sweepangle) || sanglex + 360 <= (locator.sangle + sweepangle) )
 							{
 								// The connection records the start angle the locator was given in
 								// this pass.
@@ -168,21 +167,21 @@ namespace SeRLoc
 						}
 						else if (ws.x < locator.x && ws.y >= locator.y) //Quadrant 2
 						{
-							if(sangley1>= locator.sangle && sangley1 <= (locator.sangle + sweepangle))
+							if(sangley1>= locator.sangle && sangley1 <= (locator.sangle + sweepangle) || sangley1 + 360 <= (locator.sangle + sweepangle))
 							{
 								ws.Connections.Add(new networkdll.AnchorMobility.WirelessSensorConnection(locator,ws,locator.sangle)); //if conitons are true, they are connected.
 							}
 						}
 						else if (ws.x <= locator.x && ws.y < locator.y) //Quadrant 3
 						{
-							if(sanglex1>= locator.sangle && sanglex1 <= (locator.sangle + sweepangle))
+							if(sanglex1>= locator.sangle && sanglex1 <= (locator.sangle + sweepangle) || sanglex1 + 360 <= (locator.sangle + sweepangle))
 							{
 								ws.Connections.Add(new networkdll.AnchorMobility.WirelessSensorConnection(locator,ws,locator.sangle)); //if conitons are true, they are connected.
 							}
 						}
 						else if (ws.x > locator.x && ws.y < locator.y) //Quadrant 4
 						{
-							if(sangley2>= locator.sangle && sangley2 <= (locator.sangle + sweepangle))
+							if(sangley2>= locator.sangle && sangley2 <= (locator.sangle + sweepangle) || sangley2 + 360 <= (locator.sangle + sweepangle))
 							{
 								ws.Connections.Add(new networkdll.AnchorMobility.WirelessSensorConnection(locator,ws,locator.sangle));//if conitons are true, they are connected.
 							}
@@ -333,22 +332,22 @@ namespace SeRLoc
 										// fall the same way.
 										if(getx >= pktx[0] && gety >= pkty[0])
 										{
-											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) )
+											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) || tx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[0] && gety >= pkty[0])
 										{
-											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) )
+											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) || sy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[0] && gety < pkty[0])
 										{
-											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) )
+											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) || sx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[0] && gety < pkty[0])
 										{
-											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) )
+											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) || syy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 									}
@@ -362,22 +361,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[1] && gety >= pkty[1])
 										{
-											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) )
+											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) || tx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[1] && gety >= pkty[1])
 										{
-											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) )
+											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) || sy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[1] && gety < pkty[1])
 										{
-											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) )
+											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) || sx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[1] && gety < pkty[1])
 										{
-											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) )
+											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) || syy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 									}
@@ -391,22 +390,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[2] && gety >= pkty[2])
 										{
-											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) )
+											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) || tx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[2] && gety >= pkty[2])
 										{
-											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) )
+											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) || sy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[2] && gety < pkty[2])
 										{
-											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) )
+											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) || sx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[2] && gety < pkty[2])
 										{
-											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) )
+											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) || syy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 									}
@@ -420,22 +419,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[3] && gety >= pkty[3])
 										{
-											if( (tx >= pktsangle[3]) && tx <= (pktsangle[3] + sweepangle) )
+											if( (tx >= pktsangle[3]) && tx <= (pktsangle[3] + sweepangle) || tx + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[3] && gety >= pkty[3])
 										{
-											if( (sy >= pktsangle[3]) && sy <= (pktsangle[3] + sweepangle) )
+											if( (sy >= pktsangle[3]) && sy <= (pktsangle[3] + sweepangle) || sy + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[3] && gety < pkty[3])
 										{
-											if( (sx >= pktsangle[3]) && sx <= (pktsangle[3] + sweepangle) )
+											if( (sx >= pktsangle[3]) && sx <= (pktsangle[3] + sweepangle) || sx + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[3] && gety < pkty[3])
 										{
-											if( (syy >= pktsangle[3]) && syy <= (pktsangle[3] + sweepangle) )
+											if( (syy >= pktsangle[3]) && syy <= (pktsangle[3] + sweepangle) || syy + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 									}
@@ -449,22 +448,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[4] && gety >= pkty[4])
 										{
-											if( (tx >= pktsangle[4]) && tx <= (pktsangle[4] + sweepangle) )
+											if( (tx >= pktsangle[4]) && tx <= (pktsangle[4] + sweepangle) || tx + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[4] && gety >= pkty[4])
 										{
-											if( (sy >= pktsangle[4]) && sy <= (pktsangle[4] + sweepangle) )
+											if( (sy >= pktsangle[4]) && sy <= (pktsangle[4] + sweepangle) || sy + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[4] && gety < pkty[4])
 										{
-											if( (sx >= pktsangle[4]) && sx <= (pktsangle[4] + sweepangle) )
+											if( (sx >= pktsangle[4]) && sx <= (pktsangle[4] + sweepangle) || sx + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[4] && gety < pkty[4])
 										{
-											if( (syy >= pktsangle[4]) && syy <= (pktsangle[4] + sweepangle) )
+											if( (syy >= pktsangle[4]) && syy <= (pktsangle[4] + sweepangle) || syy + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 									}
@@ -478,22 +477,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[5] && gety >= pkty[5])
 										{
-											if( (tx >= pktsangle[5]) && tx <= (pktsangle[5] + sweepangle) )
+											if( (tx >= pktsangle[5]) && tx <= (pktsangle[5] + sweepangle) || tx + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[5] && gety >= pkty[5])
 										{
-											if( (sy >= pktsangle[5]) && sy <= (pktsangle[5] + sweepangle) )
+											if( (sy >= pktsangle[5]) && sy <= (pktsangle[5] + sweepangle) || sy + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[5] && gety < pkty[5])
 										{
-											if( (sx >= pktsangle[5]) && sx <= (pktsangle[5] + sweepangle) )
+											if( (sx >= pktsangle[5]) && sx <= (pktsangle[5] + sweepangle) || sx + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[5] && gety < pkty[5])
 										{
-											if( (syy >= pktsangle[5]) && syy <= (pktsangle[5] + sweepangle) )
+											if( (syy >= pktsangle[5]) && syy <= (pktsangle[5] + sweepangle) || syy + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 									}
@@ -507,22 +506,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[6] && gety >= pkty[6])
 										{
-											if( (tx >= pktsangle[6]) && tx <= (pktsangle[6] + sweepangle) )
+											if( (tx >= pktsangle[6]) && tx <= (pktsangle[6] + sweepangle) || tx + 360 <= (pktsangle[6] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[6] && gety >= pkty[6])
 										{
-											if( (sy >= pktsangle[6]) && sy <= (pktsangle[6] + sweepangle) )
+											if( (sy >= pktsangle[6]) && sy <= (pktsangle[6] + sweepangle) || sy + 360 <= (pktsangle[6] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[6] && gety < pkty[6])
 										{
-											if( (sx >= pktsangle[6]) && sx <= (pktsangle[6] + sweepangle) )
+											if( (sx >= pktsangle[6]) && sx <= (pktsangle[6] + sweepangle) || sx + 360 <= (pktsangle[6] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[6] && gety < pkty[6])
 										{
-											if( (syy >= pktsangle[6]) && syy <= (pktsangle[6] + sweepangle) )
+											if( (syy >= pktsangle[6]) && syy <= (pktsangle[6] + sweepangle) || syy + 360 <= (pktsangle[6] + sweepangle) )
 												count++;
 										}
 									}
@@ -536,22 +535,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[7] && gety >= pkty[7])
 										{
-											if( (tx >= pktsangle[7]) && tx <= (pktsangle[7] + sweepangle) )
+											if( (tx >= pktsangle[7]) && tx <= (pktsangle[7] + sweepangle) || tx + 360 <= (pktsangle[7] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[7] && gety >= pkty[7])
 										{
-											if( (sy >= pktsangle[7]) && sy <= (pktsangle[7] + sweepangle) )
+											if( (sy >= pktsangle[7]) && sy <= (pktsangle[7] + sweepangle) || sy + 360 <= (pktsangle[7] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[7] && gety < pkty[7])
 										{
-											if( (sx >= pktsangle[7]) && sx <= (pktsangle[7] + sweepangle) )
+											if( (sx >= pktsangle[7]) && sx <= (pktsangle[7] + sweepangle) || sx + 360 <= (pktsangle[7] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[7] && gety < pkty[7])
 										{
-											if( (syy >= pktsangle[7]) && syy <= (pktsangle[7] + sweepangle) )
+											if( (syy >= pktsangle[7]) && syy <= (pktsangle[7] + sweepangle) || syy + 360 <= (pktsangle[7] + sweepangle) )
 												count++;
 										}
 									}
@@ -627,22 +626,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[0] && gety >= pkty[0])
 										{
-											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) )
+											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) || tx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[0] && gety >= pkty[0])
 										{
-											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) )
+											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) || sy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[0] && gety < pkty[0])
 										{
-											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) )
+											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) || sx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[0] && gety < pkty[0])
 										{
-											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) )
+											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) || syy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 									}
@@ -656,22 +655,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[1] && gety >= pkty[1])
 										{
-											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) )
+											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) || tx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[1] && gety >= pkty[1])
 										{
-											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) )
+											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) || sy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[1] && gety < pkty[1])
 										{
-											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) )
+											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) || sx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[1] && gety < pkty[1])
 										{
-											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) )
+											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) || syy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 									}
@@ -685,22 +684,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[2] && gety >= pkty[2])
 										{
-											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) )
+											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) || tx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[2] && gety >= pkty[2])
 										{
-											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) )
+											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) || sy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[2] && gety < pkty[2])
 										{
-											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) )
+											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) || sx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[2] && gety < pkty[2])
 										{
-											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) )
+											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) || syy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 									}
@@ -714,22 +713,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[3] && gety >= pkty[3])
 										{
-											if( (tx >= pktsangle[3]) && tx <= (pktsangle[3] + sweepangle) )
+											if( (tx >= pktsangle[3]) && tx <= (pktsangle[3] + sweepangle) || tx + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[3] && gety >= pkty[3])
 										{
-											if( (sy >= pktsangle[3]) && sy <= (pktsangle[3] + sweepangle) )
+											if( (sy >= pktsangle[3]) && sy <= (pktsangle[3] + sweepangle) || sy + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[3] && gety < pkty[3])
 										{
-											if( (sx >= pktsangle[3]) && sx <= (pktsangle[3] + sweepangle) )
+											if( (sx >= pktsangle[3]) && sx <= (pktsangle[3] + sweepangle) || sx + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[3] && gety < pkty[3])
 										{
-											if( (syy >= pktsangle[3]) && syy <= (pktsangle[3] + sweepangle) )
+											if( (syy >= pktsangle[3]) && syy <= (pktsangle[3] + sweepangle) || syy + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 									}
@@ -743,22 +742,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[4] && gety >= pkty[4])
 										{
-											if( (tx >= pktsangle[4]) && tx <= (pktsangle[4] + sweepangle) )
+											if( (tx >= pktsangle[4]) && tx <= (pktsangle[4] + sweepangle) || tx + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[4] && gety >= pkty[4])
 										{
-											if( (sy >= pktsangle[4]) && sy <= (pktsangle[4] + sweepangle) )
+											if( (sy >= pktsangle[4]) && sy <= (pktsangle[4] + sweepangle) || sy + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[4] && gety < pkty[4])
 										{
-											if( (sx >= pktsangle[4]) && sx <= (pktsangle[4] + sweepangle) )
+											if( (sx >= pktsangle[4]) && sx <= (pktsangle[4] + sweepangle) || sx + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[4] && gety < pkty[4])
 										{
-											if( (syy >= pktsangle[4]) && syy <= (pktsangle[4] + sweepangle) )
+											if( (syy >= pktsangle[4]) && syy <= (pktsangle[4] + sweepangle) || syy + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 									}
@@ -772,22 +771,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[5] && gety >= pkty[5])
 										{
-											if( (tx >= pktsangle[5]) && tx <= (pktsangle[5] + sweepangle) )
+											if( (tx >= pktsangle[5]) && tx <= (pktsangle[5] + sweepangle) || tx + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[5] && gety >= pkty[5])
 										{
-											if( (sy >= pktsangle[5]) && sy <= (pktsangle[5] + sweepangle) )
+											if( (sy >= pktsangle[5]) && sy <= (pktsangle[5] + sweepangle) || sy + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[5] && gety < pkty[5])
 										{
-											if( (sx >= pktsangle[5]) && sx <= (pktsangle[5] + sweepangle) )
+											if( (sx >= pktsangle[5]) && sx <= (pktsangle[5] + sweepangle) || sx + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[5] && gety < pkty[5])
 										{
-											if( (syy >= pktsangle[5]) && syy <= (pktsangle[5] + sweepangle) )
+											if( (syy >= pktsangle[5]) && syy <= (pktsangle[5] + sweepangle) || syy + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 									}
@@ -801,22 +800,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[6] && gety >= pkty[6])
 										{
-											if( (tx >= pktsangle[6]) && tx <= (pktsangle[6] + sweepangle) )
+											if( (tx >= pktsangle[6]) && tx <= (pktsangle[6] + sweepangle) || tx + 360 <= (pktsangle[6] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[6] && gety >= pkty[6])
 										{
-											if( (sy >= pktsangle[6]) && sy <= (pktsangle[6] + sweepangle) )
+											if( (sy >= pktsangle[6]) && sy <= (pktsangle[6] + sweepangle) || sy + 360 <= (pktsangle[6] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[6] && gety < pkty[6])
 										{
-											if( (sx >= pktsangle[6]) && sx <= (pktsangle[6] + sweepangle) )
+											if( (sx >= pktsangle[6]) && sx <= (pktsangle[6] + sweepangle) || sx + 360 <= (pktsangle[6] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[6] && gety < pkty[6])
 										{
-											if( (syy >= pktsangle[6]) && syy <= (pktsangle[6] + sweepangle) )
+											if( (syy >= pktsangle[6]) && syy <= (pktsangle[6] + sweepangle) || syy + 360 <= (pktsangle[6] + sweepangle) )
 												count++;
 										}
 									}
@@ -876,22 +875,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[0] && gety >= pkty[0])
 										{
-											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) )
+											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) || tx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[0] && gety >= pkty[0])
 										{
-											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) )
+											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) || sy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[0] && gety < pkty[0])
 										{
-											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) )
+											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) || sx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[0] && gety < pkty[0])
 										{
-											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) )
+											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) || syy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 									}
@@ -905,22 +904,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[1] && gety >= pkty[1])
 										{
-											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) )
+											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) || tx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[1] && gety >= pkty[1])
 										{
-											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) )
+											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) || sy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[1] && gety < pkty[1])
 										{
-											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) )
+											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) || sx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[1] && gety < pkty[1])
 										{
-											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) )
+											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) || syy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 									}
@@ -934,22 +933,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[2] && gety >= pkty[2])
 										{
-											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) )
+											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) || tx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[2] && gety >= pkty[2])
 										{
-											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) )
+											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) || sy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[2] && gety < pkty[2])
 										{
-											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) )
+											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) || sx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[2] && gety < pkty[2])
 										{
-											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) )
+											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) || syy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 									}
@@ -963,22 +962,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[3] && gety >= pkty[3])
 										{
-											if( (tx >= pktsangle[3]) && tx <= (pktsangle[3] + sweepangle) )
+											if( (tx >= pktsangle[3]) && tx <= (pktsangle[3] + sweepangle) || tx + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[3] && gety >= pkty[3])
 										{
-											if( (sy >= pktsangle[3]) && sy <= (pktsangle[3] + sweepangle) )
+											if( (sy >= pktsangle[3]) && sy <= (pktsangle[3] + sweepangle) || sy + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[3] && gety < pkty[3])
 										{
-											if( (sx >= pktsangle[3]) && sx <= (pktsangle[3] + sweepangle) )
+											if( (sx >= pktsangle[3]) && sx <= (pktsangle[3] + sweepangle) || sx + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[3] && gety < pkty[3])
 										{
-											if( (syy >= pktsangle[3]) && syy <= (pktsangle[3] + sweepangle) )
+											if( (syy >= pktsangle[3]) && syy <= (pktsangle[3] + sweepangle) || syy + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 									}
@@ -992,22 +991,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[4] && gety >= pkty[4])
 										{
-											if( (tx >= pktsangle[4]) && tx <= (pktsangle[4] + sweepangle) )
+											if( (tx >= pktsangle[4]) && tx <= (pktsangle[4] + sweepangle) || tx + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[4] && gety >= pkty[4])
 										{
-											if( (sy >= pktsangle[4]) && sy <= (pktsangle[4] + sweepangle) )
+											if( (sy >= pktsangle[4]) && sy <= (pktsangle[4] + sweepangle) || sy + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[4] && gety < pkty[4])
 										{
-											if( (sx >= pktsangle[4]) && sx <= (pktsangle[4] + sweepangle) )
+											if( (sx >= pktsangle[4]) && sx <= (pktsangle[4] + sweepangle) || sx + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[4] && gety < pkty[4])
 										{
-											if( (syy >= pktsangle[4]) && syy <= (pktsangle[4] + sweepangle) )
+											if( (syy >= pktsangle[4]) && syy <= (pktsangle[4] + sweepangle) || syy + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 									}
@@ -1021,22 +1020,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[5] && gety >= pkty[5])
 										{
-											if( (tx >= pktsangle[5]) && tx <= (pktsangle[5] + sweepangle) )
+											if( (tx >= pktsangle[5]) && tx <= (pktsangle[5] + sweepangle) || tx + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[5] && gety >= pkty[5])
 										{
-											if( (sy >= pktsangle[5]) && sy <= (pktsangle[5] + sweepangle) )
+											if( (sy >= pktsangle[5]) && sy <= (pktsangle[5] + sweepangle) || sy + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[5] && gety < pkty[5])
 										{
-											if( (sx >= pktsangle[5]) && sx <= (pktsangle[5] + sweepangle) )
+											if( (sx >= pktsangle[5]) && sx <= (pktsangle[5] + sweepangle) || sx + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[5] && gety < pkty[5])
 										{
-											if( (syy >= pktsangle[5]) && syy <= (pktsangle[5] + sweepangle) )
+											if( (syy >= pktsangle[5]) && syy <= (pktsangle[5] + sweepangle) || syy + 360 <= (pktsangle[5] + sweepangle) )
 												count++;
 										}
 									}
@@ -1095,22 +1094,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[0] && gety >= pkty[0])
 										{
-											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) )
+											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) || tx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[0] && gety >= pkty[0])
 										{
-											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) )
+											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) || sy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[0] && gety < pkty[0])
 										{
-											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) )
+											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) || sx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[0] && gety < pkty[0])
 										{
-											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) )
+											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) || syy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 									}
@@ -1124,22 +1123,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[1] && gety >= pkty[1])
 										{
-											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) )
+											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) || tx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[1] && gety >= pkty[1])
 										{
-											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) )
+											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) || sy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[1] && gety < pkty[1])
 										{
-											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) )
+											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) || sx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[1] && gety < pkty[1])
 										{
-											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) )
+											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) || syy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 									}
@@ -1153,22 +1152,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[2] && gety >= pkty[2])
 										{
-											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) )
+											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) || tx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[2] && gety >= pkty[2])
 										{
-											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) )
+											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) || sy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[2] && gety < pkty[2])
 										{
-											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) )
+											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) || sx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[2] && gety < pkty[2])
 										{
-											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) )
+											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) || syy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 									}
@@ -1182,22 +1181,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[3] && gety >= pkty[3])
 										{
-											if( (tx >= pktsangle[3]) && tx <= (pktsangle[3] + sweepangle) )
+											if( (tx >= pktsangle[3]) && tx <= (pktsangle[3] + sweepangle) || tx + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[3] && gety >= pkty[3])
 										{
-											if( (sy >= pktsangle[3]) && sy <= (pktsangle[3] + sweepangle) )
+											if( (sy >= pktsangle[3]) && sy <= (pktsangle[3] + sweepangle) || sy + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[3] && gety < pkty[3])
 										{
-											if( (sx >= pktsangle[3]) && sx <= (pktsangle[3] + sweepangle) )
+											if( (sx >= pktsangle[3]) && sx <= (pktsangle[3] + sweepangle) || sx + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[3] && gety < pkty[3])
 										{
-											if( (syy >= pktsangle[3]) && syy <= (pktsangle[3] + sweepangle) )
+											if( (syy >= pktsangle[3]) && syy <= (pktsangle[3] + sweepangle) || syy + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 									}
@@ -1211,22 +1210,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[4] && gety >= pkty[4])
 										{
-											if( (tx >= pktsangle[4]) && tx <= (pktsangle[4] + sweepangle) )
+											if( (tx >= pktsangle[4]) && tx <= (pktsangle[4] + sweepangle) || tx + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[4] && gety >= pkty[4])
 										{
-											if( (sy >= pktsangle[4]) && sy <= (pktsangle[4] + sweepangle) )
+											if( (sy >= pktsangle[4]) && sy <= (pktsangle[4] + sweepangle) || sy + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[4] && gety < pkty[4])
 										{
-											if( (sx >= pktsangle[4]) && sx <= (pktsangle[4] + sweepangle) )
+											if( (sx >= pktsangle[4]) && sx <= (pktsangle[4] + sweepangle) || sx + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[4] && gety < pkty[4])
 										{
-											if( (syy >= pktsangle[4]) && syy <= (pktsangle[4] + sweepangle) )
+											if( (syy >= pktsangle[4]) && syy <= (pktsangle[4] + sweepangle) || syy + 360 <= (pktsangle[4] + sweepangle) )
 												count++;
 										}
 									}
@@ -1284,22 +1283,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[0] && gety >= pkty[0])
 										{
-											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) )
+											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) || tx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[0] && gety >= pkty[0])
 										{
-											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) )
+											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) || sy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[0] && gety < pkty[0])
 										{
-											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) )
+											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) || sx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[0] && gety < pkty[0])
 										{
-											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) )
+											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) || syy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 									}
@@ -1313,22 +1312,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[1] && gety >= pkty[1])
 										{
-											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) )
+											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) || tx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[1] && gety >= pkty[1])
 										{
-											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) )
+											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) || sy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[1] && gety < pkty[1])
 										{
-											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) )
+											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) || sx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[1] && gety < pkty[1])
 										{
-											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) )
+											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) || syy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 									}
@@ -1342,22 +1341,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[2] && gety >= pkty[2])
 										{
-											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) )
+											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) || tx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[2] && gety >= pkty[2])
 										{
-											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) )
+											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) || sy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[2] && gety < pkty[2])
 										{
-											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) )
+											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) || sx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[2] && gety < pkty[2])
 										{
-											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) )
+											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) || syy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 									}
@@ -1371,22 +1370,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[3] && gety >= pkty[3])
 										{
-											if( (tx >= pktsangle[3]) && tx <= (pktsangle[3] + sweepangle) )
+											if( (tx >= pktsangle[3]) && tx <= (pktsangle[3] + sweepangle) || tx + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[3] && gety >= pkty[3])
 										{
-											if( (sy >= pktsangle[3]) && sy <= (pktsangle[3] + sweepangle) )
+											if( (sy >= pktsangle[3]) && sy <= (pktsangle[3] + sweepangle) || sy + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[3] && gety < pkty[3])
 										{
-											if( (sx >= pktsangle[3]) && sx <= (pktsangle[3] + sweepangle) )
+											if( (sx >= pktsangle[3]) && sx <= (pktsangle[3] + sweepangle) || sx + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[3] && gety < pkty[3])
 										{
-											if( (syy >= pktsangle[3]) && syy <= (pktsangle[3] + sweepangle) )
+											if( (syy >= pktsangle[3]) && syy <= (pktsangle[3] + sweepangle) || syy + 360 <= (pktsangle[3] + sweepangle) )
 												count++;
 										}
 									}
@@ -1443,22 +1442,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[0] && gety >= pkty[0])
 										{
-											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) )
+											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) || tx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[0] && gety >= pkty[0])
 										{
-											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) )
+											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) || sy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[0] && gety < pkty[0])
 										{
-											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) )
+											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) || sx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[0] && gety < pkty[0])
 										{
-											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) )
+											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) || syy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 									}
@@ -1472,22 +1471,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[1] && gety >= pkty[1])
 										{
-											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) )
+											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) || tx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[1] && gety >= pkty[1])
 										{
-											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) )
+											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) || sy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[1] && gety < pkty[1])
 										{
-											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) )
+											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) || sx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[1] && gety < pkty[1])
 										{
-											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) )
+											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) || syy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 									}
@@ -1501,22 +1500,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[2] && gety >= pkty[2])
 										{
-											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) )
+											if( (tx >= pktsangle[2]) && tx <= (pktsangle[2] + sweepangle) || tx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[2] && gety >= pkty[2])
 										{
-											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) )
+											if( (sy >= pktsangle[2]) && sy <= (pktsangle[2] + sweepangle) || sy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[2] && gety < pkty[2])
 										{
-											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) )
+											if( (sx >= pktsangle[2]) && sx <= (pktsangle[2] + sweepangle) || sx + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[2] && gety < pkty[2])
 										{
-											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) )
+											if( (syy >= pktsangle[2]) && syy <= (pktsangle[2] + sweepangle) || syy + 360 <= (pktsangle[2] + sweepangle) )
 												count++;
 										}
 									}
@@ -1571,22 +1570,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[0] && gety >= pkty[0])
 										{
-											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) )
+											if( (tx >= pktsangle[0]) && tx <= (pktsangle[0] + sweepangle) || tx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[0] && gety >= pkty[0])
 										{
-											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) )
+											if( (sy >= pktsangle[0]) && sy <= (pktsangle[0] + sweepangle) || sy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[0] && gety < pkty[0])
 										{
-											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) )
+											if( (sx >= pktsangle[0]) && sx <= (pktsangle[0] + sweepangle) || sx + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[0] && gety < pkty[0])
 										{
-											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) )
+											if( (syy >= pktsangle[0]) && syy <= (pktsangle[0] + sweepangle) || syy + 360 <= (pktsangle[0] + sweepangle) )
 												count++;
 										}
 									}
@@ -1600,22 +1599,22 @@ namespace SeRLoc
 
 										if(getx >= pktx[1] && gety >= pkty[1])
 										{
-											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) )
+											if( (tx >= pktsangle[1]) && tx <= (pktsangle[1] + sweepangle) || tx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx < pktx[1] && gety >= pkty[1])
 										{
-											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) )
+											if( (sy >= pktsangle[1]) && sy <= (pktsangle[1] + sweepangle) || sy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx <= pktx[1] && gety < pkty[1])
 										{
-											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) )
+											if( (sx >= pktsangle[1]) && sx <= (pktsangle[1] + sweepangle) || sx + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 										else if(getx > pktx[1] && gety < pkty[1])
 										{
-											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) )
+											if( (syy >= pktsangle[1]) && syy <= (pktsangle[1] + sweepangle) || syy + 360 <= (pktsangle[1] + sweepangle) )
 												count++;
 										}
 									}

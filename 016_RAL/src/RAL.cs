@@ -123,7 +123,7 @@ namespace RAL
 								// The locator's start angle is stepped up one degree at a time
 								// until it matches the sensor angle; this changes l.sangle for
 								// every later sensor too.
-								for (int k=1; k<sweepangle;k++)
+								for (int k=0; k<=sweepangle;k++)
 								{
 									if (angle1 != l.sangle)
 									{
@@ -149,7 +149,7 @@ namespace RAL
 							}
 							else
 							{
-								for (int k=1; k<sweepangle;k++)
+								for (int k=0; k<=sweepangle;k++)
 								{
 									if (angle2 !=l.sangle)
 									{
@@ -175,7 +175,7 @@ namespace RAL
 							}
 							else
 							{
-								for (int k=1; k<sweepangle;k++)
+								for (int k=0; k<=sweepangle;k++)
 								{
 									if (angle3 != l.sangle)
 									{
@@ -201,7 +201,7 @@ namespace RAL
 							}
 							else
 							{
-								for (int k=1; k<sweepangle;k++)
+								for (int k=0; k<=sweepangle;k++)
 								{
 									if (angle4 != l.sangle)
 									{

@@ -275,6 +275,19 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void SeRLocSectorsPastThreeSixtyCoverTheBearingsJustPastZero()
+        {
+            // Both sectors run 330..390; the sensor lies at bearings 5 and 21 from the anchors.
+            WirelessSensorNetwork net = Deploy(0, 150, new[] { new Point(200, 260) }, new[] { new Point(100, 250), new Point(100, 220) });
+            string report = Path.Combine(Network.NewFolder(), "serloc.csv");
+            Paint(e => new SeRLoc.SeRLoc(null, e, net.aSensors, net.aLocators, true, true, true, true, true, true, true,
+                150, 60, 330, 330, 0, 0, 0, 0, 0, 0, report)).Dispose();
+
+            Assert.Equal(new[] { 0, 1 }, Sensor(net, 0).apkts.Cast<AnchorPacket>().Select(p => p.ID));
+            AssertErrorsOf(Rows(report)[0], Sensor(net, 0));
+        }
+
+        [Fact]
         public void SeRLocReachesEveryGroupFromTwoToEightAnchors()
         {
             WirelessSensorNetwork net = Deploy(0, 150, LineSensors, LineAnchors);
@@ -317,6 +330,17 @@ namespace WSNSimulator.Tests
                 Assert.Single(Sensor(net, 2).apkts);
                 Assert.False(rows.ContainsKey(2));
             }
+        }
+
+        [Fact]
+        public void RalLinksASensorAtTheLastDegreeOfTheSweep()
+        {
+            // Straight below the anchor the bearing is 89, the last degree the sweep 0..90 reaches.
+            WirelessSensorNetwork net = Deploy(0, 150, new[] { new Point(100, 200) }, new[] { new Point(100, 100) });
+            Paint(e => new RAL.RAL(null, e, net.aSensors, net.aLocators, true, 150, 90, 0, 0, 0, 0, 0, 0, 0, 0,
+                Path.Combine(Network.NewFolder(), "ral.csv"))).Dispose();
+
+            Assert.Single(Sensor(net, 0).apkts);
         }
 
         [Fact]
