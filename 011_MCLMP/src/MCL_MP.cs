@@ -308,8 +308,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						if (double.IsNaN(heading)) heading = 0;
 						upperBound = heading + 45;
 						// The direction window is heading ±45 degrees; below 45 the lower bound
-						// wraps, e.g. heading 20 gives 335..65, which the single range test then
-						// never satisfies.
+						// wraps, e.g. heading 20 gives 335..65, and above 315 the upper bound
+						// passes 360; the range test reads both across 0.
 						if (heading >= 45) lowerBound = heading - 45;
 						else lowerBound = 360 - (45 - heading);
 						}
@@ -347,7 +347,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 							if (lowerBound >= 0 && upperBound != 0)
 								{
 								double angle = Direction(lastX, lastY, px, py);
-								bool inDirection = angle >= lowerBound && angle <= upperBound;
+								bool inDirection = lowerBound <= upperBound ? angle >= lowerBound && angle <= upperBound || angle + 360 <= upperBound : angle >= lowerBound || angle <= upperBound;
 								// Groups are tried in order from most to least constrained; a
 								// sample goes into the first group it satisfies.
 								if (inDirection && allRadii && allTwoHop && allOneHop && radiiHits > 1 && oneHop != 0 && twoHop != 0) sampleGroup = 0;

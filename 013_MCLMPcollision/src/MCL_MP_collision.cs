@@ -281,10 +281,7 @@ namespace MCL_MP_collision
                             }
                             System.Threading.Thread.Sleep(1);
                         }
-                        // The loop bound is alocator.Count while the items are read from
-                        // amlocator. The two list lengths must agree, or this loop throws or skips
-                        // anchors.
-                        for (int k = 0; k < alocator.Count; k++)
+                        for (int k = 0; k < amlocator.Count; k++)
                         {
                             Locator locator1 = (Locator)amlocator[k];
                             float distBetLocators = (float)Math.Sqrt(Math.Pow((sensor1.x - locator1.x), 2) + Math.Pow((sensor1.y - locator1.y), 2));
@@ -741,9 +738,10 @@ namespace MCL_MP_collision
                             string lastEstFileName = "";
                             fileName_eachsensor = path + "\\slot" + counter / slot_duration + "_sensor" + count + "." + kind;
                             estFileName_eachsensor = path + "\\slot" + counter / slot_duration + "_sensor" + count + "_estimated." + kind;
-                            // The estimates from two slots back and from the last slot are read
-                            // only to confirm they exist and parse. A missing or malformed file
-                            // throws and skips this sensor through the catch.
+                            // The estimates from two slots back and from the last slot must
+                            // exist and parse; the last one is where the prediction starts. A
+                            // missing or malformed file throws and skips this sensor through the
+                            // catch.
                             prevEstFileName = path + "\\slot" + (counter / slot_duration - 2) + "_sensor" + count + "_estimated." + kind;
                             lastEstFileName = path + "\\slot" + (counter / slot_duration - 1) + "_sensor" + count + "_estimated." + kind;
                             using (StreamReader reader = new StreamReader(prevEstFileName))
@@ -757,10 +755,6 @@ namespace MCL_MP_collision
 
                             speed = sensor.speed;
                             direction = sensor.direction;
-                            // The parsed last estimate is replaced by the sensor's true position
-                            // before prediction.
-                            lastX = sensor.x;
-                            lastY = sensor.y;
                             int gridY = 20;
                             int sumX = 0;
                             int sumY = 0;
@@ -943,7 +937,8 @@ namespace MCL_MP_collision
                                     heading = 360 - slope;
                                 // The heading window spans 45 degrees either side. upperAngle can
                                 // exceed 360, and for headings under 45 lowerAngle wraps, for
-                                // example heading 10 gives 325 to 55.
+                                // example heading 10 gives 325 to 55; the test below reads both
+                                // across 0.
                                 upperAngle = heading + 45;
                                 if (heading >= 45)
                                     lowerAngle = heading - 45;
@@ -1040,7 +1035,7 @@ namespace MCL_MP_collision
                                             pointAngle = 180 + pointAngle;
                                         else if (px > lastX && py > lastY)
                                             pointAngle = 360 - pointAngle;
-                                        if (pointAngle >= lowerAngle && pointAngle <= upperAngle)
+                                        if (lowerAngle <= upperAngle ? pointAngle >= lowerAngle && pointAngle <= upperAngle || pointAngle + 360 <= upperAngle : pointAngle >= lowerAngle || pointAngle <= upperAngle)
                                             inHeading++;
                                     }
 
