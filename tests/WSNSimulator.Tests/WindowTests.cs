@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Simulator;
 using Xunit;
+using static networkdll.AnchorMobility;
 
 namespace WSNSimulator.Tests
 {
@@ -113,6 +114,59 @@ namespace WSNSimulator.Tests
                 string[] slot0 = File.ReadAllLines(Path.Combine(form.MP_location.Text, "MCL_MP_collision_total_results.xls")).Last().Split(',');
                 Assert.Equal("0", slot0[0]);
                 Assert.True(double.Parse(slot0[4]) > 0);
+            }
+        }
+
+        [Fact]
+        public void MclMpWithCollisionsLinksTwoHopAnchorsViaNeighboursAndPredictsFromTheLastEstimate()
+        {
+            string folder = Network.NewFolder();
+            using (MainForm form = Window(folder))
+            {
+                form.Localization.SelectedIndex = 7;
+                form.radio2.Checked = true;
+                form.sensorRadius.Text = "120";
+                form.LocatorRadius.Text = "150";
+                PaintDuringARunWithMobileAnchors(form).Dispose();
+                WirelessSensorNetwork n = form.network;
+                var sensors = n.sensors.aSensors.Cast<WirelessSensor>().ToList();
+                var anchors = n.locators.aLocators.Cast<Locator>().ToList();
+                Func<double, double, double, double, double> dist = (x1, y1, x2, y2) => Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - y2) * (y1 - y2));
+
+                // Collision 0 drops nothing: an anchor a later neighbour hears, out of the sensor's reach, is its two-hop anchor.
+                var viaNeighbours = (from i in Enumerable.Range(0, sensors.Count) from j in Enumerable.Range(i + 1, sensors.Count - i - 1)
+                                     where dist(sensors[i].x, sensors[i].y, sensors[j].x, sensors[j].y) <= 120
+                                     from l in anchors
+                                     let toNeighbour = dist(l.x, l.y, sensors[j].x, sensors[j].y)
+                                     where toNeighbour <= 150 && toNeighbour != 0 && dist(l.x, l.y, sensors[i].x, sensors[i].y) > 150
+                                     select (s: sensors[i], l)).ToList();
+                Assert.NotEmpty(viaNeighbours);
+                Assert.All(viaNeighbours, t => Assert.Contains(t.l, t.s.two_hop_Connections.Cast<WirelessSensorConnection>().Select(c => c.sLocator)));
+
+                // Slots 1 and 2, one second each; slot 2 predicts samples from each sensor's slot-1 estimate.
+                for (int slot = 1; slot <= 2; slot++)
+                {
+                    n.timeStart = DateTime.Now - TimeSpan.FromSeconds(slot);
+                    Paint(form).Dispose();
+                }
+                int predicted = 0;
+                for (int c = 0; c < sensors.Count; c++)
+                {
+                    string last = Path.Combine(n.MP_location, "slot1_sensor" + c + "_estimated.xls"), samples = Path.Combine(n.MP_location, "slot2_sensor" + c + ".xls");
+                    if (sensors[c].speed == 0 || !File.Exists(Path.Combine(n.MP_location, "slot0_sensor" + c + "_estimated.xls")) || !File.Exists(last) || !File.Exists(samples))
+                        continue;
+                    double[] e = File.ReadAllLines(last)[0].Split(',').Select(double.Parse).ToArray();
+                    double vx = sensors[c].speed * Math.Cos(sensors[c].direction * Math.PI / 180), vy = sensors[c].speed * Math.Sin(sensors[c].direction * Math.PI / 180);
+                    // Grid points whose time to lie MP_range from the moving last estimate falls between one and five slots.
+                    var expected = from gy in Enumerable.Range(0, 50).Select(k => 20 + 10 * k) from gx in Enumerable.Range(0, 50).Select(k => 20 + 10 * k)
+                                   let dx = e[0] - gx let dy = Math.Abs(520 - e[1]) - Math.Abs(520 - gy)
+                                   let t = (-(vx * dx + vy * dy) + Math.Sqrt((vx * vx + vy * vy) * (n.MP_range * n.MP_range) - Math.Pow(vx * dy - dx * vy, 2))) / (vx * vx + vy * vy)
+                                   where t > 1 && t < 5
+                                   select gx + "," + gy;
+                    Assert.Equal(expected, File.ReadAllLines(samples).TakeWhile(l => l != ""));
+                    predicted++;
+                }
+                Assert.True(predicted > 0);
             }
         }
 
