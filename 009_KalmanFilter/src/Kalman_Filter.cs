@@ -89,6 +89,9 @@ namespace Kalman_Filter
             // with duration 10 is slot 3.
             if (counter % slot_duration == 0)
             {
+                // One generator for the slot, so sensors handled within one clock tick still
+                // draw independent noise.
+                Random r = new Random();
                 foreach (AnchorMobility.WirelessSensor sensor in asensor)
                 {
                     // A sensor with no packets keeps a zero estimate, and that zero is stored into
@@ -97,7 +100,6 @@ namespace Kalman_Filter
                     if (sensor.ResidualEnergy > 0)
                     {
                         Kalman kalman = new Kalman();
-                        Random r = new Random();
                         // The angle 360 - direction keeps the cosine and negates the sine. For
                         // direction 90 and speed 2, speed_x ≈ 0 and speed_y = -2.
                         double speed_x = sensor.speed * Math.Cos((360 - sensor.direction) * Math.PI / 180);

@@ -347,8 +347,7 @@ namespace Kalman_Filter_Secure
         }
 
         /// <summary>
-        /// This mirrors connect for mobile anchors. One difference is that the two-hop scan starts
-        /// at i + 1, so it only considers locators later in the list.
+        /// This mirrors connect for mobile anchors.
         /// </summary>
         public void connectm(ArrayList asensor, ArrayList amlocator, ArrayList aBase_Stations, ArrayList aAdversary)
         {
@@ -429,9 +428,7 @@ namespace Kalman_Filter_Secure
                     {
                         s.Connections.Add(new WirelessSensorConnection(l, s));
 
-                        // Starting at i + 1 means a locator earlier in amlocator is never taken as
-                        // a two-hop neighbour from here.
-                        for (int z = i + 1; z < amlocator.Count; z++)
+                        for (int z = 0; z < amlocator.Count; z++)
                         {
                             Locator l2 = (Locator)amlocator[z];
 
@@ -679,7 +676,7 @@ namespace Kalman_Filter_Secure
                     foreach (WirelessSensorConnection wsc in s.AdvSybilConnection)
                     {
 
-                        Random rn = new Random((int)DateTime.Now.Ticks);
+                        Random rn = random;
                         // The offset is 50 to 99 on each axis. randomlocx is 1 to 4 and chooses
                         // the signs: 1 is (+,+), 2 is (-,+), 3 is (+,-) and 4 is (-,-). The forged
                         // position always lies at least 50 units from the real one on both axes.
@@ -710,7 +707,7 @@ namespace Kalman_Filter_Secure
                 {
                     foreach (WirelessSensorConnection wsc in s.AdvSpoofConnection)
                     {
-                        Random rn = new Random((int)DateTime.Now.Ticks);
+                        Random rn = random;
                         // The spoofed position is drawn fresh from 20 to 499 on each axis and is
                         // not tied to the locator's real position.
                         int randomx = rn.Next(20, 500);
@@ -1003,10 +1000,11 @@ namespace Kalman_Filter_Secure
             float estimated_x = 0;
             float estimated_y = 0;
 
-            // counter is the elapsed time in whole seconds. For example, 2 min 5 s gives 125.
-            if (counter1.Minutes == 0)
+            // counter is the elapsed time in whole seconds. For example, 2 min 5 s gives 125,
+            // and 1 h gives 3600.
+            if (counter1.TotalMinutes < 1)
                 counter = counter1.Seconds;
-            else counter = counter1.Seconds + counter1.Minutes * 60;
+            else counter = (int)counter1.TotalSeconds;
 
 
             // Work happens only when the seconds fall on a slot boundary. The slot index is
@@ -1020,6 +1018,9 @@ namespace Kalman_Filter_Secure
                 localized = 0;
 
                 int num_of_sensor = 0;
+                // One generator for the slot, so sensors handled within one clock tick still
+                // draw independent noise.
+                Random rnd = new Random();
 
                 foreach (WirelessSensor s in asensor)
                 {
@@ -1029,7 +1030,6 @@ namespace Kalman_Filter_Secure
                     string AMtxt, AMlask;
 
                     Kalman_Filter.Kalman K = new Kalman_Filter.Kalman();
-                    Random rnd = new Random();
                     double velocity, vx, vy, velocity_theta;
                     velocity = 0;
                     vx = 0;

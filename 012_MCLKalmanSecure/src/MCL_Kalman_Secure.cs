@@ -98,6 +98,9 @@ namespace MCL_Kalman_Secure
 			if (counter % slot_duration == 0)
 			{
 				both = 0; err = 0;
+				// One generator for the slot, so sensors handled within one clock tick still
+				// draw independent noise.
+				Random rand = new Random();
 				foreach (networkdll.AnchorMobility.WirelessSensor s in asensor)
 				{
 					
@@ -109,7 +112,6 @@ namespace MCL_Kalman_Secure
 						// index and path.
 						am = new Kalman_Filter.Kalman();
 						
-						Random rand = new Random();
 						// Velocity components use the angle (360 - direction) degrees. For
 						// example, speed 2 and direction 90 gives x = 2·cos 270° = 0 and y = 2·sin
 						// 270° = -2.
@@ -445,10 +447,10 @@ namespace MCL_Kalman_Secure
 									anchorX = p.x;
 									anchorY = p.y;
 								}
-								gridY = anchorY-(int)locatorRadius;
+								gridY = anchorY-(int)sensorRadius;
 								for (j = 1; j <= 10; j++)
 								{
-									gridX = anchorX-(int)locatorRadius;
+									gridX = anchorX-(int)sensorRadius;
 									for (k = 1; k <= 10; k++)
 									{
 										if (gridX >= 20 && gridY >= 20)

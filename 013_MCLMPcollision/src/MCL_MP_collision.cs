@@ -46,9 +46,9 @@ namespace MCL_MP_collision
             // Selects whether the constructor links sensors to alocator (fixed) or to amlocator
             // (mobile).
             this.mobanchor = mobanchor; // mobile or fixed anchors
-            // A link attempt succeeds only when a draw from 1..100 (0..100 for direct fixed
-            // anchors) is above this value. For example, 30 lets 70 of the 100 draws through, so 0
-            // loses nothing and 100 loses everything.
+            // A link attempt succeeds only when a draw from 1..100 is above this value. For
+            // example, 30 lets 70 of the 100 draws through, so 0 loses nothing and 100 loses
+            // everything.
             this.collision_percent = collision_percent; // percentage of collision
 
         }
@@ -92,6 +92,9 @@ namespace MCL_MP_collision
         public void connect(System.Collections.ArrayList asensor, System.Collections.ArrayList alocator)
         {
             int i, j, c;
+            // CTS lists are reset before the loop, since a lower-index sensor adds to a
+            // higher-index neighbour's list.
+            foreach (WirelessSensor s in asensor) s.CTS = new ArrayList();
             for (i = 0; i < asensor.Count; i++)
             {
                 WirelessSensor sensor = (WirelessSensor)asensor[i];
@@ -101,10 +104,7 @@ namespace MCL_MP_collision
                 sensor.sConnection = new ArrayList();
                 sensor.two_hop_apkts = new ArrayList();
                 sensor.two_hop_Connections = new ArrayList();
-                // RTS and CTS are reset here but not in connectm. With mobile anchors they keep
-                // growing across rounds.
                 sensor.RTS = new ArrayList();
-                sensor.CTS = new ArrayList();
 
                 for (j = 0; j < alocator.Count; j++)
                 {
@@ -117,9 +117,7 @@ namespace MCL_MP_collision
                         // pair gets one attempt.
                         if (counter1.Milliseconds % 1 == 0)
                         {
-                            // The draw is 0..100 here but 1..100 in the other attempts. With 0
-                            // included, collision_percent 100 still drops every attempt.
-                            c = rand.Next(0, 101);
+                            c = rand.Next(1, 101);
                             // The request is recorded whether or not it collides; only a success
                             // adds a CTS to the anchor and a link to the sensor.
                             sensor.RTS.Add(new RTS(locator.id));
@@ -208,6 +206,7 @@ namespace MCL_MP_collision
         public void connectm(System.Collections.ArrayList asensor, System.Collections.ArrayList amlocator)
         {
             int i, j, c;
+            foreach (WirelessSensor s in asensor) s.CTS = new ArrayList();
 
             for (i = 0; i < asensor.Count; i++)
             {
@@ -219,6 +218,7 @@ namespace MCL_MP_collision
                 sensor.sConnection = new ArrayList();
                 sensor.two_hop_apkts = new ArrayList();
                 sensor.two_hop_Connections = new ArrayList();
+                sensor.RTS = new ArrayList();
 
 
                 for (j = 0; j < amlocator.Count; j++)
@@ -239,10 +239,7 @@ namespace MCL_MP_collision
                             }
                             System.Threading.Thread.Sleep(1);
                         }
-                        // Here the inner anchor loop starts after j, unlike connect. A pair of
-                        // mobile anchors is only tested with the lower-indexed one as the heard
-                        // anchor.
-                        for (int k = j + 1; k < amlocator.Count; k++)
+                        for (int k = 0; k < amlocator.Count; k++)
                         {
                             Locator locator1 = (Locator)amlocator[k];
                             float distBetLocators = (float)Math.Sqrt(Math.Pow((locator.x - locator1.x), 2) + Math.Pow((locator.y - locator1.y), 2));
@@ -414,12 +411,11 @@ namespace MCL_MP_collision
             float Estx = 0;
             float Esty = 0;
             WirelessSensor sensor;
-            // Elapsed whole seconds. For example, 1 min 5 s gives 65. Hours are not added, so the
-            // count wraps after 59:59.
-            if (counter1.Minutes == 0)
+            // Elapsed whole seconds. For example, 1 min 5 s gives 65, and 1 h gives 3600.
+            if (counter1.TotalMinutes < 1)
                 counter = counter1.Seconds;
             else
-                counter = counter1.Seconds + counter1.Minutes * 60;
+                counter = (int)counter1.TotalSeconds;
 
             // Work happens only when the elapsed seconds fall exactly on a slot boundary. The slot
             // number used in every file name is counter / slot_duration.
@@ -1799,6 +1795,7 @@ namespace MCL_MP_collision
                         output.WriteLine(total_results);
 
             }
+            estimatedFont.Dispose();
         }// end of function
     }// end of class
 }// end of nameSpace

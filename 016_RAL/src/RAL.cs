@@ -317,6 +317,7 @@ namespace RAL
 				outfile.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
 				outfile.WriteLine(a + "\nNo. of Sensors =" + b + "Execution Time = " + c + " ms");			
 			}
+			fntTimesNewRoman.Dispose();
 		}	
 	}
 }
