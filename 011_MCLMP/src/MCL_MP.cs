@@ -168,8 +168,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 
 					double speed = wsensor.speed;
 					double heading = wsensor.direction;
-					double lastX = wsensor.x;
-					double lastY = wsensor.y;
+					double lastX = double.Parse(FirstField(dest, 0, windows_comma));
+					double lastY = double.Parse(SecondField(dest, 0, windows_comma));
 					double vx = speed*Math.Cos(heading*Math.PI/180);
 					double vy = speed*Math.Sin(heading*Math.PI/180);
 					double distance = speed*slot_duration;
@@ -190,7 +190,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					int samples=0;
 					string windows_apnts="";
 					// The grid is 10 by 10 points, 10 units apart, starting locatorRadius below
-					// and left of the true position; with radius 50 it spans -50 to +40 around it.
+					// and left of the last estimate; with radius 50 it spans -50 to +40 around it.
 					int yy=(int)lastY-(int)locatorRadius;
 					for (int ii=1;ii<11;ii++)
 						{

@@ -98,6 +98,28 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void MclMpPredictsMobileSensorsAroundTheirLastEstimate()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Network.Deploy(folder, radio1: false, radio2: true, combo1: 5, LocatorRadius: 60, checkBSS: true,
+                Simulation_Duration: 11, pausetime: 1, check_MP: true);
+            net.RunSimulation();
+
+            int predictions = 0;
+            for (int p = 0; p < net.sensors.aSensors.Count; p++)
+            {
+                string predicted = Path.Combine(folder, "BeforeFilter_slot2_sensor" + p + ".xls");
+                if (!File.Exists(predicted)) continue;
+                // Slot 2 samples the 10 by 10 grid that starts 60 below and left of the slot-1 estimate.
+                float[] last = Point(File.ReadAllLines(Path.Combine(folder, "slot1_sensor" + p + "_estimated.xls"))[0]);
+                var grid = (from i in Enumerable.Range(0, 10) from j in Enumerable.Range(0, 10) select ((int)last[0] - 60 + 10 * j) + "," + ((int)last[1] - 60 + 10 * i)).ToList();
+                Assert.All(File.ReadAllLines(predicted).TakeWhile(l => l.Length > 0), l => Assert.Contains(l, grid));
+                predictions++;
+            }
+            Assert.True(predictions > 0);
+        }
+
+        [Fact]
         public void MclKalmanFiltersTheMeanOfTheSlotPacketsIntoEstimates()
         {
             string folder = Network.NewFolder();
