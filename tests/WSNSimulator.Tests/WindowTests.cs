@@ -118,7 +118,7 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
-        public void MclMpWithCollisionsLinksTwoHopAnchorsViaNeighboursAndPredictsFromTheLastEstimate()
+        public void MclMpWithCollisionsLinksTwoHopAnchorsViaNeighboursAndFollowsTheLastEstimates()
         {
             string folder = Network.NewFolder();
             using (MainForm form = Window(folder))
@@ -144,11 +144,21 @@ namespace WSNSimulator.Tests
                 Assert.All(viaNeighbours, t => Assert.Contains(t.l, t.s.two_hop_Connections.Cast<WirelessSensorConnection>().Select(c => c.sLocator)));
 
                 // Slots 1 and 2, one second each; slot 2 predicts samples from each sensor's slot-1 estimate.
+                // Before slot 2, each slot-0 estimate is put 100 left and 10 below the slot-1 one: a heading of
+                // about 6 degrees, whose window runs across 0.
                 for (int slot = 1; slot <= 2; slot++)
                 {
+                    for (int c = 0; slot == 2 && c < sensors.Count; c++)
+                    {
+                        string last = Path.Combine(n.MP_location, "slot1_sensor" + c + "_estimated.xls");
+                        if (!File.Exists(last)) continue;
+                        double[] e = File.ReadAllLines(last)[0].Split(',').Select(double.Parse).ToArray();
+                        File.WriteAllText(Path.Combine(n.MP_location, "slot0_sensor" + c + "_estimated.xls"), (e[0] - 100) + "," + (e[1] + 10) + "\n");
+                    }
                     n.timeStart = DateTime.Now - TimeSpan.FromSeconds(slot);
                     Paint(form).Dispose();
                 }
+                Assert.Contains("with mdc", File.ReadAllText(Path.Combine(n.MP_location, "MCL_MP_collision_of_slot2.xls")));
                 int predicted = 0;
                 for (int c = 0; c < sensors.Count; c++)
                 {
