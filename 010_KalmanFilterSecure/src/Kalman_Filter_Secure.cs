@@ -815,10 +815,10 @@ namespace Kalman_Filter_Secure
                     foreach (EncryptedPacket pkt in s.enc_apkts)
                     {
                         // When the sensor has a replay connection, every packet except the
-                        // replayed ones is kept. Encrypt_Send appends one replayed packet per
-                        // replay connection right after the genuine ones, one per direct link.
-                        // When the sensor has no replay connection, all packets are kept by the
-                        // else branch.
+                        // replayed ones is kept. With the replay attack on, Encrypt_Send appends
+                        // one replayed packet per replay connection right after the genuine ones
+                        // (one per direct link). When the sensor has no replay connection, all
+                        // packets are kept by the else branch.
                         if ((z < s.Connections.Count || z >= s.Connections.Count + (checkReplayAttack ? s.AdvRepConnection.Count : 0)) && s.AdvRepConnection.Count != 0)
                         {
                             byte[] Decrypted_pkt = Elliptic_Curve_Cryptography.Decrypt(pkt.sensor_private_key, pkt.anchor_public_key, pkt.Encrypted);
