@@ -167,11 +167,12 @@ namespace Kalman_Filter_Secure
                     // them only after connect has finished.
                     l.pkt_nonce_LHs = new ArrayList();
                     l.enc_pkt_LHs = new ArrayList();
+                    slot = -1;
                     foreach (Slot tslot in l.Slot)
                     {
                         // After this loop, slot holds the last slot stamped on the locator. When
-                        // the list is empty, slot keeps whatever value it had from an earlier
-                        // node.
+                        // the list is empty, slot stays -1, which no counter1.Milliseconds
+                        // matches.
                         slot = tslot.slot;
                     }
                     // A direct link needs the locator within locatorRadius and holding the current
@@ -187,6 +188,7 @@ namespace Kalman_Filter_Secure
                             float dist2Loc = (float)Math.Sqrt(Math.Pow((l2.x - l.x), 2) + Math.Pow((l2.y - l.y), 2));
                             float dist2S = (float)Math.Sqrt(Math.Pow((l2.x - s.x), 2) + Math.Pow((l2.y - s.y), 2));
 
+                            slot = -1;
                             foreach (Slot tslot in l2.Slot)
                             {
                                 slot = tslot.slot;
@@ -211,6 +213,7 @@ namespace Kalman_Filter_Secure
                     float dist = (float)Math.Sqrt(Math.Pow((s2.x - s.x), 2) + Math.Pow((s2.y - s.y), 2));
 
 
+                    slot2 = -1;
                     foreach (Slot tslot in s2.Slot)
                     {
                         slot2 = tslot.slot;
@@ -229,6 +232,7 @@ namespace Kalman_Filter_Secure
                             float dist2_v_a = (float)Math.Sqrt(Math.Pow((l2.x - s.x), 2) + Math.Pow((l2.y - s.y), 2));
 
 
+                            slot = -1;
                             foreach (Slot tslot in l2.Slot)
                             {
                                 slot = tslot.slot;
@@ -343,8 +347,7 @@ namespace Kalman_Filter_Secure
         }
 
         /// <summary>
-        /// This mirrors connect for mobile anchors. One difference is that the two-hop scan starts
-        /// at i + 1, so it only considers locators later in the list.
+        /// This mirrors connect for mobile anchors.
         /// </summary>
         public void connectm(ArrayList asensor, ArrayList amlocator, ArrayList aBase_Stations, ArrayList aAdversary)
         {
@@ -415,6 +418,7 @@ namespace Kalman_Filter_Secure
                     l.enc_pkt_LHs = new ArrayList();
 
 
+                    slot = -1;
                     foreach (Slot tslot in l.Slot)
                     {
                         slot = tslot.slot;
@@ -424,15 +428,14 @@ namespace Kalman_Filter_Secure
                     {
                         s.Connections.Add(new WirelessSensorConnection(l, s));
 
-                        // Starting at i + 1 means a locator earlier in amlocator is never taken as
-                        // a two-hop neighbour from here.
-                        for (int z = i + 1; z < amlocator.Count; z++)
+                        for (int z = 0; z < amlocator.Count; z++)
                         {
                             Locator l2 = (Locator)amlocator[z];
 
                             float dist2Loc = (float)Math.Sqrt(Math.Pow((l2.x - l.x), 2) + Math.Pow((l2.y - l.y), 2));
                             float dist2S = (float)Math.Sqrt(Math.Pow((l2.x - s.x), 2) + Math.Pow((l2.y - s.y), 2));
 
+                            slot = -1;
                             foreach (Slot tslot in l2.Slot)
                             {
                                 slot = tslot.slot;
@@ -449,6 +452,7 @@ namespace Kalman_Filter_Secure
                 {
                     WirelessSensor s2 = (WirelessSensor)asensor[z];
                     float dist = (float)Math.Sqrt(Math.Pow((s2.x - s.x), 2) + Math.Pow((s2.y - s.y), 2));
+                    slot2 = -1;
                     foreach (Slot tslot in s2.Slot)
                     {
                         slot2 = tslot.slot;
@@ -465,6 +469,7 @@ namespace Kalman_Filter_Secure
                             float dist_v_a = (float)Math.Sqrt(Math.Pow((l2.x - s.x), 2) + Math.Pow((l2.y - s.y), 2));
 
 
+                            slot = -1;
                             foreach (Slot tslot in l2.Slot)
                             {
                                 slot = tslot.slot;
@@ -671,7 +676,7 @@ namespace Kalman_Filter_Secure
                     foreach (WirelessSensorConnection wsc in s.AdvSybilConnection)
                     {
 
-                        Random rn = new Random((int)DateTime.Now.Ticks);
+                        Random rn = random;
                         // The offset is 50 to 99 on each axis. randomlocx is 1 to 4 and chooses
                         // the signs: 1 is (+,+), 2 is (-,+), 3 is (+,-) and 4 is (-,-). The forged
                         // position always lies at least 50 units from the real one on both axes.
@@ -702,7 +707,7 @@ namespace Kalman_Filter_Secure
                 {
                     foreach (WirelessSensorConnection wsc in s.AdvSpoofConnection)
                     {
-                        Random rn = new Random((int)DateTime.Now.Ticks);
+                        Random rn = random;
                         // The spoofed position is drawn fresh from 20 to 499 on each axis and is
                         // not tied to the locator's real position.
                         int randomx = rn.Next(20, 500);
@@ -809,11 +814,12 @@ namespace Kalman_Filter_Secure
                     int z = 0;
                     foreach (EncryptedPacket pkt in s.enc_apkts)
                     {
-                        // When the sensor has a replay connection, every packet except the last
-                        // one in enc_apkts is kept. Replayed packets are appended after the
-                        // genuine ones. When the sensor has no replay connection, all packets are
-                        // kept by the else branch.
-                        if (z < s.enc_apkts.Count - 1 && s.AdvRepConnection.Count != 0)
+                        // When the sensor has a replay connection, every packet except the
+                        // replayed ones is kept. With the replay attack on, Encrypt_Send appends
+                        // one replayed packet per replay connection right after the genuine ones
+                        // (one per direct link). When the sensor has no replay connection, all
+                        // packets are kept by the else branch.
+                        if ((z < s.Connections.Count || z >= s.Connections.Count + (checkReplayAttack ? s.AdvRepConnection.Count : 0)) && s.AdvRepConnection.Count != 0)
                         {
                             byte[] Decrypted_pkt = Elliptic_Curve_Cryptography.Decrypt(pkt.sensor_private_key, pkt.anchor_public_key, pkt.Encrypted);
                             string PKT = System.Text.Encoding.UTF8.GetString(Decrypted_pkt);
@@ -823,7 +829,6 @@ namespace Kalman_Filter_Secure
 
                             decrp = decrp + PKT.Substring(0, PKT.IndexOf(",")) + " (" + PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1) + ","
                                                     + PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1) + ")" + PKT.Substring(PKT.IndexOf(":") + 1, PKT.IndexOf(".") - PKT.IndexOf(":") - 1) + "\n";
-                            z++;
                         }
                         else
                         {
@@ -842,6 +847,7 @@ namespace Kalman_Filter_Secure
                             }
 
                         }
+                        z++;
                     }
                 }
             }
@@ -994,10 +1000,11 @@ namespace Kalman_Filter_Secure
             float estimated_x = 0;
             float estimated_y = 0;
 
-            // counter is the elapsed time in whole seconds. For example, 2 min 5 s gives 125.
-            if (counter1.Minutes == 0)
+            // counter is the elapsed time in whole seconds. For example, 2 min 5 s gives 125,
+            // and 1 h gives 3600.
+            if (counter1.TotalMinutes < 1)
                 counter = counter1.Seconds;
-            else counter = counter1.Seconds + counter1.Minutes * 60;
+            else counter = (int)counter1.TotalSeconds;
 
 
             // Work happens only when the seconds fall on a slot boundary. The slot index is
@@ -1011,6 +1018,9 @@ namespace Kalman_Filter_Secure
                 localized = 0;
 
                 int num_of_sensor = 0;
+                // One generator for the slot, so sensors handled within one clock tick still
+                // draw independent noise.
+                Random rnd = new Random();
 
                 foreach (WirelessSensor s in asensor)
                 {
@@ -1020,7 +1030,6 @@ namespace Kalman_Filter_Secure
                     string AMtxt, AMlask;
 
                     Kalman_Filter.Kalman K = new Kalman_Filter.Kalman();
-                    Random rnd = new Random();
                     double velocity, vx, vy, velocity_theta;
                     velocity = 0;
                     vx = 0;
@@ -1076,9 +1085,9 @@ namespace Kalman_Filter_Secure
                             else if (oldx == newx && newy < oldy) velocity_theta = 90;
                             else if (oldy == newy && newx < oldx) velocity_theta = 180;
                             else if (oldy == newy && newx > oldx) velocity_theta = 0;
-                            else velocity_theta = Math.Atan((newy - oldy) / (oldx - newx)) * 57;
+                            else velocity_theta = Math.Atan2(oldy - newy, newx - oldx) * 57;
 
-                            if (velocity_theta < 0) velocity_theta = -velocity_theta;
+                            if (velocity_theta < 0) velocity_theta = 360 + velocity_theta;
                             // Speed is the distance moved per second across one slot. For example,
                             // moving 30 units with slot_duration 5 gives 6.
                             velocity = Math.Sqrt((newy - oldy) * (newy - oldy) + (oldx - newx) * (oldx - newx)) / slot_duration;

@@ -168,8 +168,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 
 					double speed = wsensor.speed;
 					double heading = wsensor.direction;
-					double lastX = wsensor.x;
-					double lastY = wsensor.y;
+					double lastX = double.Parse(FirstField(dest, 0, windows_comma));
+					double lastY = double.Parse(SecondField(dest, 0, windows_comma));
 					double vx = speed*Math.Cos(heading*Math.PI/180);
 					double vy = speed*Math.Sin(heading*Math.PI/180);
 					double distance = speed*slot_duration;
@@ -190,7 +190,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					int samples=0;
 					string windows_apnts="";
 					// The grid is 10 by 10 points, 10 units apart, starting locatorRadius below
-					// and left of the true position; with radius 50 it spans -50 to +40 around it.
+					// and left of the last estimate; with radius 50 it spans -50 to +40 around it.
 					int yy=(int)lastY-(int)locatorRadius;
 					for (int ii=1;ii<11;ii++)
 						{
@@ -308,8 +308,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						if (double.IsNaN(heading)) heading = 0;
 						upperBound = heading + 45;
 						// The direction window is heading ±45 degrees; below 45 the lower bound
-						// wraps, e.g. heading 20 gives 335..65, which the single range test then
-						// never satisfies.
+						// wraps, e.g. heading 20 gives 335..65, and above 315 the upper bound
+						// passes 360; the range test reads both across 0.
 						if (heading >= 45) lowerBound = heading - 45;
 						else lowerBound = 360 - (45 - heading);
 						}
@@ -347,7 +347,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 							if (lowerBound >= 0 && upperBound != 0)
 								{
 								double angle = Direction(lastX, lastY, px, py);
-								bool inDirection = angle >= lowerBound && angle <= upperBound;
+								bool inDirection = lowerBound <= upperBound ? angle >= lowerBound && angle <= upperBound || angle + 360 <= upperBound : angle >= lowerBound || angle <= upperBound;
 								// Groups are tried in order from most to least constrained; a
 								// sample goes into the first group it satisfies.
 								if (inDirection && allRadii && allTwoHop && allOneHop && radiiHits > 1 && oneHop != 0 && twoHop != 0) sampleGroup = 0;

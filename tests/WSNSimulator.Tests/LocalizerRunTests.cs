@@ -98,6 +98,28 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void MclMpPredictsMobileSensorsAroundTheirLastEstimate()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Network.Deploy(folder, radio1: false, radio2: true, combo1: 5, LocatorRadius: 60, checkBSS: true,
+                Simulation_Duration: 11, pausetime: 1, check_MP: true);
+            net.RunSimulation();
+
+            int predictions = 0;
+            for (int p = 0; p < net.sensors.aSensors.Count; p++)
+            {
+                string predicted = Path.Combine(folder, "BeforeFilter_slot2_sensor" + p + ".xls");
+                if (!File.Exists(predicted)) continue;
+                // Slot 2 samples the 10 by 10 grid that starts 60 below and left of the slot-1 estimate.
+                float[] last = Point(File.ReadAllLines(Path.Combine(folder, "slot1_sensor" + p + "_estimated.xls"))[0]);
+                var grid = (from i in Enumerable.Range(0, 10) from j in Enumerable.Range(0, 10) select ((int)last[0] - 60 + 10 * j) + "," + ((int)last[1] - 60 + 10 * i)).ToList();
+                Assert.All(File.ReadAllLines(predicted).TakeWhile(l => l.Length > 0), l => Assert.Contains(l, grid));
+                predictions++;
+            }
+            Assert.True(predictions > 0);
+        }
+
+        [Fact]
         public void MclKalmanFiltersTheMeanOfTheSlotPacketsIntoEstimates()
         {
             string folder = Network.NewFolder();
@@ -124,6 +146,18 @@ namespace WSNSimulator.Tests
                 Assert.Equal(new[] { slot.ToString(), ((sum / Sensors.Length) / 50f).ToString(), cost.ToString() },
                     TotalRow(Path.Combine(folder, "Kalman_Filter_total_results.xls"), slot));
             }
+        }
+
+        [Fact]
+        public void MclKalmanRunAgainInTheSameFolderStartsSlot0FromTheInitialState()
+        {
+            string folder = Network.NewFolder();
+            Run(folder, 2, check_Unsec_kalman: true);
+            WirelessSensorNetwork net = Run(folder, 2, check_Unsec_kalman: true);
+
+            // Reset's state is (0, 0) at rest, so slot 0 predicts (0, 0) at rest.
+            for (int id = 0; id < net.aSensors.Count; id++)
+                Assert.Equal("0,0,0,0,0", File.ReadAllLines(Path.Combine(folder, "Predicted_State_Sensor(" + id + ").xls"))[1]);
         }
     }
 }
