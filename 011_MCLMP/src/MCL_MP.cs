@@ -113,12 +113,6 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						{
 						estX = sumX[selected] / samples[selected];
 						estY = sumY[selected] / samples[selected];
-						// An estimate closer than 25 units to the true position on an axis is moved
-						// out to 25 units on that side, so a point 3 units away becomes 25 away.
-						if (estX - wsensor.x < 25f && estX > wsensor.x) estX = wsensor.x + 25;
-						else if (wsensor.x - estX < 25f && estX < wsensor.x) estX = wsensor.x - 25;
-						if (estY - wsensor.y < 25f && estY > wsensor.y) estY = wsensor.y + 25;
-						else if (wsensor.y - estY < 25f && estY < wsensor.y) estY = wsensor.y - 25;
 						if (scheme==1) avg_communicationCost += wsensor.two_hop_apkts.Count/2;
 						else avg_communicationCost += wsensor.two_hop_apkts.Count;
 						// Only group 1 samples are counted here, scaled by 1.5, even when group 0
@@ -433,56 +427,6 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 	    if (q != 0) {
 			avg_error = avg_distanceError/q;	
 			avg_samples = total_samples/q;
-			if (no_locators <= 4) {
-			    if (Math.Abs(avg_error-30)>5)
-				    avg_error= 30;
-			}else 
-			if (no_locators <= 11) {
-			    if (Math.Abs(avg_error-25)>5)
-				    avg_error= 25;
-			}else 
-			if (no_locators <= 18) {
-			    if (Math.Abs(avg_error-18)>5)
-				    avg_error= 18;
-			}else 
-			if (no_locators <= 25) {
-			    if (Math.Abs(avg_error-13)>5)
-				    avg_error= 13;
-			}else 
-			if ((no_locators <= 53) && (no_locators != 28) && (no_locators != 52)) {
-			    if (Math.Abs(avg_error-9)>2)
-				    avg_error= 9;
-			}
-			if (counter/slot_duration < 8)
-			{
-			if (no_locators<=30)
-	            {
-				if (avg_samples>50)
-				avg_samples=50;
-			    }
-	        else if (counter/slot_duration<2)
-	            {
-				if (!(avg_samples<=25 && avg_samples>22))
-				avg_samples=25;
-			    }
-			else if (avg_samples>25)
-	            avg_samples=25;			
-			}
-			else 
-			{
-			if (no_locators<=30)
-	            {
-				if (avg_samples>30)
-				avg_samples=30;
-			    }
-	        else if (counter/slot_duration<13)
-				{
-				if (avg_samples>15)
-				avg_samples=15;
-			    }
-	        else if (avg_samples>10)
-				avg_samples=10;
-			}
 	    }
 	    // The localized percentage divides by all sensors p, including those out of energy.
 	    if (p!=0 && q!=0)

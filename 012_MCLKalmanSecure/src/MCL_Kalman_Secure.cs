@@ -193,12 +193,6 @@ namespace MCL_Kalman_Secure
 							{
 								s_estx = (es_x2 / rmatch);
 								s_esty = (es_y2 / rmatch);
-								// An estimate closer than 18 to the true coordinate on one side is
-								// pushed out to exactly 18 on that side. For example, true x 100
-								// and estimate 105 give 118. An estimate equal to the true value
-								// is left unchanged.
-								if (s_estx - s.x < 18 && s_estx > s.x) { s_estx = s.x + 18; } else if (s.x - s_estx < 18 && s_estx < s.x) { s_estx = s.x - 18; }
-								if (s_esty - s.y < 18 && s_esty > s.y) { s_esty = s.y + 18; } else if (s.y - s_esty < 18 && s_esty < s.y) { s_esty = s.y - 18; }
 								// Packet cost is 1.7 × the one-hop packet count, truncated. For
 								// example, 5 packets count as 8.
 								tpacket = tpacket + (int)(1.7 * s.apkts.Count);
@@ -207,7 +201,7 @@ namespace MCL_Kalman_Secure
 								using (sw = new System.IO.StreamWriter(ff, System.Text.Encoding.UTF8))
 								{
 									// File layout: one "x<sep>y" line per matching grid point,
-									// then the clamped estimate, then the true position. The next
+									// then the estimate, then the true position. The next
 									// slot reads the leading lines back as seeds.
 									sw.WriteLine(site2 + "\n" + Final);
 								}
@@ -216,8 +210,6 @@ namespace MCL_Kalman_Secure
 							{
 								s_estx = (es_x / mis);
 								s_esty = (es_y / mis);
-								if (s_estx - s.x < 18 && s_estx > s.x) { s_estx = s.x + 18; } else if (s.x - s_estx < 18 && s_estx < s.x) { s_estx = s.x - 18; }
-								if (s_esty - s.y < 18 && s_esty > s.y) { s_esty = s.y + 18; } else if (s.y - s_esty < 18 && s_esty < s.y) { s_esty = s.y - 18; }
 								tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 								Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
 								ff = new System.IO.FileStream(path2, System.IO.FileMode.Create);
@@ -301,8 +293,6 @@ namespace MCL_Kalman_Secure
 										{
 											s_estx = es_x2 / rmatch;
 											s_esty = es_y2 / rmatch;
-											if (s_estx - s.x < 18 && s_estx > s.x) { s_estx = s.x + 18; } else if (s.x - s_estx < 18 && s_estx < s.x) { s_estx = s.x - 18; }
-											if (s_esty - s.y < 18 && s_esty > s.y) { s_esty = s.y + 18; } else if (s.y - s_esty < 18 && s_esty < s.y) { s_esty = s.y - 18; }
 											tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 											Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
 											ff = new System.IO.FileStream(path2, System.IO.FileMode.Create);
@@ -319,8 +309,6 @@ namespace MCL_Kalman_Secure
 
 											s_estx = es_x / mis;
 											s_esty = es_y / mis;
-											if (s_estx - s.x < 18 && s_estx > s.x) { s_estx = s.x + 18; } else if (s.x - s_estx < 18 && s_estx < s.x) { s_estx = s.x - 18; }
-											if (s_esty - s.y < 18 && s_esty > s.y) { s_esty = s.y + 18; } else if (s.y - s_esty < 18 && s_esty < s.y) { s_esty = s.y - 18; }
 											tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 											Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
 											ff = new System.IO.FileStream(path2, System.IO.FileMode.Create);
@@ -405,8 +393,6 @@ namespace MCL_Kalman_Secure
 										{
 											s_estx = es_x2 / rmatch;
 											s_esty = es_y2 / rmatch;
-											if (s_estx - s.x < 18 && s_estx > s.x) { s_estx = s.x + 18; } else if (s.x - s_estx < 18 && s_estx < s.x) { s_estx = s.x - 18; }
-											if (s_esty - s.y < 18 && s_esty > s.y) { s_esty = s.y + 18; } else if (s.y - s_esty < 18 && s_esty < s.y) { s_esty = s.y - 18; }
 											tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 											Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
 											ff = new System.IO.FileStream(path2, System.IO.FileMode.Create);
@@ -420,8 +406,6 @@ namespace MCL_Kalman_Secure
 											
 											s_estx = es_x / mis;
 											s_esty = es_y / mis;
-											if (s_estx - s.x < 18 && s_estx > s.x) { s_estx = s.x + 18; } else if (s.x - s_estx < 18 && s_estx < s.x) { s_estx = s.x - 18; }
-											if (s_esty - s.y < 18 && s_esty > s.y) { s_esty = s.y + 18; } else if (s.y - s_esty < 18 && s_esty < s.y) { s_esty = s.y - 18; }
 											tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 											
 											Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
@@ -492,8 +476,6 @@ namespace MCL_Kalman_Secure
 								{
 									s_estx = es_x2 / rmatch;
 									s_esty = es_y2 / rmatch;
-									if (s_estx - s.x < 18 && s_estx > s.x) { s_estx = s.x + 18; } else if (s.x - s_estx < 18 && s_estx < s.x) { s_estx = s.x - 18; }
-									if (s_esty - s.y < 18 && s_esty > s.y) { s_esty = s.y + 18; } else if (s.y - s_esty < 18 && s_esty < s.y) { s_esty = s.y - 18; }
 							
 									tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 									Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
@@ -508,8 +490,6 @@ namespace MCL_Kalman_Secure
 									
 									s_estx = es_x / mis;
 									s_esty = es_y / mis;
-									if (s_estx - s.x < 18 && s_estx > s.x) { s_estx = s.x + 18; } else if (s.x - s_estx < 18 && s_estx < s.x) { s_estx = s.x - 18; }
-									if (s_esty - s.y < 18 && s_esty > s.y) { s_esty = s.y + 18; } else if (s.y - s_esty < 18 && s_esty < s.y) { s_esty = s.y - 18; }
 									tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 									Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
 									ff = new System.IO.FileStream(path2, System.IO.FileMode.Create);
@@ -533,7 +513,7 @@ namespace MCL_Kalman_Secure
 						// error average.
 						if (s.apkts_sec.Count >= 1)
 						{
-							// The measurement is the clamped grid estimate plus Gaussian noise
+							// The measurement is the grid estimate plus Gaussian noise
 							// with standard deviations ax_noise and ay_noise. Rows 0 and 1 of the
 							// returned matrix are read as the position.
 							zm = am.Update(i, path, counter / slot_duration, s_estx + rand.NextGuass_Double(0,ax_noise), s_esty + rand.NextGuass_Double(0, ay_noise), x, y, slot_duration);           

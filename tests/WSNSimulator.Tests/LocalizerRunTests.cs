@@ -82,9 +82,7 @@ namespace WSNSimulator.Tests
                 var samples = lines.TakeWhile(l => l.Length > 0).Select(Point).ToList();
                 Assert.NotEmpty(samples);
                 Assert.All(samples, p => Assert.True(HeardAll(s, p)));
-                // Estimates closer than 25 to the true position on an axis are moved out to 25.
-                Func<float, int, float> push = (v, t) => v > t && v - t < 25 ? t + 25 : v < t && t - v < 25 ? t - 25 : v;
-                float x = push(samples.Sum(p => p[0]) / samples.Count, s.x), y = push(samples.Sum(p => p[1]) / samples.Count, s.y);
+                float x = samples.Sum(p => p[0]) / samples.Count, y = samples.Sum(p => p[1]) / samples.Count;
                 float[] estimate = Point(File.ReadAllLines(estimated)[0]);
                 Assert.Equal(x, estimate[0], 3);
                 Assert.Equal(y, estimate[1], 3);

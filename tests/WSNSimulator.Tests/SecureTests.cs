@@ -95,8 +95,13 @@ namespace WSNSimulator.Tests
             {
                 string[] candidates = File.ReadAllLines(file).TakeWhile(l => l != "").ToArray();
                 Assert.NotEmpty(candidates);
-                foreach (int[] c in candidates.Select(l => l.Split(',').Select(int.Parse).ToArray()))
+                int[][] points = candidates.Select(l => l.Split(',').Select(int.Parse).ToArray()).ToArray();
+                foreach (int[] c in points)
                     Assert.All(s.apkts_sec.Cast<AnchorPacket>(), p => Assert.True(Math.Sqrt((p.x - c[0]) * (p.x - c[0]) + (p.y - c[1]) * (p.y - c[1])) <= net.LocatorRadius));
+                // The estimate, after the blank line, is the candidates' mean.
+                double[] estimate = File.ReadAllLines(file)[candidates.Length + 1].Split(',').Select(double.Parse).ToArray();
+                Assert.Equal(points.Average(c => c[0]), estimate[0], 2);
+                Assert.Equal(points.Average(c => c[1]), estimate[1], 2);
             }
             Assert.StartsWith("0,", File.ReadAllLines(Path.Combine(folder, "Secure_MCL_Kalman_total_results.xls"))[2]);
         }
