@@ -71,9 +71,9 @@ namespace Application1
 				string temp_str= asensor_t.temperature.ToString();
 				if(generate_scenario == true)  //only to generate a file to save scenario for later use
 				{
-					// Appends, so each step adds one line per node and line n of the file becomes
-					// slot n on replay.
-					FileStream afile_stream= new FileStream(location+"\\Temp_sen_"+asensor_t.ID+"_.txt",FileMode.Append);
+					// Slot 0 starts the file afresh and later steps append, so each step adds one
+					// line per node and line n of the file becomes slot n on replay.
+					FileStream afile_stream= new FileStream(location+"\\Temp_sen_"+asensor_t.ID+"_.txt",slot == 0 ? FileMode.Create : FileMode.Append);
 					using(StreamWriter aStreamWriter= new StreamWriter(afile_stream,Encoding.UTF8))
 					{
 						aStreamWriter.WriteLine(temp_str);

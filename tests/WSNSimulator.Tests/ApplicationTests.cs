@@ -46,5 +46,23 @@ namespace WSNSimulator.Tests
             Assert.Equal(net.aSensors.Cast<WirelessSensor>().Select(s => "0  S" + s.ID + "  " + s.temperature + "  " + (1000 - 0.015) + "  (" + s.x + "," + s.y + ")"), lines.Skip(2));
             Assert.False(File.Exists(Path.Combine(folder, other)));
         }
+
+        [Fact]
+        public void ScenarioGeneratedTwiceIntoOneFolderReplaysTheSecondRunsTemperatures()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = null;
+            for (int run = 0; run < 2; run++)
+            {
+                net = Network.Deploy(folder, Simulation_Duration: 6);
+                net.check_application1 = true;
+                net.RunSimulation();
+            }
+            var generated = net.aSensors.Cast<WirelessSensor>().Select(s => s.temperature.ToString()).ToList();
+
+            // Replays the last slot (clock 5, slot 1) as RunSimulation constructs it.
+            new Application1.Application1(net.aSensors, 25, 50, 2, folder, folder, false, true, 6, 1, 5, 5, 1000, true, false);
+            Assert.Equal(generated, net.aSensors.Cast<WirelessSensor>().Select(s => s.temperature.ToString()));
+        }
     }
 }
