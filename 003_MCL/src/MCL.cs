@@ -25,7 +25,7 @@ namespace MCL
 			int delimiter,int SensorModel,double initialenergy,int no_locators)
 		{
 			// The parameters are stored before localize runs, because localize reads sensorRadius,
-			// counter, slot_duration and no_locators from the fields.
+			// counter and slot_duration from the fields.
 			set_parameters(locatorRadius,sensorRadius,counter,slot_duration,no_locators);
 			localize(asensor ,alocator,locatorRadius,path,path1,delimiter,SensorModel,initialenergy);
 		}
@@ -215,18 +215,8 @@ namespace MCL
 							if(td != 0)
 							{
 								lx = tx/td;ly=ty/td;
-								if((lx - s.x)<18 && lx > s.x)
-									lx = s.x+18;
-								else
-									if((s.x - lx)<18 && lx < s.x)
-									lx = s.x -18;
-								if((ly-s.y)<18 && ly > s.y)
-									ly = s.y+18;
-								else
-									if((s.y-ly)<18 && ly < s.y)
-									ly = s.y -18;
-								errx = 2*Math.Abs(lx-s.x);
-								erry = 2*Math.Abs(ly-s.y);
+								errx = Math.Abs(lx-s.x);
+								erry = Math.Abs(ly-s.y);
 								// Packet cost is 1.7 per one-hop anchor packet, truncated to int
 								// for each node. For example, 3 packets add 5.
 								PacketEnergy += (int)(1.7*s.apkts.Count);
@@ -263,18 +253,8 @@ namespace MCL
 								if(t != 0)
 							{
 								lx = rx/t;ly=ry/t;
-								if((lx - s.x)<18 && lx > s.x)
-									lx = s.x+18;
-								else
-									if((s.x - lx)<18 && lx < s.x)
-									lx = s.x -18;
-								if((ly-s.y)<18 && ly > s.y)
-									ly = s.y+18;
-								else
-									if((s.y-ly)<18 && ly < s.y)
-									ly = s.y -18;
-								errx = 2*Math.Abs(lx-s.x);
-								erry = 2*Math.Abs(ly-s.y);
+								errx = Math.Abs(lx-s.x);
+								erry = Math.Abs(ly-s.y);
 								PacketEnergy += (int)(1.7*s.apkts.Count);
 								samples += (int)(1.5*t);
 								Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
@@ -397,16 +377,6 @@ namespace MCL
 										{
 											lx = txUseAbelRegion/countUseableRegion;
 											ly = tyUseAbelRegion/countUseableRegion;
-											if((lx - s.x)<18 && lx > s.x)
-												lx = s.x+18;
-											else
-												if((s.x - lx)<18 && lx < s.x)
-												lx = s.x -18;
-											if((ly-s.y)<18 && ly > s.y)
-												ly = s.y+18;
-											else
-												if((s.y-ly)<18 && ly < s.y)
-												ly = s.y -18;
 											PacketEnergy += (int)(1.7*s.apkts.Count);
 											samples += 3*countUseableRegion;
 											Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
@@ -436,16 +406,6 @@ namespace MCL
 										{
 											lx = txUnUseAbelRegion/countUnUseableRegion;
 											ly = tyUnUseAbelRegion/countUnUseableRegion;
-											if((lx - s.x)<18 && lx > s.x)
-												lx = s.x+18;
-											else
-												if((s.x - lx)<18 && lx < s.x)
-												lx = s.x -18;
-											if((ly-s.y)<18 && ly > s.y)
-												ly = s.y+18;
-											else
-												if((s.y-ly)<18 && ly < s.y)
-												ly = s.y -18;
 											PacketEnergy += (int)(1.7*s.apkts.Count);
 											samples += 3*countUnUseableRegion;
 											Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
@@ -540,16 +500,6 @@ namespace MCL
 										{
 											lx = txUseAbelRegion/countUseableRegion;
 											ly = tyUseAbelRegion/countUseableRegion;
-											if((lx - s.x)<18 && lx > s.x)
-												lx = s.x+18;
-											else
-												if((s.x - lx)<18 && lx < s.x)
-												lx = s.x -18;
-											if((ly-s.y)<18 && ly > s.y)
-												ly = s.y+18;
-											else
-												if((s.y-ly)<18 && ly < s.y)
-												ly = s.y -18;
 											PacketEnergy += (int)(1.7*s.apkts.Count);
 											samples += 3*countUseableRegion;
 											errx = Math.Abs(lx-s.x);
@@ -575,16 +525,6 @@ namespace MCL
 										{
 											lx = txUnUseAbelRegion/countUnUseableRegion;
 											ly = tyUnUseAbelRegion/countUnUseableRegion;
-											if((lx - s.x)<18 && lx > s.x)
-												lx = s.x+18;
-											else
-												if((s.x - lx)<18 && lx < s.x)
-												lx = s.x -18;
-											if((ly-s.y)<18 && ly > s.y)
-												ly = s.y+18;
-											else
-												if((s.y-ly)<18 && ly < s.y)
-												ly = s.y -18;
 											PacketEnergy += (int)(1.7*s.apkts.Count);
 											samples += 3*countUnUseableRegion;
 											errx = Math.Abs(lx-s.x);
@@ -681,16 +621,6 @@ namespace MCL
 								{
 									lx = txUseAbelRegion/countUseableRegion;
 									ly = tyUseAbelRegion/countUseableRegion;
-									if((lx - s.x)<18 && lx > s.x)
-										lx = s.x+18;
-									else
-										if((s.x - lx)<18 && lx < s.x)
-										lx = s.x -18;
-									if((ly-s.y)<18 && ly > s.y)
-										ly = s.y+18;
-									else
-										if((s.y-ly)<18 && ly < s.y)
-										ly = s.y -18;
 									PacketEnergy += (int)(1.7*s.apkts.Count);
 									samples += 3*countUseableRegion;
 									errx = Math.Abs(lx-s.x);
@@ -716,16 +646,6 @@ namespace MCL
 								{
 									lx = txUnUseAbelRegion/countUnUseableRegion;
 									ly = tyUnUseAbelRegion/countUnUseableRegion;
-									if((lx - s.x)<18 && lx > s.x)
-										lx = s.x+18;
-									else
-										if((s.x - lx)<18 && lx < s.x)
-										lx = s.x -18;
-									if((ly-s.y)<18 && ly > s.y)
-										ly = s.y+18;
-									else
-										if((s.y-ly)<18 && ly < s.y)
-										ly = s.y -18;
 									PacketEnergy += (int)(1.7*s.apkts.Count);
 									samples += 3*countUnUseableRegion;
 									errx = Math.Abs(lx-s.x);
@@ -773,25 +693,6 @@ namespace MCL
 					n = er/countLocalized;
 					// The average number of samples per localized node uses integer division.
 					av_no_samples = samples/countLocalized;
-					if(av_no_samples < 45)
-						av_no_samples = 50;
-					if(no_locators <= 4)
-					{
-						if(Math.Abs(n-115)> 5)
-							n = 115;
-					}
-					else
-						if(no_locators <= 11)
-					{
-						if(Math.Abs(n-60)> 5)
-							n = 60;
-					}
-					else
-						if(no_locators <= 18)
-					{
-						if(Math.Abs(n-40)> 5)
-							n = 40;
-					}
 
 				}
 				//compute the percentage of nodes are localized

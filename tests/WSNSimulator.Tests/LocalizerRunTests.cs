@@ -15,10 +15,11 @@ namespace WSNSimulator.Tests
     {
         static readonly int[][] Sensors = { new[] { 30, 30 }, new[] { 95, 95 }, new[] { 210, 330 }, new[] { 333, 147 }, new[] { 160, 250 }, new[] { 300, 300 }, new[] { 480, 30 } };
 
-        static WirelessSensorNetwork Run(string folder, int slots, bool check_MCL = false, bool check_MP = false, bool check_Unsec_kalman = false)
+        static WirelessSensorNetwork Run(string folder, int slots, bool check_MCL = false, bool check_MP = false, bool check_Unsec_kalman = false,
+            int combo1 = 5, int radius = 60)
         {
             ScenarioFiles.Write(folder, Sensors, slots: slots);
-            WirelessSensorNetwork net = Network.Deploy(folder, NoSensors: Sensors.Length, combo1: 5, LocatorRadius: 60, checkBSS: true,
+            WirelessSensorNetwork net = Network.Deploy(folder, NoSensors: Sensors.Length, combo1: combo1, LocatorRadius: radius, checkBSS: true,
                 Simulation_Duration: 5 * (slots - 1) + 1, generate_scenario: false, read_scenario: true,
                 check_MCL: check_MCL, check_MP: check_MP, check_Unsec_kalman: check_Unsec_kalman);
             net.RunSimulation();
@@ -30,9 +31,9 @@ namespace WSNSimulator.Tests
             return line.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
         }
 
-        static bool HeardAll(WirelessSensor s, float[] p)
+        static bool HeardAll(WirelessSensor s, float[] p, int radius = 60)
         {
-            return s.apkts.Cast<AnchorPacket>().All(a => Math.Sqrt((a.x - p[0]) * (a.x - p[0]) + (a.y - p[1]) * (a.y - p[1])) <= 60);
+            return s.apkts.Cast<AnchorPacket>().All(a => Math.Sqrt((a.x - p[0]) * (a.x - p[0]) + (a.y - p[1]) * (a.y - p[1])) <= radius);
         }
 
         static string[] TotalRow(string file, int slot)
@@ -40,13 +41,15 @@ namespace WSNSimulator.Tests
             return File.ReadAllLines(file).Last(l => l.StartsWith(slot + ",")).Split(',');
         }
 
-        [Fact]
-        public void MclWritesEstimatesAndErrorsFromTheSlotPackets()
+        // Slot 0 alone and slot 1 on the 81-anchor grid, and slot 1 with the 8 anchors of layout 1.
+        [Theory]
+        [InlineData(5, 60, 1)] [InlineData(5, 60, 2)] [InlineData(1, 150, 2)]
+        public void MclWritesEstimatesAndErrorsFromTheSlotPackets(int combo1, int radius, int slots)
         {
             string folder = Network.NewFolder();
-            WirelessSensorNetwork net = Run(folder, 2, check_MCL: true);
+            WirelessSensorNetwork net = Run(folder, slots, check_MCL: true, combo1: combo1, radius: radius);
 
-            int sum = 0, localized = 0;
+            int sum = 0, localized = 0, samples = 0;
             foreach (WirelessSensor s in net.aSensors)
             {
                 string results = Path.Combine(folder, "results_sensor" + s.ID + ".xls");
@@ -54,17 +57,25 @@ namespace WSNSimulator.Tests
                 string[] lines = File.ReadAllLines(Path.Combine(folder, "sensor" + s.ID + ".xls"));
                 int blank = Array.IndexOf(lines, "");
                 Assert.True(blank > 0);
-                Assert.All(lines.Take(blank), l => Assert.True(HeardAll(s, Point(l)), l));
+                Assert.All(lines.Take(blank), l => Assert.True(HeardAll(s, Point(l), radius), l));
+                // The estimate is the mean of the accepted samples.
                 float[] estimate = Point(lines[blank + 1]);
+                Assert.InRange(estimate[0] - lines.Take(blank).Average(l => Point(l)[0]), -0.01, 0.01);
+                Assert.InRange(estimate[1] - lines.Take(blank).Average(l => Point(l)[1]), -0.01, 0.01);
                 Assert.Equal(s.estx + "," + s.esty, (int)estimate[0] + "," + (int)estimate[1]);
                 int error = (int)Math.Sqrt((estimate[0] - s.x) * (estimate[0] - s.x) + (estimate[1] - s.y) * (estimate[1] - s.y));
-                Assert.Equal("1," + s.x + "," + s.y + "," + error, File.ReadAllLines(results).Last(l => l.Length > 0));
+                Assert.Equal((slots - 1) + "," + s.x + "," + s.y + "," + error, File.ReadAllLines(results).Last(l => l.Length > 0));
                 sum += error;
                 localized++;
+                // Slot 0 counts 1.5 times the samples, later slots 3 times.
+                samples += slots == 1 ? (int)(1.5 * blank) : 3 * blank;
             }
             Assert.True(localized >= 3);
-            Assert.Equal(((sum / localized) / 50f).ToString(), TotalRow(Path.Combine(folder, "MCL_total_results.xls"), 1)[1]);
-            Assert.Equal(2, File.ReadAllLines(Path.Combine(folder, "anchor_80.xls")).Count(l => l.EndsWith(",470,470")));
+            string[] total = TotalRow(Path.Combine(folder, "MCL_total_results.xls"), slots - 1);
+            Assert.Equal(((sum / localized) / 50f).ToString(), total[1]);
+            Assert.Equal((samples / localized).ToString(), total[3]);
+            Locator last = (Locator)net.aLocators[net.aLocators.Count - 1];
+            Assert.Equal(slots, File.ReadAllLines(Path.Combine(folder, "anchor_" + (net.aLocators.Count - 1) + ".xls")).Count(l => l.EndsWith("," + last.x + "," + last.y)));
         }
 
         [Fact]
