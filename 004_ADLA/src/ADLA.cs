@@ -338,9 +338,9 @@ namespace ADLA
 			{
 				return;
 			}
-			// Both reports go to the same path with overwrite, so when both boxes are set only the
-			// noisy report remains.
-			StreamWriter streamWriter2 = new StreamWriter(textbox, false, Encoding.UTF8);
+			// Both reports go to the same path; when both boxes are set the noisy report is
+			// appended after the noise-free one.
+			StreamWriter streamWriter2 = new StreamWriter(textbox, checkBox1, Encoding.UTF8);
 			try
 			{
 				streamWriter2.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");

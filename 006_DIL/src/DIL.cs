@@ -1402,8 +1402,8 @@ namespace DIL
             executiontime = end - start;
             executiontimes = " " + (double)(executiontime / 10000);
 
-            // Each enabled path opens the same path with append set to false. With both boxes set,
-            // the checkBox2 file replaces the checkBox1 file, and only the noisy results remain.
+            // Each enabled path writes the same path. With both boxes set, the checkBox2 results
+            // are appended after the checkBox1 results.
             if (checkBox1 == true)
             {            //write into file
 
@@ -1425,9 +1425,9 @@ namespace DIL
             if (checkBox2 == true)
             {            //write into file
 
-                // Overwrites the same path as above. This path also covers a run where only
-                // checkBox2 is set.
-                using (StreamWriter file = new StreamWriter(textbox, false, Encoding.UTF8))
+                // Appends to the file above when checkBox1 wrote it, else creates or overwrites
+                // it, as in a run where only checkBox2 is set.
+                using (StreamWriter file = new StreamWriter(textbox, checkBox1, Encoding.UTF8))
                 {
                     file.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
                     file.WriteLine(sb + "\nNo. of Sensors =" + fileB + "Execution Time = " + executiontimes + " ms");

@@ -539,8 +539,8 @@ namespace HADLA
             if (checkBox2 == true)
             {
                 // Writes to the same path as above, so when both options are set, this output
-                // replaces the unfaded results.
-                using (StreamWriter outputFile = new StreamWriter(textbox, false, Encoding.UTF8))
+                // is appended after the unfaded results.
+                using (StreamWriter outputFile = new StreamWriter(textbox, checkBox1, Encoding.UTF8))
                 {
                     outputFile.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
                     outputFile.WriteLine(data2 + "\nNo. of Sensors =" + n2 + "Execution Time = " + elapsed_time + " ms");

@@ -168,6 +168,34 @@ namespace WSNSimulator.Tests
             }
         }
 
+        [Fact]
+        public void BothBoxesTickedReportTheNoiseFreeEstimatesAheadOfTheNoisyOnes()
+        {
+            WirelessSensorNetwork net = Deploy(1, 200, SectorSensors);
+            WirelessSensorNetwork beacons = Network.Deploy(NoSensors: 60, combo1: 1, LocatorRadius: 300, checkBeacons: true);
+            var localizers = new Action<PaintEventArgs, bool, string>[] {
+                (e, both, report) => new ADLA.ADLA(null, e, net.aSensors, net.aLocators, true, both, 3, 20, 0,
+                    200, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], report),
+                (e, both, report) => new HADLA.HADLA(null, e, net.aSensors, net.aLocators, true, both, 3, 20, 0,
+                    200, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], report),
+                (e, both, report) => new DIL.DIL(null, e, beacons.aSensors, beacons.aLocators, beacons.aBeacons, true, both, 3, 20.0, 0,
+                    300, beacons.BeaconRadius, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], report),
+            };
+            foreach (var localizer in localizers)
+            {
+                string clean = Path.Combine(Network.NewFolder(), "clean.csv"), both = Path.Combine(Network.NewFolder(), "both.csv");
+                Paint(e => localizer(e, false, clean)).Dispose();
+                Paint(e => localizer(e, true, both)).Dispose();
+
+                string[] lines = File.ReadAllLines(both);
+                int noisy = Array.LastIndexOf(lines, lines[0]);
+                Assert.True(noisy > 0);
+                Func<IEnumerable<string>, string[]> rows = l => l.Where(r => !r.Contains("Execution Time")).ToArray();
+                Assert.Equal(rows(File.ReadAllLines(clean)), rows(lines.Take(noisy)));
+                Assert.Contains(lines.Skip(noisy), l => l.Split(',').Length == 8);
+            }
+        }
+
         /// <summary>Every DIL row: errors follow from the true position, and the estimate lies on
         /// the beam of the shared locator of the sensor's first two beacon packets. Returns the rows.</summary>
         static Dictionary<int, int[]> AssertDilRows(WirelessSensorNetwork net, string report)
