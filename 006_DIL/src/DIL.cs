@@ -196,8 +196,8 @@ namespace DIL
                                         // object. Later sensors and beacons in this same call are
                                         // therefore tested against the rotated angle, so the order
                                         // of asensor, alocator and abeacon affects which links
-                                        // form. The loop makes at most sweepangle - 1 steps.
-                                        for (int m = 1; m < sweepangle; m++)
+                                        // form. The loop makes at most sweepangle steps.
+                                        for (int m = 1; m <= sweepangle + 1; m++)
                                         {
                                             if (angle1 == l.sangle)
                                             {
@@ -228,7 +228,7 @@ namespace DIL
                                     }
                                     else
                                     {
-                                        for (int m = 1; m < sweepangle; m++)
+                                        for (int m = 1; m <= sweepangle + 1; m++)
                                         {
                                             if (angle3 == l.sangle)
                                             {
@@ -259,7 +259,7 @@ namespace DIL
                                     }
                                     else
                                     {
-                                        for (int m = 1; m < sweepangle; m++)
+                                        for (int m = 1; m <= sweepangle + 1; m++)
                                         {
                                             if (angle4 == l.sangle)
                                             {
@@ -287,7 +287,7 @@ namespace DIL
                                     }
                                     else
                                     {
-                                        for (int m = 1; m < sweepangle; m++)
+                                        for (int m = 1; m <= sweepangle + 1; m++)
                                         {
                                             if (angle5 == l.sangle)
                                             {

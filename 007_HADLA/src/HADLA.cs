@@ -225,7 +225,7 @@ namespace HADLA
                                     // the bearing. The advanced value stays on the locator object
                                     // until it is reset at the top of the loop for the next
                                     // sensor.
-                                    for (int i2 = 1; i2 < sweepangle; i2++)
+                                    for (int i2 = 1; i2 <= sweepangle + 1; i2++)
                                     {
                                         if (angl == o.sangle)
                                         {
@@ -247,7 +247,7 @@ namespace HADLA
                                 }
                                 else
                                 {
-                                    for (int i2 = 1; i2 < sweepangle; i2++)
+                                    for (int i2 = 1; i2 <= sweepangle + 1; i2++)
                                     {
                                         if (angw == o.sangle)
                                         {
@@ -269,7 +269,7 @@ namespace HADLA
                                 }
                                 else
                                 {
-                                    for (int i2 = 1; i2 < sweepangle; i2++)
+                                    for (int i2 = 1; i2 <= sweepangle + 1; i2++)
                                     {
                                         if (angn == o.sangle)
                                         {
@@ -291,7 +291,7 @@ namespace HADLA
                                 }
                                 else
                                 {
-                                    for (int i2 = 1; i2 < sweepangle; i2++)
+                                    for (int i2 = 1; i2 <= sweepangle + 1; i2++)
                                     {
                                         if (ane == o.sangle)
                                         {

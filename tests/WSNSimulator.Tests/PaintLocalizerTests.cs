@@ -196,6 +196,23 @@ namespace WSNSimulator.Tests
             }
         }
 
+        [Fact]
+        public void HadlaAndDilConnectASensorOnTheLastDegreesOfASweep()
+        {
+            // Straight below anchor 0 (20,20), whose sector runs 0..90: the bearing is 89 or 90.
+            WirelessSensorNetwork net = Deploy(1, 200, new[] { new Point(20, 150) }, noBeacons: 200);
+            Paint(e => new HADLA.HADLA(null, e, net.aSensors, net.aLocators, true, false, 2, 4, 0,
+                200, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], Path.Combine(Network.NewFolder(), "hadla.csv"))).Dispose();
+            Assert.Equal(new[] { 0 }, Sensor(net, 0).apkts.Cast<AnchorPacket>().Select(p => p.ID));
+            Paint(e => new DIL.DIL(null, e, net.aSensors, net.aLocators, net.aBeacons, true, false, 2, 1.0, 0,
+                200, net.BeaconRadius, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], Path.Combine(Network.NewFolder(), "dil.csv"))).Dispose();
+            // One packet from anchor 0 per beacon in range of the sensor.
+            WirelessSensor s = Sensor(net, 0);
+            int beacons = net.aBeacons.Cast<Beacon>().Count(b => Math.Sqrt(Math.Pow(b.x - s.x, 2) + Math.Pow(b.y - s.y, 2)) <= net.BeaconRadius);
+            Assert.True(beacons > 0);
+            Assert.Equal(Enumerable.Repeat(0, beacons), s.bpkts.Cast<bpkt>().Select(p => p.lID));
+        }
+
         /// <summary>Every DIL row: errors follow from the true position, and the estimate lies on
         /// the beam of the shared locator of the sensor's first two beacon packets. Returns the rows.</summary>
         static Dictionary<int, int[]> AssertDilRows(WirelessSensorNetwork net, string report)
