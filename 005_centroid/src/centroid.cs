@@ -178,7 +178,7 @@ namespace centroid
                          // Ex 3, Ey 4 adds 5, and Ex 1, Ey 1 adds 1, not 1.41.
                          tsum2 = tsum2 + (int)Math.Sqrt(Ex * Ex + Ey * Ey);
 
-                         csv2_acc = csv2_acc + sensorID+","+xm+ "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
+                         csv2_acc = csv2_acc + "," + sensorID+","+xm+ "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
 
                             //Draw
                             g.FillEllipse(brush, (x[0] + x[1]) / 2 - 5, (y[0] + y[1]) / 2 - 5, 10, 10); 
@@ -217,7 +217,7 @@ namespace centroid
 
                          tsum3 = tsum3 + (int)Math.Sqrt(Ex * Ex + Ey * Ey);
                          
-                         csv3_acc = csv3_acc + sensorID + "," + xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
+                         csv3_acc = csv3_acc + "," + sensorID + "," + xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
 
                             //Draw
                             g.FillEllipse(brush, (x[0] + x[1] + x[2]) / 3 - 5, (y[0] + y[1] + y[2]) / 3 - 5, 10, 10); 
@@ -249,7 +249,7 @@ namespace centroid
 
                          tsum4 = tsum4 + (int)Math.Sqrt(Ex * Ex + Ey * Ey);
 
-                         csv4_acc = csv4_acc + sensorID+","+xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
+                         csv4_acc = csv4_acc + "," + sensorID+","+xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
 
                             //Draw
                             g.FillEllipse(brush, (x[0] + x[1] + x[2] + x[3]) / 4 - 5, (y[0] + y[1] + y[2] + y[3]) / 4 - 5, 10, 10);
@@ -278,7 +278,7 @@ namespace centroid
                          count5++;
 
                          tsum5 = tsum5 + (int)Math.Sqrt(Ex * Ex + Ey * Ey);
-                         csv5_acc = csv5_acc + sensorID+","+xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
+                         csv5_acc = csv5_acc + "," + sensorID+","+xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
 
                             //Draw
                             g.FillEllipse(brush, (x[0] + x[1] + x[2] + x[3] + x[4]) / 5 - 5, (y[0] + y[1] + y[2] + y[3] + y[4]) / 5 - 5, 10, 10);
@@ -308,7 +308,7 @@ namespace centroid
                          count6++;
 
                          tsum6 = tsum6 + (int)Math.Sqrt(Ex * Ex + Ey * Ey);
-                         csv6_acc = csv6_acc + sensorID+","+xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
+                         csv6_acc = csv6_acc + "," + sensorID+","+xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
 
                             //Draw
                            g.FillEllipse(brush, (x[0] + x[1] + x[2] + x[3] + x[4]+ x[5]) / 6 - 5, (y[0] + y[1] + y[2] + y[3] + y[4]+ y[5]) / 6 - 5, 10, 10);
@@ -336,7 +336,7 @@ namespace centroid
                          count7++;
 
                          tsum7 = tsum7 + (int)Math.Sqrt(Ex * Ex + Ey * Ey);
-                         csv7_acc = csv7_acc + sensorID+","+xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
+                         csv7_acc = csv7_acc + "," + sensorID+","+xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
 
                             //Draw
                             g.FillEllipse(brush, (x[0] + x[1] + x[2] + x[3] + x[4] + x[5] + x[6]) / 7 - 5, (y[0] + y[1] + y[2] + y[3] + y[4] + y[5] + y[6]) / 7 - 5, 10, 10);
@@ -366,7 +366,7 @@ namespace centroid
                          count8++;
 
                          tsum8 = tsum8 + (int)Math.Sqrt(Ex * Ex + Ey * Ey);
-                         csv8_acc = csv8_acc + sensorID+","+xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
+                         csv8_acc = csv8_acc + "," + sensorID+","+xm + "," + ym + "," + s.x + "," + s.y + "," + Ex + "," + Ey + "," + (int)Math.Sqrt(Ex * Ex + Ey * Ey) + "\n";
 
                             //Draw
                             g.FillEllipse(brush, (x[0] + x[1] + x[2] + x[3] + x[4] + x[5] + x[6] + x[7]) / 8 - 5, (y[0] + y[1] + y[2] + y[3] + y[4] + y[5] + y[6] + y[7]) / 8 - 5, 10, 10);
@@ -403,8 +403,8 @@ namespace centroid
             using (System.IO.StreamWriter write = new StreamWriter(textbox, false, System.Text.Encoding.UTF8))
             {
 
-                // Column order here must match the fields added to each _acc row: id, estimated x
-                // and y, actual x and y, Ex, Ey, error.
+                // Column order here must match the fields added to each _acc row: an empty LHs
+                // cell, id, estimated x and y, actual x and y, Ex, Ey, error.
                 write.WriteLine("LHs," + "Node" + ",X Estimated" + ",Y Estimated" + ",X Actual" + ",Y Actual" + ",Ex" + ",Ey" + ",Error");
                 // Every section is written, even for unchecked counts. Its rows and summary are
                 // then empty strings.

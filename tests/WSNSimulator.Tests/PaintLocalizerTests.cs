@@ -45,7 +45,7 @@ namespace WSNSimulator.Tests
         }
 
         /// <summary>Report rows by node: X/Y estimated, X/Y actual, Ex, Ey, Error. A group label
-        /// in front of a row (centroid "Two5,...", SeRLoc "Two,5,...") is dropped.</summary>
+        /// in front of a row (centroid and SeRLoc "Two,5,...") is dropped.</summary>
         static Dictionary<int, int[]> Rows(string report)
         {
             var rows = new Dictionary<int, int[]>();
@@ -274,6 +274,9 @@ namespace WSNSimulator.Tests
                     Assert.Equal(new[] { heard.Sum(l => l.x) / heard.Count, heard.Sum(l => l.y) / heard.Count }, rows[i].Take(2));
                     AssertErrorsOf(rows[i], s);
                     AssertDrawn(bitmap, Color.Pink, rows[i]);
+                    // Each group's row sits under the header: the LHs label, then the node.
+                    string label = new[] { "Eight", "Seven", "Six", "Five", "Four", "Three", "Two" }[i];
+                    Assert.Contains(label + "," + i + "," + string.Join(",", rows[i]), File.ReadAllLines(report));
                 }
                 Assert.False(rows.ContainsKey(7));
                 Assert.False(rows.ContainsKey(8));
