@@ -325,13 +325,12 @@ namespace Secure_MP
                                 s00 = estx + c + esty + c + 40;
                                 tmp_err_x = Math.Abs(estx - (float)S.x);
                                 tmp_err_y = Math.Abs(esty - (float)S.y);
-                                // 40 samples are counted, but the result row reports 50 in the
-                                // samples column.
+                                // 40 samples are counted and reported in the samples column.
                                 susamplingno += 40;
                                 // The sampling file written here can still be read below, but the
                                 // sector step is skipped because both hop counts are zero. So this
                                 // node writes no sector file for slot 0.
-                                ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + 50 + c + "No anchors heard\n";
+                                ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + 40 + c + "No anchors heard\n";
                                 errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
                                 num++;
                                 using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
@@ -608,6 +607,7 @@ namespace Secure_MP
                             // travel square is smaller than an anchor square, ds shrinks to
                             // maxTravel. Otherwise ds keeps sensorRadius.
                             maxTravel = S.speed * (slot_duration);
+                            ds = sensorRadius;
                             double t = 0;
                             double areaInt1 = 4 * maxTravel * maxTravel;
                             double corper1 = 4 * locatorRadius * locatorRadius;
@@ -845,8 +845,8 @@ namespace Secure_MP
                                         direction = 360 - slope;
                                     }
                                     // The heading window is ±45°, but it is not wrapped: above 315
-                                    // the top is clamped to 359, and below 45 the bottom is set to
-                                    // 45.
+                                    // the top is clamped to 359, and below 45 the bottom is clamped
+                                    // to 0.
                                     if (direction <= 315)
                                         maxDirection = direction + 45;
                                     else
@@ -854,7 +854,7 @@ namespace Secure_MP
                                     if (direction >= 45)
                                         minDirection = direction - 45;
                                     else
-                                        minDirection = 45;
+                                        minDirection = 0;
                                 }
                                 catch
                                 {
@@ -1192,7 +1192,7 @@ namespace Secure_MP
                                     if (direction >= 45)
                                         minDirection = direction - 45;
                                     else
-                                        minDirection = 45;
+                                        minDirection = 0;
                                 }
                                 catch
                                 {
@@ -1550,8 +1550,13 @@ namespace Secure_MP
                                 }
                             }
                         }
+                        else
+                        {
+                            estx = S.estx;
+                            esty = S.esty;
+                        }
                         // This runs for every sensor, alive or not, so dead sensors are still
-                        // charged and traced, and count includes them.
+                        // charged and traced with their last estimate, and count includes them.
                         double st = 0;
                         if (S.apkts_sec.Count > 0) st = 0.4;
                         else st = 0;

@@ -49,6 +49,28 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void SecureMclMpSamplesAFastSensorAlikeWhetherOrNotASlowOnePrecedesIt()
+        {
+            // Sensor 0 at the given speed, the others at 60 a tick; slot 1's grid samples of sensor 1.
+            Func<double, string> run = speed =>
+            {
+                string folder = Network.NewFolder();
+                ScenarioFiles.Write(folder, new[] { new[] { 100, 100 }, new[] { 250, 250 }, new[] { 400, 150 } }, slots: 2);
+                WirelessSensorNetwork net = Network.Deploy(folder, NoSensors: 3, checkBSS: true, Simulation_Duration: 6,
+                    generate_scenario: false, read_scenario: true);
+                net.check_Sec_MP = true;
+                foreach (WirelessSensor s in net.aSensors)
+                {
+                    s.speed = s.ID == 0 ? speed : 60;
+                    s.direction = 30;
+                }
+                net.RunSimulation();
+                return File.ReadAllText(Path.Combine(folder, "slot_1_sensor1.xls"));
+            };
+            Assert.Equal(run(60), run(1));
+        }
+
+        [Fact]
         public void WormholeSybilDefenceDropsTheSybilBeacons()
         {
             WirelessSensorNetwork net = Network.Deploy(checkBSS: true, check_Sec_kalman: true, Simulation_Duration: 1, checkAdversary: true,
