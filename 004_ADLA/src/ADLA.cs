@@ -114,22 +114,22 @@ namespace ADLA
 					// A sensor sitting exactly on a locator gives d of zero, so the Acos inputs
 					// below become NaN.
 					float d = (float) Math.Sqrt(Math.Pow(l.x - s.x, 2d) + Math.Pow(l.y - s.y, 2d));
-					// Radians are turned into degrees with 57 rather than 180/pi, so angles near
-					// 90 read about one degree low, e.g. 1.5708 rad gives 89.
-					int sector_angle = (int) Math.Floor(Math.Acos(Math.Abs(s.x - l.x) / d) * 57d);
-					int sector_angle2 = (int) Math.Floor(Math.Acos(Math.Abs(s.y - l.y) / d) * 57d);
+					// Radians are turned into whole degrees with 180/pi, e.g. 1.5708 rad gives 90.
+					int sector_angle = (int) Math.Floor(Math.Acos(Math.Abs(s.x - l.x) / d) * 180d / Math.PI);
+					int sector_angle2 = (int) Math.Floor(Math.Acos(Math.Abs(s.y - l.y) / d) * 180d / Math.PI);
 					// Each quadrant is mapped onto 0 to 360 by an offset: second quadrant uses the
 					// y-based angle plus 90, third adds 180, fourth adds 270.
 					int sector_angle3 = sector_angle2 + 90;
 					int sector_angle4 = sector_angle + 180;
 					int sector_angle5 = 270 + sector_angle2;
 					// A sensor connects only if it is in range and its bearing falls within
-					// [sangle, sangle + sweepangle]; the continue skips the other quadrant tests.
+					// [sangle, sangle + sweepangle], a window past 360 wrapping on to 0; the continue
+					// skips the other quadrant tests.
 					if (d <= locatorRadius)
 					{
 						if (s.x >= l.x && s.y >= l.y)
 						{
-							if (sector_angle >= l.sangle && sector_angle <= l.sangle + sweepangle)
+							if ((sector_angle >= l.sangle || sector_angle + 360 <= l.sangle + sweepangle) && sector_angle <= l.sangle + sweepangle)
 							{
 								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l, s, l.sangle));
 							}
@@ -137,7 +137,7 @@ namespace ADLA
 						}
 						if (s.x < l.x && s.y >= l.y)
 						{
-							if (sector_angle3 >= l.sangle && sector_angle3 <= l.sangle + sweepangle)
+							if ((sector_angle3 >= l.sangle || sector_angle3 + 360 <= l.sangle + sweepangle) && sector_angle3 <= l.sangle + sweepangle)
 							{
 								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l, s, l.sangle));
 							}
@@ -145,13 +145,13 @@ namespace ADLA
 						}
 						if (s.x <= l.x && s.y < l.y)
 						{
-							if (sector_angle4 >= l.sangle && sector_angle4 <= l.sangle + sweepangle)
+							if ((sector_angle4 >= l.sangle || sector_angle4 + 360 <= l.sangle + sweepangle) && sector_angle4 <= l.sangle + sweepangle)
 							{
 								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l, s, l.sangle));
 							}
 							continue;
 						}
-						if (s.x > l.x && s.y < l.y && sector_angle5 >= l.sangle && sector_angle5 <= l.sangle + sweepangle)
+						if (s.x > l.x && s.y < l.y && (sector_angle5 >= l.sangle || sector_angle5 + 360 <= l.sangle + sweepangle) && sector_angle5 <= l.sangle + sweepangle)
 						{
 							s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l, s, l.sangle));
 						}
@@ -317,9 +317,9 @@ namespace ADLA
 			}
 			long ticks2 = DateTime.Now.Ticks;
 			long num2 = ticks2 - ticks;
-			// Ticks are 100 ns, so dividing by 10000 gives milliseconds; 20000 reports half that,
-			// and the division truncates before the double cast.
-			string text = " " + ((double) (num2 / 20000));
+			// Ticks are 100 ns, so dividing by 10000 gives milliseconds; the division truncates
+			// before the double cast.
+			string text = " " + ((double) (num2 / 10000));
 			if (checkBox1)
 			{
 				StreamWriter streamWriter = new StreamWriter(textbox, false, Encoding.UTF8);

@@ -195,11 +195,11 @@ namespace HADLA
                         o.sangle = sangle8;
 
                     float dist = (float)System.Math.Sqrt(System.Math.Pow(o.x - s.x, 2) + System.Math.Pow(o.y - s.y, 2));
-                    // The factor 57 stands in for degrees per radian, and the result is floored.
+                    // Radians are turned into degrees with 180/pi, and the result is floored.
                     // Example: a sensor 10 right and 10 below a locator has dist 14.14 and
-                    // acos(10/14.14) = 0.785 rad, which gives 44.
-                    int angl = (int)System.Math.Floor(System.Math.Acos(System.Math.Abs(s.x - o.x) / dist) * 57);
-                    int angr = (int)System.Math.Floor(System.Math.Acos(System.Math.Abs(s.y - o.y) / dist) * 57);
+                    // acos(10/14.14) = 0.785 rad, which gives 45.
+                    int angl = (int)System.Math.Floor(System.Math.Acos(System.Math.Abs(s.x - o.x) / dist) * 180 / System.Math.PI);
+                    int angr = (int)System.Math.Floor(System.Math.Acos(System.Math.Abs(s.y - o.y) / dist) * 180 / System.Math.PI);
                     // Adding 90, 180 or 270 to the base angle places the bearing in the quadrant
                     // of the branches below. Both coordinates are compared in screen space.
                     int angw = angr+90;
