@@ -71,6 +71,28 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void SecureMclMpKeepsASampleAlongItsHeadingInTheFullSetBelow45Degrees()
+        {
+            // 40 mobile sensors, each stepping 5 right or left and 5 up or down every slot; slots 0 to 3.
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Network.Deploy(folder, radio1: false, radio2: true, noMobSensors: 40, pausetime: 1, gen_scenario: true,
+                stepx: 2, stepy: 1, checkBSS: true, Simulation_Duration: 16);
+            net.check_Sec_MP = true;
+            net.RunSimulation();
+
+            // Rows: Node,EstX,EstY,ActualX,ActualY,Error,1hAnchor,2hAnchor,Neighbors,No.samples,Constraint
+            var slots = Enumerable.Range(1, 3).Select(n => File.ReadAllLines(Path.Combine(folder, "Secure_MCL_MP_of_slot" + n + ".xls"))
+                .Select(l => l.Split(',')).Where(r => r.Length >= 11 && r[0].All(char.IsDigit) && r[0] != "").ToDictionary(r => r[0])).ToArray();
+            Func<string[], string[], int, int> step = (from, to, axis) => int.Parse(to[3 + axis]) - int.Parse(from[3 + axis]);
+            // Located exactly on slots 1 to 3 and moving straight, with neighbours: its one sample lies along
+            // the heading from its last two estimates, so it belongs to the full ("mdc") set.
+            var straight = slots[2].Values.Where(r => r[8] != "--" && r[10].Contains("neighbors") && slots.All(d => d.ContainsKey(r[0]) && d[r[0]][5] == "0")
+                && Enumerable.Range(0, 2).All(a => step(slots[0][r[0]], slots[1][r[0]], a) == step(slots[1][r[0]], r, a))).ToList();
+            Assert.Contains(straight, r => step(slots[1][r[0]], r, 0) > 0 && step(slots[1][r[0]], r, 1) < 0);
+            Assert.All(straight, r => Assert.EndsWith("mdc", r[10]));
+        }
+
+        [Fact]
         public void WormholeSybilDefenceDropsTheSybilBeacons()
         {
             WirelessSensorNetwork net = Network.Deploy(checkBSS: true, check_Sec_kalman: true, Simulation_Duration: 1, checkAdversary: true,
