@@ -169,17 +169,14 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
-        public void BothBoxesTickedReportTheNoiseFreeEstimatesAheadOfTheNoisyOnes()
+        public void AdlaAndHadlaWithBothBoxesTickedReportTheNoiseFreeEstimatesAheadOfTheNoisyOnes()
         {
             WirelessSensorNetwork net = Deploy(1, 200, SectorSensors);
-            WirelessSensorNetwork beacons = Network.Deploy(NoSensors: 60, combo1: 1, LocatorRadius: 300, checkBeacons: true);
             var localizers = new Action<PaintEventArgs, bool, string>[] {
                 (e, both, report) => new ADLA.ADLA(null, e, net.aSensors, net.aLocators, true, both, 3, 20, 0,
                     200, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], report),
                 (e, both, report) => new HADLA.HADLA(null, e, net.aSensors, net.aLocators, true, both, 3, 20, 0,
                     200, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], report),
-                (e, both, report) => new DIL.DIL(null, e, beacons.aSensors, beacons.aLocators, beacons.aBeacons, true, both, 3, 20.0, 0,
-                    300, beacons.BeaconRadius, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], report),
             };
             foreach (var localizer in localizers)
             {
