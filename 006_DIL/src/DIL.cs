@@ -196,8 +196,8 @@ namespace DIL
                                         // object. Later sensors and beacons in this same call are
                                         // therefore tested against the rotated angle, so the order
                                         // of asensor, alocator and abeacon affects which links
-                                        // form. The loop makes at most sweepangle - 1 steps.
-                                        for (int m = 1; m < sweepangle; m++)
+                                        // form. The loop makes at most sweepangle steps.
+                                        for (int m = 1; m <= sweepangle + 1; m++)
                                         {
                                             if (angle1 == l.sangle)
                                             {
@@ -228,7 +228,7 @@ namespace DIL
                                     }
                                     else
                                     {
-                                        for (int m = 1; m < sweepangle; m++)
+                                        for (int m = 1; m <= sweepangle + 1; m++)
                                         {
                                             if (angle3 == l.sangle)
                                             {
@@ -259,7 +259,7 @@ namespace DIL
                                     }
                                     else
                                     {
-                                        for (int m = 1; m < sweepangle; m++)
+                                        for (int m = 1; m <= sweepangle + 1; m++)
                                         {
                                             if (angle4 == l.sangle)
                                             {
@@ -287,7 +287,7 @@ namespace DIL
                                     }
                                     else
                                     {
-                                        for (int m = 1; m < sweepangle; m++)
+                                        for (int m = 1; m <= sweepangle + 1; m++)
                                         {
                                             if (angle5 == l.sangle)
                                             {
@@ -1402,8 +1402,8 @@ namespace DIL
             executiontime = end - start;
             executiontimes = " " + (double)(executiontime / 10000);
 
-            // Each enabled path opens the same path with append set to false. With both boxes set,
-            // the checkBox2 file replaces the checkBox1 file, and only the noisy results remain.
+            // Each enabled path writes the same path. With both boxes set, the checkBox2 results
+            // are appended after the checkBox1 results.
             if (checkBox1 == true)
             {            //write into file
 
@@ -1425,9 +1425,9 @@ namespace DIL
             if (checkBox2 == true)
             {            //write into file
 
-                // Overwrites the same path as above. This path also covers a run where only
-                // checkBox2 is set.
-                using (StreamWriter file = new StreamWriter(textbox, false, Encoding.UTF8))
+                // Appends to the file above when checkBox1 wrote it, else creates or overwrites
+                // it, as in a run where only checkBox2 is set.
+                using (StreamWriter file = new StreamWriter(textbox, checkBox1, Encoding.UTF8))
                 {
                     file.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
                     file.WriteLine(sb + "\nNo. of Sensors =" + fileB + "Execution Time = " + executiontimes + " ms");

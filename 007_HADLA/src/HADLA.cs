@@ -195,11 +195,11 @@ namespace HADLA
                         o.sangle = sangle8;
 
                     float dist = (float)System.Math.Sqrt(System.Math.Pow(o.x - s.x, 2) + System.Math.Pow(o.y - s.y, 2));
-                    // The factor 57 stands in for degrees per radian, and the result is floored.
+                    // Radians are turned into degrees with 180/pi, and the result is floored.
                     // Example: a sensor 10 right and 10 below a locator has dist 14.14 and
-                    // acos(10/14.14) = 0.785 rad, which gives 44.
-                    int angl = (int)System.Math.Floor(System.Math.Acos(System.Math.Abs(s.x - o.x) / dist) * 57);
-                    int angr = (int)System.Math.Floor(System.Math.Acos(System.Math.Abs(s.y - o.y) / dist) * 57);
+                    // acos(10/14.14) = 0.785 rad, which gives 45.
+                    int angl = (int)System.Math.Floor(System.Math.Acos(System.Math.Abs(s.x - o.x) / dist) * 180 / System.Math.PI);
+                    int angr = (int)System.Math.Floor(System.Math.Acos(System.Math.Abs(s.y - o.y) / dist) * 180 / System.Math.PI);
                     // Adding 90, 180 or 270 to the base angle places the bearing in the quadrant
                     // of the branches below. Both coordinates are compared in screen space.
                     int angw = angr+90;
@@ -225,7 +225,7 @@ namespace HADLA
                                     // the bearing. The advanced value stays on the locator object
                                     // until it is reset at the top of the loop for the next
                                     // sensor.
-                                    for (int i2 = 1; i2 < sweepangle; i2++)
+                                    for (int i2 = 1; i2 <= sweepangle + 1; i2++)
                                     {
                                         if (angl == o.sangle)
                                         {
@@ -247,7 +247,7 @@ namespace HADLA
                                 }
                                 else
                                 {
-                                    for (int i2 = 1; i2 < sweepangle; i2++)
+                                    for (int i2 = 1; i2 <= sweepangle + 1; i2++)
                                     {
                                         if (angw == o.sangle)
                                         {
@@ -269,7 +269,7 @@ namespace HADLA
                                 }
                                 else
                                 {
-                                    for (int i2 = 1; i2 < sweepangle; i2++)
+                                    for (int i2 = 1; i2 <= sweepangle + 1; i2++)
                                     {
                                         if (angn == o.sangle)
                                         {
@@ -291,7 +291,7 @@ namespace HADLA
                                 }
                                 else
                                 {
-                                    for (int i2 = 1; i2 < sweepangle; i2++)
+                                    for (int i2 = 1; i2 <= sweepangle + 1; i2++)
                                     {
                                         if (ane == o.sangle)
                                         {
@@ -539,8 +539,8 @@ namespace HADLA
             if (checkBox2 == true)
             {
                 // Writes to the same path as above, so when both options are set, this output
-                // replaces the unfaded results.
-                using (StreamWriter outputFile = new StreamWriter(textbox, false, Encoding.UTF8))
+                // is appended after the unfaded results.
+                using (StreamWriter outputFile = new StreamWriter(textbox, checkBox1, Encoding.UTF8))
                 {
                     outputFile.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
                     outputFile.WriteLine(data2 + "\nNo. of Sensors =" + n2 + "Execution Time = " + elapsed_time + " ms");

@@ -45,7 +45,7 @@ namespace WSNSimulator.Tests
         }
 
         /// <summary>Report rows by node: X/Y estimated, X/Y actual, Ex, Ey, Error. A group label
-        /// in front of a row (centroid "Two5,...", SeRLoc "Two,5,...") is dropped.</summary>
+        /// in front of a row (centroid and SeRLoc "Two,5,...") is dropped.</summary>
         static Dictionary<int, int[]> Rows(string report)
         {
             var rows = new Dictionary<int, int[]>();
@@ -168,6 +168,48 @@ namespace WSNSimulator.Tests
             }
         }
 
+        [Fact]
+        public void AdlaAndHadlaWithBothBoxesTickedReportTheNoiseFreeEstimatesAheadOfTheNoisyOnes()
+        {
+            WirelessSensorNetwork net = Deploy(1, 200, SectorSensors);
+            var localizers = new Action<PaintEventArgs, bool, string>[] {
+                (e, both, report) => new ADLA.ADLA(null, e, net.aSensors, net.aLocators, true, both, 3, 20, 0,
+                    200, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], report),
+                (e, both, report) => new HADLA.HADLA(null, e, net.aSensors, net.aLocators, true, both, 3, 20, 0,
+                    200, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], report),
+            };
+            foreach (var localizer in localizers)
+            {
+                string clean = Path.Combine(Network.NewFolder(), "clean.csv"), both = Path.Combine(Network.NewFolder(), "both.csv");
+                Paint(e => localizer(e, false, clean)).Dispose();
+                Paint(e => localizer(e, true, both)).Dispose();
+
+                string[] lines = File.ReadAllLines(both);
+                int noisy = Array.LastIndexOf(lines, lines[0]);
+                Assert.True(noisy > 0);
+                Func<IEnumerable<string>, string[]> rows = l => l.Where(r => !r.Contains("Execution Time")).ToArray();
+                Assert.Equal(rows(File.ReadAllLines(clean)), rows(lines.Take(noisy)));
+                Assert.Contains(lines.Skip(noisy), l => l.Split(',').Length == 8);
+            }
+        }
+
+        [Fact]
+        public void HadlaAndDilConnectASensorOnTheLastDegreesOfASweep()
+        {
+            // Straight below anchor 0 (20,20), whose sector runs 0..90: the bearing is 89 or 90.
+            WirelessSensorNetwork net = Deploy(1, 200, new[] { new Point(20, 150) }, noBeacons: 200);
+            Paint(e => new HADLA.HADLA(null, e, net.aSensors, net.aLocators, true, false, 2, 4, 0,
+                200, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], Path.Combine(Network.NewFolder(), "hadla.csv"))).Dispose();
+            Assert.Equal(new[] { 0 }, Sensor(net, 0).apkts.Cast<AnchorPacket>().Select(p => p.ID));
+            Paint(e => new DIL.DIL(null, e, net.aSensors, net.aLocators, net.aBeacons, true, false, 2, 1.0, 0,
+                200, net.BeaconRadius, 90, Inward[0], Inward[1], Inward[2], Inward[3], Inward[4], Inward[5], Inward[6], Inward[7], Path.Combine(Network.NewFolder(), "dil.csv"))).Dispose();
+            // One packet from anchor 0 per beacon in range of the sensor.
+            WirelessSensor s = Sensor(net, 0);
+            int beacons = net.aBeacons.Cast<Beacon>().Count(b => Math.Sqrt(Math.Pow(b.x - s.x, 2) + Math.Pow(b.y - s.y, 2)) <= net.BeaconRadius);
+            Assert.True(beacons > 0);
+            Assert.Equal(Enumerable.Repeat(0, beacons), s.bpkts.Cast<bpkt>().Select(p => p.lID));
+        }
+
         /// <summary>Every DIL row: errors follow from the true position, and the estimate lies on
         /// the beam of the shared locator of the sensor's first two beacon packets. Returns the rows.</summary>
         static Dictionary<int, int[]> AssertDilRows(WirelessSensorNetwork net, string report)
@@ -229,6 +271,9 @@ namespace WSNSimulator.Tests
                     Assert.Equal(new[] { heard.Sum(l => l.x) / heard.Count, heard.Sum(l => l.y) / heard.Count }, rows[i].Take(2));
                     AssertErrorsOf(rows[i], s);
                     AssertDrawn(bitmap, Color.Pink, rows[i]);
+                    // Each group's row sits under the header: the LHs label, then the node.
+                    string label = new[] { "Eight", "Seven", "Six", "Five", "Four", "Three", "Two" }[i];
+                    Assert.Contains(label + "," + i + "," + string.Join(",", rows[i]), File.ReadAllLines(report));
                 }
                 Assert.False(rows.ContainsKey(7));
                 Assert.False(rows.ContainsKey(8));
