@@ -47,12 +47,12 @@ namespace WSNSimulator.Tests
                 if (row == null) continue;
                 Assert.Equal(new[] { 1, s.estx, s.esty, s.x, s.y }, row.Take(5));
                 Assert.Equal((int)Math.Sqrt((s.estx - s.x) * (s.estx - s.x) + (s.esty - s.y) * (s.esty - s.y)), row[5]);
-                // Without DOI the estimate is MCL's, which lies within R of every anchor heard
-                // (before MCL moves it 18 off the true position on each axis).
+                // Without DOI the estimate is MCL's, the mean of grid points within R of every anchor heard
+                // (truncated to whole units).
                 string[] mcl = File.ReadAllLines(Path.Combine(folder, "sensor" + s.ID + ".xls")).Where(l => l != "").ToArray();
                 string[] est = mcl[mcl.Length - 2].Split(',');
                 Assert.Equal(new[] { s.estx, s.esty }, new[] { (int)float.Parse(est[0]), (int)float.Parse(est[1]) });
-                Assert.All(s.apkts.Cast<AnchorPacket>(), p => Assert.InRange(Math.Sqrt((p.x - s.estx) * (p.x - s.estx) + (p.y - s.esty) * (p.y - s.esty)), 0, R + 26));
+                Assert.All(s.apkts.Cast<AnchorPacket>(), p => Assert.InRange(Math.Sqrt((p.x - s.estx) * (p.x - s.estx) + (p.y - s.esty) * (p.y - s.esty)), 0, R + 1.5));
                 localized++;
                 errors += row[5];
             }
