@@ -63,22 +63,30 @@ namespace WSNSimulator.Tests
             }
         }
 
+        /// <summary>Generates (or replays) 100 steps of 5 mobile sensors and 4 mobile anchors with one mobility model.</summary>
+        static WirelessSensorNetwork RunMobile(string folder, int model, bool replay)
+        {
+            WirelessSensorNetwork net = Network.Deploy(folder, radio1: false, radio2: true, combo2: model, noMobSensors: 5,
+                staticanchors: false, mobileanchors: true, combo4: model, noRLocators: 4, RPGM_combo: 2, gen_scenario: true,
+                pausetime: 2, stepx: 12, stepy: 4, Simulation_Duration: 100, slot_duration: 100,
+                generate_scenario: !replay, read_scenario: replay);
+            net.RunSimulation();
+            return net;
+        }
+
+        static string Positions(WirelessSensorNetwork net)
+        {
+            return string.Join(" ", net.sensors.aSensors.Cast<WirelessSensor>().Select(s => s.x + "," + s.y)) + " | " +
+                string.Join(" ", net.locators.aLocators.Cast<Locator>().Select(l => l.x + "," + l.y));
+        }
+
         [Theory]
         [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)]
         public void ReplayAfterGeneratingTwiceIntoOneFolderReadsOnlyTheSecondGeneration(int model)
         {
             string folder = Network.NewFolder();
-            Func<bool, string> run = replay =>
-            {
-                WirelessSensorNetwork net = Network.Deploy(folder, radio1: false, radio2: true, combo2: model, noMobSensors: 5,
-                    staticanchors: false, mobileanchors: true, combo4: model, noRLocators: 4, RPGM_combo: 2, pausetime: 2,
-                    stepx: 12, stepy: 4, Simulation_Duration: 100, slot_duration: 100, generate_scenario: !replay, read_scenario: replay);
-                net.RunSimulation();
-                return string.Join(" ", net.sensors.aSensors.Cast<WirelessSensor>().Select(s => s.x + "," + s.y)) + " | " +
-                    string.Join(" ", net.locators.aLocators.Cast<Locator>().Select(l => l.x + "," + l.y));
-            };
-            run(false);
-            Assert.Equal(run(false), run(true));
+            RunMobile(folder, model, false);
+            Assert.Equal(Positions(RunMobile(folder, model, false)), Positions(RunMobile(folder, model, true)));
         }
 
         [Theory]
@@ -109,21 +117,9 @@ namespace WSNSimulator.Tests
         public void ReplayOfAGeneratedScenarioMakesTheSameMoves(int model)
         {
             string folder = Network.NewFolder();
-            Func<bool, WirelessSensorNetwork> run = replay =>
-            {
-                WirelessSensorNetwork net = Network.Deploy(folder, radio1: false, radio2: true, combo2: model, noMobSensors: 5,
-                    staticanchors: false, mobileanchors: true, combo4: model, noRLocators: 4, RPGM_combo: 2, gen_scenario: true,
-                    pausetime: 2, stepx: 12, stepy: 4, Simulation_Duration: 100, slot_duration: 100,
-                    generate_scenario: !replay, read_scenario: replay);
-                net.RunSimulation();
-                return net;
-            };
-            WirelessSensorNetwork generated = run(false), replayed = run(true);
+            WirelessSensorNetwork generated = RunMobile(folder, model, false), replayed = RunMobile(folder, model, true);
 
-            Func<WirelessSensorNetwork, string> positions = net =>
-                string.Join(" ", net.sensors.aSensors.Cast<WirelessSensor>().Select(s => s.x + "," + s.y)) + " | " +
-                string.Join(" ", net.locators.aLocators.Cast<Locator>().Select(l => l.x + "," + l.y));
-            Assert.Equal(positions(generated), positions(replayed));
+            Assert.Equal(Positions(generated), Positions(replayed));
             // The trace files are appended to, so the replay must have written the same text again.
             string[] traces = Directory.GetFiles(folder, "*_sensors.txt").Concat(Directory.GetFiles(folder, "*_anchors.txt")).Select(File.ReadAllText).ToArray();
             Assert.Contains(traces, t => t.Contains("setdest"));
