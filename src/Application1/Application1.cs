@@ -59,7 +59,6 @@ namespace Application1
 
 		public void generate_temp(ArrayList asensor,double now)
 		{
-			AnchorMobility.Trace anytrace = new AnchorMobility.Trace();
 			foreach (AnchorMobility.WirelessSensor asensor_t in asensor)
 			{
 				// Seeds from node ID plus current clock ticks, so nodes created in the same tick
@@ -104,7 +103,6 @@ namespace Application1
 		public void sense_temperature(ArrayList asensors,string path)
 		{
 			AnchorMobility.Battery anyBattery = new AnchorMobility.Battery();
-			AnchorMobility.Trace anytrace = new AnchorMobility.Trace();
 			// The trace file is recreated only on the first step; later steps append to it.
 			if(now == 0)   //to create the trace file just the first time
 			{ // create a file for the trace
