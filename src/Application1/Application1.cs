@@ -64,7 +64,7 @@ namespace Application1
 				// Seeds from node ID plus current clock ticks, so nodes created in the same tick
 				// still draw different sequences, but runs are not reproducible; replay depends on
 				// the saved scenario files instead.
-				AnchorMobility.Rand random_temp = new AnchorMobility.Rand((long)(asensor_t.ID + (int)DateTime.Now.Ticks), true);
+				AnchorMobility.Rand random_temp = new AnchorMobility.Rand(asensor_t.ID + (int)DateTime.Now.Ticks, true);
 				double new_temp= random_temp.NextGuass_Double(avg_temp,std_dev);
 				asensor_t.temperature= Math.Abs(new_temp); // to make that all temperatures standon the positive numbers and don't have any negative!!!
 				string temp_str= asensor_t.temperature.ToString();
