@@ -72,7 +72,7 @@ namespace IMCL
 				if(countLocalized != 0)
 				{
 					n = er/countLocalized;
-					percentLocalized = ((float)countLocalized/(float)MC)*(float)100;
+					percentLocalized = ((float)countLocalized/MC)*100;
 				}
 				string totalResults = counter/slot_duration+deli+n/sensorRadius+deli+communicationCost+deli+percentLocalized;
 				using(FileStream fs = new FileStream(path + "\\IMCL_total_results."+extentionOfFiles, counter == 0 ? FileMode.Create : FileMode.Append))
