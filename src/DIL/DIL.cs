@@ -954,10 +954,10 @@ namespace DIL
                             // received power and shortens the estimated distance. Example: mean 0,
                             // variance 1, x1 = 0.5 gives 0.352 dB. A variance of 0 or less yields
                             // NaN or infinity and spoils every estimate.
-                            double PDF = (Math.Pow(2.718281828459045, (-0.5) * (((x1 - mean) * (x1 - mean)) / variance)) / Math.Sqrt(2 * Math.PI * variance));
+                            double PDF = (Math.Pow(Math.E, (-0.5) * (((x1 - mean) * (x1 - mean)) / variance)) / Math.Sqrt(2 * Math.PI * variance));
                             // Math.Log(10, e) is ln 10, about 2.3026, so scale = 10 / ln 10, about
                             // 4.343. This is the dB-to-neper factor.
-                            float scale = (float)(10 / Math.Log(10, 2.718281828459045));
+                            float scale = (float)(10 / Math.Log(10, Math.E));
 
 
 
