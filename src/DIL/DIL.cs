@@ -433,8 +433,8 @@ namespace DIL
                             // Example: 1e-9 / 1e-7 = 1e-2, and 1e-2 ^ -0.5 = 10. Without noise
                             // this returns d up to float rounding. d = 0 makes Log10 return
                             // negative infinity, and the estimate comes out 0.
-                            float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (float)(-1 / (n1))));
-                            float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (float)(-1 / (n2))));
+                            float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (-1 / (n1))));
+                            float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (-1 / (n2))));
 
                             float tana1 = 0; float b1 = 0; float includinga1 = 0; float excludinga2 = 0;
                             float tanb1 = 0; float c1 = 0; float includingb1 = 0; float c2 = 0; float excludingb2 = 0;
@@ -946,8 +946,7 @@ namespace DIL
                             double x1 = (rand / 100.0);
                            
                             double variance = textBox2;
-                            // mean is already an int, so the cast changes nothing.
-                            int mean = (int)textBox3;
+                            int mean = textBox3;
                             // This evaluates the normal density at x1, given this mean and
                             // variance, and adds it to the path loss as noise. It is not a random
                             // normal sample. It is always non-negative, so it only raises the
@@ -973,8 +972,8 @@ namespace DIL
                             // distance down. Example: variance 1, n = 2 gives exp(-1 / 150.9),
                             // about 0.9934. Line distd2 uses n1 in this factor, which equals n2
                             // here.
-                            float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (float)(-1 / (n1))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
-                            float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (float)(-1 / (n2))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
+                            float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (-1 / (n1))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
+                            float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (-1 / (n2))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
 
                             float tana1 = 0; float b1 = 0; float includinga1 = 0; float excludinga2 = 0;
                             float tanb1 = 0; float c1 = 0; float includingb1 = 0; float c2 = 0; float excludingb2 = 0;
