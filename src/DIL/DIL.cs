@@ -374,31 +374,31 @@ namespace DIL
                 int[] lxarray = new int[Math.Max(100, s.bpkts.Count)];
                 int[] lyarray = new int[Math.Max(100, s.bpkts.Count)];
                 int[] angles = new int[Math.Max(100, s.bpkts.Count)];
-                // x counts this sensor's packets seen so far, and is checked against 2 below.
-                int x = 0;
+                // count tallies this sensor's packets seen so far, and is checked against 2 below.
+                int count = 0;
 
                 foreach (AnchorMobility.bpkt p in s.bpkts)
                 {
-                    lidarray[x] = p.lID;
+                    lidarray[count] = p.lID;
 
-                    lxarray[x] = p.lx;
-                    lyarray[x] = p.ly;
-                    angles[x] = p.sangle;
+                    lxarray[count] = p.lx;
+                    lyarray[count] = p.ly;
+                    angles[count] = p.sangle;
 
-                    bidarray[x] = p.bID;
-                    bxarray[x] = p.bx;
-                    byarray[x] = p.by; 
-                    x++;
+                    bidarray[count] = p.bID;
+                    bxarray[count] = p.bx;
+                    byarray[count] = p.by; 
+                    count++;
 
                     // Estimation is done inside the packet loop, at the moment the second packet
                     // has been stored. A sensor with fewer than two packets, or whose first two
                     // packets come from different locators, gets no estimate and no row.
                     if (checkBox1 == true)
                     {
-                        // x == 2 fires the estimate exactly once per sensor, after two packets,
+                        // count == 2 fires the estimate exactly once per sensor, after two packets,
                         // even when the sensor has more. Both beacons are then combined with the
                         // beam of the single shared locator at index 0.
-                        if (s.bpkts.Count >= 2 & lidarray[0] == lidarray[1] && x == 2)
+                        if (s.bpkts.Count >= 2 & lidarray[0] == lidarray[1] && count == 2)
                         {        
                             int xbea1a = 0;
                             int ybea1a = 0;
@@ -922,7 +922,7 @@ namespace DIL
                     // Gaussian-shaped term is added to the path loss.
                     if (checkBox2 == true)
                     {
-                        if (s.bpkts.Count >= 2 && lidarray[0] == lidarray[1] && x == 2)
+                        if (s.bpkts.Count >= 2 && lidarray[0] == lidarray[1] && count == 2)
                         {
                             int xbea1a = 0;
                             int ybea1a = 0;
