@@ -289,8 +289,8 @@ namespace RAL
 							int errorx = Math.Abs(estimatedx - s.x);
 							int errory = Math.Abs(-estimatedy - s.y);
 							nox=nox+1;
-							sum=sum+(int)Math.Sqrt((double) (errorx*errorx+errory*errory));
-							a=a+i + ","+estimatedx + ","+ -estimatedy +","+ s.x +","+ s.y +","+ errorx +"," + errory + "," + (int)Math.Sqrt((double) (errorx*errorx+errory*errory)) + "\n";
+							sum=sum+(int)Math.Sqrt(errorx*errorx+errory*errory);
+							a=a+i + ","+estimatedx + ","+ -estimatedy +","+ s.x +","+ s.y +","+ errorx +"," + errory + "," + (int)Math.Sqrt(errorx*errorx+errory*errory) + "\n";
 							g.FillEllipse(Brushes.Salmon,estimatedx-5,-estimatedy-5,10,10);
 					
 						}
