@@ -243,10 +243,10 @@ namespace RAL
 			Font fntTimesNewRoman = new Font ("Times New Roman", 7f);
 			Graphics g = e.Graphics;
 			int i=0;
-			string a="";
-			string b="";
-			string c="";
-			int nox=0;
+			string rows="";
+			string summary="";
+			string executiontimes="";
+			int count=0;
 			int sum=0;
 			start = System.DateTime.Now.Ticks;   
 		    foreach (AnchorMobility.WirelessSensor s in asensor)
@@ -288,17 +288,17 @@ namespace RAL
                             estimatedy = (int)((estimatedx - x[0]) * Math.Tan(angle1) - y[0]);
 							int errorx = Math.Abs(estimatedx - s.x);
 							int errory = Math.Abs(-estimatedy - s.y);
-							nox=nox+1;
+							count=count+1;
 							sum=sum+(int)Math.Sqrt(errorx*errorx+errory*errory);
-							a=a+i + ","+estimatedx + ","+ -estimatedy +","+ s.x +","+ s.y +","+ errorx +"," + errory + "," + (int)Math.Sqrt(errorx*errorx+errory*errory) + "\n";
+							rows=rows+i + ","+estimatedx + ","+ -estimatedy +","+ s.x +","+ s.y +","+ errorx +"," + errory + "," + (int)Math.Sqrt(errorx*errorx+errory*errory) + "\n";
 							g.FillEllipse(Brushes.Salmon,estimatedx-5,-estimatedy-5,10,10);
 					
 						}
-						if (nox!=0)
+						if (count!=0)
 							{
 							// Rebuilt after each estimate so it always holds the latest count and
 							// integer average error.
-							b=nox + "\n Average Localization Error =" + sum/nox + "\n";}
+							summary=count + "\n Average Localization Error =" + sum/count + "\n";}
 					}
 
 				}
@@ -310,12 +310,12 @@ namespace RAL
 			executiontime= end-start;
 			// Ticks are 100 ns, so dividing by 10000 gives whole milliseconds, already truncated
 			// before the double cast.
-			c=" "+(double)(executiontime/10000);
+			executiontimes=" "+(double)(executiontime/10000);
 			// false overwrites any existing report file at the path given in textbox.
 			using (StreamWriter outfile = new StreamWriter(textbox, false, Encoding.UTF8))  //second parameter says if the file will be created or appended
 			{
 				outfile.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
-				outfile.WriteLine(a + "\nNo. of Sensors =" + b + "Execution Time = " + c + " ms");			
+				outfile.WriteLine(rows + "\nNo. of Sensors =" + summary + "Execution Time = " + executiontimes + " ms");			
 			}
 			fntTimesNewRoman.Dispose();
 		}	
