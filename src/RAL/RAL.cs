@@ -66,7 +66,7 @@ namespace RAL
 			int angle2;
 			int angle3;
 			int angle4;
-			int c;
+			int calibration;
 			int i=0;
 			while(i<asensor.Count)
 			{
@@ -109,15 +109,15 @@ namespace RAL
 				
 				if (distance <= locatorRadius)
 				{	
-					// Reported angle is the matched start angle minus c, so each packet carries
+					// Reported angle is the matched start angle minus calibration, so each packet carries
 					// l.sangle-2.
-					c=2;//2 is used for node calibration, that is angle - sweepangle and angle+sweepangle
+					calibration=2;//2 is used for node calibration, that is angle - sweepangle and angle+sweepangle
 					if (l.x <= s.x && l.y <= s.y) //Q1
 					{	
 						if (angle1 >= l.sangle &&  angle1<= l.sangle + sweepangle)
 						{
 							if (angle1 == l.sangle &&  angle1 <= l.sangle + sweepangle){
-								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));	
 							}
 							else{
 								// The locator's start angle is stepped up one degree at a time
@@ -131,7 +131,7 @@ namespace RAL
 									}
 									else
 									{
-										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));
 										break;
 									}//if-then-else sweepangle
 								}//for 
@@ -145,7 +145,7 @@ namespace RAL
 						if (angle2 >= l.sangle &&  angle2<= l.sangle + sweepangle)
 						{
 							if (angle2 == l.sangle &&  angle2 <= l.sangle + sweepangle){
-								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));	
 							}
 							else
 							{
@@ -157,7 +157,7 @@ namespace RAL
 									}
 									else
 									{
-										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));
 									    break;
 									}//if-then-else sweepangle
 								}//for 
@@ -171,7 +171,7 @@ namespace RAL
 						if (angle3 >= l.sangle &&  angle3 <= l.sangle + sweepangle)
 						{
 							if (angle3 == l.sangle &&  angle3 <= l.sangle + sweepangle){
-								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));	
 							}
 							else
 							{
@@ -183,7 +183,7 @@ namespace RAL
 									}
 									else
 									{                                      
-										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));
 										break;
 									}//if-then-else sweepangle
 								}//for 
@@ -197,7 +197,7 @@ namespace RAL
 						if (angle4 >= l.sangle &&  angle4 <=l.sangle+sweepangle)
 						{
 							if (angle4 == l.sangle &&  angle4 <= l.sangle + sweepangle){
-								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));	
 							}
 							else
 							{
@@ -209,7 +209,7 @@ namespace RAL
 									}
 									else
 									{                        
-										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));
 										break;
 									}//if-then-else sweepangle
 								}//for 
