@@ -374,31 +374,31 @@ namespace DIL
                 int[] lxarray = new int[Math.Max(100, s.bpkts.Count)];
                 int[] lyarray = new int[Math.Max(100, s.bpkts.Count)];
                 int[] angles = new int[Math.Max(100, s.bpkts.Count)];
-                // x counts this sensor's packets seen so far, and is checked against 2 below.
-                int x = 0;
+                // count tallies this sensor's packets seen so far, and is checked against 2 below.
+                int count = 0;
 
                 foreach (AnchorMobility.bpkt p in s.bpkts)
                 {
-                    lidarray[x] = p.lID;
+                    lidarray[count] = p.lID;
 
-                    lxarray[x] = p.lx;
-                    lyarray[x] = p.ly;
-                    angles[x] = p.sangle;
+                    lxarray[count] = p.lx;
+                    lyarray[count] = p.ly;
+                    angles[count] = p.sangle;
 
-                    bidarray[x] = p.bID;
-                    bxarray[x] = p.bx;
-                    byarray[x] = p.by; 
-                    x++;
+                    bidarray[count] = p.bID;
+                    bxarray[count] = p.bx;
+                    byarray[count] = p.by; 
+                    count++;
 
                     // Estimation is done inside the packet loop, at the moment the second packet
                     // has been stored. A sensor with fewer than two packets, or whose first two
                     // packets come from different locators, gets no estimate and no row.
                     if (checkBox1 == true)
                     {
-                        // x == 2 fires the estimate exactly once per sensor, after two packets,
+                        // count == 2 fires the estimate exactly once per sensor, after two packets,
                         // even when the sensor has more. Both beacons are then combined with the
                         // beam of the single shared locator at index 0.
-                        if (s.bpkts.Count >= 2 & lidarray[0] == lidarray[1] && x == 2)
+                        if (s.bpkts.Count >= 2 & lidarray[0] == lidarray[1] && count == 2)
                         {        
                             int xbea1a = 0;
                             int ybea1a = 0;
@@ -433,8 +433,8 @@ namespace DIL
                             // Example: 1e-9 / 1e-7 = 1e-2, and 1e-2 ^ -0.5 = 10. Without noise
                             // this returns d up to float rounding. d = 0 makes Log10 return
                             // negative infinity, and the estimate comes out 0.
-                            float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (float)(-1 / (n1))));
-                            float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (float)(-1 / (n2))));
+                            float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (-1 / (n1))));
+                            float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (-1 / (n2))));
 
                             float tana1 = 0; float b1 = 0; float includinga1 = 0; float excludinga2 = 0;
                             float tanb1 = 0; float c1 = 0; float includingb1 = 0; float c2 = 0; float excludingb2 = 0;
@@ -922,7 +922,7 @@ namespace DIL
                     // Gaussian-shaped term is added to the path loss.
                     if (checkBox2 == true)
                     {
-                        if (s.bpkts.Count >= 2 && lidarray[0] == lidarray[1] && x == 2)
+                        if (s.bpkts.Count >= 2 && lidarray[0] == lidarray[1] && count == 2)
                         {
                             int xbea1a = 0;
                             int ybea1a = 0;
@@ -946,18 +946,17 @@ namespace DIL
                             double x1 = (rand / 100.0);
                            
                             double variance = textBox2;
-                            // mean is already an int, so the cast changes nothing.
-                            int mean = (int)textBox3;
+                            int mean = textBox3;
                             // This evaluates the normal density at x1, given this mean and
                             // variance, and adds it to the path loss as noise. It is not a random
                             // normal sample. It is always non-negative, so it only raises the
                             // received power and shortens the estimated distance. Example: mean 0,
                             // variance 1, x1 = 0.5 gives 0.352 dB. A variance of 0 or less yields
                             // NaN or infinity and spoils every estimate.
-                            double PDF = (Math.Pow(2.718281828459045, (-0.5) * (((x1 - mean) * (x1 - mean)) / variance)) / Math.Sqrt(2 * Math.PI * variance));
+                            double PDF = (Math.Pow(Math.E, (-0.5) * (((x1 - mean) * (x1 - mean)) / variance)) / Math.Sqrt(2 * Math.PI * variance));
                             // Math.Log(10, e) is ln 10, about 2.3026, so scale = 10 / ln 10, about
                             // 4.343. This is the dB-to-neper factor.
-                            float scale = (float)(10 / Math.Log(10, 2.718281828459045));
+                            float scale = (float)(10 / Math.Log(10, Math.E));
 
 
 
@@ -973,8 +972,8 @@ namespace DIL
                             // distance down. Example: variance 1, n = 2 gives exp(-1 / 150.9),
                             // about 0.9934. Line distd2 uses n1 in this factor, which equals n2
                             // here.
-                            float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (float)(-1 / (n1))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
-                            float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (float)(-1 / (n2))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
+                            float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (-1 / (n1))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
+                            float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (-1 / (n2))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
 
                             float tana1 = 0; float b1 = 0; float includinga1 = 0; float excludinga2 = 0;
                             float tanb1 = 0; float c1 = 0; float includingb1 = 0; float c2 = 0; float excludingb2 = 0;

@@ -66,7 +66,7 @@ namespace RAL
 			int angle2;
 			int angle3;
 			int angle4;
-			int c;
+			int calibration;
 			int i=0;
 			while(i<asensor.Count)
 			{
@@ -109,15 +109,15 @@ namespace RAL
 				
 				if (distance <= locatorRadius)
 				{	
-					// Reported angle is the matched start angle minus c, so each packet carries
+					// Reported angle is the matched start angle minus calibration, so each packet carries
 					// l.sangle-2.
-					c=2;//2 is used for node calibration, that is angle - sweepangle and angle+sweepangle
+					calibration=2;//2 is used for node calibration, that is angle - sweepangle and angle+sweepangle
 					if (l.x <= s.x && l.y <= s.y) //Q1
 					{	
 						if (angle1 >= l.sangle &&  angle1<= l.sangle + sweepangle)
 						{
 							if (angle1 == l.sangle &&  angle1 <= l.sangle + sweepangle){
-								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));	
 							}
 							else{
 								// The locator's start angle is stepped up one degree at a time
@@ -131,7 +131,7 @@ namespace RAL
 									}
 									else
 									{
-										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));
 										break;
 									}//if-then-else sweepangle
 								}//for 
@@ -145,7 +145,7 @@ namespace RAL
 						if (angle2 >= l.sangle &&  angle2<= l.sangle + sweepangle)
 						{
 							if (angle2 == l.sangle &&  angle2 <= l.sangle + sweepangle){
-								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));	
 							}
 							else
 							{
@@ -157,7 +157,7 @@ namespace RAL
 									}
 									else
 									{
-										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));
 									    break;
 									}//if-then-else sweepangle
 								}//for 
@@ -171,7 +171,7 @@ namespace RAL
 						if (angle3 >= l.sangle &&  angle3 <= l.sangle + sweepangle)
 						{
 							if (angle3 == l.sangle &&  angle3 <= l.sangle + sweepangle){
-								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));	
 							}
 							else
 							{
@@ -183,7 +183,7 @@ namespace RAL
 									}
 									else
 									{                                      
-										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));
 										break;
 									}//if-then-else sweepangle
 								}//for 
@@ -197,7 +197,7 @@ namespace RAL
 						if (angle4 >= l.sangle &&  angle4 <=l.sangle+sweepangle)
 						{
 							if (angle4 == l.sangle &&  angle4 <= l.sangle + sweepangle){
-								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));	
+								s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));	
 							}
 							else
 							{
@@ -209,7 +209,7 @@ namespace RAL
 									}
 									else
 									{                        
-										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-c));
+										s.Connections.Add(new AnchorMobility.WirelessSensorConnection(l,s,l.sangle-calibration));
 										break;
 									}//if-then-else sweepangle
 								}//for 
@@ -243,10 +243,10 @@ namespace RAL
 			Font fntTimesNewRoman = new Font ("Times New Roman", 7f);
 			Graphics g = e.Graphics;
 			int i=0;
-			string a="";
-			string b="";
-			string c="";
-			int nox=0;
+			string rows="";
+			string summary="";
+			string executiontimes="";
+			int count=0;
 			int sum=0;
 			start = System.DateTime.Now.Ticks;   
 		    foreach (AnchorMobility.WirelessSensor s in asensor)
@@ -288,17 +288,17 @@ namespace RAL
                             estimatedy = (int)((estimatedx - x[0]) * Math.Tan(angle1) - y[0]);
 							int errorx = Math.Abs(estimatedx - s.x);
 							int errory = Math.Abs(-estimatedy - s.y);
-							nox=nox+1;
-							sum=sum+(int)Math.Sqrt((double) (errorx*errorx+errory*errory));
-							a=a+i + ","+estimatedx + ","+ -estimatedy +","+ s.x +","+ s.y +","+ errorx +"," + errory + "," + (int)Math.Sqrt((double) (errorx*errorx+errory*errory)) + "\n";
+							count=count+1;
+							sum=sum+(int)Math.Sqrt(errorx*errorx+errory*errory);
+							rows=rows+i + ","+estimatedx + ","+ -estimatedy +","+ s.x +","+ s.y +","+ errorx +"," + errory + "," + (int)Math.Sqrt(errorx*errorx+errory*errory) + "\n";
 							g.FillEllipse(Brushes.Salmon,estimatedx-5,-estimatedy-5,10,10);
 					
 						}
-						if (nox!=0)
+						if (count!=0)
 							{
 							// Rebuilt after each estimate so it always holds the latest count and
 							// integer average error.
-							b=nox + "\n Average Localization Error =" + sum/nox + "\n";}
+							summary=count + "\n Average Localization Error =" + sum/count + "\n";}
 					}
 
 				}
@@ -310,12 +310,12 @@ namespace RAL
 			executiontime= end-start;
 			// Ticks are 100 ns, so dividing by 10000 gives whole milliseconds, already truncated
 			// before the double cast.
-			c=" "+(double)(executiontime/10000);
+			executiontimes=" "+(double)(executiontime/10000);
 			// false overwrites any existing report file at the path given in textbox.
 			using (StreamWriter outfile = new StreamWriter(textbox, false, Encoding.UTF8))  //second parameter says if the file will be created or appended
 			{
 				outfile.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
-				outfile.WriteLine(a + "\nNo. of Sensors =" + b + "Execution Time = " + c + " ms");			
+				outfile.WriteLine(rows + "\nNo. of Sensors =" + summary + "Execution Time = " + executiontimes + " ms");			
 			}
 			fntTimesNewRoman.Dispose();
 		}	
