@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Collections;
-using System.Threading;
 using System.IO;
 
 
@@ -773,21 +772,21 @@ namespace networkdll
                 locators = new Locatorlist(iMaxX, iMaxY, Rng);
                 Energy_Model E = new Energy_Model();
 
-                ArrayList arrayList1 = new ArrayList(),
-                arrayList2 = new ArrayList();
+                ArrayList activeSensors = new ArrayList(),
+                activeLocators = new ArrayList();
                 // radio1 selects the fixed layout built by BuildNetwork. Otherwise the sensors
                 // come from the Sensorlist created above.
                 if (radio1)
-                    arrayList1 = aSensors;
+                    activeSensors = aSensors;
                 else
-                    arrayList1 = sensors.aSensors;
+                    activeSensors = sensors.aSensors;
 
                 // Mobile anchors come from the Locatorlist created above. Static anchors come from
                 // BuildNetwork's aLocators.
                 if (mobileanchors == true)
-                    arrayList2 = locators.aLocators;
+                    activeLocators = locators.aLocators;
                 else
-                    arrayList2 = aLocators;
+                    activeLocators = aLocators;
 
                 // The cast binds to DegreeOfIrregularity before the multiply, so the seed is the
                 // whole part of DOI times 10. For example, 0.3 and 0.7 both give seed 0, and 1.5
@@ -820,45 +819,45 @@ namespace networkdll
                     {
                         //Generate Temperature
                         if (check_application1 || check_application2)
-                            new Application1.Application1(arrayList1, avg_temp, max_temp, temp_std_dev, scenario, trace_location, Generate_Scenario, Read_Scenario,
+                            new Application1.Application1(activeSensors, avg_temp, max_temp, temp_std_dev, scenario, trace_location, Generate_Scenario, Read_Scenario,
                                                          Simulation_Duration, counter / slot_duration, slot_duration, counter, initialenergy, check_application1, check_application2);
                         else
                         {
-                        TemperatureDataGenerator Temp = new TemperatureDataGenerator(arrayList1, avg_temp, max_temp, temp_std_dev, scenario, trace_location, Generate_Scenario, Read_Scenario,
+                        TemperatureDataGenerator Temp = new TemperatureDataGenerator(activeSensors, avg_temp, max_temp, temp_std_dev, scenario, trace_location, Generate_Scenario, Read_Scenario,
                                                                                     Simulation_Duration, counter / slot_duration, slot_duration, counter, initialenergy);
                         }
                         //Generate seed packets
-                        WirelessChannel W_C = new WirelessChannel(counter, trace_location, LocatorRadius, sensorRadius, BSSRadius, arrayList2, arrayList1, aBase_Stations, aAdversaries, AdversaryRadius, wormholelink, checkWormholeAttack, 
+                        WirelessChannel W_C = new WirelessChannel(counter, trace_location, LocatorRadius, sensorRadius, BSSRadius, activeLocators, activeSensors, aBase_Stations, aAdversaries, AdversaryRadius, wormholelink, checkWormholeAttack, 
                             checkSybilAttack, checkReplyAttack, checkSpoofAttack, sensormodel, comboPropagation, shadowing_reception, shadowing_std_dv, shadowing_pathloss, Packet_Size, Negotiation_pkt, Ack_packet, max_temp, check_IMCL,check_MP);
                         //Routing
-                        Routing R_P = new Routing(counter, trace_location, scenario, arrayList1, arrayList2, checkWormholeAttack, 
+                        Routing R_P = new Routing(counter, trace_location, scenario, activeSensors, activeLocators, checkWormholeAttack, 
                             checkSybilAttack, checkReplyAttack, checkSpoofAttack, checkWormhole_Sybil_Defense,checkReplayAttack_Defense,checkSpoofingAttack_Defense,LocatorRadius,check_Sec_kalman || check_Sec_MP,
                             sensormodel, Packet_Size, Corruption_Unit, Pkt_Err_Rate, check_MCL, check_IMCL, check_MP, check_Unsec_kalman, check_Sec_kalman, Generate_Scenario,Read_Scenario);
 
                         //MCL Execution
                         if(check_MCL)
                         {
-                            MCL.MCL M_C_L = new MCL.MCL(arrayList1, arrayList2, counter, slot_duration, MCL_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, 
-                                sensormodel, initialenergy,arrayList2.Count);
+                            MCL.MCL M_C_L = new MCL.MCL(activeSensors, activeLocators, counter, slot_duration, MCL_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, 
+                                sensormodel, initialenergy,activeLocators.Count);
                         }else if(check_IMCL)
                         {
-                            IMCL.IMCL I_M_C_L = new IMCL.IMCL(arrayList1, arrayList2, counter, slot_duration, IMCL_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, 
-                                sensormodel, initialenergy, combo2,Check_DOI,DegreeOfIrregularity,arrayList2.Count);
+                            IMCL.IMCL I_M_C_L = new IMCL.IMCL(activeSensors, activeLocators, counter, slot_duration, IMCL_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, 
+                                sensormodel, initialenergy, combo2,Check_DOI,DegreeOfIrregularity,activeLocators.Count);
                         }
                         else if(check_MP)
                         {
-                            MCL_MP.MCL_MP MP = new MCL_MP.MCL_MP(arrayList1, counter, slot_duration, MP_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, MP_range, sensormodel, initialenergy, 
-                                combo2,arrayList2.Count,Check_DOI, DegreeOfIrregularity);
+                            MCL_MP.MCL_MP MP = new MCL_MP.MCL_MP(activeSensors, counter, slot_duration, MP_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, MP_range, sensormodel, initialenergy, 
+                                combo2,activeLocators.Count,Check_DOI, DegreeOfIrregularity);
                         }
                         else if(check_Unsec_kalman)
                         {
-                            Kalman_Filter.Kalman_Filter kalmanMCL = new Kalman_Filter.Kalman_Filter(arrayList1, counter, slot_duration, MCL_kalman_location, trace_location, (float)LocatorRadius, (float)sensorRadius,
+                            Kalman_Filter.Kalman_Filter kalmanMCL = new Kalman_Filter.Kalman_Filter(activeSensors, counter, slot_duration, MCL_kalman_location, trace_location, (float)LocatorRadius, (float)sensorRadius,
                                                                                         file_extention,
                                                                                         ProcessNoise, MeasurementNoiseX, MeasurementNoiseY, MeasurementNoiseVx, MeasurementNoiseVy, ax_noise, ay_noise,
                                                                                         sensormodel, initialenergy);
                         }else if(check_Sec_kalman)
                         {
-                            MCL_Kalman_Secure.MCL_Kalman_Secure kalmanMCL = new MCL_Kalman_Secure.MCL_Kalman_Secure(arrayList1, counter, slot_duration, MCL_kalman_secure_location, trace_location, (float)LocatorRadius, (float)sensorRadius,
+                            MCL_Kalman_Secure.MCL_Kalman_Secure kalmanMCL = new MCL_Kalman_Secure.MCL_Kalman_Secure(activeSensors, counter, slot_duration, MCL_kalman_secure_location, trace_location, (float)LocatorRadius, (float)sensorRadius,
                                                                                                                     file_extention,
                                                                                                                     ProcessNoise, MeasurementNoiseX, MeasurementNoiseY, MeasurementNoiseVx, MeasurementNoiseVy, ax_noise, ay_noise,
                                                                                                                     checkWormholeAttack, checkSybilAttack, checkReplyAttack, checkSpoofAttack, checkWormhole_Sybil_Defense,
@@ -867,12 +866,12 @@ namespace networkdll
                         }
                         else if(check_Sec_MP)
                         {
-                            Secure_MP.Secure_MCL_MP SMP = new Secure_MP.Secure_MCL_MP(arrayList1, counter, slot_duration, MP_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, sensormodel, initialenergy);
+                            Secure_MP.Secure_MCL_MP SMP = new Secure_MP.Secure_MCL_MP(activeSensors, counter, slot_duration, MP_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, sensormodel, initialenergy);
                         }
 
                         // Sensed data is collected from the same sensor list that the generator,
                         // channel, routing and localizer used in this slot.
-                        Sensed_Data S_D = new Sensed_Data(arrayList1);
+                        Sensed_Data S_D = new Sensed_Data(activeSensors);
                         
                         //Decrease mobility Energy
                         foreach (WirelessSensor osens in sensors.aSensors)
