@@ -392,13 +392,13 @@ namespace networkdll
         /// </summary>
         public class Rand
         {
-            long g;
-            bool h;
+            long seed;
+            bool randomNextSeed;
             public Rand() { Seed = 0; RandomNextSeed = false; }
             public Rand(long seed) { Seed = seed; RandomNextSeed = false; }
             public Rand(long seed, bool randomNextSeed) { Seed = seed; RandomNextSeed = randomNextSeed; }
-            public long Seed { get { return g; } set { g = value; } }
-            public bool RandomNextSeed { get { return h; } set { h = value; } }
+            public long Seed { get { return seed; } set { seed = value; } }
+            public bool RandomNextSeed { get { return randomNextSeed; } set { randomNextSeed = value; } }
             public char NextChar { get { return (char)computeRandom(); } }
             public byte NextByte { get { return (byte)computeRandom(); } }
             /// <summary>
