@@ -60,13 +60,13 @@ namespace networkdll
                 }
                 // If neither generate_scenario nor read_scenario is set, no Locator is added for
                 // this ID.
-                string str2;
-                string str3;
+                string topo;
+                string disp;
                 if (generate_scenario)
                 {
                     //This is where the scenario of this mobility model is generated and recorded by a text file for further reuse
-                     str2 = "";
-                     str3 = "";
+                     topo = "";
+                     disp = "";
                      // Random.Next(minspeed, maxspeed) never returns maxspeed. It throws
                      // ArgumentOutOfRangeException if minspeed > maxspeed, and returns minspeed
                      // when the two are equal. The sign comes from the direction, so a down anchor
@@ -75,21 +75,21 @@ namespace networkdll
                      int spy = ydirection * random.Next(minspeed,maxspeed);
                      // These strings use the "x y" and "dx dy" form that the read branch splits on
                      // a single space, so both sides must keep the same format.
-                     str2 = startx + " " + starty;
-                     str3 = spx + " " + spy;
+                     topo = startx + " " + starty;
+                     disp = spx + " " + spy;
                     aLocators.Add(new Locator(ID, startx, starty, spx, spy, 0, initialenergy));
                     // FileMode.Create overwrites the previous run's file for this ID, so each file
                     // holds one line.
                     using (FileStream fs = new FileStream(location + "\\topo_anch_" + ID + "_.txt", FileMode.Create))
                     using (StreamWriter ts = new StreamWriter(fs, Encoding.UTF8))
 
-                        ts.WriteLine(str2);
+                        ts.WriteLine(topo);
 
                     // The speed file is kept apart from the position file so replay can restore
                     // both without drawing new random values.
                     using (FileStream fs = new FileStream(location + "\\disp_anch_" + ID + "_.txt", FileMode.Create))
                     using (StreamWriter ts = new StreamWriter(fs, Encoding.UTF8))
-                        ts.WriteLine(str3);
+                        ts.WriteLine(disp);
 
                     //The file generated in this step records the initial locations and speeds for each anchor/node
                     if (gen_scenario)
@@ -111,24 +111,24 @@ namespace networkdll
                     // Replay uses only the saved files. The random position and direction drawn
                     // above are discarded here.
                     int spx1 = 0, spy1 = 0, spx = 0, spy = 0;
-                    str2 = "";
-                    str3 = "";
+                    topo = "";
+                    disp = "";
                     string[] ds;
 
                     using (var srd = new StreamReader(location + "\\topo_anch_" + ID + "_.txt"))
                     {
                         // ReadLine returns null on an empty file, and then Split throws. A line
                         // with fewer than two fields makes the index throw instead.
-                        str2 = srd.ReadLine();
-                         ds = str2.Split(' ');
+                        topo = srd.ReadLine();
+                         ds = topo.Split(' ');
                         //Then each location takes the corresponding retrieved X and Y coordinates
                          spx1 = int.Parse(ds[0]);
                          spy1 = int.Parse(ds[1]);
                     }
                     using (var srd = new StreamReader(location + "\\disp_anch_" + ID + "_.txt"))
                     {
-                        str3 = srd.ReadLine();
-                        ds = str3.Split(' ');
+                        disp = srd.ReadLine();
+                        ds = disp.Split(' ');
                         //Then each speeds takes the corresponding retrieved X and Y coordinates
                         spx = int.Parse(ds[0]);
                         spy = int.Parse(ds[1]);
@@ -276,27 +276,27 @@ namespace networkdll
                
                 // The file handling from here down matches FW_deploy, except that the summary goes
                 // to RPGM_anchors.txt.
-                string str2;
-                string str3;
+                string topo;
+                string disp;
                 if (generate_scenario)
                 {
                     //This is where the scenario of this mobility model is generated and recorded by a text file for further reuse
-                     str2 = "";
-                     str3 = "";
+                     topo = "";
+                     disp = "";
                      // The x and y magnitudes are drawn separately, so a diagonal mover rarely
                      // travels at exactly 45 degrees.
                      int spx = spdx * random.Next(minspeed, maxspeed);
                      int spy = spdy * random.Next(minspeed, maxspeed);
-                     str2 = startx + " " + starty;
-                     str3 = spx + " " + spy;
+                     topo = startx + " " + starty;
+                     disp = spx + " " + spy;
                     aLocators.Add(new Locator(ID, startx, starty, spx, spy, 0, initialenergy));
                     using (FileStream fs = new FileStream(location + "\\topo_anch_" + ID + "_.txt", FileMode.Create))
                     using (StreamWriter ts = new StreamWriter(fs, Encoding.UTF8))
-                        ts.WriteLine(str2);
+                        ts.WriteLine(topo);
 
                     using (FileStream fs = new FileStream(location + "\\disp_anch_" + ID + "_.txt", FileMode.Create))
                     using (StreamWriter ts = new StreamWriter(fs, Encoding.UTF8))
-                        ts.WriteLine(str3);
+                        ts.WriteLine(disp);
 
                     //The file generated in this step records the initial locations and speeds for each anchor/node
                     if (gen_scenario)
@@ -316,22 +316,22 @@ namespace networkdll
                     // Replay ignores the quadrant and direction drawn above and uses only the
                     // saved files.
                     int spx1=0,spy1=0,spx=0,spy=0;
-                    str2 = "";
-                    str3 = "";
+                    topo = "";
+                    disp = "";
                     string[] ds;
 
                     using (var srd = new StreamReader(location + "\\topo_anch_" + ID + "_.txt"))
                     {
-                        str2 = srd.ReadLine();
-                        ds = str2.Split(' ');
+                        topo = srd.ReadLine();
+                        ds = topo.Split(' ');
                         //Then each location takes the corresponding retrieved X and Y coordinates
                         spx1 = int.Parse(ds[0]);
                         spy1 = int.Parse(ds[1]);
                     }
                     using (var srd = new StreamReader(location + "\\disp_anch_" + ID + "_.txt"))
                     {
-                        str3 = srd.ReadLine();
-                        ds = str3.Split(' ');
+                        disp = srd.ReadLine();
+                        ds = disp.Split(' ');
                         //Then each speeds takes the corresponding retrieved X and Y coordinates
                         spx = int.Parse(ds[0]);
                         spy = int.Parse(ds[1]);
@@ -428,26 +428,26 @@ namespace networkdll
                                 int spx1 =0, spy1 = 0;
                                 // The whole file is re-read on every step. A file with more lines
                                 // than simulation_duration throws IndexOutOfRangeException.
-                                int[,] ql = new int[simulation_duration, 2];
+                                int[,] inc = new int[simulation_duration, 2];
                                 using (var srd = new StreamReader(location + "\\inc_anch_" + l.id + "_.txt"))
                                 {
-                                    int a1 = 0;
+                                    int row = 0;
                                     while (!srd.EndOfStream)
                                     {
-                                        string str166 = srd.ReadLine();
-                                        string[] ds166 = str166.Split(' ');
-                                        for (int a11 = 0; a11 < 2; a11++)
+                                        string line = srd.ReadLine();
+                                        string[] words = line.Split(' ');
+                                        for (int index = 0; index < 2; index++)
                                         {
-                                            ql[a1, a11] = int.Parse(ds166[a11]);
+                                            inc[row, index] = int.Parse(words[index]);
                                         }
-                                        a1++;
+                                        row++;
                                     }
                                 }
 
                                 // counter = 1 reads the first recorded line. A file shorter than
                                 // counter lines returns the zeros left in the array.
-                                spx1 = ql[counter-1, 0];
-                                spy1 = ql[counter-1,1];
+                                spx1 = inc[counter-1, 0];
+                                spy1 = inc[counter-1,1];
                                 //if the node reaches the borders of the terrain, it changes its directions, and its
                                 //speed matches the values that has been retrieved from the text file
                                 if (l.x < 20) l.dx = spx1;
@@ -639,24 +639,24 @@ namespace networkdll
                             // The file is re-read every step and indexed by counter - 1. It must
                             // have a line for each step and no more than simulation_duration
                             // lines.
-                            int[,] ql = new int[simulation_duration, 2];
+                            int[,] inc = new int[simulation_duration, 2];
                             using (var srd = new StreamReader(location + "\\inc_anch_" + l.id + "_.txt"))
                             {
-                                int a1 = 0;
+                                int row = 0;
                                 while (!srd.EndOfStream)
                                 {
-                                    string str166 = srd.ReadLine();
-                                    string[] ds166 = str166.Split(' ');
-                                    for (int a11 = 0; a11 < 2; a11++)
+                                    string line = srd.ReadLine();
+                                    string[] words = line.Split(' ');
+                                    for (int index = 0; index < 2; index++)
                                     {
-                                        ql[a1, a11] = int.Parse(ds166[a11]);
+                                        inc[row, index] = int.Parse(words[index]);
                                     }
-                                    a1++;
+                                    row++;
                                 }
                             }
 
-                            spx1 = ql[counter-1, 0];
-                            spy1 = ql[counter-1, 1];
+                            spx1 = inc[counter-1, 0];
+                            spy1 = inc[counter-1, 1];
                             // On replay the recorded lane and speed are applied only on
                             // wrap-around, the same points where generate mode redrew them.
                             if (l.y < 20)
