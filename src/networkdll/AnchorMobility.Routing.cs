@@ -91,13 +91,13 @@ namespace networkdll
 
                 // The label written to the trace names the corruption unit: packet, byte or bit.
                 // Any other unit keeps "-".
-                string seq = "-";
+                string corruptLabel = "-";
                 if (Unit == 0)
-                    seq = "CRP";
+                    corruptLabel = "CRP";
                 if (Unit == 1)
-                    seq = "CRB";
+                    corruptLabel = "CRB";
                 if (Unit == 2)
-                    seq = "CRb";
+                    corruptLabel = "CRb";
                 double rcvtime = delay.rcvtime(Pkt_size, Data_Rate);
                 //sensing the packets from each sensor node
                 foreach (WirelessSensor s in asensor)
@@ -107,11 +107,11 @@ namespace networkdll
                     // in time order. Normal, two-hop and sFEL lists are always processed, while
                     // attack lists are processed only when their flag is set.
                     ArrayList FELs = sch.sort_FEL(s.FELs);//sort the event list in increasing order
-                    sch.dispatch_FELs(this.path, seq, s, FELs, Pkt_size, Unit, Corruption_Rate, MCL, IMCL, MP, Unsec_kalman, Sec_kalman);
-                    ArrayList FELs1 = sch.sort_FEL(s.two_hop_FEL);//sort the event list in increasing order
-                    sch.dispatch_two_hop_FEL(this.path, seq, s, FELs1, Pkt_size, Unit, Corruption_Rate, MCL, IMCL, MP, Unsec_kalman, Sec_kalman);
-                    ArrayList FELs2 = sch.sort_FEL(s.sFEL);//sort the event list in increasing order
-                    sch.dispatch_sFEL(this.path, seq, s, FELs2, Pkt_size, Unit, Corruption_Rate, MCL, IMCL, MP, Unsec_kalman, Sec_kalman);
+                    sch.dispatch_FELs(this.path, corruptLabel, s, FELs, Pkt_size, Unit, Corruption_Rate, MCL, IMCL, MP, Unsec_kalman, Sec_kalman);
+                    ArrayList twohopfel = sch.sort_FEL(s.two_hop_FEL);//sort the event list in increasing order
+                    sch.dispatch_two_hop_FEL(this.path, corruptLabel, s, twohopfel, Pkt_size, Unit, Corruption_Rate, MCL, IMCL, MP, Unsec_kalman, Sec_kalman);
+                    ArrayList sfel = sch.sort_FEL(s.sFEL);//sort the event list in increasing order
+                    sch.dispatch_sFEL(this.path, corruptLabel, s, sfel, Pkt_size, Unit, Corruption_Rate, MCL, IMCL, MP, Unsec_kalman, Sec_kalman);
                     if (checkWormholeAttack == true)
                     {
                         ArrayList wormfel = sch.sort_FEL(s.AdvWormFEL);
