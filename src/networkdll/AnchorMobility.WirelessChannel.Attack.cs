@@ -517,12 +517,7 @@ namespace networkdll
                 //initialized event for schdule the packet
                 Event evt = new Event();
 
-                Packet pkt1;
                 double propdelay = 0;
-
-                // pkt1 refers to the same packet object as pkt, so the free call acts on the
-                // caller's packet.
-                pkt1 = pkt;
 
                 //calculate the propagation delay
                 propdelay = get_pdelay(msrc, mdest);
@@ -530,7 +525,7 @@ namespace networkdll
                 //schedule the packet sensor to sensor
                 sch.schedule(evt, propdelay);
 
-                pkt1.free(pkt);
+                pkt.free(pkt);
             }
 
             //receiving packets in the sensor event list
