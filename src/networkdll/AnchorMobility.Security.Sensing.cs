@@ -53,9 +53,8 @@ namespace networkdll
                         j++;
                     }
 
-                    foreach (Event evt in sensor.FELs)
+                    foreach (Event e in sensor.FELs)
                     {
-                        Event e = (Event)evt;
 
                         e.sLocator.pkt_nonce_LHs.Add(new pkt_nonce_LHs(sensor.ID, nonce, C1_ID));
                         float dist = (float)(Math.Sqrt(Math.Pow(sensor.x - e.sLocator.x, 2) + Math.Pow(sensor.y - e.sLocator.y, 2)));
@@ -87,7 +86,6 @@ namespace networkdll
 
                         byte[] CanonicalMessageData = Encoding.UTF8.GetBytes(canonicalMessage);
                         byte[] EncryptedData = Routing.Elliptic_Curve_Cryptography.Encrypt(alice, bob.PublicKey, CanonicalMessageData);
-                        String enc = Encoding.UTF8.GetString(EncryptedData);
 
 
                         e.sLocator.enc_pkt_LHs.Add(new EncryptedLocatorPacket(EncryptedData, alice.PublicKey, bob));
@@ -110,16 +108,14 @@ namespace networkdll
                     // The nonces are recorded on the locators before any beacon is built. The
                     // wormhole/sybil defence accepts only beacons whose (sensor ID, nonce) pair
                     // appears here.
-                    foreach (Event evt in sensor.FELs)         //for all event in the FEL					
+                    foreach (Event e in sensor.FELs)         //for all event in the FEL					
                     {
-                        Event e = (Event)evt;
 
                         e.sLocator.pkt_nonce.Add(new pkt_nonce(sensor.ID, nonce));
                     }
 
-                    foreach (Event evt in sensor.FELs)         //for all event in the FEL					
+                    foreach (Event e in sensor.FELs)         //for all event in the FEL					
                     {
-                        Event e = (Event)evt;
 
                         // Genuine beacon: "id,x;y:nonce." using the anchor's true position and
                         // this sensor's current nonce.
@@ -146,15 +142,13 @@ namespace networkdll
                     {
                         // Replayed beacons reuse the sensor's real nonce, so they are
                         // indistinguishable from genuine ones by nonce alone.
-                        foreach (Event evt in sensor.AdvRepFEL)         //for all event in the FEL					
+                        foreach (Event e in sensor.AdvRepFEL)         //for all event in the FEL					
                         {
-                            Event e = (Event)evt;
 
                             canonicalMessage = e.sLocator.id + "," + e.sLocator.x + ";" + e.sLocator.y + ":" + nonce + ".";
 
                             byte[] CanonicalMessageData = Encoding.UTF8.GetBytes(canonicalMessage);
                             byte[] EncryptedData = Routing.Elliptic_Curve_Cryptography.Encrypt(alice, bob.PublicKey, CanonicalMessageData);
-                            String enc = Encoding.UTF8.GetString(EncryptedData);
 
                             sensor.enc_apkts.Add(new EncryptedPacket(EncryptedData, alice.PublicKey, bob));
                         }
@@ -163,9 +157,8 @@ namespace networkdll
 
                     if (checkWormholeAttack)
                     {
-                        foreach (Event evt in sensor.AdvWormFEL)         //for all event in the FEL					
+                        foreach (Event e in sensor.AdvWormFEL)         //for all event in the FEL					
                         {
-                            Event e = (Event)evt;
                             // Setting nonce to 0 persists for the rest of this sensor's iteration,
                             // so sybil and spoofing beacons built afterwards also carry 0. The
                             // next sensor draws a fresh nonce.
@@ -174,16 +167,14 @@ namespace networkdll
 
                             byte[] CanonicalMessageData = Encoding.UTF8.GetBytes(canonicalMessage);
                             byte[] EncryptedData = Routing.Elliptic_Curve_Cryptography.Encrypt(alice, bob.PublicKey, CanonicalMessageData);
-                            String enc = Encoding.UTF8.GetString(EncryptedData);
 
                             sensor.enc_apkts.Add(new EncryptedPacket(EncryptedData, alice.PublicKey, bob));
                         }
                     }
                     if (checkSybilAttack)
                     {
-                        foreach (Event evt in sensor.AdvSybilFEL)         //for all event in the FEL					
+                        foreach (Event e in sensor.AdvSybilFEL)         //for all event in the FEL					
                         {
-                            Event e = (Event)evt;
 
                             // Seeding with sensor.ID inside the loop gives every sybil event of
                             // one sensor the same offset, and the same offset on every run.
@@ -216,7 +207,6 @@ namespace networkdll
 
                             byte[] CanonicalMessageData = Encoding.UTF8.GetBytes(canonicalMessage);
                             byte[] EncryptedData = Routing.Elliptic_Curve_Cryptography.Encrypt(alice, bob.PublicKey, CanonicalMessageData);
-                            String enc = Encoding.UTF8.GetString(EncryptedData);
 
                             sensor.enc_apkts.Add(new EncryptedPacket(EncryptedData, alice.PublicKey, bob));
                         }
@@ -224,9 +214,8 @@ namespace networkdll
 
                     if (checkSpoofingAttack)
                     {
-                        foreach (Event evt in sensor.AdvSpoofFEL)         //for all event in the FEL					
+                        foreach (Event e in sensor.AdvSpoofFEL)         //for all event in the FEL					
                         {
-                            Event e = (Event)evt;
 
                             // Same per-sensor seed as the sybil case, so all spoofed events of a
                             // sensor claim the same absolute position.
@@ -245,7 +234,6 @@ namespace networkdll
 
                             byte[] CanonicalMessageData = Encoding.UTF8.GetBytes(canonicalMessage);
                             byte[] EncryptedData = Routing.Elliptic_Curve_Cryptography.Encrypt(alice, bob.PublicKey, CanonicalMessageData);
-                            String enc = Encoding.UTF8.GetString(EncryptedData);
 
                             sensor.enc_apkts.Add(new EncryptedPacket(EncryptedData, alice.PublicKey, bob));
                         }
@@ -355,7 +343,6 @@ namespace networkdll
                     {
                         // The decrypted text of every packet goes into the trace string, including
                         // packets rejected below.
-                        ArrayList arraylst = new ArrayList();
                         foreach (EncryptedPacket pkt_ in sensor.enc_apkts)
                         {
                             byte[] DecryptedData = Routing.Elliptic_Curve_Cryptography.Decrypt(pkt_.sensor_private_key, pkt_.anchor_public_key, pkt_.Encrypted);
@@ -750,15 +737,12 @@ double now, double initialenergy)
             public Energy_Model energymodel;
             public Energy_Model energy_model()
             {
-                Energy_Model em = new Energy_Model();
                 return energymodel;
             }
             public double time_update;
             public int route_changes;
             public Point location()
             {
-                int xtemp = position.X;
-                int ytemp = position.Y;
                 return position;
             }
 
