@@ -311,19 +311,19 @@ namespace MCL_MP_collision
             foreach (WirelessSensor sensor in asensor)
             {
 
-                foreach (WirelessSensorConnection pkt in sensor.Connections)
+                foreach (WirelessSensorConnection connection in sensor.Connections)
                 {
-                    sensor.apkts.Add(new pkt(pkt.sLocator.id, pkt.sLocator.x, pkt.sLocator.y));
+                    sensor.apkts.Add(new pkt(connection.sLocator.id, connection.sLocator.x, connection.sLocator.y));
 
                 }
-                foreach (WirelessSensorConnection pkt2 in sensor.two_hop_Connections)
+                foreach (WirelessSensorConnection connection in sensor.two_hop_Connections)
                 {
-                    sensor.two_hop_apkts.Add(new two_hop_apkts(pkt2.sLocator.id, pkt2.sLocator.x, pkt2.sLocator.y));
+                    sensor.two_hop_apkts.Add(new two_hop_apkts(connection.sLocator.id, connection.sLocator.x, connection.sLocator.y));
 
                 }
-                foreach (WirelessSensorConnection spkt in sensor.sConnection)
+                foreach (WirelessSensorConnection connection in sensor.sConnection)
                 {
-                    sensor.spkts.Add(new spkt(spkt.sSender.ID, spkt.sSender.x, spkt.sSender.y));
+                    sensor.spkts.Add(new spkt(connection.sSender.ID, connection.sSender.x, connection.sSender.y));
 
                 }
             }
