@@ -348,7 +348,7 @@ namespace MCL_MP_collision
             // K is the motion-prediction range: the distance the predicted-time test measures
             // against.
             double K = MP_range;
-            int numberofpackets = 0;
+            int localized = 0;
             int count = 0;
             int totalsum = 0;
             int meanDLE = 0;
@@ -534,7 +534,7 @@ namespace MCL_MP_collision
                             // with R 30 draws "(0.5)".
                             g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                             totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                            numberofpackets++;
+                            localized++;
                             using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                             using (var output = new StreamWriter(stream, Encoding.UTF8))
                                 output.WriteLine(lineAnchors + "\n" + line);
@@ -568,7 +568,7 @@ namespace MCL_MP_collision
                                 g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                 g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                 totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                numberofpackets++;
+                                localized++;
                                 using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                 using (var output = new StreamWriter(stream, Encoding.UTF8))
                                     output.WriteLine(lineAnchors2 + "\n" + line);
@@ -1241,7 +1241,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     // The chosen points overwrite the previous slot's sample file,
                                     // which is also the file the sector step re-reads just below.
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
@@ -1266,7 +1266,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(fullPoints + "\n" + line);
@@ -1289,7 +1289,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(nbTwoHopMdcPoints + "\n" + line);
@@ -1312,7 +1312,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(nbTwoHopPoints + "\n" + line);
@@ -1335,7 +1335,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(nbOneHopMdcPoints + "\n" + line);
@@ -1358,7 +1358,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(nbOneHopPoints + "\n" + line);
@@ -1381,7 +1381,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(anchorsPoints + "\n" + line);
@@ -1404,7 +1404,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(oneHopPoints + "\n" + line);
@@ -1478,7 +1478,7 @@ namespace MCL_MP_collision
                                         g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                         g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                         totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                        numberofpackets++;
+                                        localized++;
                                         using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                         using (var output = new StreamWriter(stream, Encoding.UTF8))
                                             output.WriteLine(twoHopGridPoints + "\n" + line);
@@ -1501,7 +1501,7 @@ namespace MCL_MP_collision
                                         g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                         g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                         totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                        numberofpackets++;
+                                        localized++;
                                         using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                         using (var output = new StreamWriter(stream, Encoding.UTF8))
                                             output.WriteLine(oneHopGridPoints + "\n" + line);
@@ -1700,7 +1700,7 @@ namespace MCL_MP_collision
                                 g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                 g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                 totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                numberofpackets++;
+                                localized++;
                                 using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                 using (var output = new StreamWriter(stream, Encoding.UTF8))
                                     output.WriteLine(twoHopGridPoints + "\n" + line);
@@ -1723,7 +1723,7 @@ namespace MCL_MP_collision
                                 g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                 g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                 totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                numberofpackets++;
+                                localized++;
                                 using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                 using (var output = new StreamWriter(stream, Encoding.UTF8))
                                     output.WriteLine(oneHopGridPoints + "\n" + line);
@@ -1738,17 +1738,17 @@ namespace MCL_MP_collision
                     }
                 }
 
-                if (numberofpackets != 0)
+                if (localized != 0)
                 {
                     // Both means use integer division. For example, error sum 95 over 4 sensors
                     // gives 23.
-                    meanDLE = totalsum / numberofpackets;
-                    meanNumOfSamples = totalsampsum / numberofpackets;
+                    meanDLE = totalsum / localized;
+                    meanNumOfSamples = totalsampsum / localized;
                 }
                 // The localized share is sensors with an estimate over all sensors, in percent.
                 // For example, 8 of 10 gives 80.
-                if (count != 0 && numberofpackets != 0)
-                    localizedpercnet = (float)((float)numberofpackets / (float)count) * 100;
+                if (count != 0 && localized != 0)
+                    localizedpercnet = (float)((float)localized / (float)count) * 100;
 
                 // saving on totalfiles  slot%d.doc
 
