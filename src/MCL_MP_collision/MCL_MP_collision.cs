@@ -433,8 +433,8 @@ namespace MCL_MP_collision
                     {
                         string fileName_eachsensor = "";
                         string estFileName_eachsensor = "";
-                        string lineAnchors2 = "";
-                        string lineAnchors = "";
+                        string oneHopGridPoints = "";
+                        string twoHopGridPoints = "";
                         string line = "";
                         string sectorFileName_eachsensor = "";
                         string sectorLine_eachsensor = "";
@@ -450,12 +450,12 @@ namespace MCL_MP_collision
                         // The candidate grid is 50 by 50 points from 20 to 510 in steps of 10 on
                         // both axes. Positions outside that square can never be estimated.
                         int gridY = 20;
-                        int sc_sizey = 0;
-                        int sc_sizex = 0;
-                        float estSectorEstx = 0;
-                        float estSectorEsty = 0;
-                        float sectorEstx = 0;
-                        float sectorEsty = 0;
+                        int oneHopGridCount = 0;
+                        int twoHopGridCount = 0;
+                        float oneHopGridX = 0;
+                        float oneHopGridY = 0;
+                        float twoHopGridX = 0;
+                        float twoHopGridY = 0;
                         for (int i = 1; i < 51; i++)
                         {
                             int gridX = 20;
@@ -482,21 +482,21 @@ namespace MCL_MP_collision
                                 // points are used only when no sensor point satisfies both.
                                 if (lcont2 == sensor.two_hop_apkts.Count && lcont == sensor.apkts.Count && lcont != 0 && lcont2 != 0)
                                 {
-                                    sectorEstx += gridX;
-                                    sectorEsty += gridY;
-                                    sc_sizex++;
+                                    twoHopGridX += gridX;
+                                    twoHopGridY += gridY;
+                                    twoHopGridCount++;
                                     // Sample files hold one "x<delim>y" line per point, then a
                                     // blank line, then the estimate line and the actual position
                                     // line. The readers below stop at that blank line.
-                                    lineAnchors += gridX + file_delim + gridY + "\n";
+                                    twoHopGridPoints += gridX + file_delim + gridY + "\n";
                                 }
                                 else
                                     if (lcont == sensor.apkts.Count && lcont != 0 && lcont2 == 0)
                                     {
-                                        estSectorEstx += gridX;
-                                        estSectorEsty += gridY;
-                                        sc_sizey++;
-                                        lineAnchors2 += gridX + file_delim + gridY + "\n";
+                                        oneHopGridX += gridX;
+                                        oneHopGridY += gridY;
+                                        oneHopGridCount++;
+                                        oneHopGridPoints += gridX + file_delim + gridY + "\n";
                                     }
                                 gridX += 10;
                             }
@@ -505,16 +505,16 @@ namespace MCL_MP_collision
                         // A sensor with no anchor packets gets no estimate, no drawing and no file
                         // in this slot. It still counts toward count, which lowers the localized
                         // percentage.
-                        if (sc_sizex != 0)
+                        if (twoHopGridCount != 0)
                         {
-                            Estx = sectorEstx / sc_sizex;
-                            Esty = sectorEsty / sc_sizex;
+                            Estx = twoHopGridX / twoHopGridCount;
+                            Esty = twoHopGridY / twoHopGridCount;
                             float xdiff = (float)Math.Abs(Estx - sensor.x);
                             float ydiff = (float)Math.Abs(Esty - sensor.y);
                             // Only the integer part of the error distance is written and summed.
                             line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                             totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
-                            totalsampsum += sc_sizex;
+                            totalsampsum += twoHopGridCount;
                             total_results += count + file_delim
                                                   + Estx + file_delim
                                                   + Esty + file_delim
@@ -524,7 +524,7 @@ namespace MCL_MP_collision
                                                   + sensor.apkts.Count + file_delim
                                                   + sensor.two_hop_apkts.Count + file_delim
                                                   + "--" + file_delim
-                                                  + sc_sizex + file_delim
+                                                  + twoHopGridCount + file_delim
                                                   + "2-hop anchor" + "\n";
 
 
@@ -537,22 +537,22 @@ namespace MCL_MP_collision
                             localized++;
                             using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                             using (var output = new StreamWriter(stream, Encoding.UTF8))
-                                output.WriteLine(lineAnchors + "\n" + line);
+                                output.WriteLine(twoHopGridPoints + "\n" + line);
                             using (var stream = new FileStream(estFileName_eachsensor, FileMode.Create))
                             using (var output = new StreamWriter(stream, Encoding.UTF8))
                                 output.WriteLine(Estx + file_delim + Esty);
                         }
                         else
                         {
-                            if (sc_sizey != 0)
+                            if (oneHopGridCount != 0)
                             {
-                                Estx = estSectorEstx / sc_sizey;
-                                Esty = estSectorEsty / sc_sizey;
+                                Estx = oneHopGridX / oneHopGridCount;
+                                Esty = oneHopGridY / oneHopGridCount;
                                 float xdiff = (float)Math.Abs(Estx - sensor.x);
                                 float ydiff = (float)Math.Abs(Esty - sensor.y);
                                 line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                 totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
-                                totalsampsum += sc_sizey;
+                                totalsampsum += oneHopGridCount;
                                 total_results += count + file_delim
                                                   + Estx + file_delim
                                                   + Esty + file_delim
@@ -562,7 +562,7 @@ namespace MCL_MP_collision
                                                   + sensor.apkts.Count + file_delim
                                                   + sensor.two_hop_apkts.Count + file_delim
                                                   + "--" + file_delim
-                                                  + sc_sizey + file_delim
+                                                  + oneHopGridCount + file_delim
                                                   + "1-hop anchor" + "\n";
 
                                 g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
@@ -571,7 +571,7 @@ namespace MCL_MP_collision
                                 localized++;
                                 using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                 using (var output = new StreamWriter(stream, Encoding.UTF8))
-                                    output.WriteLine(lineAnchors2 + "\n" + line);
+                                    output.WriteLine(oneHopGridPoints + "\n" + line);
                                 using (var stream = new FileStream(estFileName_eachsensor, FileMode.Create))
                                 using (var output = new StreamWriter(stream, Encoding.UTF8))
                                     output.WriteLine(Estx + file_delim + Esty);
@@ -579,7 +579,7 @@ namespace MCL_MP_collision
                         }
 
                         // farthest sample point of each 45 degree sector around the estimate
-                        if ((sc_sizex != 0) || (sc_sizey != 0))
+                        if ((twoHopGridCount != 0) || (oneHopGridCount != 0))
                         {
                             string allSecPkts = "";
                             using (StreamReader reader = new StreamReader(fileName_eachsensor))
