@@ -399,7 +399,7 @@ namespace MCL_MP_collision
             }
 
             float angle = 0;
-            float insensorrange = 0;
+            float distance = 0;
             float radius1 = 0;
             float radius2 = 0;
             float radius3 = 0;
@@ -604,9 +604,9 @@ namespace MCL_MP_collision
                                     float sec_ox1 = float.Parse(allSecPkts.Substring(pos, allSecPkts.IndexOf(file_delim, pos) - pos));
                                     float sec_oy1 = float.Parse(allSecPkts.Substring(allSecPkts.IndexOf(file_delim, pos) + 1, allSecPkts.IndexOf("\n", pos) - allSecPkts.IndexOf(file_delim, pos)));
                                     angle = 0;
-                                    // insensorrange here is the distance from the estimate to this
+                                    // distance here is measured from the estimate to this
                                     // sample point.
-                                    insensorrange = (float)Math.Sqrt(Math.Pow(Estx - sec_ox1, 2) + Math.Pow(Esty - sec_oy1, 2));
+                                    distance = (float)Math.Sqrt(Math.Pow(Estx - sec_ox1, 2) + Math.Pow(Esty - sec_oy1, 2));
 
                                     // Screen y grows downward, so angles are measured with y
                                     // flipped: a point straight above the estimate (smaller y)
@@ -641,43 +641,43 @@ namespace MCL_MP_collision
                                     // point.
                                     if (angle >= 0 && angle < 45)
                                     {
-                                        if (Math.Max(radius1, insensorrange) > radius1)
-                                            radius1 = insensorrange;
+                                        if (Math.Max(radius1, distance) > radius1)
+                                            radius1 = distance;
                                     }
                                     else if (angle >= 45 && angle < 90)
                                     {
-                                        if (Math.Max(radius2, insensorrange) > radius2)
-                                            radius2 = insensorrange;
+                                        if (Math.Max(radius2, distance) > radius2)
+                                            radius2 = distance;
                                     }
                                     else if (angle >= 90 && angle < 135)
                                     {
-                                        if (Math.Max(radius3, insensorrange) > radius3)
-                                            radius3 = insensorrange;
+                                        if (Math.Max(radius3, distance) > radius3)
+                                            radius3 = distance;
                                     }
                                     else if (angle >= 135 && angle < 180)
                                     {
-                                        if (Math.Max(radius4, insensorrange) > radius4)
-                                            radius4 = insensorrange;
+                                        if (Math.Max(radius4, distance) > radius4)
+                                            radius4 = distance;
                                     }
                                     else if (angle >= 180 && angle < 225)
                                     {
-                                        if (Math.Max(radius5, insensorrange) > radius5)
-                                            radius5 = insensorrange;
+                                        if (Math.Max(radius5, distance) > radius5)
+                                            radius5 = distance;
                                     }
                                     else if (angle >= 225 && angle < 270)
                                     {
-                                        if (Math.Max(radius6, insensorrange) > radius6)
-                                            radius6 = insensorrange;
+                                        if (Math.Max(radius6, distance) > radius6)
+                                            radius6 = distance;
                                     }
                                     else if (angle >= 270 && angle < 315)
                                     {
-                                        if (Math.Max(radius7, insensorrange) > radius7)
-                                            radius7 = insensorrange;
+                                        if (Math.Max(radius7, distance) > radius7)
+                                            radius7 = distance;
                                     }
                                     else if (angle >= 315 && angle < 360)
                                     {
-                                        if (Math.Max(radius8, insensorrange) > radius8)
-                                            radius8 = insensorrange;
+                                        if (Math.Max(radius8, distance) > radius8)
+                                            radius8 = distance;
                                     }
                                     // The scan ends when the next line is empty, which is the
                                     // blank line before the estimate.
@@ -1041,7 +1041,7 @@ namespace MCL_MP_collision
                                     foreach (radii_pkt rp in sensor.radii_pkt)
                                     {
                                         angle = 0;
-                                        insensorrange = (float)Math.Sqrt(Math.Pow(rp.estx - px, 2) + Math.Pow(rp.esty - py, 2));
+                                        distance = (float)Math.Sqrt(Math.Pow(rp.estx - px, 2) + Math.Pow(rp.esty - py, 2));
                                         if (rp.estx == px && py > rp.esty)
                                             angle = 270;
                                         else if (rp.estx == px && py < rp.esty)
@@ -1068,42 +1068,42 @@ namespace MCL_MP_collision
                                         // sectors the radii were built with.
                                         if (angle >= 0 && angle < 45)
                                         {
-                                            if (insensorrange >= rp.r1 && insensorrange <= rp.r1 + sensorRadius)
+                                            if (distance >= rp.r1 && distance <= rp.r1 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 45 && angle < 90)
                                         {
-                                            if (insensorrange >= rp.r2 && insensorrange <= rp.r2 + sensorRadius)
+                                            if (distance >= rp.r2 && distance <= rp.r2 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 90 && angle < 135)
                                         {
-                                            if (insensorrange >= rp.r3 && insensorrange <= rp.r3 + sensorRadius)
+                                            if (distance >= rp.r3 && distance <= rp.r3 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 135 && angle < 180)
                                         {
-                                            if (insensorrange >= rp.r4 && insensorrange <= rp.r4 + sensorRadius)
+                                            if (distance >= rp.r4 && distance <= rp.r4 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 180 && angle < 225)
                                         {
-                                            if (insensorrange >= rp.r5 && insensorrange <= rp.r5 + sensorRadius)
+                                            if (distance >= rp.r5 && distance <= rp.r5 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 225 && angle < 270)
                                         {
-                                            if (insensorrange >= rp.r6 && insensorrange <= rp.r6 + sensorRadius)
+                                            if (distance >= rp.r6 && distance <= rp.r6 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 270 && angle < 315)
                                         {
-                                            if (insensorrange >= rp.r7 && insensorrange <= rp.r7 + sensorRadius)
+                                            if (distance >= rp.r7 && distance <= rp.r7 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 315 && angle < 360)
                                         {
-                                            if (insensorrange >= rp.r8 && insensorrange <= rp.r8 + sensorRadius)
+                                            if (distance >= rp.r8 && distance <= rp.r8 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                     }
@@ -1548,7 +1548,7 @@ namespace MCL_MP_collision
                                     float sec_ox1 = float.Parse(allSecPkts.Substring(pos, allSecPkts.IndexOf(file_delim, pos) - pos));
                                     float sec_oy1 = float.Parse(allSecPkts.Substring(allSecPkts.IndexOf(file_delim, pos) + 1, allSecPkts.IndexOf("\n", pos) - allSecPkts.IndexOf(file_delim, pos)));
                                     angle = 0;
-                                    insensorrange = (float)Math.Sqrt(Math.Pow(Estx - sec_ox1, 2) + Math.Pow(Esty - sec_oy1, 2));
+                                    distance = (float)Math.Sqrt(Math.Pow(Estx - sec_ox1, 2) + Math.Pow(Esty - sec_oy1, 2));
 
                                     if (Estx == sec_ox1 && sec_oy1 >= Esty)
                                         angle = 270;
@@ -1574,43 +1574,43 @@ namespace MCL_MP_collision
 
                                     if (angle >= 0 && angle < 45)
                                     {
-                                        if (Math.Max(radius1, insensorrange) > radius1)
-                                            radius1 = insensorrange;
+                                        if (Math.Max(radius1, distance) > radius1)
+                                            radius1 = distance;
                                     }
                                     else if (angle >= 45 && angle < 90)
                                     {
-                                        if (Math.Max(radius2, insensorrange) > radius2)
-                                            radius2 = insensorrange;
+                                        if (Math.Max(radius2, distance) > radius2)
+                                            radius2 = distance;
                                     }
                                     else if (angle >= 90 && angle < 135)
                                     {
-                                        if (Math.Max(radius3, insensorrange) > radius3)
-                                            radius3 = insensorrange;
+                                        if (Math.Max(radius3, distance) > radius3)
+                                            radius3 = distance;
                                     }
                                     else if (angle >= 135 && angle < 180)
                                     {
-                                        if (Math.Max(radius4, insensorrange) > radius4)
-                                            radius4 = insensorrange;
+                                        if (Math.Max(radius4, distance) > radius4)
+                                            radius4 = distance;
                                     }
                                     else if (angle >= 180 && angle < 225)
                                     {
-                                        if (Math.Max(radius5, insensorrange) > radius5)
-                                            radius5 = insensorrange;
+                                        if (Math.Max(radius5, distance) > radius5)
+                                            radius5 = distance;
                                     }
                                     else if (angle >= 225 && angle < 270)
                                     {
-                                        if (Math.Max(radius6, insensorrange) > radius6)
-                                            radius6 = insensorrange;
+                                        if (Math.Max(radius6, distance) > radius6)
+                                            radius6 = distance;
                                     }
                                     else if (angle >= 270 && angle < 315)
                                     {
-                                        if (Math.Max(radius7, insensorrange) > radius7)
-                                            radius7 = insensorrange;
+                                        if (Math.Max(radius7, distance) > radius7)
+                                            radius7 = distance;
                                     }
                                     else if (angle >= 315 && angle < 360)
                                     {
-                                        if (Math.Max(radius8, insensorrange) > radius8)
-                                            radius8 = insensorrange;
+                                        if (Math.Max(radius8, distance) > radius8)
+                                            radius8 = distance;
                                     }
                                     pos = allSecPkts.IndexOf("\n", pos) + 1;
                                 }
