@@ -419,7 +419,7 @@ namespace MCL_MP_collision
 
             // Work happens only when the elapsed seconds fall exactly on a slot boundary. The slot
             // number used in every file name is counter / slot_duration.
-            if ((int)((counter) % (slot_duration)) == 0)
+            if (counter % slot_duration == 0)
             {
                 totalsum = 0;
                 meanDLE = 0;
@@ -620,7 +620,7 @@ namespace MCL_MP_collision
                                     else if (Esty == sec_oy1 && sec_ox1 > Estx)
                                         angle = 0;
                                     else
-                                        angle = (float)Math.Atan((double)((Esty - sec_oy1) / (Estx - sec_ox1))) * 57;
+                                        angle = (float)Math.Atan((Esty - sec_oy1) / (Estx - sec_ox1)) * 57;
                                     if (angle < 0)
                                         angle = -1 * angle;
 
@@ -628,7 +628,7 @@ namespace MCL_MP_collision
                                     // counter-clockwise from the positive x axis as seen on
                                     // screen.
                                     if (sec_ox1 > Estx && sec_oy1 < Esty)
-                                        angle = (float)1 * angle;
+                                        angle = 1 * angle;
                                     else if (sec_ox1 < Estx && sec_oy1 < Esty)
                                         angle = 180 - angle;
                                     else if (sec_ox1 < Estx && sec_oy1 > Esty)
@@ -1051,7 +1051,7 @@ namespace MCL_MP_collision
                                         else if (rp.esty == py && px > rp.estx)
                                             angle = 0;
                                         else
-                                            angle = (float)Math.Atan((double)((rp.esty - py) / (rp.estx - px))) * 57;
+                                            angle = (float)Math.Atan((rp.esty - py) / (rp.estx - px)) * 57;
                                         if (angle < 0)
                                             angle = -1 * angle;
                                         if (px > rp.estx && py < rp.esty)
@@ -1559,12 +1559,12 @@ namespace MCL_MP_collision
                                     else if (Esty == sec_oy1 && sec_ox1 > Estx)
                                         angle = 0;
                                     else
-                                        angle = (float)Math.Atan((double)((Esty - sec_oy1) / (Estx - sec_ox1))) * 57;
+                                        angle = (float)Math.Atan((Esty - sec_oy1) / (Estx - sec_ox1)) * 57;
                                     if (angle < 0)
                                         angle = -1 * angle;
 
                                     if (sec_ox1 > Estx && sec_oy1 < Esty)
-                                        angle = (float)1 * angle;
+                                        angle = 1 * angle;
                                     else if (sec_ox1 < Estx && sec_oy1 < Esty)
                                         angle = 180 - angle;
                                     else if (sec_ox1 < Estx && sec_oy1 > Esty)
@@ -1748,7 +1748,7 @@ namespace MCL_MP_collision
                 // The localized share is sensors with an estimate over all sensors, in percent.
                 // For example, 8 of 10 gives 80.
                 if (count != 0 && localized != 0)
-                    localizedpercnet = (float)((float)localized / (float)count) * 100;
+                    localizedpercnet = (float)localized / count * 100;
 
                 // saving on totalfiles  slot%d.doc
 
