@@ -244,23 +244,23 @@ namespace SeRLoc
 			// Timing starts here, so connect and send fall outside the measured time. The grid
 			// search, drawing and string building fall inside it; the file write does not.
 			long StartTime = System.DateTime.Now.Ticks;
-			// The counter pairs run in reverse of the beacon count. i1/tot1 belong to eight
-			// beacons, i2/tot2 to seven, and so on down to i7/tot7 for two. Each i counts the
+			// Each counter pair is numbered by its beacon count: i8/tot8 belong to eight
+			// beacons, i7/tot7 to seven, and so on down to i2/tot2 for two. Each i counts the
 			// sensors localized in that group, and each tot sums their truncated errors.
-			int tot7 = 0;
-			int i7 = 0;
-			int tot6 = 0;
-			int i6 = 0;
-			int tot5 = 0;
-			int i5 = 0;
-			int tot4 = 0;
-			int i4 = 0;
-			int tot3 = 0;
-			int i3 = 0;
 			int tot2 = 0;
 			int i2 = 0;
-			int tot1 = 0;
-			int i1 = 0;
+			int tot3 = 0;
+			int i3 = 0;
+			int tot4 = 0;
+			int i4 = 0;
+			int tot5 = 0;
+			int i5 = 0;
+			int tot6 = 0;
+			int i6 = 0;
+			int tot7 = 0;
+			int i7 = 0;
+			int tot8 = 0;
+			int i8 = 0;
 			foreach(networkdll.AnchorMobility.WirelessSensor ws in asensor)
 			{
 				// Nine slots, or one per beacon when more arrived, hold the beacons in arrival
@@ -577,10 +577,10 @@ namespace SeRLoc
 								// give 70 / 2 = 35, while 30, 40 and 40 give 110 / 3 = 36.
 								int Ex = Math.Abs((int)(x_est/h - ws.x));
 								int Ey = Math.Abs((int)(y_est/h - ws.y));
-								i1++;
+								i8++;
 								// The error is truncated to an integer before it is summed. Ex 3
 								// and Ey 4 give 5, while Ex 1 and Ey 1 give 1.41, stored as 1.
-								tot1 = tot1 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
+								tot8 = tot8 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								// The row follows the header: an empty LHs cell, then node index,
 								// estimated x and y, actual x and y, Ex, Ey and error. Rows end in
 								// "\n" alone.
@@ -592,11 +592,11 @@ namespace SeRLoc
 						// The summary is rebuilt after every beacon of every sensor while the box
 						// is ticked, so it always holds the latest totals. The average uses
 						// integer division: a total of 25 over 4 sensors gives 6.
-						if(i1 != 0)
-							result8_1 = ","+i1+",,,, Average Localization Error ="+tot1/i1+"\n";
+						if(i8 != 0)
+							result8_1 = ","+i8+",,,, Average Localization Error ="+tot8/i8+"\n";
 					}
                     // The same search for sensors that heard exactly seven locators; results go to
-                    // i2, tot2 and result7.
+                    // i7, tot7 and result7.
                     if(checkBox7 == true)
 					{
 						if(ws.apkts.Count == 7 && ap == 7 )
@@ -837,16 +837,16 @@ namespace SeRLoc
 							{
 								int Ex = Math.Abs((int)(x_est/h - ws.x));
 								int Ey = Math.Abs((int)(y_est/h - ws.y));
-								i2++;
-								tot2 = tot2 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
+								i7++;
+								tot7 = tot7 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result7 = result7 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
 								g.FillEllipse(brush, x_est/h -5 , y_est/h-5 , 10, 10);
 							}
 						}
-						if(i2 != 0)
-							result7_1 = ","+i2+",,,, Average Localization Error ="+tot2/i2+"\n";
+						if(i7 != 0)
+							result7_1 = ","+i7+",,,, Average Localization Error ="+tot7/i7+"\n";
 					}
-                    // The same search for exactly six beacons; results go to i3, tot3 and result6.
+                    // The same search for exactly six beacons; results go to i6, tot6 and result6.
                     if(checkBox6 == true)
 					{
 						if(ws.apkts.Count == 6 && ap == 6 )
@@ -1056,16 +1056,16 @@ namespace SeRLoc
 							{
 								int Ex = Math.Abs((int)(x_est/h - ws.x));
 								int Ey = Math.Abs((int)(y_est/h - ws.y));
-								i3++;
-								tot3 = tot3 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
+								i6++;
+								tot6 = tot6 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result6 = result6 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
 								g.FillEllipse(brush, x_est/h -5 , y_est/h-5 , 10, 10);
 							}
 						}
-						if(i3 != 0)
-							result6_1 = ","+i3+",,,, Average Localization Error ="+tot3/i3+"\n";
+						if(i6 != 0)
+							result6_1 = ","+i6+",,,, Average Localization Error ="+tot6/i6+"\n";
 					}
-                    // The same search for exactly five beacons; results go to i4, tot4 and
+                    // The same search for exactly five beacons; results go to i5, tot5 and
                     // result5.
                     if(checkBox5 == true)
 					{
@@ -1246,16 +1246,16 @@ namespace SeRLoc
 							{
 								int Ex = Math.Abs((int)(x_est/h - ws.x));
 								int Ey = Math.Abs((int)(y_est/h - ws.y));
-								i4++;
-								tot4 = tot4 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
+								i5++;
+								tot5 = tot5 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result5 = result5 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
 								g.FillEllipse(brush, x_est/h -5 , y_est/h-5 , 10, 10);
 							}
 						}
-						if(i4 != 0)
-							result5_1 = ","+i4+",,,, Average Localization Error ="+tot4/i4+"\n";
+						if(i5 != 0)
+							result5_1 = ","+i5+",,,, Average Localization Error ="+tot5/i5+"\n";
 					}
-                    // The same search for exactly four beacons; results go to i5, tot5 and
+                    // The same search for exactly four beacons; results go to i4, tot4 and
                     // result4.
                     if(checkBox4 == true)
 					{
@@ -1406,16 +1406,16 @@ namespace SeRLoc
 							{
 								int Ex = Math.Abs((int)(x_est/h - ws.x));
 								int Ey = Math.Abs((int)(y_est/h - ws.y));
-								i5++;
-								tot5 = tot5 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
+								i4++;
+								tot4 = tot4 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result4 = result4 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
 								g.FillEllipse(brush, x_est/h -5 , y_est/h-5 , 10, 10);
 							}
 						}
-						if(i5 != 0)
-							result4_1 = ","+i5+",,,, Average Localization Error ="+tot5/i5+"\n";
+						if(i4 != 0)
+							result4_1 = ","+i4+",,,, Average Localization Error ="+tot4/i4+"\n";
 					}
-                    // The same search for exactly three beacons; results go to i6, tot6 and
+                    // The same search for exactly three beacons; results go to i3, tot3 and
                     // result3.
                     if(checkBox3 == true)
 					{
@@ -1536,16 +1536,16 @@ namespace SeRLoc
 							{
 								int Ex = Math.Abs((int)(x_est/h - ws.x));
 								int Ey = Math.Abs((int)(y_est/h - ws.y));
-								i6++;
-								tot6 = tot6 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
+								i3++;
+								tot3 = tot3 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result3 = result3 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
 								g.FillEllipse(brush, x_est/h -5 , y_est/h-5 , 10, 10);
 							}
 						}
-						if(i6 != 0)
-							result3_1 = ","+i6+",,,, Average Localization Error ="+tot6/i6+"\n";
+						if(i3 != 0)
+							result3_1 = ","+i3+",,,, Average Localization Error ="+tot3/i3+"\n";
 					}
-                    // The same search for exactly two beacons; results go to i7, tot7 and result2.
+                    // The same search for exactly two beacons; results go to i2, tot2 and result2.
                     if(checkBox2 == true)
 					{
 						if(ws.apkts.Count == 2 && ap == 2)
@@ -1635,14 +1635,14 @@ namespace SeRLoc
 							{
 								int Ex = Math.Abs((int)(x_est/h - ws.x));
 								int Ey = Math.Abs((int)(y_est/h - ws.y));
-								i7++;
-								tot7 = tot7 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
+								i2++;
+								tot2 = tot2 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result2 = result2 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
 								g.FillEllipse(brush, x_est/h -5 , y_est/h-5 , 10, 10);
 							}
 						}
-						if(i7 != 0)
-							result2_1 = ","+i7+",,,, Average Localization Error ="+tot7/i7+"\n";
+						if(i2 != 0)
+							result2_1 = ","+i2+",,,, Average Localization Error ="+tot2/i2+"\n";
 					}
 				}
 				p++;
