@@ -575,8 +575,8 @@ namespace SeRLoc
 							{
 								// Integer division truncates the mean. Matching x values 30 and 40
 								// give 70 / 2 = 35, while 30, 40 and 40 give 110 / 3 = 36.
-								int Ex = Math.Abs((int)(x_est/h - ws.x));
-								int Ey = Math.Abs((int)(y_est/h - ws.y));
+								int Ex = Math.Abs(x_est/h - ws.x);
+								int Ey = Math.Abs(y_est/h - ws.y);
 								i8++;
 								// The error is truncated to an integer before it is summed. Ex 3
 								// and Ey 4 give 5, while Ex 1 and Ey 1 give 1.41, stored as 1.
@@ -835,8 +835,8 @@ namespace SeRLoc
 
 							if(h !=0)
 							{
-								int Ex = Math.Abs((int)(x_est/h - ws.x));
-								int Ey = Math.Abs((int)(y_est/h - ws.y));
+								int Ex = Math.Abs(x_est/h - ws.x);
+								int Ey = Math.Abs(y_est/h - ws.y);
 								i7++;
 								tot7 = tot7 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result7 = result7 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
@@ -1054,8 +1054,8 @@ namespace SeRLoc
 
 							if(h !=0)
 							{
-								int Ex = Math.Abs((int)(x_est/h - ws.x));
-								int Ey = Math.Abs((int)(y_est/h - ws.y));
+								int Ex = Math.Abs(x_est/h - ws.x);
+								int Ey = Math.Abs(y_est/h - ws.y);
 								i6++;
 								tot6 = tot6 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result6 = result6 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
@@ -1244,8 +1244,8 @@ namespace SeRLoc
 
 							if(h !=0)
 							{
-								int Ex = Math.Abs((int)(x_est/h - ws.x));
-								int Ey = Math.Abs((int)(y_est/h - ws.y));
+								int Ex = Math.Abs(x_est/h - ws.x);
+								int Ey = Math.Abs(y_est/h - ws.y);
 								i5++;
 								tot5 = tot5 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result5 = result5 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
@@ -1404,8 +1404,8 @@ namespace SeRLoc
 
 							if(h !=0)
 							{
-								int Ex = Math.Abs((int)(x_est/h - ws.x));
-								int Ey = Math.Abs((int)(y_est/h - ws.y));
+								int Ex = Math.Abs(x_est/h - ws.x);
+								int Ey = Math.Abs(y_est/h - ws.y);
 								i4++;
 								tot4 = tot4 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result4 = result4 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
@@ -1534,8 +1534,8 @@ namespace SeRLoc
 
 							if(h !=0)
 							{
-								int Ex = Math.Abs((int)(x_est/h - ws.x));
-								int Ey = Math.Abs((int)(y_est/h - ws.y));
+								int Ex = Math.Abs(x_est/h - ws.x);
+								int Ey = Math.Abs(y_est/h - ws.y);
 								i3++;
 								tot3 = tot3 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result3 = result3 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
@@ -1633,8 +1633,8 @@ namespace SeRLoc
 
 							if(h !=0)
 							{
-								int Ex = Math.Abs((int)(x_est/h - ws.x));
-								int Ey = Math.Abs((int)(y_est/h - ws.y));
+								int Ex = Math.Abs(x_est/h - ws.x);
+								int Ey = Math.Abs(y_est/h - ws.y);
 								i2++;
 								tot2 = tot2 + ( (int)Math.Sqrt(Ex * Ex + Ey * Ey) );
 								result2 = result2 + "," + p + ","+ (x_est/h)+"," + (y_est/h) + "," + ws.x + "," + ws.y + "," + Ex +"," + Ey+"," + ((int)Math.Sqrt(Ex * Ex + Ey * Ey)) + "\n";
