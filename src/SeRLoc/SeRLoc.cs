@@ -1651,7 +1651,7 @@ namespace SeRLoc
 			long dif  = endTime-StartTime;
 			// Ticks are 100 ns units, so dividing by 10000 gives whole milliseconds. The division
 			// truncates before the cast to double: 123456789 ticks become 12345 ms.
-			string result1 = " " + (double)(dif/10000);
+			string executionTime = " " + (double)(dif/10000);
 			// Overwrites any existing file at the textbox path. Encoding.UTF8 puts a byte-order
 			// mark at the start.
 			using (StreamWriter file = new StreamWriter(textbox, false, System.Text.Encoding.UTF8))
@@ -1663,7 +1663,7 @@ namespace SeRLoc
 				// because every row begins with a comma. An empty group leaves its label joined to
 				// "No. of Sensors =". The summary row also begins with a comma, so the sensor
 				// count lands in the third column.
-				file.WriteLine("Two"+result2 +"No. of Sensors =," +result2_1 +"\nThree"+result3+"No. of Sensors =," +result3_1 +"\nFour"+result4 +"No. of Sensors =," +result4_1 +"\nFive"+result5 +"No. of Sensors =," +result5_1 +"\nSix"+result6 +"No. of Sensors =," +result6_1 +"\nSeven"+result7 + "No. of Sensors =," +result7_1 +"\nEight"+ result8 +"No. of Sensors =," +result8_1 +"\n Execution Time = " + result1 + " ms");
+				file.WriteLine("Two"+result2 +"No. of Sensors =," +result2_1 +"\nThree"+result3+"No. of Sensors =," +result3_1 +"\nFour"+result4 +"No. of Sensors =," +result4_1 +"\nFive"+result5 +"No. of Sensors =," +result5_1 +"\nSix"+result6 +"No. of Sensors =," +result6_1 +"\nSeven"+result7 + "No. of Sensors =," +result7_1 +"\nEight"+ result8 +"No. of Sensors =," +result8_1 +"\n Execution Time = " + executionTime + " ms");
 			}
 		}
 	}
