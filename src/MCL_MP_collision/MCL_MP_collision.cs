@@ -311,19 +311,19 @@ namespace MCL_MP_collision
             foreach (WirelessSensor sensor in asensor)
             {
 
-                foreach (WirelessSensorConnection pkt in sensor.Connections)
+                foreach (WirelessSensorConnection connection in sensor.Connections)
                 {
-                    sensor.apkts.Add(new pkt(pkt.sLocator.id, pkt.sLocator.x, pkt.sLocator.y));
+                    sensor.apkts.Add(new pkt(connection.sLocator.id, connection.sLocator.x, connection.sLocator.y));
 
                 }
-                foreach (WirelessSensorConnection pkt2 in sensor.two_hop_Connections)
+                foreach (WirelessSensorConnection connection in sensor.two_hop_Connections)
                 {
-                    sensor.two_hop_apkts.Add(new two_hop_apkts(pkt2.sLocator.id, pkt2.sLocator.x, pkt2.sLocator.y));
+                    sensor.two_hop_apkts.Add(new two_hop_apkts(connection.sLocator.id, connection.sLocator.x, connection.sLocator.y));
 
                 }
-                foreach (WirelessSensorConnection spkt in sensor.sConnection)
+                foreach (WirelessSensorConnection connection in sensor.sConnection)
                 {
-                    sensor.spkts.Add(new spkt(spkt.sSender.ID, spkt.sSender.x, spkt.sSender.y));
+                    sensor.spkts.Add(new spkt(connection.sSender.ID, connection.sSender.x, connection.sSender.y));
 
                 }
             }
@@ -348,7 +348,7 @@ namespace MCL_MP_collision
             // K is the motion-prediction range: the distance the predicted-time test measures
             // against.
             double K = MP_range;
-            int numberofpackets = 0;
+            int localized = 0;
             int count = 0;
             int totalsum = 0;
             int meanDLE = 0;
@@ -399,7 +399,7 @@ namespace MCL_MP_collision
             }
 
             float angle = 0;
-            float insensorrange = 0;
+            float distance = 0;
             float radius1 = 0;
             float radius2 = 0;
             float radius3 = 0;
@@ -419,7 +419,7 @@ namespace MCL_MP_collision
 
             // Work happens only when the elapsed seconds fall exactly on a slot boundary. The slot
             // number used in every file name is counter / slot_duration.
-            if ((int)((counter) % (slot_duration)) == 0)
+            if (counter % slot_duration == 0)
             {
                 totalsum = 0;
                 meanDLE = 0;
@@ -433,8 +433,8 @@ namespace MCL_MP_collision
                     {
                         string fileName_eachsensor = "";
                         string estFileName_eachsensor = "";
-                        string lineAnchors2 = "";
-                        string lineAnchors = "";
+                        string oneHopGridPoints = "";
+                        string twoHopGridPoints = "";
                         string line = "";
                         string sectorFileName_eachsensor = "";
                         string sectorLine_eachsensor = "";
@@ -450,12 +450,12 @@ namespace MCL_MP_collision
                         // The candidate grid is 50 by 50 points from 20 to 510 in steps of 10 on
                         // both axes. Positions outside that square can never be estimated.
                         int gridY = 20;
-                        int sc_sizey = 0;
-                        int sc_sizex = 0;
-                        float estSectorEstx = 0;
-                        float estSectorEsty = 0;
-                        float sectorEstx = 0;
-                        float sectorEsty = 0;
+                        int oneHopGridCount = 0;
+                        int twoHopGridCount = 0;
+                        float oneHopGridX = 0;
+                        float oneHopGridY = 0;
+                        float twoHopGridX = 0;
+                        float twoHopGridY = 0;
                         for (int i = 1; i < 51; i++)
                         {
                             int gridX = 20;
@@ -482,21 +482,21 @@ namespace MCL_MP_collision
                                 // points are used only when no sensor point satisfies both.
                                 if (lcont2 == sensor.two_hop_apkts.Count && lcont == sensor.apkts.Count && lcont != 0 && lcont2 != 0)
                                 {
-                                    sectorEstx += gridX;
-                                    sectorEsty += gridY;
-                                    sc_sizex++;
+                                    twoHopGridX += gridX;
+                                    twoHopGridY += gridY;
+                                    twoHopGridCount++;
                                     // Sample files hold one "x<delim>y" line per point, then a
                                     // blank line, then the estimate line and the actual position
                                     // line. The readers below stop at that blank line.
-                                    lineAnchors += gridX + file_delim + gridY + "\n";
+                                    twoHopGridPoints += gridX + file_delim + gridY + "\n";
                                 }
                                 else
                                     if (lcont == sensor.apkts.Count && lcont != 0 && lcont2 == 0)
                                     {
-                                        estSectorEstx += gridX;
-                                        estSectorEsty += gridY;
-                                        sc_sizey++;
-                                        lineAnchors2 += gridX + file_delim + gridY + "\n";
+                                        oneHopGridX += gridX;
+                                        oneHopGridY += gridY;
+                                        oneHopGridCount++;
+                                        oneHopGridPoints += gridX + file_delim + gridY + "\n";
                                     }
                                 gridX += 10;
                             }
@@ -505,16 +505,16 @@ namespace MCL_MP_collision
                         // A sensor with no anchor packets gets no estimate, no drawing and no file
                         // in this slot. It still counts toward count, which lowers the localized
                         // percentage.
-                        if (sc_sizex != 0)
+                        if (twoHopGridCount != 0)
                         {
-                            Estx = sectorEstx / sc_sizex;
-                            Esty = sectorEsty / sc_sizex;
+                            Estx = twoHopGridX / twoHopGridCount;
+                            Esty = twoHopGridY / twoHopGridCount;
                             float xdiff = (float)Math.Abs(Estx - sensor.x);
                             float ydiff = (float)Math.Abs(Esty - sensor.y);
                             // Only the integer part of the error distance is written and summed.
                             line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                             totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
-                            totalsampsum += sc_sizex;
+                            totalsampsum += twoHopGridCount;
                             total_results += count + file_delim
                                                   + Estx + file_delim
                                                   + Esty + file_delim
@@ -524,7 +524,7 @@ namespace MCL_MP_collision
                                                   + sensor.apkts.Count + file_delim
                                                   + sensor.two_hop_apkts.Count + file_delim
                                                   + "--" + file_delim
-                                                  + sc_sizex + file_delim
+                                                  + twoHopGridCount + file_delim
                                                   + "2-hop anchor" + "\n";
 
 
@@ -534,25 +534,25 @@ namespace MCL_MP_collision
                             // with R 30 draws "(0.5)".
                             g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                             totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                            numberofpackets++;
+                            localized++;
                             using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                             using (var output = new StreamWriter(stream, Encoding.UTF8))
-                                output.WriteLine(lineAnchors + "\n" + line);
+                                output.WriteLine(twoHopGridPoints + "\n" + line);
                             using (var stream = new FileStream(estFileName_eachsensor, FileMode.Create))
                             using (var output = new StreamWriter(stream, Encoding.UTF8))
                                 output.WriteLine(Estx + file_delim + Esty);
                         }
                         else
                         {
-                            if (sc_sizey != 0)
+                            if (oneHopGridCount != 0)
                             {
-                                Estx = estSectorEstx / sc_sizey;
-                                Esty = estSectorEsty / sc_sizey;
+                                Estx = oneHopGridX / oneHopGridCount;
+                                Esty = oneHopGridY / oneHopGridCount;
                                 float xdiff = (float)Math.Abs(Estx - sensor.x);
                                 float ydiff = (float)Math.Abs(Esty - sensor.y);
                                 line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                 totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
-                                totalsampsum += sc_sizey;
+                                totalsampsum += oneHopGridCount;
                                 total_results += count + file_delim
                                                   + Estx + file_delim
                                                   + Esty + file_delim
@@ -562,16 +562,16 @@ namespace MCL_MP_collision
                                                   + sensor.apkts.Count + file_delim
                                                   + sensor.two_hop_apkts.Count + file_delim
                                                   + "--" + file_delim
-                                                  + sc_sizey + file_delim
+                                                  + oneHopGridCount + file_delim
                                                   + "1-hop anchor" + "\n";
 
                                 g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                 g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                 totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                numberofpackets++;
+                                localized++;
                                 using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                 using (var output = new StreamWriter(stream, Encoding.UTF8))
-                                    output.WriteLine(lineAnchors2 + "\n" + line);
+                                    output.WriteLine(oneHopGridPoints + "\n" + line);
                                 using (var stream = new FileStream(estFileName_eachsensor, FileMode.Create))
                                 using (var output = new StreamWriter(stream, Encoding.UTF8))
                                     output.WriteLine(Estx + file_delim + Esty);
@@ -579,7 +579,7 @@ namespace MCL_MP_collision
                         }
 
                         // farthest sample point of each 45 degree sector around the estimate
-                        if ((sc_sizex != 0) || (sc_sizey != 0))
+                        if ((twoHopGridCount != 0) || (oneHopGridCount != 0))
                         {
                             string allSecPkts = "";
                             using (StreamReader reader = new StreamReader(fileName_eachsensor))
@@ -604,9 +604,9 @@ namespace MCL_MP_collision
                                     float sec_ox1 = float.Parse(allSecPkts.Substring(pos, allSecPkts.IndexOf(file_delim, pos) - pos));
                                     float sec_oy1 = float.Parse(allSecPkts.Substring(allSecPkts.IndexOf(file_delim, pos) + 1, allSecPkts.IndexOf("\n", pos) - allSecPkts.IndexOf(file_delim, pos)));
                                     angle = 0;
-                                    // insensorrange here is the distance from the estimate to this
+                                    // distance here is measured from the estimate to this
                                     // sample point.
-                                    insensorrange = (float)Math.Sqrt(Math.Pow(Estx - sec_ox1, 2) + Math.Pow(Esty - sec_oy1, 2));
+                                    distance = (float)Math.Sqrt(Math.Pow(Estx - sec_ox1, 2) + Math.Pow(Esty - sec_oy1, 2));
 
                                     // Screen y grows downward, so angles are measured with y
                                     // flipped: a point straight above the estimate (smaller y)
@@ -620,7 +620,7 @@ namespace MCL_MP_collision
                                     else if (Esty == sec_oy1 && sec_ox1 > Estx)
                                         angle = 0;
                                     else
-                                        angle = (float)Math.Atan((double)((Esty - sec_oy1) / (Estx - sec_ox1))) * 57;
+                                        angle = (float)Math.Atan((Esty - sec_oy1) / (Estx - sec_ox1)) * 57;
                                     if (angle < 0)
                                         angle = -1 * angle;
 
@@ -628,7 +628,7 @@ namespace MCL_MP_collision
                                     // counter-clockwise from the positive x axis as seen on
                                     // screen.
                                     if (sec_ox1 > Estx && sec_oy1 < Esty)
-                                        angle = (float)1 * angle;
+                                        angle = 1 * angle;
                                     else if (sec_ox1 < Estx && sec_oy1 < Esty)
                                         angle = 180 - angle;
                                     else if (sec_ox1 < Estx && sec_oy1 > Esty)
@@ -641,43 +641,43 @@ namespace MCL_MP_collision
                                     // point.
                                     if (angle >= 0 && angle < 45)
                                     {
-                                        if (Math.Max(radius1, insensorrange) > radius1)
-                                            radius1 = insensorrange;
+                                        if (Math.Max(radius1, distance) > radius1)
+                                            radius1 = distance;
                                     }
                                     else if (angle >= 45 && angle < 90)
                                     {
-                                        if (Math.Max(radius2, insensorrange) > radius2)
-                                            radius2 = insensorrange;
+                                        if (Math.Max(radius2, distance) > radius2)
+                                            radius2 = distance;
                                     }
                                     else if (angle >= 90 && angle < 135)
                                     {
-                                        if (Math.Max(radius3, insensorrange) > radius3)
-                                            radius3 = insensorrange;
+                                        if (Math.Max(radius3, distance) > radius3)
+                                            radius3 = distance;
                                     }
                                     else if (angle >= 135 && angle < 180)
                                     {
-                                        if (Math.Max(radius4, insensorrange) > radius4)
-                                            radius4 = insensorrange;
+                                        if (Math.Max(radius4, distance) > radius4)
+                                            radius4 = distance;
                                     }
                                     else if (angle >= 180 && angle < 225)
                                     {
-                                        if (Math.Max(radius5, insensorrange) > radius5)
-                                            radius5 = insensorrange;
+                                        if (Math.Max(radius5, distance) > radius5)
+                                            radius5 = distance;
                                     }
                                     else if (angle >= 225 && angle < 270)
                                     {
-                                        if (Math.Max(radius6, insensorrange) > radius6)
-                                            radius6 = insensorrange;
+                                        if (Math.Max(radius6, distance) > radius6)
+                                            radius6 = distance;
                                     }
                                     else if (angle >= 270 && angle < 315)
                                     {
-                                        if (Math.Max(radius7, insensorrange) > radius7)
-                                            radius7 = insensorrange;
+                                        if (Math.Max(radius7, distance) > radius7)
+                                            radius7 = distance;
                                     }
                                     else if (angle >= 315 && angle < 360)
                                     {
-                                        if (Math.Max(radius8, insensorrange) > radius8)
-                                            radius8 = insensorrange;
+                                        if (Math.Max(radius8, distance) > radius8)
+                                            radius8 = distance;
                                     }
                                     // The scan ends when the next line is empty, which is the
                                     // blank line before the estimate.
@@ -1041,7 +1041,7 @@ namespace MCL_MP_collision
                                     foreach (radii_pkt rp in sensor.radii_pkt)
                                     {
                                         angle = 0;
-                                        insensorrange = (float)Math.Sqrt(Math.Pow(rp.estx - px, 2) + Math.Pow(rp.esty - py, 2));
+                                        distance = (float)Math.Sqrt(Math.Pow(rp.estx - px, 2) + Math.Pow(rp.esty - py, 2));
                                         if (rp.estx == px && py > rp.esty)
                                             angle = 270;
                                         else if (rp.estx == px && py < rp.esty)
@@ -1051,7 +1051,7 @@ namespace MCL_MP_collision
                                         else if (rp.esty == py && px > rp.estx)
                                             angle = 0;
                                         else
-                                            angle = (float)Math.Atan((double)((rp.esty - py) / (rp.estx - px))) * 57;
+                                            angle = (float)Math.Atan((rp.esty - py) / (rp.estx - px)) * 57;
                                         if (angle < 0)
                                             angle = -1 * angle;
                                         if (px > rp.estx && py < rp.esty)
@@ -1068,42 +1068,42 @@ namespace MCL_MP_collision
                                         // sectors the radii were built with.
                                         if (angle >= 0 && angle < 45)
                                         {
-                                            if (insensorrange >= rp.r1 && insensorrange <= rp.r1 + sensorRadius)
+                                            if (distance >= rp.r1 && distance <= rp.r1 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 45 && angle < 90)
                                         {
-                                            if (insensorrange >= rp.r2 && insensorrange <= rp.r2 + sensorRadius)
+                                            if (distance >= rp.r2 && distance <= rp.r2 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 90 && angle < 135)
                                         {
-                                            if (insensorrange >= rp.r3 && insensorrange <= rp.r3 + sensorRadius)
+                                            if (distance >= rp.r3 && distance <= rp.r3 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 135 && angle < 180)
                                         {
-                                            if (insensorrange >= rp.r4 && insensorrange <= rp.r4 + sensorRadius)
+                                            if (distance >= rp.r4 && distance <= rp.r4 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 180 && angle < 225)
                                         {
-                                            if (insensorrange >= rp.r5 && insensorrange <= rp.r5 + sensorRadius)
+                                            if (distance >= rp.r5 && distance <= rp.r5 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 225 && angle < 270)
                                         {
-                                            if (insensorrange >= rp.r6 && insensorrange <= rp.r6 + sensorRadius)
+                                            if (distance >= rp.r6 && distance <= rp.r6 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 270 && angle < 315)
                                         {
-                                            if (insensorrange >= rp.r7 && insensorrange <= rp.r7 + sensorRadius)
+                                            if (distance >= rp.r7 && distance <= rp.r7 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                         else if (angle >= 315 && angle < 360)
                                         {
-                                            if (insensorrange >= rp.r8 && insensorrange <= rp.r8 + sensorRadius)
+                                            if (distance >= rp.r8 && distance <= rp.r8 + sensorRadius)
                                                 radiiMatch++;
                                         }
                                     }
@@ -1241,7 +1241,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     // The chosen points overwrite the previous slot's sample file,
                                     // which is also the file the sector step re-reads just below.
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
@@ -1266,7 +1266,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(fullPoints + "\n" + line);
@@ -1289,7 +1289,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(nbTwoHopMdcPoints + "\n" + line);
@@ -1312,7 +1312,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(nbTwoHopPoints + "\n" + line);
@@ -1335,7 +1335,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(nbOneHopMdcPoints + "\n" + line);
@@ -1358,7 +1358,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(nbOneHopPoints + "\n" + line);
@@ -1381,7 +1381,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(anchorsPoints + "\n" + line);
@@ -1404,7 +1404,7 @@ namespace MCL_MP_collision
                                     g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                     g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                     totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                    numberofpackets++;
+                                    localized++;
                                     using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                     using (var output = new StreamWriter(stream, Encoding.UTF8))
                                         output.WriteLine(oneHopPoints + "\n" + line);
@@ -1478,7 +1478,7 @@ namespace MCL_MP_collision
                                         g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                         g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                         totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                        numberofpackets++;
+                                        localized++;
                                         using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                         using (var output = new StreamWriter(stream, Encoding.UTF8))
                                             output.WriteLine(twoHopGridPoints + "\n" + line);
@@ -1501,7 +1501,7 @@ namespace MCL_MP_collision
                                         g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                         g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                         totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                        numberofpackets++;
+                                        localized++;
                                         using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                         using (var output = new StreamWriter(stream, Encoding.UTF8))
                                             output.WriteLine(oneHopGridPoints + "\n" + line);
@@ -1548,7 +1548,7 @@ namespace MCL_MP_collision
                                     float sec_ox1 = float.Parse(allSecPkts.Substring(pos, allSecPkts.IndexOf(file_delim, pos) - pos));
                                     float sec_oy1 = float.Parse(allSecPkts.Substring(allSecPkts.IndexOf(file_delim, pos) + 1, allSecPkts.IndexOf("\n", pos) - allSecPkts.IndexOf(file_delim, pos)));
                                     angle = 0;
-                                    insensorrange = (float)Math.Sqrt(Math.Pow(Estx - sec_ox1, 2) + Math.Pow(Esty - sec_oy1, 2));
+                                    distance = (float)Math.Sqrt(Math.Pow(Estx - sec_ox1, 2) + Math.Pow(Esty - sec_oy1, 2));
 
                                     if (Estx == sec_ox1 && sec_oy1 >= Esty)
                                         angle = 270;
@@ -1559,12 +1559,12 @@ namespace MCL_MP_collision
                                     else if (Esty == sec_oy1 && sec_ox1 > Estx)
                                         angle = 0;
                                     else
-                                        angle = (float)Math.Atan((double)((Esty - sec_oy1) / (Estx - sec_ox1))) * 57;
+                                        angle = (float)Math.Atan((Esty - sec_oy1) / (Estx - sec_ox1)) * 57;
                                     if (angle < 0)
                                         angle = -1 * angle;
 
                                     if (sec_ox1 > Estx && sec_oy1 < Esty)
-                                        angle = (float)1 * angle;
+                                        angle = 1 * angle;
                                     else if (sec_ox1 < Estx && sec_oy1 < Esty)
                                         angle = 180 - angle;
                                     else if (sec_ox1 < Estx && sec_oy1 > Esty)
@@ -1574,43 +1574,43 @@ namespace MCL_MP_collision
 
                                     if (angle >= 0 && angle < 45)
                                     {
-                                        if (Math.Max(radius1, insensorrange) > radius1)
-                                            radius1 = insensorrange;
+                                        if (Math.Max(radius1, distance) > radius1)
+                                            radius1 = distance;
                                     }
                                     else if (angle >= 45 && angle < 90)
                                     {
-                                        if (Math.Max(radius2, insensorrange) > radius2)
-                                            radius2 = insensorrange;
+                                        if (Math.Max(radius2, distance) > radius2)
+                                            radius2 = distance;
                                     }
                                     else if (angle >= 90 && angle < 135)
                                     {
-                                        if (Math.Max(radius3, insensorrange) > radius3)
-                                            radius3 = insensorrange;
+                                        if (Math.Max(radius3, distance) > radius3)
+                                            radius3 = distance;
                                     }
                                     else if (angle >= 135 && angle < 180)
                                     {
-                                        if (Math.Max(radius4, insensorrange) > radius4)
-                                            radius4 = insensorrange;
+                                        if (Math.Max(radius4, distance) > radius4)
+                                            radius4 = distance;
                                     }
                                     else if (angle >= 180 && angle < 225)
                                     {
-                                        if (Math.Max(radius5, insensorrange) > radius5)
-                                            radius5 = insensorrange;
+                                        if (Math.Max(radius5, distance) > radius5)
+                                            radius5 = distance;
                                     }
                                     else if (angle >= 225 && angle < 270)
                                     {
-                                        if (Math.Max(radius6, insensorrange) > radius6)
-                                            radius6 = insensorrange;
+                                        if (Math.Max(radius6, distance) > radius6)
+                                            radius6 = distance;
                                     }
                                     else if (angle >= 270 && angle < 315)
                                     {
-                                        if (Math.Max(radius7, insensorrange) > radius7)
-                                            radius7 = insensorrange;
+                                        if (Math.Max(radius7, distance) > radius7)
+                                            radius7 = distance;
                                     }
                                     else if (angle >= 315 && angle < 360)
                                     {
-                                        if (Math.Max(radius8, insensorrange) > radius8)
-                                            radius8 = insensorrange;
+                                        if (Math.Max(radius8, distance) > radius8)
+                                            radius8 = distance;
                                     }
                                     pos = allSecPkts.IndexOf("\n", pos) + 1;
                                 }
@@ -1700,7 +1700,7 @@ namespace MCL_MP_collision
                                 g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                 g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                 totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                numberofpackets++;
+                                localized++;
                                 using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                 using (var output = new StreamWriter(stream, Encoding.UTF8))
                                     output.WriteLine(twoHopGridPoints + "\n" + line);
@@ -1723,7 +1723,7 @@ namespace MCL_MP_collision
                                 g.FillEllipse(redBrush, Estx - 5, Esty - 5, 10, 10);
                                 g.DrawString("(" + (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff) / sensorRadius + ")", estimatedFont, Brushes.Black, Estx + 6, Esty + 6);
                                 totalsum += (int)Math.Sqrt(xdiff * xdiff + ydiff * ydiff);
-                                numberofpackets++;
+                                localized++;
                                 using (var stream = new FileStream(fileName_eachsensor, FileMode.Create))
                                 using (var output = new StreamWriter(stream, Encoding.UTF8))
                                     output.WriteLine(oneHopGridPoints + "\n" + line);
@@ -1738,17 +1738,17 @@ namespace MCL_MP_collision
                     }
                 }
 
-                if (numberofpackets != 0)
+                if (localized != 0)
                 {
                     // Both means use integer division. For example, error sum 95 over 4 sensors
                     // gives 23.
-                    meanDLE = totalsum / numberofpackets;
-                    meanNumOfSamples = totalsampsum / numberofpackets;
+                    meanDLE = totalsum / localized;
+                    meanNumOfSamples = totalsampsum / localized;
                 }
                 // The localized share is sensors with an estimate over all sensors, in percent.
                 // For example, 8 of 10 gives 80.
-                if (count != 0 && numberofpackets != 0)
-                    localizedpercnet = (float)((float)numberofpackets / (float)count) * 100;
+                if (count != 0 && localized != 0)
+                    localizedpercnet = (float)localized / count * 100;
 
                 // saving on totalfiles  slot%d.doc
 
