@@ -224,23 +224,23 @@ namespace ADLA
 							// sweepangle/2, measured from the locator.
 							if (ang[0] >= 0 && ang[0] < 90)
 							{
-								x = (int) (r * Math.Cos((ang[0] + sweepangle / 2f) * 3.1415926535897931 / 180d)) + xs[0];
-								y = (int) (r * Math.Sin((ang[0] + sweepangle / 2f) * 3.1415926535897931 / 180d)) + ys[0];
+								x = (int) (r * Math.Cos((ang[0] + sweepangle / 2f) * Math.PI / 180d)) + xs[0];
+								y = (int) (r * Math.Sin((ang[0] + sweepangle / 2f) * Math.PI / 180d)) + ys[0];
 							}
 							else if (ang[0] >= 90 && ang[0] < 180)
 							{
-								x = xs[0] - (int) (r * Math.Cos((180f - (ang[0] + sweepangle / 2f)) * 3.1415926535897931 / 180d));
-								y = (int) (r * Math.Sin((180f - (ang[0] + sweepangle / 2f)) * 3.1415926535897931 / 180d)) + ys[0];
+								x = xs[0] - (int) (r * Math.Cos((180f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d));
+								y = (int) (r * Math.Sin((180f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d)) + ys[0];
 							}
 							else if (ang[0] >= 180 && ang[0] < 270)
 							{
-								x = xs[0] - (int) (r * Math.Cos((ang[0] + sweepangle / 2f - 180f) * 3.1415926535897931 / 180d));
-								y = ys[0] - (int) (r * Math.Sin((ang[0] + sweepangle / 2f - 180f) * 3.1415926535897931 / 180d));
+								x = xs[0] - (int) (r * Math.Cos((ang[0] + sweepangle / 2f - 180f) * Math.PI / 180d));
+								y = ys[0] - (int) (r * Math.Sin((ang[0] + sweepangle / 2f - 180f) * Math.PI / 180d));
 							}
 							else if (ang[0] >= 270 && ang[0] < 360)
 							{
-								x = (int) (r * Math.Cos((360f - (ang[0] + sweepangle / 2f)) * 3.1415926535897931 / 180d)) + xs[0];
-								y = ys[0] - (int) (r * Math.Sin((360f - (ang[0] + sweepangle / 2f)) * 3.1415926535897931 / 180d));
+								x = (int) (r * Math.Cos((360f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d)) + xs[0];
+								y = ys[0] - (int) (r * Math.Sin((360f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d));
 							}
 							int num8 = Math.Abs(x - s.x);
 							int num9 = Math.Abs(y - s.y);
@@ -283,23 +283,23 @@ namespace ADLA
 						float radius = (float) (1d * Math.Pow(num3 / num4, -1f / n) * Math.Pow(Math.E, -num7 / (2f * num11 * num11 * n * n)));
 						if (ang[0] >= 0 && ang[0] < 90)
 						{
-							x = (int) (radius * Math.Cos((ang[0] + sweepangle / 2f) * 3.1415926535897931 / 180d)) + xs[0];
-							y = (int) (radius * Math.Sin((ang[0] + sweepangle / 2f) * 3.1415926535897931 / 180d)) + ys[0];
+							x = (int) (radius * Math.Cos((ang[0] + sweepangle / 2f) * Math.PI / 180d)) + xs[0];
+							y = (int) (radius * Math.Sin((ang[0] + sweepangle / 2f) * Math.PI / 180d)) + ys[0];
 						}
 						else if (ang[0] >= 90 && ang[0] < 180)
 						{
-							x = xs[0] - (int) (radius * Math.Cos((180f - (ang[0] + sweepangle / 2f)) * 3.1415926535897931 / 180d));
-							y = (int) (radius * Math.Sin((180f - (ang[0] + sweepangle / 2f)) * 3.1415926535897931 / 180d)) + ys[0];
+							x = xs[0] - (int) (radius * Math.Cos((180f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d));
+							y = (int) (radius * Math.Sin((180f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d)) + ys[0];
 						}
 						else if (ang[0] >= 180 && ang[0] < 270)
 						{
-							x = xs[0] - (int) (radius * Math.Cos((ang[0] + sweepangle / 2f - 180f) * 3.1415926535897931 / 180d));
-							y = ys[0] - (int) (radius * Math.Sin((ang[0] + sweepangle / 2f - 180f) * 3.1415926535897931 / 180d));
+							x = xs[0] - (int) (radius * Math.Cos((ang[0] + sweepangle / 2f - 180f) * Math.PI / 180d));
+							y = ys[0] - (int) (radius * Math.Sin((ang[0] + sweepangle / 2f - 180f) * Math.PI / 180d));
 						}
 						else if (ang[0] >= 270 && ang[0] < 360)
 						{
-							x = (int) (radius * Math.Cos((360f - (ang[0] + sweepangle / 2f)) * 3.1415926535897931 / 180d)) + xs[0];
-							y = ys[0] - (int) (radius * Math.Sin((360f - (ang[0] + sweepangle / 2f)) * 3.1415926535897931 / 180d));
+							x = (int) (radius * Math.Cos((360f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d)) + xs[0];
+							y = ys[0] - (int) (radius * Math.Sin((360f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d));
 						}
 						int num8 = Math.Abs(x - s.x);
 						int num9 = Math.Abs(y - s.y);
