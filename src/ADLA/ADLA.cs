@@ -177,11 +177,11 @@ namespace ADLA
 		{
 			Graphics g = e.Graphics;
 			Brush b = Brushes.Aqua;
-			string str = "";
-			string string2 = "";
-			string string3 = "";
-			string string4 = "";
-			int num = 0;
+			string rows1 = "";
+			string rows2 = "";
+			string summary1 = "";
+			string summary2 = "";
+			int node = 0;
 			int errorSum1 = 0;
 			int count1 = 0;
 			int errorSum2 = 0;
@@ -215,46 +215,46 @@ namespace ADLA
 							// Received power in dBm for a -30 dBm reference at 1 m and exponent n;
 							// e.g. d = 10 gives -50.
 							float pr = (float) (-30d - 10f * n * Math.Log10(d / 1f));
-							float num3 = (float) Math.Pow(10d, pr / 10f);
-							float num4 = (float) Math.Pow(10d, -3d);
-							// Inverts the same model, so without noise r equals d: -50 dBm is 1e-5
+							float powerMw = (float) Math.Pow(10d, pr / 10f);
+							float referenceMw = (float) Math.Pow(10d, -3d);
+							// Inverts the same model, so without noise radius equals d: -50 dBm is 1e-5
 							// mW, and (1e-5/1e-3)^(-1/2) = 10.
-							float r = (float) (1d * Math.Pow(num3 / num4, -1f / n));
-							// The estimate lies at distance r on the sector's bisector, ang +
+							float radius = (float) (1d * Math.Pow(powerMw / referenceMw, -1f / n));
+							// The estimate lies at distance radius on the sector's bisector, ang +
 							// sweepangle/2, measured from the locator.
 							if (ang[0] >= 0 && ang[0] < 90)
 							{
-								x = (int) (r * Math.Cos((ang[0] + sweepangle / 2f) * Math.PI / 180d)) + xs[0];
-								y = (int) (r * Math.Sin((ang[0] + sweepangle / 2f) * Math.PI / 180d)) + ys[0];
+								x = (int) (radius * Math.Cos((ang[0] + sweepangle / 2f) * Math.PI / 180d)) + xs[0];
+								y = (int) (radius * Math.Sin((ang[0] + sweepangle / 2f) * Math.PI / 180d)) + ys[0];
 							}
 							else if (ang[0] >= 90 && ang[0] < 180)
 							{
-								x = xs[0] - (int) (r * Math.Cos((180f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d));
-								y = (int) (r * Math.Sin((180f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d)) + ys[0];
+								x = xs[0] - (int) (radius * Math.Cos((180f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d));
+								y = (int) (radius * Math.Sin((180f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d)) + ys[0];
 							}
 							else if (ang[0] >= 180 && ang[0] < 270)
 							{
-								x = xs[0] - (int) (r * Math.Cos((ang[0] + sweepangle / 2f - 180f) * Math.PI / 180d));
-								y = ys[0] - (int) (r * Math.Sin((ang[0] + sweepangle / 2f - 180f) * Math.PI / 180d));
+								x = xs[0] - (int) (radius * Math.Cos((ang[0] + sweepangle / 2f - 180f) * Math.PI / 180d));
+								y = ys[0] - (int) (radius * Math.Sin((ang[0] + sweepangle / 2f - 180f) * Math.PI / 180d));
 							}
 							else if (ang[0] >= 270 && ang[0] < 360)
 							{
-								x = (int) (r * Math.Cos((360f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d)) + xs[0];
-								y = ys[0] - (int) (r * Math.Sin((360f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d));
+								x = (int) (radius * Math.Cos((360f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d)) + xs[0];
+								y = ys[0] - (int) (radius * Math.Sin((360f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d));
 							}
-							int num8 = Math.Abs(x - s.x);
-							int num9 = Math.Abs(y - s.y);
+							int ex = Math.Abs(x - s.x);
+							int ey = Math.Abs(y - s.y);
 							count1++;
 							// Each error is truncated to an int before summing, so the average
 							// comes out slightly low.
-							errorSum1 += (int) Math.Sqrt(num8 * num8 + num9 * num9);
-							str = str + num + "," + x + "," + y + "," + s.x + "," + s.y + "," + num8 + "," + num9 + "," + (int) Math.Sqrt(num8 * num8 + num9 * num9) + "\n";
+							errorSum1 += (int) Math.Sqrt(ex * ex + ey * ey);
+							rows1 = rows1 + node + "," + x + "," + y + "," + s.x + "," + s.y + "," + ex + "," + ey + "," + (int) Math.Sqrt(ex * ex + ey * ey) + "\n";
 							g.FillEllipse(b, x - 5, y - 5, 10, 10);
 						}
 						if (count1 != 0)
 						{
 							// The average uses integer division, e.g. 25/2 reports 12.
-							string3 = count1 + "\n Average Localization Error =" + errorSum1 / count1 + "\n";
+							summary1 = count1 + "\n Average Localization Error =" + errorSum1 / count1 + "\n";
 						}
 					}
 					if (!checkBox2)
@@ -270,17 +270,17 @@ namespace ADLA
 						// Noise is a Gaussian density with variance textBox2 and mean textBox3,
 						// sampled at a uniform value in [0, 0.99] and added to the power in dB.
 						double rand = r.Next(100);
-						double num6 = rand / 100d;
-						int num7 = textBox2;
-						int num12 = textBox3;
-						double num10 = Math.Pow(Math.E, -0.5 * ((num6 - num12) * (num6 - num12) / num7)) / Math.Sqrt(2.0 * Math.PI * num7);
-						float num11 = (float) (10d / Math.Log(10.0, Math.E));
-						float pr = (float) (-30d - 10f * n * Math.Log10(d / 1f) + num10);
-						float num3 = (float) Math.Pow(10d, pr / 10f);
-						float num4 = (float) Math.Pow(10d, -3d);
+						double sample = rand / 100d;
+						int variance = textBox2;
+						int mean = textBox3;
+						double noise = Math.Pow(Math.E, -0.5 * ((sample - mean) * (sample - mean) / variance)) / Math.Sqrt(2.0 * Math.PI * variance);
+						float dbFactor = (float) (10d / Math.Log(10.0, Math.E));
+						float pr = (float) (-30d - 10f * n * Math.Log10(d / 1f) + noise);
+						float powerMw = (float) Math.Pow(10d, pr / 10f);
+						float referenceMw = (float) Math.Pow(10d, -3d);
 						// The range is further scaled by exp(-sigma^2 / (2 k^2 n^2)) with k =
 						// 10/ln 10, about 4.343.
-						float radius = (float) (1d * Math.Pow(num3 / num4, -1f / n) * Math.Pow(Math.E, -num7 / (2f * num11 * num11 * n * n)));
+						float radius = (float) (1d * Math.Pow(powerMw / referenceMw, -1f / n) * Math.Pow(Math.E, -variance / (2f * dbFactor * dbFactor * n * n)));
 						if (ang[0] >= 0 && ang[0] < 90)
 						{
 							x = (int) (radius * Math.Cos((ang[0] + sweepangle / 2f) * Math.PI / 180d)) + xs[0];
@@ -301,32 +301,32 @@ namespace ADLA
 							x = (int) (radius * Math.Cos((360f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d)) + xs[0];
 							y = ys[0] - (int) (radius * Math.Sin((360f - (ang[0] + sweepangle / 2f)) * Math.PI / 180d));
 						}
-						int num8 = Math.Abs(x - s.x);
-						int num9 = Math.Abs(y - s.y);
+						int ex = Math.Abs(x - s.x);
+						int ey = Math.Abs(y - s.y);
 						count2++;
-						errorSum2 += (int) Math.Sqrt(num8 * num8 + num9 * num9);
-						string2 = string2 + num + "," + x + "," + y + "," + s.x + "," + s.y + "," + num8 + "," + num9 + "," + (int) Math.Sqrt(num8 * num8 + num9 * num9) + "\n";
+						errorSum2 += (int) Math.Sqrt(ex * ex + ey * ey);
+						rows2 = rows2 + node + "," + x + "," + y + "," + s.x + "," + s.y + "," + ex + "," + ey + "," + (int) Math.Sqrt(ex * ex + ey * ey) + "\n";
 						g.FillEllipse(b, x - 5, y - 5, 10, 10);
 					}
 					if (count2 != 0)
 					{
-						string4 = count2 + "\n Average Localization Error =" + errorSum2 / count2 + "\n";
+						summary2 = count2 + "\n Average Localization Error =" + errorSum2 / count2 + "\n";
 					}
 				}
-				num++;
+				node++;
 			}
 			long ticks2 = DateTime.Now.Ticks;
-			long num2 = ticks2 - ticks;
+			long elapsed = ticks2 - ticks;
 			// Ticks are 100 ns, so dividing by 10000 gives milliseconds; the division truncates
 			// before the double cast.
-			string text = " " + ((double) (num2 / 10000));
+			string elapsedMs = " " + ((double) (elapsed / 10000));
 			if (checkBox1)
 			{
 				StreamWriter streamWriter = new StreamWriter(textbox, false, Encoding.UTF8);
 				try
 				{
 					streamWriter.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
-					streamWriter.WriteLine(str + "\nNo. of Sensors =" + string3 + "Execution Time = " + text + " ms");
+					streamWriter.WriteLine(rows1 + "\nNo. of Sensors =" + summary1 + "Execution Time = " + elapsedMs + " ms");
 				}
 				finally
 				{
@@ -344,7 +344,7 @@ namespace ADLA
 			try
 			{
 				streamWriter2.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
-				streamWriter2.WriteLine(string2 + "\nNo. of Sensors =" + string4 + "Execution Time = " + text + " ms");
+				streamWriter2.WriteLine(rows2 + "\nNo. of Sensors =" + summary2 + "Execution Time = " + elapsedMs + " ms");
 			}
 			finally
 			{
