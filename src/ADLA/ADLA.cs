@@ -162,13 +162,13 @@ namespace ADLA
 
 		public void send(ArrayList asensor)
 		{
-			foreach ( AnchorMobility.WirelessSensor sensorsList in asensor)
+			foreach ( AnchorMobility.WirelessSensor sensor in asensor)
 			{
-				foreach ( AnchorMobility.WirelessSensorConnection lConnections in sensorsList.Connections)
+				foreach ( AnchorMobility.WirelessSensorConnection connection in sensor.Connections)
 				{
 					// One packet per connection records the locator's id, position and sector
 					// start, in connection order.
-					sensorsList.apkts.Add(new AnchorMobility.AnchorPacket(lConnections.sLocator.id, lConnections.sLocator.x, lConnections.sLocator.y, lConnections.sLocator.sangle));
+					sensor.apkts.Add(new AnchorMobility.AnchorPacket(connection.sLocator.id, connection.sLocator.x, connection.sLocator.y, connection.sLocator.sangle));
 				}
 			}
 		}
