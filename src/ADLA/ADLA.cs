@@ -315,8 +315,7 @@ namespace ADLA
 				}
 				node++;
 			}
-			long ticks2 = DateTime.Now.Ticks;
-			long elapsed = ticks2 - ticks;
+			long elapsed = DateTime.Now.Ticks - ticks;
 			// Ticks are 100 ns, so dividing by 10000 gives milliseconds; the division truncates
 			// before the double cast.
 			string elapsedMs = " " + ((double) (elapsed / 10000));
