@@ -463,10 +463,10 @@ namespace HADLA
                             dmax = textBox3;
                             // A Gaussian density evaluated at rdm with mean dmax and variance
                             // sangle. The result is added to the received power in dB.
-                            fade = System.Math.Pow(2.718281828459045, -0.5 * ((rdm - dmax) * (rdm - dmax) / sangle)) / System.Math.Sqrt(2 * System.Math.PI * sangle);
+                            fade = System.Math.Pow(System.Math.E, -0.5 * ((rdm - dmax) * (rdm - dmax) / sangle)) / System.Math.Sqrt(2 * System.Math.PI * sangle);
                             // Math.Log(10, e) is ln 10, so dbFactor = 10 / ln 10, about 4.343, the
                             // factor between natural log and dB.
-                            dbFactor = (float)(10 / System.Math.Log(10, 2.718281828459045));
+                            dbFactor = (float)(10 / System.Math.Log(10, System.Math.E));
 
                             power = (float)(-30 - 10 * k * System.Math.Log10(d / 1) + fade);
                             p = (float)System.Math.Pow(10, power / 10);
@@ -474,7 +474,7 @@ namespace HADLA
                             // The last factor, exp(-sangle / (2 * dbFactor^2 * k^2)), scales the
                             // inverted distance by the fading variance. For example, sangle = 4
                             // and k = 2 give about exp(-0.0265) = 0.974.
-                            dtemp = (float)(1 * System.Math.Pow((p / r0), (-1 / k)) * System.Math.Pow(2.718281828459045, (-sangle / (2 * dbFactor * dbFactor * k * k))));
+                            dtemp = (float)(1 * System.Math.Pow((p / r0), (-1 / k)) * System.Math.Pow(System.Math.E, (-sangle / (2 * dbFactor * dbFactor * k * k))));
 
                             // Calculate estimated locations of Sensor Node
                             if ((sa[0] + 5 >= 0) && (sa[0] + 5 < 90))
