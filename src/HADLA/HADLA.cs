@@ -348,12 +348,12 @@ namespace HADLA
             // Drawing goes through e.Graphics, so this must be called from inside a Paint handler
             // while those arguments are still valid.
             Graphics g = e.Graphics;
-            Brush redBrush = Brushes.CornflowerBlue;
-            string data = "", data2 = "", n = "", n2 = "", elapsed_time = "";
+            Brush brush = Brushes.CornflowerBlue;
+            string data = "", data2 = "", summary = "", summary2 = "", elapsed_time = "";
 
             // The sums and averages are integers, so each error is truncated before it is added
             // and the average uses integer division.
-            int node = 0, xEst, yEst, distx, disty, sumx = 0, count = 0, sumx2 = 0, count2 = 0, sangle, dmax;
+            int node = 0, xEst, yEst, distx, disty, errorSum = 0, count = 0, errorSum2 = 0, count2 = 0, variance, mean;
             double ljitter, rdm, fade;
             float k, d, power, p, r0, dtemp, dbFactor;
 
@@ -428,18 +428,18 @@ namespace HADLA
                             distx = System.Math.Abs(xEst - s.x);
                             disty = System.Math.Abs(yEst - s.y);
                             count++;
-                            sumx += (int)System.Math.Sqrt(distx * distx + disty * disty);
+                            errorSum += (int)System.Math.Sqrt(distx * distx + disty * disty);
                             data += node + "," + xEst + "," + yEst + "," + s.x + "," + s.y + "," + distx + "," + disty + "," + (int)System.Math.Sqrt(distx * distx + disty * disty) + "\n";
 
 
                             // Paint Estimated location node on the locator map
-                            g.FillEllipse(redBrush, xEst - 5, yEst - 5, 10, 10);
+                            g.FillEllipse(brush, xEst - 5, yEst - 5, 10, 10);
                         }
 
                         // This is rewritten on every packet, but count only grows at the first
                         // packet of each sensor, so the last value holds the final totals.
                         if (count != 0)
-                            n = count + "\n Average Localization Error =" + (sumx / count) + "\n";
+                            summary = count + "\n Average Localization Error =" + (errorSum / count) + "\n";
                     }
 
                     if (checkBox2 == true)
@@ -459,11 +459,11 @@ namespace HADLA
                             // Gives rdm in 0.00 to 0.99 in steps of 0.01.
                             ljitter = r.Next(100);  // Y-axis value for PDF variance
                             rdm = ljitter/100;
-                            sangle = textBox2;
-                            dmax = textBox3;
-                            // A Gaussian density evaluated at rdm with mean dmax and variance
-                            // sangle. The result is added to the received power in dB.
-                            fade = System.Math.Pow(System.Math.E, -0.5 * ((rdm - dmax) * (rdm - dmax) / sangle)) / System.Math.Sqrt(2 * System.Math.PI * sangle);
+                            variance = textBox2;
+                            mean = textBox3;
+                            // A Gaussian density evaluated at rdm with the given mean and
+                            // variance. The result is added to the received power in dB.
+                            fade = System.Math.Pow(System.Math.E, -0.5 * ((rdm - mean) * (rdm - mean) / variance)) / System.Math.Sqrt(2 * System.Math.PI * variance);
                             // Math.Log(10, e) is ln 10, so dbFactor = 10 / ln 10, about 4.343, the
                             // factor between natural log and dB.
                             dbFactor = (float)(10 / System.Math.Log(10, System.Math.E));
@@ -471,10 +471,10 @@ namespace HADLA
                             power = (float)(-30 - 10 * k * System.Math.Log10(d / 1) + fade);
                             p = (float)System.Math.Pow(10, power / 10);
                             r0 = (float)System.Math.Pow(10, -3);
-                            // The last factor, exp(-sangle / (2 * dbFactor^2 * k^2)), scales the
-                            // inverted distance by the fading variance. For example, sangle = 4
+                            // The last factor, exp(-variance / (2 * dbFactor^2 * k^2)), scales the
+                            // inverted distance by the fading variance. For example, variance = 4
                             // and k = 2 give about exp(-0.0265) = 0.974.
-                            dtemp = (float)(1 * System.Math.Pow((p / r0), (-1 / k)) * System.Math.Pow(System.Math.E, (-sangle / (2 * dbFactor * dbFactor * k * k))));
+                            dtemp = (float)(1 * System.Math.Pow((p / r0), (-1 / k)) * System.Math.Pow(System.Math.E, (-variance / (2 * dbFactor * dbFactor * k * k))));
 
                             // Calculate estimated locations of Sensor Node
                             if ((sa[0] + 5 >= 0) && (sa[0] + 5 < 90))
@@ -503,17 +503,17 @@ namespace HADLA
                             distx = System.Math.Abs(xEst - s.x);
                             disty = System.Math.Abs(yEst - s.y);
                             count2++;
-                            sumx2 += (int)System.Math.Sqrt(distx * distx + disty * disty);
+                            errorSum2 += (int)System.Math.Sqrt(distx * distx + disty * disty);
                             data2 += node + "," + xEst + "," + yEst + "," + s.x + "," + s.y + "," + distx + "," + disty + "," + (int)System.Math.Sqrt(distx * distx + disty * disty) + "\n";
 
 
                             // Paint Estimated location node on the locator map
-                            g.FillEllipse(redBrush, xEst - 5, yEst - 5, 10, 10);
+                            g.FillEllipse(brush, xEst - 5, yEst - 5, 10, 10);
                         }
 
                         // Same rule as the unfaded average: the last rewrite holds the totals.
                         if (count2 != 0)
-                            n2 = count2 + "\n Average Localization Error =" + (sumx2 / count2) + "\n";
+                            summary2 = count2 + "\n Average Localization Error =" + (errorSum2 / count2) + "\n";
                     }
                 }
                 node++;
@@ -532,7 +532,7 @@ namespace HADLA
                 using (StreamWriter outputFile = new StreamWriter(textbox, false, Encoding.UTF8))
                 {
                     outputFile.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
-                    outputFile.WriteLine(data + "\nNo. of Sensors =" + n + "Execution Time = " + elapsed_time + " ms");
+                    outputFile.WriteLine(data + "\nNo. of Sensors =" + summary + "Execution Time = " + elapsed_time + " ms");
                 }
 
             }
@@ -543,7 +543,7 @@ namespace HADLA
                 using (StreamWriter outputFile = new StreamWriter(textbox, checkBox1, Encoding.UTF8))
                 {
                     outputFile.WriteLine("Node,X Estimated,Y Estimated,X Actual,Y Actual,Ex,Ey,Error");
-                    outputFile.WriteLine(data2 + "\nNo. of Sensors =" + n2 + "Execution Time = " + elapsed_time + " ms");
+                    outputFile.WriteLine(data2 + "\nNo. of Sensors =" + summary2 + "Execution Time = " + elapsed_time + " ms");
                 }
             }
 
