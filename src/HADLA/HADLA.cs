@@ -210,14 +210,14 @@ namespace HADLA
                     {
                         // The connection stores the start angle minus this 5. localize adds the 5
                         // back, so both sides must use the same offset.
-                        int i1 = 5;
+                        int offset = 5;
                         if (s.x >= o.x && s.y >= o.y)
                         {
                             if (angl >= o.sangle && angl <= o.sangle + sweepangle)
                             {
                                 if (angl == o.sangle && angl <= o.sangle + sweepangle)
                                 {
-                                    s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - i1));
+                                    s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - offset));
                                 }
                                 else
                                 {
@@ -229,7 +229,7 @@ namespace HADLA
                                     {
                                         if (angl == o.sangle)
                                         {
-                                            s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - i1));
+                                            s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - offset));
                                             break;
                                         }
                                         o.sangle = o.sangle + 1;
@@ -243,7 +243,7 @@ namespace HADLA
                             {
                                 if (angw == o.sangle && angw <= o.sangle + sweepangle)
                                 {
-                                    s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - i1));
+                                    s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - offset));
                                 }
                                 else
                                 {
@@ -251,7 +251,7 @@ namespace HADLA
                                     {
                                         if (angw == o.sangle)
                                         {
-                                            s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - i1));
+                                            s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - offset));
                                             break;
                                         }
                                         o.sangle = o.sangle + 1;
@@ -265,7 +265,7 @@ namespace HADLA
                             {
                                 if (angn == o.sangle && angn <= o.sangle + sweepangle)
                                 {
-                                    s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - i1));
+                                    s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - offset));
                                 }
                                 else
                                 {
@@ -273,7 +273,7 @@ namespace HADLA
                                     {
                                         if (angn == o.sangle)
                                         {
-                                            s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - i1));
+                                            s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - offset));
                                             break;
                                         }
                                         o.sangle = o.sangle + 1;
@@ -287,7 +287,7 @@ namespace HADLA
                             {
                                 if (ane == o.sangle && ane <= o.sangle + sweepangle)
                                 {
-                                    s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - i1));
+                                    s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - offset));
                                 }
                                 else
                                 {
@@ -295,7 +295,7 @@ namespace HADLA
                                     {
                                         if (ane == o.sangle)
                                         {
-                                            s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - i1));
+                                            s.Connections.Add(new WirelessSensorConnection(o, s, o.sangle - offset));
                                             break;
                                         }
                                         o.sangle = o.sangle + 1;
