@@ -451,7 +451,7 @@ namespace HADLA
                             yEst = 0;
                             // The path loss exponent comes from the settings instead of the fixed
                             // 2 used without fading.
-                            k = (float)textBox1;
+                            k = textBox1;
 
                             // Pathloss Modelling
                             d = (float)System.Math.Sqrt(System.Math.Pow(x[0] - s.x, 2) + System.Math.Pow(y[0] - s.y, 2));
