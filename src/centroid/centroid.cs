@@ -107,7 +107,7 @@ namespace centroid
 
             string csv2="",csv3="",csv4="",csv5="",csv6="",csv7="",csv8="";
             string csv2_acc="",csv3_acc="",csv4_acc="",csv5_acc="",csv6_acc="",csv7_acc="",csv8_acc="";
-            string str_texbox;
+            string exec_time;
 
             // Counts every sensor, matched or not. Row ids in the report are the sensor's index in
             // asensor.
@@ -395,7 +395,7 @@ namespace centroid
             long time = endt - begin;
 
             //execution time
-            str_texbox = " " + (double)(time / 10000);
+            exec_time = " " + (double)(time / 10000);
 
 
 
@@ -415,7 +415,7 @@ namespace centroid
                     "Six" + csv6_acc + "No. of Sensors =," + csv6 + "\n" +
                     "Seven" + csv7_acc + "No. of Sensors =," + csv7 + "\n" +
                     "Eight" + csv8_acc + "No. of Sensors =," + csv8 + "\n" +
-                    " Execution Time = " + str_texbox + " ms");
+                    " Execution Time = " + exec_time + " ms");
             }
 
 
