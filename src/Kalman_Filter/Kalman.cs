@@ -17,7 +17,7 @@ namespace Kalman_Filter
         /// <summary>
         /// Backing field for LastGain.
         /// </summary>
-        private double c;
+        private double m_lastGain;
 
         public double Value_x
         {
@@ -66,8 +66,8 @@ namespace Kalman_Filter
         /// </summary>
         public double LastGain
         {
-            get { return c; }
-            protected set { c = value; }
+            get { return m_lastGain; }
+            protected set { m_lastGain = value; }
         }
 
         /// <summary>
