@@ -79,11 +79,11 @@ namespace Kalman_Filter
             float etest_x, etest_y;
             float mean_virtual_x, mean_virtual_y;
             // Any SensorModel other than 1 keeps the 0.029 rate.
-            double Rxx = 0.029;
+            double energy_rate = 0.029;
             if (SensorModel == 0)
-                Rxx = 0.029;
+                energy_rate = 0.029;
             else if (SensorModel == 1)
-                Rxx = 0.038;
+                energy_rate = 0.038;
 
             // Work happens only on slot boundaries, so slot_duration must be nonzero. Counter 30
             // with duration 10 is slot 3.
@@ -129,12 +129,12 @@ namespace Kalman_Filter
                             etest_y = (float)xnew[1, 0];
                             // The error is the Euclidean distance truncated to an int. Offsets of
                             // 3 and 4 give 5.
-                            float first = Math.Abs(etest_x - sensor.x);
-                            float seco = Math.Abs(etest_y - sensor.y);
+                            float error_x = Math.Abs(etest_x - sensor.x);
+                            float error_y = Math.Abs(etest_y - sensor.y);
                             // The slot report rows accumulate under the header and are written
                             // once all sensors are done.
-                            header += id + delimiter_char + etest_x + delimiter_char + etest_y + delimiter_char + sensor.x + delimiter_char + sensor.y + delimiter_char + ((int)Math.Sqrt(first * first + seco * seco)) + delimiter_char + sensor.apkts.Count + "\n";
-                            sum += (int)Math.Sqrt(first * first + seco * seco);
+                            header += id + delimiter_char + etest_x + delimiter_char + etest_y + delimiter_char + sensor.x + delimiter_char + sensor.y + delimiter_char + ((int)Math.Sqrt(error_x * error_x + error_y * error_y)) + delimiter_char + sensor.apkts.Count + "\n";
+                            sum += (int)Math.Sqrt(error_x * error_x + error_y * error_y);
                             comm_cost += sensor.apkts.Count;
                             moving_nodes++;
                             //actual measurment
@@ -185,7 +185,7 @@ namespace Kalman_Filter
                             t_pro = 0.3;
                         else
                             t_pro = 0;
-                        energy.DecrProcessingEnergy(sensor, t_pro, Rxx);
+                        energy.DecrProcessingEnergy(sensor, t_pro, energy_rate);
                         sensor.estx = (int)etest_x;
                         sensor.esty = (int)etest_y;
                     }
