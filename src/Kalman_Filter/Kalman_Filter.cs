@@ -197,7 +197,7 @@ namespace Kalman_Filter
                 delta_ms = t2 - t1;
                 // One tick is 100 ns, so dividing by 10000 gives milliseconds. For example,
                 // 12,345,678 ticks is 1234.5678 ms.
-                timeForComputation = " " + ((double)delta_ms) / 10000.0;
+                timeForComputation = " " + delta_ms / 10000.0;
                 // This runs after every sensor has been charged, so the residual energy includes
                 // this slot.
                 PRE.Percent_Residual_Energy(path1, asensor, (counter / slot_duration), initialenergy);
@@ -205,7 +205,7 @@ namespace Kalman_Filter
                 if (moving_nodes != 0)
                     avg = sum / moving_nodes;
                 if (id != 0 && moving_nodes != 0)
-                    det_moving_nodes = (float)((float)moving_nodes / (float)id) * 100;
+                    det_moving_nodes = (float)moving_nodes / id * 100;
 
                 using (System.IO.StreamWriter sw = new System.IO.StreamWriter(path + "\\Kalman_Filter_slot" + counter / slot_duration + "." + delimiter_name, false, Encoding.UTF8))
                 {
