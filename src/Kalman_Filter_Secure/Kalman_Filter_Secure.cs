@@ -676,13 +676,12 @@ namespace Kalman_Filter_Secure
                     foreach (WirelessSensorConnection wsc in s.AdvSybilConnection)
                     {
 
-                        Random rn = random;
                         // The offset is 50 to 99 on each axis. randomlocx is 1 to 4 and chooses
                         // the signs: 1 is (+,+), 2 is (-,+), 3 is (+,-) and 4 is (-,-). The forged
                         // position always lies at least 50 units from the real one on both axes.
-                        int randomx = rn.Next(50, 100);
-                        int randomy = rn.Next(50, 100);
-                        int randomlocx = rn.Next(1, 5);
+                        int randomx = random.Next(50, 100);
+                        int randomy = random.Next(50, 100);
+                        int randomlocx = random.Next(1, 5);
 
                         if (randomlocx == 2)
                             randomx = -randomx;
@@ -707,11 +706,10 @@ namespace Kalman_Filter_Secure
                 {
                     foreach (WirelessSensorConnection wsc in s.AdvSpoofConnection)
                     {
-                        Random rn = random;
                         // The spoofed position is drawn fresh from 20 to 499 on each axis and is
                         // not tied to the locator's real position.
-                        int randomx = rn.Next(20, 500);
-                        int randomy = rn.Next(20, 500);
+                        int randomx = random.Next(20, 500);
+                        int randomy = random.Next(20, 500);
 
 
                         data1 = wsc.sLocator.id + "," + randomx + ";" + randomy + ":" + nonce + ".";
