@@ -855,8 +855,6 @@ namespace Kalman_Filter_Secure
                 foreach (WirelessSensor s in asensor)
                 {
 
-                    ArrayList arltl = new ArrayList();
-
                     foreach (EncryptedPacket pkt in s.enc_apkts)
                     {
 
