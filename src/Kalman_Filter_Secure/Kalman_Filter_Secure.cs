@@ -878,7 +878,7 @@ namespace Kalman_Filter_Secure
                             int tx = int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1));
                             int ty = int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1));
 
-                            int counter = 0;
+                            int plausible = 0;
                             bool neighbor = false;
                             foreach (enc_spoof_pkts pkt_spoof in s.apkts_spoof)
                             {
@@ -898,7 +898,7 @@ namespace Kalman_Filter_Secure
                                 // be at most 100.
                                 if (dist2locator <= 2 * locatorRadius)
                                 {
-                                    counter++;
+                                    plausible++;
                                 }
                                 foreach (WirelessSensorConnection con in s.Connections)
                                 {
@@ -909,10 +909,10 @@ namespace Kalman_Filter_Secure
 
                             // A packet is kept only when every spoof-check position passed and its
                             // locator id belongs to one of the sensor's direct connections. When
-                            // apkts_spoof is empty, counter is 0 and equals the count, so only the
+                            // apkts_spoof is empty, plausible is 0 and equals the count, so only the
                             // neighbour test applies, and that test also needs at least one
                             // connection.
-                            if (counter == s.apkts_spoof.Count && neighbor == true)
+                            if (plausible == s.apkts_spoof.Count && neighbor == true)
                             {
                                 s.apkts.Add(new AnchorPacket(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
                                     int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1))));
