@@ -961,16 +961,16 @@ namespace Kalman_Filter_Secure
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
             Brush b = Brushes.PowderBlue;
             Brush b2 = Brushes.Purple;
-            string data2 = "";
+            string separator = "";
             string comp_time = "";
             long start = DateTime.Now.Ticks;//time start for computation cost of CPU
             long end, duration;
             int localized = 0;//take the no. of localized sensor
             int total = 0;//hold the total error of localization in this adjustment
-            int total2 = 0;
+            int comm_cost = 0;
             int average_error = 0;
-            float percerr = 0;//percentage of localized sensors
-            string txt = "";
+            float localized_percent = 0;//percentage of localized sensors
+            string extension = "";
             string lineofnodelocation = "";
             string lineofslot = "";
 
@@ -980,16 +980,16 @@ namespace Kalman_Filter_Secure
             // output. Any other value leaves the separator and extension empty.
             if (delimiter == 0)
             {
-                data2 = ",";
+                separator = ",";
                 lineofnodelocation = "Node" + "," + "EstX" + "," + "EstY" + "," + "ActualX" + "," + "ActualY" + "," + "Error" + "," + "1hAnchor" + "\n";
-                txt = "xls";
+                extension = "xls";
             }
             else if (delimiter == 1)
             {
-                data2 = "\t";
+                separator = "\t";
                 lineofnodelocation = "Node" + "\t" + "EstX" + "\t" + "EstY" + "\t" + "ActualX" + "\t" + "ActualY" + "\t" + "Error" + "\t" + "1hAnchor" + "\n";
                 lineofnodelocation = lineofnodelocation + "========================================================================\n";
-                txt = "doc";
+                extension = "doc";
 
             }
 
@@ -1010,7 +1010,7 @@ namespace Kalman_Filter_Secure
                 //collected pkts
 
                 total = 0;
-                total2 = 0;
+                comm_cost = 0;
                 localized = 0;
 
                 int num_of_sensor = 0;
@@ -1134,9 +1134,9 @@ namespace Kalman_Filter_Secure
                         float hor_error = Math.Abs(estimated_x - s.x);
                         float ver_error = Math.Abs(estimated_y - s.y);
 
-                        lineofnodelocation = lineofnodelocation + num_of_sensor + data2 + estimated_x + data2 + estimated_y + data2 + s.x + data2 + s.y + data2 + (int)(Math.Sqrt(hor_error * hor_error + ver_error * ver_error)) + data2 + s.apkts.Count + "\n";
+                        lineofnodelocation = lineofnodelocation + num_of_sensor + separator + estimated_x + separator + estimated_y + separator + s.x + separator + s.y + separator + (int)(Math.Sqrt(hor_error * hor_error + ver_error * ver_error)) + separator + s.apkts.Count + "\n";
                         total = total + (int)(Math.Sqrt(hor_error * hor_error + ver_error * ver_error));
-                        total2 = total2 + s.apkts.Count;
+                        comm_cost = comm_cost + s.apkts.Count;
                         localized = localized + 1;
 
                         // The blue dot marks the raw mean measurement and the purple dot marks the
@@ -1221,7 +1221,7 @@ namespace Kalman_Filter_Secure
                 else if (checkSpoofingAttack_Defense)
                     packetsize = 1024;//bits
                 // For example, 10 packets of 800 give 10 × 800 × 8 × 1.4 / 1000000 = 0.0896.
-                double transmission_energy = total2 * packetsize * 8 * 1.4 / 1000000;
+                double transmission_energy = comm_cost * packetsize * 8 * 1.4 / 1000000;
                 if (localized != 0)
                 {
                     // Integer division truncates. For example, a total of 25 over 2 sensors gives
@@ -1232,16 +1232,16 @@ namespace Kalman_Filter_Secure
 
                 //percentage of localized sensor
                 if (num_of_sensor != 0 && localized != 0)
-                    percerr = (float)localized / (float)num_of_sensor * 100;
+                    localized_percent = (float)localized / (float)num_of_sensor * 100;
 
                 using (System.IO.StreamWriter output = new System.IO.StreamWriter
-                            (new System.IO.FileStream(path + "\\Kalman_of_slot" + counter / slot_duration + "." + txt, System.IO.FileMode.Create), System.Text.Encoding.UTF8))
+                            (new System.IO.FileStream(path + "\\Kalman_of_slot" + counter / slot_duration + "." + extension, System.IO.FileMode.Create), System.Text.Encoding.UTF8))
                 {
                     // The percent error divides an integer error by the float sensorRadius, so it
                     // keeps its fraction.
-                    output.WriteLine(lineofnodelocation + "\n\n\nAverage" + data2 + "error = " + data2 + ""
-                        + average_error + data2 + "m\nPercent" + data2 + " error = " + data2 + (average_error / sensorRadius) + data2 + "R\nCommunication" + data2 + "cost = "
-                        + data2 + "" + total2 + data2 + "packet\nComputation" + data2 + "cost =" + data2 + "" + comp_time + data2 + "ms\nComputation" + data2 + "Energy =" + data2 + computation_energy + data2 + "nJ\nTransmission" + data2 + "Energy =" + data2 + transmission_energy + data2 + "mJ\nLocalized" + data2 + "sensors =" + data2 + percerr + data2 + "%");
+                    output.WriteLine(lineofnodelocation + "\n\n\nAverage" + separator + "error = " + separator + ""
+                        + average_error + separator + "m\nPercent" + separator + " error = " + separator + (average_error / sensorRadius) + separator + "R\nCommunication" + separator + "cost = "
+                        + separator + "" + comm_cost + separator + "packet\nComputation" + separator + "cost =" + separator + "" + comp_time + separator + "ms\nComputation" + separator + "Energy =" + separator + computation_energy + separator + "nJ\nTransmission" + separator + "Energy =" + separator + transmission_energy + separator + "mJ\nLocalized" + separator + "sensors =" + separator + localized_percent + separator + "%");
                 }
 
 
@@ -1250,8 +1250,8 @@ namespace Kalman_Filter_Secure
                 // The tab layout adds empty columns so that rows line up under the two-line header
                 // below.
                 if (delimiter == 1)
-                    lineofslot = lineofslot + "" + counter / slot_duration + data2 + average_error / sensorRadius + data2 + data2 + data2 + total2 + data2 + data2 + comp_time + data2 + computation_energy + data2 + transmission_energy + data2 + percerr;
-                else lineofslot = lineofslot + "" + counter / slot_duration + data2 + average_error / sensorRadius + data2 + total2 + data2 + comp_time + data2 + computation_energy + data2 + transmission_energy + data2 + percerr;
+                    lineofslot = lineofslot + "" + counter / slot_duration + separator + average_error / sensorRadius + separator + separator + separator + comm_cost + separator + separator + comp_time + separator + computation_energy + separator + transmission_energy + separator + localized_percent;
+                else lineofslot = lineofslot + "" + counter / slot_duration + separator + average_error / sensorRadius + separator + comm_cost + separator + comp_time + separator + computation_energy + separator + transmission_energy + separator + localized_percent;
 
                 // The total report is recreated only when counter is exactly 0. Every other slot
                 // appends to it, so a run that does not start at 0 appends to the file left by an
@@ -1260,22 +1260,22 @@ namespace Kalman_Filter_Secure
                 {
                     //Create a StreamWriter and specify the encoding
                     using (System.IO.StreamWriter output = new System.IO.StreamWriter
-                        (new System.IO.FileStream(path + "\\Kalman_total_results." + txt, System.IO.FileMode.Create), System.Text.Encoding.UTF8))
+                        (new System.IO.FileStream(path + "\\Kalman_total_results." + extension, System.IO.FileMode.Create), System.Text.Encoding.UTF8))
                     {
                         if (delimiter == 1)
                         {
-                            output.WriteLine("Slot" + data2 + "Localization" + data2 + "Communication" + data2 + "Computation" + data2 + "Computation" + data2 + "Transmission" + data2 + "Localized\nNo." + data2 + "Error \"R\"" + data2 + "" + data2 + "Cost \"packet\"" + data2 + "Cost \"ms\"" + data2 + "Energy \"nJ\"" + data2 + "Energy \"mJ\"" + data2 + "Sensors \"%\"\n===================================================================\n" + lineofslot);
+                            output.WriteLine("Slot" + separator + "Localization" + separator + "Communication" + separator + "Computation" + separator + "Computation" + separator + "Transmission" + separator + "Localized\nNo." + separator + "Error \"R\"" + separator + "" + separator + "Cost \"packet\"" + separator + "Cost \"ms\"" + separator + "Energy \"nJ\"" + separator + "Energy \"mJ\"" + separator + "Sensors \"%\"\n===================================================================\n" + lineofslot);
                         }
                         else
                         {
-                            output.WriteLine("Slot" + data2 + "Localization" + data2 + "Communication" + data2 + "Computation" + data2 + "Computation" + data2 + "Transmission" + data2 + "Localized\nNo." + data2 + "Error \"R\"" + data2 + "Cost \"packet\"" + data2 + "Cost \"ms\"" + data2 + "Energy \"nJ\"" + data2 + "Energy \"mJ\"" + data2 + "Sensors \"%\"\n" + lineofslot);
+                            output.WriteLine("Slot" + separator + "Localization" + separator + "Communication" + separator + "Computation" + separator + "Computation" + separator + "Transmission" + separator + "Localized\nNo." + separator + "Error \"R\"" + separator + "Cost \"packet\"" + separator + "Cost \"ms\"" + separator + "Energy \"nJ\"" + separator + "Energy \"mJ\"" + separator + "Sensors \"%\"\n" + lineofslot);
                         }
                     }
                 }
                 else
                 {
                     using (System.IO.StreamWriter output = new System.IO.StreamWriter
-                        (new System.IO.FileStream(path + "\\Kalman_total_results." + txt, System.IO.FileMode.Append), System.Text.Encoding.UTF8))
+                        (new System.IO.FileStream(path + "\\Kalman_total_results." + extension, System.IO.FileMode.Append), System.Text.Encoding.UTF8))
                     {
                         output.WriteLine(lineofslot);
                     }
