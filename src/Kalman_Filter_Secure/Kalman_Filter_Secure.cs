@@ -1023,7 +1023,7 @@ namespace Kalman_Filter_Secure
                     int xSum = 0;//take the sum of X-Coordinate for receiving packet
                     int ySum = 0;//take the sum of Y-Coordinate for receiving packet
 
-                    string AMtxt, AMlask;
+                    string old_state_file, new_state_file;
 
                     Kalman_Filter.Kalman K = new Kalman_Filter.Kalman();
                     double velocity, vx, vy, velocity_theta;
@@ -1035,8 +1035,8 @@ namespace Kalman_Filter_Secure
                     // slots 0 and 1.
                     if (counter / slot_duration >= 2)
                     {
-                        AMtxt = path + "\\state(" + (counter / slot_duration - 2) + ")_Sensor(" + num_of_sensor + ").xls";
-                        AMlask = path + "\\state(" + (counter / slot_duration - 1) + ")_Sensor(" + num_of_sensor + ").xls";
+                        old_state_file = path + "\\state(" + (counter / slot_duration - 2) + ")_Sensor(" + num_of_sensor + ").xls";
+                        new_state_file = path + "\\state(" + (counter / slot_duration - 1) + ")_Sensor(" + num_of_sensor + ").xls";
 
                         Mapack.Matrix op = new Mapack.Matrix(4, 1);
                         Mapack.Matrix np = new Mapack.Matrix(4, 1);
@@ -1044,7 +1044,7 @@ namespace Kalman_Filter_Secure
                         try
                         {
 
-                            using (System.IO.StreamReader reader = new System.IO.StreamReader(AMtxt))
+                            using (System.IO.StreamReader reader = new System.IO.StreamReader(old_state_file))
                             {
                                 for (int ai = 0; ai < 4; ai++)
                                 {
@@ -1059,7 +1059,7 @@ namespace Kalman_Filter_Secure
                                 }
 
                             }
-                            using (System.IO.StreamReader reader = new System.IO.StreamReader(AMlask))
+                            using (System.IO.StreamReader reader = new System.IO.StreamReader(new_state_file))
                             {
                                 for (int ai = 0; ai < 4; ai++)
                                 {
