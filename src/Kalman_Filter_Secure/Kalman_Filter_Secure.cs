@@ -1141,7 +1141,7 @@ namespace Kalman_Filter_Secure
 
                         // The blue dot marks the raw mean measurement and the purple dot marks the
                         // filtered estimate.
-                        g.FillEllipse(b, (float)xSum / (float)s.apkts.Count - 5, (float)ySum / (float)s.apkts.Count - 5, 10, 10);
+                        g.FillEllipse(b, (float)xSum / s.apkts.Count - 5, (float)ySum / s.apkts.Count - 5, 10, 10);
                         g.FillEllipse(b2, estimated_x - 5, estimated_y - 5, 10, 10);
                         // The label shows the error in multiples of sensorRadius. For example, an
                         // error of 25 with a radius of 50 prints 0.5.
@@ -1232,7 +1232,7 @@ namespace Kalman_Filter_Secure
 
                 //percentage of localized sensor
                 if (num_of_sensor != 0 && localized != 0)
-                    localized_percent = (float)localized / (float)num_of_sensor * 100;
+                    localized_percent = (float)localized / num_of_sensor * 100;
 
                 using (System.IO.StreamWriter output = new System.IO.StreamWriter
                             (new System.IO.FileStream(path + "\\Kalman_of_slot" + counter / slot_duration + "." + extension, System.IO.FileMode.Create), System.Text.Encoding.UTF8))
