@@ -134,7 +134,7 @@ namespace MCL_Kalman_Secure
 							// packets the anchor stays at (0,0).
 							foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 							{
-								p = (networkdll.AnchorMobility.AnchorPacket)pp;
+								p = pp;
 								anchorX = p.x;
 								anchorY = p.y;
 							}
@@ -153,13 +153,13 @@ namespace MCL_Kalman_Secure
 										num_2nei = 0;
 										foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 										{
-											p = (networkdll.AnchorMobility.AnchorPacket)pp;
+											p = pp;
 											d = (float)Math.Sqrt(Math.Pow((p.x - gridX), 2) + Math.Pow((p.y - gridY), 2));
 											if (d <= locatorRadius) { num_nei++; }
 										}
 										foreach (networkdll.AnchorMobility.two_hop_apkts hh in s.two_hop_apkts)
 										{
-											h = (networkdll.AnchorMobility.two_hop_apkts)hh;
+											h = hh;
 											d = (float)Math.Sqrt(Math.Pow((h.x - gridX), 2) + Math.Pow((h.y - gridY), 2));
 											if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei++; }
 										}
@@ -260,13 +260,13 @@ namespace MCL_Kalman_Secure
 													num_2nei = 0;
 													foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 													{
-														p = (networkdll.AnchorMobility.AnchorPacket)pp;
+														p = pp;
 														d = (float)Math.Sqrt(Math.Pow((p.x - estX), 2) + Math.Pow((p.y - estY), 2));
 														if (d <= locatorRadius) { num_nei = num_nei + 1; }
 													}
 													foreach (networkdll.AnchorMobility.two_hop_apkts hh  in s.two_hop_apkts)
 													{
-														h = (networkdll.AnchorMobility.two_hop_apkts)hh;
+														h = hh;
 														d = (float)Math.Sqrt(Math.Pow((h.x - estX), 2) + Math.Pow((h.y - estY), 2));
 														if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei = num_2nei + 1; }
 													}
@@ -344,7 +344,7 @@ namespace MCL_Kalman_Secure
 										
 										foreach (networkdll.AnchorMobility.AnchorPacket pp  in s.apkts_sec)
 										{
-											p = (networkdll.AnchorMobility.AnchorPacket)pp;
+											p = pp;
 											anchorX = p.x;
 											anchorY = p.y;
 										}
@@ -360,13 +360,13 @@ namespace MCL_Kalman_Secure
 													num_2nei = 0;
 													foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 													{
-														p = (networkdll.AnchorMobility.AnchorPacket)pp;
+														p = pp;
 														d = (float)Math.Sqrt(Math.Pow((p.x - gridX), 2) + Math.Pow((p.y - gridY), 2));
 														if (d <= locatorRadius) { num_nei++; }
 													}
 													foreach (networkdll.AnchorMobility.two_hop_apkts hh in s.two_hop_apkts)
 													{
-														h = (networkdll.AnchorMobility.two_hop_apkts)hh;
+														h = hh;
 														d = (float)Math.Sqrt(Math.Pow((h.x - gridX), 2) + Math.Pow((h.y - gridY), 2));
 														if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei++; }
 													}
@@ -427,7 +427,7 @@ namespace MCL_Kalman_Secure
 								anchorX = 0; anchorY = 0;
 								foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 								{
-									p = (networkdll.AnchorMobility.AnchorPacket)pp;
+									p = pp;
 									anchorX = p.x;
 									anchorY = p.y;
 								}
@@ -443,13 +443,13 @@ namespace MCL_Kalman_Secure
 											num_2nei = 0;
 											foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 											{
-												p = (networkdll.AnchorMobility.AnchorPacket)pp;
+												p = pp;
 												d = (float)Math.Sqrt(Math.Pow((p.x - gridX), 2) + Math.Pow((p.y - gridY), 2));
 												if (d <= locatorRadius) { num_nei++; }
 											}
 											foreach (networkdll.AnchorMobility.two_hop_apkts hh in s.two_hop_apkts)
 											{
-												h = (networkdll.AnchorMobility.two_hop_apkts)hh;
+												h = hh;
 												d = (float)Math.Sqrt(Math.Pow((h.x - gridX), 2) + Math.Pow((h.y - gridY), 2));
 												if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei++; }
 											}
