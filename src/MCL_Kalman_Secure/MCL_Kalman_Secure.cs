@@ -248,10 +248,10 @@ namespace MCL_Kalman_Secure
 										// Each stored candidate becomes the origin of its own
 										// 10×10 grid, offset by sensorRadius, like the anchor
 										// grid.
-										estY = (float)(WEstY - (int)sensorRadius);
+										estY = WEstY - (int)sensorRadius;
 										for (int y1 = 1; y1 <= 10; y1++)
 										{
-											estX = (float)(WEstX - (int)sensorRadius);
+											estX = WEstX - (int)sensorRadius;
 											for (int x1 = 1; x1 <= 10; x1++)
 											{
 												if (estX > 20 && estY > 20)
