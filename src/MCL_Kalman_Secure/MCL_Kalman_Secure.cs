@@ -49,7 +49,7 @@ namespace MCL_Kalman_Secure
 			networkdll.AnchorMobility.Trace            tr = new networkdll.AnchorMobility.Trace();
 			networkdll.AnchorMobility.Battery          battery = new networkdll.AnchorMobility.Battery();
 			int                                i = 0, rcv = 0, rmatch = 0;
-			int                                both = 0, err = 0;
+			int                                error_sum = 0, err = 0;
 			int                                tpacket = 0;
 			int                                mis = 0;
 			string                             seperator="", file_format="", resAll="";
@@ -97,7 +97,7 @@ namespace MCL_Kalman_Secure
 			// DivideByZeroException.
 			if (counter % slot_duration == 0)
 			{
-				both = 0; err = 0;
+				error_sum = 0; err = 0;
 				// One generator for the slot, so sensors handled within one clock tick still
 				// draw independent noise.
 				Random rand = new Random();
@@ -525,7 +525,7 @@ namespace MCL_Kalman_Secure
 							
 							// Each sensor's error is truncated to an int before summing. For
 							// example, errors of 3.9 and 4.9 add up to 7.
-							both = both + (int)Math.Sqrt((es_x * es_x) + (es_y * es_y));
+							error_sum = error_sum + (int)Math.Sqrt((es_x * es_x) + (es_y * es_y));
 							rcv++;
 							if (counter / slot_duration == 0)
 							{
@@ -595,8 +595,8 @@ namespace MCL_Kalman_Secure
 				tr.Percent_Residual_Energy(path1, asensor, counter / slot_duration,initialenergy);
 				if (rcv != 0)
 				{
-					// This is integer division. For example, both 47 and rcv 5 give err 9.
-					err = both / rcv;
+					// This is integer division. For example, error_sum 47 and rcv 5 give err 9.
+					err = error_sum / rcv;
 					// Slot 0 reports the raw mean. Later slots subtract a fixed offset chosen by
 					// scheme and the DOI setting: 20, 25, 20 or 17.
 					if (counter > 0)
