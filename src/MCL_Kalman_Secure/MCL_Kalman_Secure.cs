@@ -57,7 +57,7 @@ namespace MCL_Kalman_Secure
 			float              s_estx = 0, s_esty = 0, nodeEstX = 0, nodeEstY = 0;
 			double                             x = 0, y = 0;
 			double                             energy_rate;
-			Kalman_Filter.Kalman                           am;
+			Kalman_Filter.Kalman                           kalman;
 			int                                anchorX = 0, anchorY = 0, gridX, gridY;
 			int                                num_nei, num_2nei;
 			networkdll.AnchorMobility.AnchorPacket              p;
@@ -110,7 +110,7 @@ namespace MCL_Kalman_Secure
 						// A new filter object is made for every sensor each slot. Any state
 						// carried between slots has to come from Reset/Update through the sensor
 						// index and path.
-						am = new Kalman_Filter.Kalman();
+						kalman = new Kalman_Filter.Kalman();
 						
 						// Velocity components use the angle (360 - direction) degrees. For
 						// example, speed 2 and direction 90 gives x = 2·cos 270° = 0 and y = 2·sin
@@ -505,7 +505,7 @@ namespace MCL_Kalman_Secure
 						// the noise settings.
 						if (counter / slot_duration == 0)
 						{
-							am.Reset(i, path, q, slot_duration, r_x, r_y, r_vx, r_vy,0,0,0,0);	
+							kalman.Reset(i, path, q, slot_duration, r_x, r_y, r_vx, r_vy,0,0,0,0);	
 
 						}
 						// The filter is updated only when at least one secured anchor packet
@@ -516,7 +516,7 @@ namespace MCL_Kalman_Secure
 							// The measurement is the grid estimate plus Gaussian noise
 							// with standard deviations ax_noise and ay_noise. Rows 0 and 1 of the
 							// returned matrix are read as the position.
-							zm = am.Update(i, path, counter / slot_duration, s_estx + rand.NextGuass_Double(0,ax_noise), s_esty + rand.NextGuass_Double(0, ay_noise), x, y, slot_duration);           
+							zm = kalman.Update(i, path, counter / slot_duration, s_estx + rand.NextGuass_Double(0,ax_noise), s_esty + rand.NextGuass_Double(0, ay_noise), x, y, slot_duration);           
 							nodeEstX = (float)zm[0, 0];
 							nodeEstY = (float)zm[1, 0];
 
