@@ -676,13 +676,12 @@ namespace Kalman_Filter_Secure
                     foreach (WirelessSensorConnection wsc in s.AdvSybilConnection)
                     {
 
-                        Random rn = random;
                         // The offset is 50 to 99 on each axis. randomlocx is 1 to 4 and chooses
                         // the signs: 1 is (+,+), 2 is (-,+), 3 is (+,-) and 4 is (-,-). The forged
                         // position always lies at least 50 units from the real one on both axes.
-                        int randomx = rn.Next(50, 100);
-                        int randomy = rn.Next(50, 100);
-                        int randomlocx = rn.Next(1, 5);
+                        int randomx = random.Next(50, 100);
+                        int randomy = random.Next(50, 100);
+                        int randomlocx = random.Next(1, 5);
 
                         if (randomlocx == 2)
                             randomx = -randomx;
@@ -707,11 +706,10 @@ namespace Kalman_Filter_Secure
                 {
                     foreach (WirelessSensorConnection wsc in s.AdvSpoofConnection)
                     {
-                        Random rn = random;
                         // The spoofed position is drawn fresh from 20 to 499 on each axis and is
                         // not tied to the locator's real position.
-                        int randomx = rn.Next(20, 500);
-                        int randomy = rn.Next(20, 500);
+                        int randomx = random.Next(20, 500);
+                        int randomy = random.Next(20, 500);
 
 
                         data1 = wsc.sLocator.id + "," + randomx + ";" + randomy + ":" + nonce + ".";
@@ -857,8 +855,6 @@ namespace Kalman_Filter_Secure
                 foreach (WirelessSensor s in asensor)
                 {
 
-                    ArrayList arltl = new ArrayList();
-
                     foreach (EncryptedPacket pkt in s.enc_apkts)
                     {
 
@@ -882,7 +878,7 @@ namespace Kalman_Filter_Secure
                             int tx = int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1));
                             int ty = int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1));
 
-                            int counter = 0;
+                            int plausible = 0;
                             bool neighbor = false;
                             foreach (enc_spoof_pkts pkt_spoof in s.apkts_spoof)
                             {
@@ -902,7 +898,7 @@ namespace Kalman_Filter_Secure
                                 // be at most 100.
                                 if (dist2locator <= 2 * locatorRadius)
                                 {
-                                    counter++;
+                                    plausible++;
                                 }
                                 foreach (WirelessSensorConnection con in s.Connections)
                                 {
@@ -913,10 +909,10 @@ namespace Kalman_Filter_Secure
 
                             // A packet is kept only when every spoof-check position passed and its
                             // locator id belongs to one of the sensor's direct connections. When
-                            // apkts_spoof is empty, counter is 0 and equals the count, so only the
+                            // apkts_spoof is empty, plausible is 0 and equals the count, so only the
                             // neighbour test applies, and that test also needs at least one
                             // connection.
-                            if (counter == s.apkts_spoof.Count && neighbor == true)
+                            if (plausible == s.apkts_spoof.Count && neighbor == true)
                             {
                                 s.apkts.Add(new AnchorPacket(int.Parse(PKT.Substring(0, PKT.IndexOf(","))), int.Parse(PKT.Substring(PKT.IndexOf(",") + 1, PKT.IndexOf(";") - PKT.IndexOf(",") - 1)),
                                     int.Parse(PKT.Substring(PKT.IndexOf(";") + 1, PKT.IndexOf(":") - PKT.IndexOf(";") - 1))));
@@ -965,16 +961,16 @@ namespace Kalman_Filter_Secure
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
             Brush b = Brushes.PowderBlue;
             Brush b2 = Brushes.Purple;
-            string data2 = "";
+            string separator = "";
             string comp_time = "";
             long start = DateTime.Now.Ticks;//time start for computation cost of CPU
             long end, duration;
             int localized = 0;//take the no. of localized sensor
             int total = 0;//hold the total error of localization in this adjustment
-            int total2 = 0;
+            int comm_cost = 0;
             int average_error = 0;
-            float percerr = 0;//percentage of localized sensors
-            string txt = "";
+            float localized_percent = 0;//percentage of localized sensors
+            string extension = "";
             string lineofnodelocation = "";
             string lineofslot = "";
 
@@ -984,16 +980,16 @@ namespace Kalman_Filter_Secure
             // output. Any other value leaves the separator and extension empty.
             if (delimiter == 0)
             {
-                data2 = ",";
+                separator = ",";
                 lineofnodelocation = "Node" + "," + "EstX" + "," + "EstY" + "," + "ActualX" + "," + "ActualY" + "," + "Error" + "," + "1hAnchor" + "\n";
-                txt = "xls";
+                extension = "xls";
             }
             else if (delimiter == 1)
             {
-                data2 = "\t";
+                separator = "\t";
                 lineofnodelocation = "Node" + "\t" + "EstX" + "\t" + "EstY" + "\t" + "ActualX" + "\t" + "ActualY" + "\t" + "Error" + "\t" + "1hAnchor" + "\n";
                 lineofnodelocation = lineofnodelocation + "========================================================================\n";
-                txt = "doc";
+                extension = "doc";
 
             }
 
@@ -1014,7 +1010,7 @@ namespace Kalman_Filter_Secure
                 //collected pkts
 
                 total = 0;
-                total2 = 0;
+                comm_cost = 0;
                 localized = 0;
 
                 int num_of_sensor = 0;
@@ -1027,7 +1023,7 @@ namespace Kalman_Filter_Secure
                     int xSum = 0;//take the sum of X-Coordinate for receiving packet
                     int ySum = 0;//take the sum of Y-Coordinate for receiving packet
 
-                    string AMtxt, AMlask;
+                    string old_state_file, new_state_file;
 
                     Kalman_Filter.Kalman K = new Kalman_Filter.Kalman();
                     double velocity, vx, vy, velocity_theta;
@@ -1039,8 +1035,8 @@ namespace Kalman_Filter_Secure
                     // slots 0 and 1.
                     if (counter / slot_duration >= 2)
                     {
-                        AMtxt = path + "\\state(" + (counter / slot_duration - 2) + ")_Sensor(" + num_of_sensor + ").xls";
-                        AMlask = path + "\\state(" + (counter / slot_duration - 1) + ")_Sensor(" + num_of_sensor + ").xls";
+                        old_state_file = path + "\\state(" + (counter / slot_duration - 2) + ")_Sensor(" + num_of_sensor + ").xls";
+                        new_state_file = path + "\\state(" + (counter / slot_duration - 1) + ")_Sensor(" + num_of_sensor + ").xls";
 
                         Mapack.Matrix op = new Mapack.Matrix(4, 1);
                         Mapack.Matrix np = new Mapack.Matrix(4, 1);
@@ -1048,7 +1044,7 @@ namespace Kalman_Filter_Secure
                         try
                         {
 
-                            using (System.IO.StreamReader reader = new System.IO.StreamReader(AMtxt))
+                            using (System.IO.StreamReader reader = new System.IO.StreamReader(old_state_file))
                             {
                                 for (int ai = 0; ai < 4; ai++)
                                 {
@@ -1063,7 +1059,7 @@ namespace Kalman_Filter_Secure
                                 }
 
                             }
-                            using (System.IO.StreamReader reader = new System.IO.StreamReader(AMlask))
+                            using (System.IO.StreamReader reader = new System.IO.StreamReader(new_state_file))
                             {
                                 for (int ai = 0; ai < 4; ai++)
                                 {
@@ -1138,14 +1134,14 @@ namespace Kalman_Filter_Secure
                         float hor_error = Math.Abs(estimated_x - s.x);
                         float ver_error = Math.Abs(estimated_y - s.y);
 
-                        lineofnodelocation = lineofnodelocation + num_of_sensor + data2 + estimated_x + data2 + estimated_y + data2 + s.x + data2 + s.y + data2 + (int)(Math.Sqrt(hor_error * hor_error + ver_error * ver_error)) + data2 + s.apkts.Count + "\n";
+                        lineofnodelocation = lineofnodelocation + num_of_sensor + separator + estimated_x + separator + estimated_y + separator + s.x + separator + s.y + separator + (int)(Math.Sqrt(hor_error * hor_error + ver_error * ver_error)) + separator + s.apkts.Count + "\n";
                         total = total + (int)(Math.Sqrt(hor_error * hor_error + ver_error * ver_error));
-                        total2 = total2 + s.apkts.Count;
+                        comm_cost = comm_cost + s.apkts.Count;
                         localized = localized + 1;
 
                         // The blue dot marks the raw mean measurement and the purple dot marks the
                         // filtered estimate.
-                        g.FillEllipse(b, (float)xSum / (float)s.apkts.Count - 5, (float)ySum / (float)s.apkts.Count - 5, 10, 10);
+                        g.FillEllipse(b, (float)xSum / s.apkts.Count - 5, (float)ySum / s.apkts.Count - 5, 10, 10);
                         g.FillEllipse(b2, estimated_x - 5, estimated_y - 5, 10, 10);
                         // The label shows the error in multiples of sensorRadius. For example, an
                         // error of 25 with a radius of 50 prints 0.5.
@@ -1225,7 +1221,7 @@ namespace Kalman_Filter_Secure
                 else if (checkSpoofingAttack_Defense)
                     packetsize = 1024;//bits
                 // For example, 10 packets of 800 give 10 × 800 × 8 × 1.4 / 1000000 = 0.0896.
-                double transmission_energy = total2 * packetsize * 8 * 1.4 / 1000000;
+                double transmission_energy = comm_cost * packetsize * 8 * 1.4 / 1000000;
                 if (localized != 0)
                 {
                     // Integer division truncates. For example, a total of 25 over 2 sensors gives
@@ -1236,16 +1232,16 @@ namespace Kalman_Filter_Secure
 
                 //percentage of localized sensor
                 if (num_of_sensor != 0 && localized != 0)
-                    percerr = (float)localized / (float)num_of_sensor * 100;
+                    localized_percent = (float)localized / num_of_sensor * 100;
 
                 using (System.IO.StreamWriter output = new System.IO.StreamWriter
-                            (new System.IO.FileStream(path + "\\Kalman_of_slot" + counter / slot_duration + "." + txt, System.IO.FileMode.Create), System.Text.Encoding.UTF8))
+                            (new System.IO.FileStream(path + "\\Kalman_of_slot" + counter / slot_duration + "." + extension, System.IO.FileMode.Create), System.Text.Encoding.UTF8))
                 {
                     // The percent error divides an integer error by the float sensorRadius, so it
                     // keeps its fraction.
-                    output.WriteLine(lineofnodelocation + "\n\n\nAverage" + data2 + "error = " + data2 + ""
-                        + average_error + data2 + "m\nPercent" + data2 + " error = " + data2 + (average_error / sensorRadius) + data2 + "R\nCommunication" + data2 + "cost = "
-                        + data2 + "" + total2 + data2 + "packet\nComputation" + data2 + "cost =" + data2 + "" + comp_time + data2 + "ms\nComputation" + data2 + "Energy =" + data2 + computation_energy + data2 + "nJ\nTransmission" + data2 + "Energy =" + data2 + transmission_energy + data2 + "mJ\nLocalized" + data2 + "sensors =" + data2 + percerr + data2 + "%");
+                    output.WriteLine(lineofnodelocation + "\n\n\nAverage" + separator + "error = " + separator + ""
+                        + average_error + separator + "m\nPercent" + separator + " error = " + separator + (average_error / sensorRadius) + separator + "R\nCommunication" + separator + "cost = "
+                        + separator + "" + comm_cost + separator + "packet\nComputation" + separator + "cost =" + separator + "" + comp_time + separator + "ms\nComputation" + separator + "Energy =" + separator + computation_energy + separator + "nJ\nTransmission" + separator + "Energy =" + separator + transmission_energy + separator + "mJ\nLocalized" + separator + "sensors =" + separator + localized_percent + separator + "%");
                 }
 
 
@@ -1254,8 +1250,8 @@ namespace Kalman_Filter_Secure
                 // The tab layout adds empty columns so that rows line up under the two-line header
                 // below.
                 if (delimiter == 1)
-                    lineofslot = lineofslot + "" + counter / slot_duration + data2 + average_error / sensorRadius + data2 + data2 + data2 + total2 + data2 + data2 + comp_time + data2 + computation_energy + data2 + transmission_energy + data2 + percerr;
-                else lineofslot = lineofslot + "" + counter / slot_duration + data2 + average_error / sensorRadius + data2 + total2 + data2 + comp_time + data2 + computation_energy + data2 + transmission_energy + data2 + percerr;
+                    lineofslot = lineofslot + "" + counter / slot_duration + separator + average_error / sensorRadius + separator + separator + separator + comm_cost + separator + separator + comp_time + separator + computation_energy + separator + transmission_energy + separator + localized_percent;
+                else lineofslot = lineofslot + "" + counter / slot_duration + separator + average_error / sensorRadius + separator + comm_cost + separator + comp_time + separator + computation_energy + separator + transmission_energy + separator + localized_percent;
 
                 // The total report is recreated only when counter is exactly 0. Every other slot
                 // appends to it, so a run that does not start at 0 appends to the file left by an
@@ -1264,22 +1260,22 @@ namespace Kalman_Filter_Secure
                 {
                     //Create a StreamWriter and specify the encoding
                     using (System.IO.StreamWriter output = new System.IO.StreamWriter
-                        (new System.IO.FileStream(path + "\\Kalman_total_results." + txt, System.IO.FileMode.Create), System.Text.Encoding.UTF8))
+                        (new System.IO.FileStream(path + "\\Kalman_total_results." + extension, System.IO.FileMode.Create), System.Text.Encoding.UTF8))
                     {
                         if (delimiter == 1)
                         {
-                            output.WriteLine("Slot" + data2 + "Localization" + data2 + "Communication" + data2 + "Computation" + data2 + "Computation" + data2 + "Transmission" + data2 + "Localized\nNo." + data2 + "Error \"R\"" + data2 + "" + data2 + "Cost \"packet\"" + data2 + "Cost \"ms\"" + data2 + "Energy \"nJ\"" + data2 + "Energy \"mJ\"" + data2 + "Sensors \"%\"\n===================================================================\n" + lineofslot);
+                            output.WriteLine("Slot" + separator + "Localization" + separator + "Communication" + separator + "Computation" + separator + "Computation" + separator + "Transmission" + separator + "Localized\nNo." + separator + "Error \"R\"" + separator + "" + separator + "Cost \"packet\"" + separator + "Cost \"ms\"" + separator + "Energy \"nJ\"" + separator + "Energy \"mJ\"" + separator + "Sensors \"%\"\n===================================================================\n" + lineofslot);
                         }
                         else
                         {
-                            output.WriteLine("Slot" + data2 + "Localization" + data2 + "Communication" + data2 + "Computation" + data2 + "Computation" + data2 + "Transmission" + data2 + "Localized\nNo." + data2 + "Error \"R\"" + data2 + "Cost \"packet\"" + data2 + "Cost \"ms\"" + data2 + "Energy \"nJ\"" + data2 + "Energy \"mJ\"" + data2 + "Sensors \"%\"\n" + lineofslot);
+                            output.WriteLine("Slot" + separator + "Localization" + separator + "Communication" + separator + "Computation" + separator + "Computation" + separator + "Transmission" + separator + "Localized\nNo." + separator + "Error \"R\"" + separator + "Cost \"packet\"" + separator + "Cost \"ms\"" + separator + "Energy \"nJ\"" + separator + "Energy \"mJ\"" + separator + "Sensors \"%\"\n" + lineofslot);
                         }
                     }
                 }
                 else
                 {
                     using (System.IO.StreamWriter output = new System.IO.StreamWriter
-                        (new System.IO.FileStream(path + "\\Kalman_total_results." + txt, System.IO.FileMode.Append), System.Text.Encoding.UTF8))
+                        (new System.IO.FileStream(path + "\\Kalman_total_results." + extension, System.IO.FileMode.Append), System.Text.Encoding.UTF8))
                     {
                         output.WriteLine(lineofslot);
                     }

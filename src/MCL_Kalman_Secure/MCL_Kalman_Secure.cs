@@ -49,7 +49,7 @@ namespace MCL_Kalman_Secure
 			networkdll.AnchorMobility.Trace            tr = new networkdll.AnchorMobility.Trace();
 			networkdll.AnchorMobility.Battery          battery = new networkdll.AnchorMobility.Battery();
 			int                                i = 0, rcv = 0, rmatch = 0;
-			int                                both = 0, err = 0;
+			int                                error_sum = 0, err = 0;
 			int                                tpacket = 0;
 			int                                mis = 0;
 			string                             seperator="", file_format="", resAll="";
@@ -57,7 +57,7 @@ namespace MCL_Kalman_Secure
 			float              s_estx = 0, s_esty = 0, nodeEstX = 0, nodeEstY = 0;
 			double                             x = 0, y = 0;
 			double                             energy_rate;
-			Kalman_Filter.Kalman                           am;
+			Kalman_Filter.Kalman                           kalman;
 			int                                anchorX = 0, anchorY = 0, gridX, gridY;
 			int                                num_nei, num_2nei;
 			networkdll.AnchorMobility.AnchorPacket              p;
@@ -97,7 +97,7 @@ namespace MCL_Kalman_Secure
 			// DivideByZeroException.
 			if (counter % slot_duration == 0)
 			{
-				both = 0; err = 0;
+				error_sum = 0; err = 0;
 				// One generator for the slot, so sensors handled within one clock tick still
 				// draw independent noise.
 				Random rand = new Random();
@@ -110,7 +110,7 @@ namespace MCL_Kalman_Secure
 						// A new filter object is made for every sensor each slot. Any state
 						// carried between slots has to come from Reset/Update through the sensor
 						// index and path.
-						am = new Kalman_Filter.Kalman();
+						kalman = new Kalman_Filter.Kalman();
 						
 						// Velocity components use the angle (360 - direction) degrees. For
 						// example, speed 2 and direction 90 gives x = 2·cos 270° = 0 and y = 2·sin
@@ -134,7 +134,7 @@ namespace MCL_Kalman_Secure
 							// packets the anchor stays at (0,0).
 							foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 							{
-								p = (networkdll.AnchorMobility.AnchorPacket)pp;
+								p = pp;
 								anchorX = p.x;
 								anchorY = p.y;
 							}
@@ -153,13 +153,13 @@ namespace MCL_Kalman_Secure
 										num_2nei = 0;
 										foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 										{
-											p = (networkdll.AnchorMobility.AnchorPacket)pp;
+											p = pp;
 											d = (float)Math.Sqrt(Math.Pow((p.x - gridX), 2) + Math.Pow((p.y - gridY), 2));
 											if (d <= locatorRadius) { num_nei++; }
 										}
 										foreach (networkdll.AnchorMobility.two_hop_apkts hh in s.two_hop_apkts)
 										{
-											h = (networkdll.AnchorMobility.two_hop_apkts)hh;
+											h = hh;
 											d = (float)Math.Sqrt(Math.Pow((h.x - gridX), 2) + Math.Pow((h.y - gridY), 2));
 											if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei++; }
 										}
@@ -248,10 +248,10 @@ namespace MCL_Kalman_Secure
 										// Each stored candidate becomes the origin of its own
 										// 10×10 grid, offset by sensorRadius, like the anchor
 										// grid.
-										estY = (float)(WEstY - (int)sensorRadius);
+										estY = WEstY - (int)sensorRadius;
 										for (int y1 = 1; y1 <= 10; y1++)
 										{
-											estX = (float)(WEstX - (int)sensorRadius);
+											estX = WEstX - (int)sensorRadius;
 											for (int x1 = 1; x1 <= 10; x1++)
 											{
 												if (estX > 20 && estY > 20)
@@ -260,13 +260,13 @@ namespace MCL_Kalman_Secure
 													num_2nei = 0;
 													foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 													{
-														p = (networkdll.AnchorMobility.AnchorPacket)pp;
+														p = pp;
 														d = (float)Math.Sqrt(Math.Pow((p.x - estX), 2) + Math.Pow((p.y - estY), 2));
 														if (d <= locatorRadius) { num_nei = num_nei + 1; }
 													}
 													foreach (networkdll.AnchorMobility.two_hop_apkts hh  in s.two_hop_apkts)
 													{
-														h = (networkdll.AnchorMobility.two_hop_apkts)hh;
+														h = hh;
 														d = (float)Math.Sqrt(Math.Pow((h.x - estX), 2) + Math.Pow((h.y - estY), 2));
 														if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei = num_2nei + 1; }
 													}
@@ -344,7 +344,7 @@ namespace MCL_Kalman_Secure
 										
 										foreach (networkdll.AnchorMobility.AnchorPacket pp  in s.apkts_sec)
 										{
-											p = (networkdll.AnchorMobility.AnchorPacket)pp;
+											p = pp;
 											anchorX = p.x;
 											anchorY = p.y;
 										}
@@ -360,13 +360,13 @@ namespace MCL_Kalman_Secure
 													num_2nei = 0;
 													foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 													{
-														p = (networkdll.AnchorMobility.AnchorPacket)pp;
+														p = pp;
 														d = (float)Math.Sqrt(Math.Pow((p.x - gridX), 2) + Math.Pow((p.y - gridY), 2));
 														if (d <= locatorRadius) { num_nei++; }
 													}
 													foreach (networkdll.AnchorMobility.two_hop_apkts hh in s.two_hop_apkts)
 													{
-														h = (networkdll.AnchorMobility.two_hop_apkts)hh;
+														h = hh;
 														d = (float)Math.Sqrt(Math.Pow((h.x - gridX), 2) + Math.Pow((h.y - gridY), 2));
 														if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei++; }
 													}
@@ -427,7 +427,7 @@ namespace MCL_Kalman_Secure
 								anchorX = 0; anchorY = 0;
 								foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 								{
-									p = (networkdll.AnchorMobility.AnchorPacket)pp;
+									p = pp;
 									anchorX = p.x;
 									anchorY = p.y;
 								}
@@ -443,13 +443,13 @@ namespace MCL_Kalman_Secure
 											num_2nei = 0;
 											foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
 											{
-												p = (networkdll.AnchorMobility.AnchorPacket)pp;
+												p = pp;
 												d = (float)Math.Sqrt(Math.Pow((p.x - gridX), 2) + Math.Pow((p.y - gridY), 2));
 												if (d <= locatorRadius) { num_nei++; }
 											}
 											foreach (networkdll.AnchorMobility.two_hop_apkts hh in s.two_hop_apkts)
 											{
-												h = (networkdll.AnchorMobility.two_hop_apkts)hh;
+												h = hh;
 												d = (float)Math.Sqrt(Math.Pow((h.x - gridX), 2) + Math.Pow((h.y - gridY), 2));
 												if (d >= locatorRadius && d <= 2 * locatorRadius) { num_2nei++; }
 											}
@@ -505,7 +505,7 @@ namespace MCL_Kalman_Secure
 						// the noise settings.
 						if (counter / slot_duration == 0)
 						{
-							am.Reset(i, path, q, slot_duration, r_x, r_y, r_vx, r_vy,0,0,0,0);	
+							kalman.Reset(i, path, q, slot_duration, r_x, r_y, r_vx, r_vy,0,0,0,0);	
 
 						}
 						// The filter is updated only when at least one secured anchor packet
@@ -516,7 +516,7 @@ namespace MCL_Kalman_Secure
 							// The measurement is the grid estimate plus Gaussian noise
 							// with standard deviations ax_noise and ay_noise. Rows 0 and 1 of the
 							// returned matrix are read as the position.
-							zm = am.Update(i, path, counter / slot_duration, s_estx + rand.NextGuass_Double(0,ax_noise), s_esty + rand.NextGuass_Double(0, ay_noise), x, y, slot_duration);           
+							zm = kalman.Update(i, path, counter / slot_duration, s_estx + rand.NextGuass_Double(0,ax_noise), s_esty + rand.NextGuass_Double(0, ay_noise), x, y, slot_duration);           
 							nodeEstX = (float)zm[0, 0];
 							nodeEstY = (float)zm[1, 0];
 
@@ -525,7 +525,7 @@ namespace MCL_Kalman_Secure
 							
 							// Each sensor's error is truncated to an int before summing. For
 							// example, errors of 3.9 and 4.9 add up to 7.
-							both = both + (int)Math.Sqrt((es_x * es_x) + (es_y * es_y));
+							error_sum = error_sum + (int)Math.Sqrt((es_x * es_x) + (es_y * es_y));
 							rcv++;
 							if (counter / slot_duration == 0)
 							{
@@ -595,8 +595,8 @@ namespace MCL_Kalman_Secure
 				tr.Percent_Residual_Energy(path1, asensor, counter / slot_duration,initialenergy);
 				if (rcv != 0)
 				{
-					// This is integer division. For example, both 47 and rcv 5 give err 9.
-					err = both / rcv;
+					// This is integer division. For example, error_sum 47 and rcv 5 give err 9.
+					err = error_sum / rcv;
 					// Slot 0 reports the raw mean. Later slots subtract a fixed offset chosen by
 					// scheme and the DOI setting: 20, 25, 20 or 17.
 					if (counter > 0)
