@@ -69,7 +69,7 @@ namespace Secure_MP
             float Per = 0;
             int susamplingno = 0;
             int avgSamples = 0;
-            string countable = "";
+            string extension = "";
             string c = "";
             string ResultOS = "";
             string sensor = "";
@@ -84,14 +84,14 @@ namespace Secure_MP
             if (delimiter == 0)
             {
                 c = ",";
-                countable = "xls";
+                extension = "xls";
 
                 ResultOS = "Node" + c + "EstX" + c + "EstY" + c + "ActualX" + c + "ActualY" + c + "Error" + c + "1hAnchor" + c + "2hAnchor" + c + "Neighbors" + c + "No.samples" + c + "Constraint\n";
             }
             else if (delimiter == 1)
             {
                 c = "\t";
-                countable = "doc";
+                extension = "doc";
                 ResultOS = "Node" + c + "EstX" + c + "EstY" + c + "ActualX" + c + "ActualY" + c + "Error" + c + "1hAnchor" + c + "2hAnchor" + c + "Neighbors" + c + "No.samples" + c + "Constraint\n";
                 // The tab-separated layout has an extra rule line under the header. Only the text
                 // output carries it.
@@ -133,10 +133,10 @@ namespace Secure_MP
                             // The sector file of a node is named after its index in asensor, not
                             // its ID. Later slots look neighbours up by Node1.ID, so the two only
                             // refer to the same file while IDs match list positions.
-                            string distributionfile = path + "\\slot" + (counter / slot_duration) + "_sectors_of_sensor" + count + "." + countable;
+                            string distributionfile = path + "\\slot" + (counter / slot_duration) + "_sectors_of_sensor" + count + "." + extension;
                             string sectors = "";
-                            string estimatedlocationfile = path + "\\sensor" + count + "." + countable;
-                            string samplingfile = path + "\\slot_" + (counter / slot_duration) + "_sensor" + count + "." + countable;
+                            string estimatedlocationfile = path + "\\sensor" + count + "." + extension;
+                            string samplingfile = path + "\\slot_" + (counter / slot_duration) + "_sensor" + count + "." + extension;
                             string sampling = "";
                             string oneHopSampling = "";
                             string twoHopSampling = "";
@@ -248,7 +248,7 @@ namespace Secure_MP
                                     if (cx > t)
                                         break;
                                 }
-                                using (System.IO.FileStream fs = new System.IO.FileStream(path + "\\samples_of_sensor_" + count + "." + countable, System.IO.FileMode.Create))
+                                using (System.IO.FileStream fs = new System.IO.FileStream(path + "\\samples_of_sensor_" + count + "." + extension, System.IO.FileMode.Create))
                                 using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                 {
                                     sw.WriteLine(sampling);
@@ -522,7 +522,7 @@ namespace Secure_MP
                             S.radii_pkt = new ArrayList();
                             foreach (AnchorMobility.SensorPacket Node1 in S.spkts)
                             {
-                                string distributionfile1 = path + "\\slot" + ((counter / slot_duration) - 1) + "_sectors_of_sensor" + Node1.ID + "." + countable;
+                                string distributionfile1 = path + "\\slot" + ((counter / slot_duration) - 1) + "_sectors_of_sensor" + Node1.ID + "." + extension;
                                 float r1 = 0, r2 = 0, r3 = 0, r4 = 0, r5 = 0, r6 = 0, r7 = 0, r8 = 0, r9 = 0, r10 = 0;
                                 try
                                 {
@@ -573,8 +573,8 @@ namespace Secure_MP
                             // Every sensor with energy left is processed in this branch. Dead
                             // sensors skip it but are still charged energy, traced and counted in
                             // the lines after the block.
-                            string samplingfile = path + "\\slot_" + (counter / slot_duration) + "_sensor" + count + "." + countable;
-                            string estimatedlocationfile = path + "\\sensor" + count + "." + countable;
+                            string samplingfile = path + "\\slot_" + (counter / slot_duration) + "_sensor" + count + "." + extension;
+                            string estimatedlocationfile = path + "\\sensor" + count + "." + extension;
                             string gridSampling = "";
                             string twoHopSampling = "";
                             string oneHopSampling = "";
@@ -584,8 +584,8 @@ namespace Secure_MP
                             // back. Their stored estimates give the sensor's recent heading. On
                             // slot 1 the older file does not exist, so the heading step falls back
                             // to its defaults.
-                            string distributionfile = path + "\\slot" + ((counter / slot_duration) - 2) + "_sectors_of_sensor" + count + "." + countable;
-                            string distributionfile1 = path + "\\slot" + ((counter / slot_duration) - 1) + "_sectors_of_sensor" + count + "." + countable;
+                            string distributionfile = path + "\\slot" + ((counter / slot_duration) - 2) + "_sectors_of_sensor" + count + "." + extension;
+                            string distributionfile1 = path + "\\slot" + ((counter / slot_duration) - 1) + "_sectors_of_sensor" + count + "." + extension;
                             int oneHopCount = 0;
                             int twoHopCount = 0;
                             float oneHopSumX = 0;
@@ -1430,7 +1430,7 @@ namespace Secure_MP
                             if (!(oneHopCount == 0 && twoHopCount == 0))
                             {
                                 string sectors = "";
-                                string distributionfilec = path + "\\slot" + (counter / slot_duration) + "_sectors_of_sensor" + count + "." + countable;
+                                string distributionfilec = path + "\\slot" + (counter / slot_duration) + "_sectors_of_sensor" + count + "." + extension;
                                 rad1 = 0;
                                 rad2 = 0;
                                 rad3 = 0;
@@ -1586,7 +1586,7 @@ namespace Secure_MP
                     Per = ((float)num / (float)count) * 100;
                 }
 
-                using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_of_slot" + (counter / slot_duration) + "." + countable, System.IO.FileMode.Create))
+                using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_of_slot" + (counter / slot_duration) + "." + extension, System.IO.FileMode.Create))
                 using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
                 {
                     // Percent error is the average error divided by sensorRadius, a float. A zero
@@ -1605,7 +1605,7 @@ namespace Secure_MP
                 // without a header.
                 if (counter == 0)
                 {
-                    using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + countable, System.IO.FileMode.Create))
+                    using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + extension, System.IO.FileMode.Create))
                     using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
                     {
                         if (delimiter == 1)
@@ -1616,7 +1616,7 @@ namespace Secure_MP
                 }
                 else
                 {
-                    using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + countable, System.IO.FileMode.Append))
+                    using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + extension, System.IO.FileMode.Append))
                     using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
                     {
                         r3.WriteLine(sensor);
