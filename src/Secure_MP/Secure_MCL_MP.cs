@@ -195,14 +195,14 @@ namespace Secure_MP
                                     // A fresh Random is seeded from the draw index and the sensor
                                     // ID, so every run with the same IDs draws the same samples.
                                     // Creating it once outside the loop would change every result.
-                                    Random improving = new Random(cx + 1000 * S.ID);
+                                    Random random = new Random(cx + 1000 * S.ID);
                                     // Random.Next excludes its upper bound, so a sample never
                                     // lands on the max edge of the box. If both bounds are equal,
                                     // the sample is that single value.
-                                    if (maxx >= minx) xpos22 = improving.Next(minx, maxx);
-                                    else xpos22 = improving.Next(maxx, minx);
-                                    if (maxy >= miny) ypos22 = improving.Next(miny, maxy);
-                                    else ypos22 = improving.Next(maxy, miny);
+                                    if (maxx >= minx) xpos22 = random.Next(minx, maxx);
+                                    else xpos22 = random.Next(maxx, minx);
+                                    if (maxy >= miny) ypos22 = random.Next(miny, maxy);
+                                    else ypos22 = random.Next(maxy, miny);
                                     // Every drawn sample is logged here, whether it passes the
                                     // filters or not.
                                     sampling += xpos22 + c + ypos22 + "\n";
@@ -313,9 +313,9 @@ namespace Secure_MP
                                 // area. This node still counts towards num and the averages.
                                 for (int kk = 0; kk < 40; kk++)
                                 {
-                                    Random improving = new Random(kk + 1000 * S.ID);
-                                    xpos22 = improving.Next(0, 550);
-                                    ypos22 = improving.Next(0, 550);
+                                    Random random = new Random(kk + 1000 * S.ID);
+                                    xpos22 = random.Next(0, 550);
+                                    ypos22 = random.Next(0, 550);
                                     oneHopSumX += xpos22;
                                     oneHopSumY += ypos22;
                                     sampling += xpos22 + c + ypos22 + "\n";
