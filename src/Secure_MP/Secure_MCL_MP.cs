@@ -72,7 +72,7 @@ namespace Secure_MP
             string extension = "";
             string c = "";
             string ResultOS = "";
-            string sensor = "";
+            string totalsRow = "";
             float tmp_err_x, tmp_err_y;
             float rad1, rad2, rad3, rad4, rad5, rad6, rad7, rad8;
             float estx, esty;
@@ -1596,9 +1596,9 @@ namespace Secure_MP
 
                 // The text layout pads with extra tabs so the values sit under their headers.
                 if (delimiter == 1)
-                    sensor += counter / slot_duration + c + avgError / sensorRadius + c + c + c + sensoroperation + c + c + c + avgSamples + c + c + Per;
+                    totalsRow += counter / slot_duration + c + avgError / sensorRadius + c + c + c + sensoroperation + c + c + c + avgSamples + c + c + Per;
                 else
-                    sensor += counter / slot_duration + c + avgError / sensorRadius + c + sensoroperation + c + avgSamples + c + Per;
+                    totalsRow += counter / slot_duration + c + avgError / sensorRadius + c + sensoroperation + c + avgSamples + c + Per;
 
                 // The total-results file is recreated on slot 0, which also writes the header.
                 // Every later slot appends one row. Running a later slot first leaves the file
@@ -1609,9 +1609,9 @@ namespace Secure_MP
                     using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
                     {
                         if (delimiter == 1)
-                            r3.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n===================================================================\n" + sensor);
+                            r3.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n===================================================================\n" + totalsRow);
                         else
-                            r3.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n" + sensor);
+                            r3.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n" + totalsRow);
                     }
                 }
                 else
@@ -1619,7 +1619,7 @@ namespace Secure_MP
                     using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + extension, System.IO.FileMode.Append))
                     using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
                     {
-                        r3.WriteLine(sensor);
+                        r3.WriteLine(totalsRow);
                     }
                 }
 
