@@ -1587,11 +1587,11 @@ namespace Secure_MP
                 }
 
                 using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_of_slot" + (counter / slot_duration) + "." + extension, System.IO.FileMode.Create))
-                using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
+                using (System.IO.StreamWriter sw = new System.IO.StreamWriter(f, Encoding.UTF8))
                 {
                     // Percent error is the average error divided by sensorRadius, a float. A zero
                     // sensorRadius prints Infinity or NaN.
-                    r3.WriteLine(ResultOS + "\n\n\nAverage" + c + "error = " + c + avgError + c + "m\nPercent" + c + " error = " + c + avgError / sensorRadius + c + "R\nCommunication" + c + "cost = " + c + sensoroperation + c + "packet\nAvg.Number of" + c + "samples = " + c + avgSamples + c + "sample\nLocalized" + c + "sensors =" + c + Per + c + "%");
+                    sw.WriteLine(ResultOS + "\n\n\nAverage" + c + "error = " + c + avgError + c + "m\nPercent" + c + " error = " + c + avgError / sensorRadius + c + "R\nCommunication" + c + "cost = " + c + sensoroperation + c + "packet\nAvg.Number of" + c + "samples = " + c + avgSamples + c + "sample\nLocalized" + c + "sensors =" + c + Per + c + "%");
                 }
 
                 // The text layout pads with extra tabs so the values sit under their headers.
@@ -1606,20 +1606,20 @@ namespace Secure_MP
                 if (counter == 0)
                 {
                     using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + extension, System.IO.FileMode.Create))
-                    using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
+                    using (System.IO.StreamWriter sw = new System.IO.StreamWriter(f, Encoding.UTF8))
                     {
                         if (delimiter == 1)
-                            r3.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n===================================================================\n" + totalsRow);
+                            sw.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n===================================================================\n" + totalsRow);
                         else
-                            r3.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n" + totalsRow);
+                            sw.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n" + totalsRow);
                     }
                 }
                 else
                 {
                     using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + extension, System.IO.FileMode.Append))
-                    using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
+                    using (System.IO.StreamWriter sw = new System.IO.StreamWriter(f, Encoding.UTF8))
                     {
-                        r3.WriteLine(totalsRow);
+                        sw.WriteLine(totalsRow);
                     }
                 }
 
