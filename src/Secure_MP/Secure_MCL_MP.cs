@@ -170,12 +170,12 @@ namespace Secure_MP
 
                             if (S.apkts_sec.Count != 0)
                             {
-                                foreach (AnchorMobility.AnchorPacket psamp in S.apkts_sec)
+                                foreach (AnchorMobility.AnchorPacket anchor in S.apkts_sec)
                                 {
-                                    minx = (int)Math.Min((float)minx, psamp.x + locatorRadius);
-                                    miny = (int)Math.Min((float)miny, psamp.y + locatorRadius);
-                                    maxx = (int)Math.Max((float)maxx, psamp.x - locatorRadius);
-                                    maxy = (int)Math.Max((float)maxy, psamp.y - locatorRadius);
+                                    minx = (int)Math.Min(minx, anchor.x + locatorRadius);
+                                    miny = (int)Math.Min(miny, anchor.y + locatorRadius);
+                                    maxx = (int)Math.Max(maxx, anchor.x - locatorRadius);
+                                    maxy = (int)Math.Max(maxy, anchor.y - locatorRadius);
                                 }
                                 //disc area
                                 areaInt = Math.Abs((maxx - minx) * (maxy - miny));
@@ -511,9 +511,9 @@ namespace Secure_MP
                 if (counter > 0)
                 {
 
-                    for (int ve = 0; ve < asensor.Count; ve++)
+                    for (int i = 0; i < asensor.Count; i++)
                     {
-                        AnchorMobility.WirelessSensor S = (AnchorMobility.WirelessSensor)asensor[ve];
+                        AnchorMobility.WirelessSensor S = (AnchorMobility.WirelessSensor)asensor[i];
                         if (S.ResidualEnergy > 0)
                         {
                             // radii_pkt is rebuilt every slot. A neighbour whose file is missing
@@ -632,7 +632,7 @@ namespace Secure_MP
                                 if (gridX < 20)
                                     gridX = 20;
 
-                                for (int t12 = 0; t12 < 10; t12++)
+                                for (int col = 0; col < 10; col++)
                                 {
                                     // At most t grid points are accepted. Points after the budget
                                     // is reached are skipped, but the grid position still
