@@ -60,7 +60,7 @@ namespace Secure_MP
             double ds = sensorRadius;
             double maxTravel = 0;
             int count = 0;
-            int num = 0;
+            int localizedCount = 0;
             // errorSum and every per-node error are truncated to whole units before averaging, so
             // the reported average error is an integer.
             int errorSum = 0;
@@ -255,7 +255,7 @@ namespace Secure_MP
                                 }
                                 // Two-hop samples take priority. The sampling file and the
                                 // estimate file are only written when some sample was accepted. If
-                                // none was, the sensor gets no row, num is not incremented, and
+                                // none was, the sensor gets no row, localizedCount is not incremented, and
                                 // the estimate stays 0,0.
                                 if (twoHopCount != 0)
                                 {
@@ -270,7 +270,7 @@ namespace Secure_MP
                                     // sector data exists yet.
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + twoHopCount + c + "2-hop anchor\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
@@ -293,7 +293,7 @@ namespace Secure_MP
                                     susamplingno += oneHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + oneHopCount + c + "1-hop anchor\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
@@ -310,7 +310,7 @@ namespace Secure_MP
                             {
                                 // With no anchor heard, the estimate is the mean of 40 seeded
                                 // random points in the range 0 to 549, roughly the centre of that
-                                // area. This node still counts towards num and the averages.
+                                // area. This node still counts towards localizedCount and the averages.
                                 for (int kk = 0; kk < 40; kk++)
                                 {
                                     Random random = new Random(kk + 1000 * S.ID);
@@ -332,7 +332,7 @@ namespace Secure_MP
                                 // node writes no sector file for slot 0.
                                 ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + 40 + c + "No anchors heard\n";
                                 errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                num++;
+                                localizedCount++;
                                 using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                 using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                 {
@@ -1047,7 +1047,7 @@ namespace Secure_MP
                                     susamplingno += fullCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + fullCount + c + "1-hop 2-hop and neighbors mdc" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
@@ -1070,7 +1070,7 @@ namespace Secure_MP
                                     susamplingno += partialCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + partialCount + c + "1-hop 2-hop anchors and neighbors" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
@@ -1092,7 +1092,7 @@ namespace Secure_MP
                                     susamplingno += twoHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + twoHopCount + c + "1-hop and 2-hop anchors" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     s00 = estx + c + esty + c + twoHopCount;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
@@ -1370,7 +1370,7 @@ namespace Secure_MP
                                     susamplingno += fullCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + fullCount + c + "1-hop 2-hop and neighbors mdc" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
@@ -1393,7 +1393,7 @@ namespace Secure_MP
                                     susamplingno += partialCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + partialCount + c + "1-hop anchors and neighbors" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
@@ -1415,7 +1415,7 @@ namespace Secure_MP
                                     susamplingno += oneHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + oneHopCount + c + "1-hop anchors" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     s00 = estx + c + esty + c + oneHopCount;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
@@ -1572,18 +1572,18 @@ namespace Secure_MP
                 //plot
                 s.Percent_Residual_Energy(path1, asensor, counter / slot_duration, initialenergy);
 
-                // Integer division truncates both averages. With num 0 they stay 0.
-                if (num != 0)
+                // Integer division truncates both averages. With localizedCount 0 they stay 0.
+                if (localizedCount != 0)
                 {
-                    avgError = errorSum / num;
-                    avgSamples = susamplingno / num;
+                    avgError = errorSum / localizedCount;
+                    avgSamples = susamplingno / localizedCount;
                 }
 
-                // The localized share is num over all sensors, dead ones included on later slots
+                // The localized share is localizedCount over all sensors, dead ones included on later slots
                 // but only live ones on slot 0. For example, 45 localized out of 50 gives 90%.
-                if (count != 0 && num != 0)
+                if (count != 0 && localizedCount != 0)
                 {
-                    Per = ((float)num / (float)count) * 100;
+                    Per = ((float)localizedCount / count) * 100;
                 }
 
                 using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_of_slot" + (counter / slot_duration) + "." + extension, System.IO.FileMode.Create))
