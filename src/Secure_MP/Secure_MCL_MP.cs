@@ -140,7 +140,7 @@ namespace Secure_MP
                             string sampling = "";
                             string oneHopSampling = "";
                             string twoHopSampling = "";
-                            string s00 = "";
+                            string estimateLine = "";
                             int xpos22 = 0;
                             int ypos22 = 0;
                             int oneHopCount = 0;
@@ -261,7 +261,7 @@ namespace Secure_MP
                                 {
                                     estx = twoHopSumX / twoHopCount;
                                     esty = twoHopSumY / twoHopCount;
-                                    s00 = estx + c + esty + c + twoHopCount;
+                                    estimateLine = estx + c + esty + c + twoHopCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
@@ -279,14 +279,14 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                                 else if (oneHopCount != 0)
                                 {
                                     estx = oneHopSumX / oneHopCount;
                                     esty = oneHopSumY / oneHopCount;
-                                    s00 = estx + c + esty + c + oneHopCount;
+                                    estimateLine = estx + c + esty + c + oneHopCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
@@ -302,7 +302,7 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                             }
@@ -322,7 +322,7 @@ namespace Secure_MP
                                 }
                                 estx = oneHopSumX / 40;
                                 esty = oneHopSumY / 40;
-                                s00 = estx + c + esty + c + 40;
+                                estimateLine = estx + c + esty + c + 40;
                                 tmp_err_x = Math.Abs(estx - (float)S.x);
                                 tmp_err_y = Math.Abs(esty - (float)S.y);
                                 // 40 samples are counted and reported in the samples column.
@@ -341,7 +341,7 @@ namespace Secure_MP
                                 using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                 using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                 {
-                                    sw.WriteLine(s00);
+                                    sw.WriteLine(estimateLine);
                                 }
                             }
                             // Sectors are only built from accepted samples. The slot-0 sampling
@@ -578,7 +578,7 @@ namespace Secure_MP
                             string gridSampling = "";
                             string twoHopSampling = "";
                             string oneHopSampling = "";
-                            string s00 = "";
+                            string estimateLine = "";
                             string secmdc = "";
                             // These are the sector files from two slots back and from one slot
                             // back. Their stored estimates give the sensor's recent heading. On
@@ -1038,7 +1038,7 @@ namespace Secure_MP
                                 {
                                     estx = fullSumX / fullCount;
                                     esty = fullSumY / fullCount;
-                                    s00 = estx + c + esty + c + fullCount;
+                                    estimateLine = estx + c + esty + c + fullCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     // Communication cost adds the neighbour packets only when
@@ -1056,14 +1056,14 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                                 else if (partialCount != 0)
                                 {
                                     estx = partialSumX / partialCount;
                                     esty = partialSumY / partialCount;
-                                    s00 = estx + c + esty + c + partialCount;
+                                    estimateLine = estx + c + esty + c + partialCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
@@ -1079,7 +1079,7 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                                 else
@@ -1093,11 +1093,11 @@ namespace Secure_MP
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + twoHopCount + c + "1-hop and 2-hop anchors" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
                                     localizedCount++;
-                                    s00 = estx + c + esty + c + twoHopCount;
+                                    estimateLine = estx + c + esty + c + twoHopCount;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                             }
@@ -1363,7 +1363,7 @@ namespace Secure_MP
                                 {
                                     estx = fullSumX / fullCount;
                                     esty = fullSumY / fullCount;
-                                    s00 = estx + c + esty + c + fullCount;
+                                    estimateLine = estx + c + esty + c + fullCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
@@ -1379,14 +1379,14 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                                 else if (partialCount != 0)
                                 {
                                     estx = partialSumX / partialCount;
                                     esty = partialSumY / partialCount;
-                                    s00 = estx + c + esty + c + partialCount;
+                                    estimateLine = estx + c + esty + c + partialCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
@@ -1402,7 +1402,7 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                                 else
@@ -1416,11 +1416,11 @@ namespace Secure_MP
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + oneHopCount + c + "1-hop anchors" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
                                     localizedCount++;
-                                    s00 = estx + c + esty + c + oneHopCount;
+                                    estimateLine = estx + c + esty + c + oneHopCount;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                             }
