@@ -579,7 +579,7 @@ namespace Secure_MP
                             string twoHopSampling = "";
                             string oneHopSampling = "";
                             string estimateLine = "";
-                            string secmdc = "";
+                            string partialSampling = "";
                             // These are the sector files from two slots back and from one slot
                             // back. Their stored estimates give the sensor's recent heading. On
                             // slot 1 the older file does not exist, so the heading step falls back
@@ -866,7 +866,7 @@ namespace Secure_MP
                                 float fullSumY = 0;
                                 string fullSampling = "";
                                 Matrix est = new Matrix(twoHopCount, 2);
-                                secmdc = "";
+                                partialSampling = "";
                                 int partialCount = 0;
                                 float partialSumX = 0;
                                 float partialSumY = 0;
@@ -1030,7 +1030,7 @@ namespace Secure_MP
                                             partialSumX += xpos2;
                                             partialSumY += ypos2;
                                             partialCount++;
-                                            secmdc += xpos2 + c + ypos2 + "\n";
+                                            partialSampling += xpos2 + c + ypos2 + "\n";
                                         }
                                     }
                                 }
@@ -1074,7 +1074,7 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(secmdc);
+                                        sw.WriteLine(partialSampling);
                                     }
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
@@ -1206,7 +1206,7 @@ namespace Secure_MP
                                 float fullSumY = 0;
                                 string fullSampling = "";
                                 Matrix est = new Matrix(oneHopCount, 2);
-                                secmdc = "";
+                                partialSampling = "";
                                 int partialCount = 0;
                                 float partialSumX = 0;
                                 float partialSumY = 0;
@@ -1355,7 +1355,7 @@ namespace Secure_MP
                                             partialSumX += xpos2;
                                             partialSumY += ypos2;
                                             partialCount++;
-                                            secmdc += xpos2 + c + ypos2 + "\n";
+                                            partialSampling += xpos2 + c + ypos2 + "\n";
                                         }
                                     }
                                 }
@@ -1397,7 +1397,7 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(secmdc);
+                                        sw.WriteLine(partialSampling);
                                     }
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
