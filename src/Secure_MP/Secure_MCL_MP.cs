@@ -141,8 +141,8 @@ namespace Secure_MP
                             string oneHopSampling = "";
                             string twoHopSampling = "";
                             string estimateLine = "";
-                            int xpos22 = 0;
-                            int ypos22 = 0;
+                            int sampleX = 0;
+                            int sampleY = 0;
                             int oneHopCount = 0;
                             int twoHopCount = 0;
                             float oneHopSumX = 0;
@@ -199,25 +199,25 @@ namespace Secure_MP
                                     // Random.Next excludes its upper bound, so a sample never
                                     // lands on the max edge of the box. If both bounds are equal,
                                     // the sample is that single value.
-                                    if (maxx >= minx) xpos22 = random.Next(minx, maxx);
-                                    else xpos22 = random.Next(maxx, minx);
-                                    if (maxy >= miny) ypos22 = random.Next(miny, maxy);
-                                    else ypos22 = random.Next(maxy, miny);
+                                    if (maxx >= minx) sampleX = random.Next(minx, maxx);
+                                    else sampleX = random.Next(maxx, minx);
+                                    if (maxy >= miny) sampleY = random.Next(miny, maxy);
+                                    else sampleY = random.Next(maxy, miny);
                                     // Every drawn sample is logged here, whether it passes the
                                     // filters or not.
-                                    sampling += xpos22 + c + ypos22 + "\n";
+                                    sampling += sampleX + c + sampleY + "\n";
 
                                     int countex = 0;
                                     int cp = 0;
                                     foreach (AnchorMobility.AnchorPacket anchor in S.apkts_sec)
                                     {
-                                        float dis = (float)Math.Sqrt(Math.Pow(anchor.x - xpos22, 2) + Math.Pow(anchor.y - ypos22, 2));
+                                        float dis = (float)Math.Sqrt(Math.Pow(anchor.x - sampleX, 2) + Math.Pow(anchor.y - sampleY, 2));
                                         if (dis <= locatorRadius)
                                             countex++;
                                     }
                                     foreach (AnchorMobility.two_hop_apkts ex in S.two_hop_apkts)
                                     {
-                                        float dis = (float)Math.Sqrt(Math.Pow(ex.x - xpos22, 2) + Math.Pow(ex.y - ypos22, 2));
+                                        float dis = (float)Math.Sqrt(Math.Pow(ex.x - sampleX, 2) + Math.Pow(ex.y - sampleY, 2));
                                         if ((dis >= locatorRadius) && (dis <= (2 * locatorRadius)))
                                             cp++;
                                     }
@@ -228,17 +228,17 @@ namespace Secure_MP
                                     // count, is discarded by both branches.
                                     if (cp == S.two_hop_apkts.Count && countex == S.apkts_sec.Count && countex != 0 && cp != 0)
                                     {
-                                        twoHopSumX += xpos22;
-                                        twoHopSumY += ypos22;
+                                        twoHopSumX += sampleX;
+                                        twoHopSumY += sampleY;
                                         twoHopCount++;
-                                        twoHopSampling += xpos22 + c + ypos22 + "\n";
+                                        twoHopSampling += sampleX + c + sampleY + "\n";
                                     }
                                     else if (countex == S.apkts_sec.Count && countex != 0 && cp == 0)
                                     {
-                                        oneHopSumX += xpos22;
-                                        oneHopSumY += ypos22;
+                                        oneHopSumX += sampleX;
+                                        oneHopSumY += sampleY;
                                         oneHopCount++;
-                                        oneHopSampling += xpos22 + c + ypos22 + "\n";
+                                        oneHopSampling += sampleX + c + sampleY + "\n";
                                     }
 
                                     cx++;
@@ -314,11 +314,11 @@ namespace Secure_MP
                                 for (int kk = 0; kk < 40; kk++)
                                 {
                                     Random random = new Random(kk + 1000 * S.ID);
-                                    xpos22 = random.Next(0, 550);
-                                    ypos22 = random.Next(0, 550);
-                                    oneHopSumX += xpos22;
-                                    oneHopSumY += ypos22;
-                                    sampling += xpos22 + c + ypos22 + "\n";
+                                    sampleX = random.Next(0, 550);
+                                    sampleY = random.Next(0, 550);
+                                    oneHopSumX += sampleX;
+                                    oneHopSumY += sampleY;
+                                    sampling += sampleX + c + sampleY + "\n";
                                 }
                                 estx = oneHopSumX / 40;
                                 esty = oneHopSumY / 40;
