@@ -54,8 +54,8 @@ namespace Secure_MP
         /// </summary>
         public void localize(ArrayList asensor, float locatorRadius, string path, string path1, int delimiter, int SensorModel, double initialenergy)
         {
-            AnchorMobility.Trace s = new AnchorMobility.Trace();
-            AnchorMobility.Battery sm = new AnchorMobility.Battery();
+            AnchorMobility.Trace trace = new AnchorMobility.Trace();
+            AnchorMobility.Battery battery = new AnchorMobility.Battery();
             double speedX = 0, relX = 0, speedY = 0, relY = 0, travelTime = 0;
             double ds = sensorRadius;
             double maxTravel = 0;
@@ -493,10 +493,10 @@ namespace Secure_MP
                             double st = 0;
                             if (S.apkts_sec.Count > 0) st = 0.4;
                             else st = 0;
-                            sm.DecrProcessingEnergy(S, st, computationpower);
+                            battery.DecrProcessingEnergy(S, st, computationpower);
                             // The trace time is offset by 3 × rcvtime. The estimate is truncated
                             // to an integer both in the trace and on the sensor.
-                            s.Localize_Trace(path1, "L", counter + 3 * S.rcvtime, "S" + S.ID, S.x, S.y, (int)estx, (int)esty, S.ResidualEnergy);
+                            trace.Localize_Trace(path1, "L", counter + 3 * S.rcvtime, "S" + S.ID, S.x, S.y, (int)estx, (int)esty, S.ResidualEnergy);
                             S.estx = (int)estx;
                             S.esty = (int)esty;
                         }
@@ -1560,8 +1560,8 @@ namespace Secure_MP
                         double st = 0;
                         if (S.apkts_sec.Count > 0) st = 0.4;
                         else st = 0;
-                        sm.DecrProcessingEnergy(S, st, computationpower);
-                        s.Localize_Trace(path1, "L", counter + 3 * S.rcvtime, "S" + S.ID, S.x, S.y, (int)estx, (int)esty, S.ResidualEnergy);
+                        battery.DecrProcessingEnergy(S, st, computationpower);
+                        trace.Localize_Trace(path1, "L", counter + 3 * S.rcvtime, "S" + S.ID, S.x, S.y, (int)estx, (int)esty, S.ResidualEnergy);
                         S.estx = (int)estx;
                         S.esty = (int)esty;
                         count++;
@@ -1570,7 +1570,7 @@ namespace Secure_MP
                 }
 
                 //plot
-                s.Percent_Residual_Energy(path1, asensor, counter / slot_duration, initialenergy);
+                trace.Percent_Residual_Energy(path1, asensor, counter / slot_duration, initialenergy);
 
                 // Integer division truncates both averages. With localizedCount 0 they stay 0.
                 if (localizedCount != 0)
