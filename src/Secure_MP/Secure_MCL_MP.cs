@@ -207,33 +207,33 @@ namespace Secure_MP
                                     // filters or not.
                                     sampling += sampleX + c + sampleY + "\n";
 
-                                    int countex = 0;
-                                    int cp = 0;
+                                    int oneHopMatched = 0;
+                                    int twoHopMatched = 0;
                                     foreach (AnchorMobility.AnchorPacket anchor in S.apkts_sec)
                                     {
                                         float dis = (float)Math.Sqrt(Math.Pow(anchor.x - sampleX, 2) + Math.Pow(anchor.y - sampleY, 2));
                                         if (dis <= locatorRadius)
-                                            countex++;
+                                            oneHopMatched++;
                                     }
                                     foreach (AnchorMobility.two_hop_apkts ex in S.two_hop_apkts)
                                     {
                                         float dis = (float)Math.Sqrt(Math.Pow(ex.x - sampleX, 2) + Math.Pow(ex.y - sampleY, 2));
                                         if ((dis >= locatorRadius) && (dis <= (2 * locatorRadius)))
-                                            cp++;
+                                            twoHopMatched++;
                                     }
                                     // A two-hop sample must be within locatorRadius of every
                                     // one-hop anchor and inside the ring from locatorRadius to 2 ×
                                     // locatorRadius of every two-hop anchor. A sample that fails
-                                    // only some two-hop rings, meaning cp is above 0 but below the
+                                    // only some two-hop rings, meaning twoHopMatched is above 0 but below the
                                     // count, is discarded by both branches.
-                                    if (cp == S.two_hop_apkts.Count && countex == S.apkts_sec.Count && countex != 0 && cp != 0)
+                                    if (twoHopMatched == S.two_hop_apkts.Count && oneHopMatched == S.apkts_sec.Count && oneHopMatched != 0 && twoHopMatched != 0)
                                     {
                                         twoHopSumX += sampleX;
                                         twoHopSumY += sampleY;
                                         twoHopCount++;
                                         twoHopSampling += sampleX + c + sampleY + "\n";
                                     }
-                                    else if (countex == S.apkts_sec.Count && countex != 0 && cp == 0)
+                                    else if (oneHopMatched == S.apkts_sec.Count && oneHopMatched != 0 && twoHopMatched == 0)
                                     {
                                         oneHopSumX += sampleX;
                                         oneHopSumY += sampleY;
@@ -712,31 +712,31 @@ namespace Secure_MP
                                             float lxpos = (float)est[q, 0];
                                             float lypos = (float)est[q, 1];
 
-                                            int countxx = 0;
-                                            int countloc1 = 0;
+                                            int oneHopMatched = 0;
+                                            int twoHopMatched = 0;
                                             foreach (AnchorMobility.AnchorPacket p1 in S.apkts_sec)
                                             {
                                                 float dist = (float)Math.Sqrt(Math.Pow(p1.x - lxpos, 2) + Math.Pow(p1.y - lypos, 2));
 
                                                 if (dist <= locatorRadius)
-                                                    countxx++;
+                                                    oneHopMatched++;
                                             }
                                             foreach (AnchorMobility.two_hop_apkts p1 in S.two_hop_apkts)
                                             {
                                                 float dist = (float)Math.Sqrt(Math.Pow(p1.x - lxpos, 2) + Math.Pow(p1.y - lypos, 2));
                                                 if ((dist >= locatorRadius) && (dist <= (2 * locatorRadius)))
-                                                    countloc1++;
+                                                    twoHopMatched++;
                                             }
                                             // These are the same anchor tests as on slot 0,
                                             // applied to the grid points.
-                                            if (countloc1 == S.two_hop_apkts.Count && countxx == S.apkts_sec.Count && countxx != 0 && countloc1 != 0)
+                                            if (twoHopMatched == S.two_hop_apkts.Count && oneHopMatched == S.apkts_sec.Count && oneHopMatched != 0 && twoHopMatched != 0)
                                             {
                                                 twoHopSumX += lxpos;
                                                 twoHopSumY += lypos;
                                                 twoHopCount++;
                                                 twoHopSampling += lxpos + c + lypos + "\n";
                                             }
-                                            else if (countxx == S.apkts_sec.Count && countxx != 0 && countloc1 == 0)
+                                            else if (oneHopMatched == S.apkts_sec.Count && oneHopMatched != 0 && twoHopMatched == 0)
                                             {
                                                 oneHopSumX += lxpos;
                                                 oneHopSumY += lypos;
