@@ -54,13 +54,13 @@ namespace Secure_MP
         /// </summary>
         public void localize(ArrayList asensor, float locatorRadius, string path, string path1, int delimiter, int SensorModel, double initialenergy)
         {
-            AnchorMobility.Trace s = new AnchorMobility.Trace();
-            AnchorMobility.Battery sm = new AnchorMobility.Battery();
+            AnchorMobility.Trace trace = new AnchorMobility.Trace();
+            AnchorMobility.Battery battery = new AnchorMobility.Battery();
             double speedX = 0, relX = 0, speedY = 0, relY = 0, travelTime = 0;
             double ds = sensorRadius;
             double maxTravel = 0;
             int count = 0;
-            int num = 0;
+            int localizedCount = 0;
             // errorSum and every per-node error are truncated to whole units before averaging, so
             // the reported average error is an integer.
             int errorSum = 0;
@@ -69,10 +69,10 @@ namespace Secure_MP
             float Per = 0;
             int susamplingno = 0;
             int avgSamples = 0;
-            string countable = "";
+            string extension = "";
             string c = "";
             string ResultOS = "";
-            string sensor = "";
+            string totalsRow = "";
             float tmp_err_x, tmp_err_y;
             float rad1, rad2, rad3, rad4, rad5, rad6, rad7, rad8;
             float estx, esty;
@@ -84,14 +84,14 @@ namespace Secure_MP
             if (delimiter == 0)
             {
                 c = ",";
-                countable = "xls";
+                extension = "xls";
 
                 ResultOS = "Node" + c + "EstX" + c + "EstY" + c + "ActualX" + c + "ActualY" + c + "Error" + c + "1hAnchor" + c + "2hAnchor" + c + "Neighbors" + c + "No.samples" + c + "Constraint\n";
             }
             else if (delimiter == 1)
             {
                 c = "\t";
-                countable = "doc";
+                extension = "doc";
                 ResultOS = "Node" + c + "EstX" + c + "EstY" + c + "ActualX" + c + "ActualY" + c + "Error" + c + "1hAnchor" + c + "2hAnchor" + c + "Neighbors" + c + "No.samples" + c + "Constraint\n";
                 // The tab-separated layout has an extra rule line under the header. Only the text
                 // output carries it.
@@ -133,16 +133,16 @@ namespace Secure_MP
                             // The sector file of a node is named after its index in asensor, not
                             // its ID. Later slots look neighbours up by Node1.ID, so the two only
                             // refer to the same file while IDs match list positions.
-                            string distributionfile = path + "\\slot" + (counter / slot_duration) + "_sectors_of_sensor" + count + "." + countable;
+                            string distributionfile = path + "\\slot" + (counter / slot_duration) + "_sectors_of_sensor" + count + "." + extension;
                             string sectors = "";
-                            string estimatedlocationfile = path + "\\sensor" + count + "." + countable;
-                            string samplingfile = path + "\\slot_" + (counter / slot_duration) + "_sensor" + count + "." + countable;
+                            string estimatedlocationfile = path + "\\sensor" + count + "." + extension;
+                            string samplingfile = path + "\\slot_" + (counter / slot_duration) + "_sensor" + count + "." + extension;
                             string sampling = "";
                             string oneHopSampling = "";
                             string twoHopSampling = "";
-                            string s00 = "";
-                            int xpos22 = 0;
-                            int ypos22 = 0;
+                            string estimateLine = "";
+                            int sampleX = 0;
+                            int sampleY = 0;
                             int oneHopCount = 0;
                             int twoHopCount = 0;
                             float oneHopSumX = 0;
@@ -170,12 +170,12 @@ namespace Secure_MP
 
                             if (S.apkts_sec.Count != 0)
                             {
-                                foreach (AnchorMobility.AnchorPacket psamp in S.apkts_sec)
+                                foreach (AnchorMobility.AnchorPacket anchor in S.apkts_sec)
                                 {
-                                    minx = (int)Math.Min((float)minx, psamp.x + locatorRadius);
-                                    miny = (int)Math.Min((float)miny, psamp.y + locatorRadius);
-                                    maxx = (int)Math.Max((float)maxx, psamp.x - locatorRadius);
-                                    maxy = (int)Math.Max((float)maxy, psamp.y - locatorRadius);
+                                    minx = (int)Math.Min(minx, anchor.x + locatorRadius);
+                                    miny = (int)Math.Min(miny, anchor.y + locatorRadius);
+                                    maxx = (int)Math.Max(maxx, anchor.x - locatorRadius);
+                                    maxy = (int)Math.Max(maxy, anchor.y - locatorRadius);
                                 }
                                 //disc area
                                 areaInt = Math.Abs((maxx - minx) * (maxy - miny));
@@ -195,50 +195,50 @@ namespace Secure_MP
                                     // A fresh Random is seeded from the draw index and the sensor
                                     // ID, so every run with the same IDs draws the same samples.
                                     // Creating it once outside the loop would change every result.
-                                    Random improving = new Random(cx + 1000 * S.ID);
+                                    Random random = new Random(cx + 1000 * S.ID);
                                     // Random.Next excludes its upper bound, so a sample never
                                     // lands on the max edge of the box. If both bounds are equal,
                                     // the sample is that single value.
-                                    if (maxx >= minx) xpos22 = improving.Next(minx, maxx);
-                                    else xpos22 = improving.Next(maxx, minx);
-                                    if (maxy >= miny) ypos22 = improving.Next(miny, maxy);
-                                    else ypos22 = improving.Next(maxy, miny);
+                                    if (maxx >= minx) sampleX = random.Next(minx, maxx);
+                                    else sampleX = random.Next(maxx, minx);
+                                    if (maxy >= miny) sampleY = random.Next(miny, maxy);
+                                    else sampleY = random.Next(maxy, miny);
                                     // Every drawn sample is logged here, whether it passes the
                                     // filters or not.
-                                    sampling += xpos22 + c + ypos22 + "\n";
+                                    sampling += sampleX + c + sampleY + "\n";
 
-                                    int countex = 0;
-                                    int cp = 0;
+                                    int oneHopMatched = 0;
+                                    int twoHopMatched = 0;
                                     foreach (AnchorMobility.AnchorPacket anchor in S.apkts_sec)
                                     {
-                                        float dis = (float)Math.Sqrt(Math.Pow(anchor.x - xpos22, 2) + Math.Pow(anchor.y - ypos22, 2));
+                                        float dis = (float)Math.Sqrt(Math.Pow(anchor.x - sampleX, 2) + Math.Pow(anchor.y - sampleY, 2));
                                         if (dis <= locatorRadius)
-                                            countex++;
+                                            oneHopMatched++;
                                     }
                                     foreach (AnchorMobility.two_hop_apkts ex in S.two_hop_apkts)
                                     {
-                                        float dis = (float)Math.Sqrt(Math.Pow(ex.x - xpos22, 2) + Math.Pow(ex.y - ypos22, 2));
+                                        float dis = (float)Math.Sqrt(Math.Pow(ex.x - sampleX, 2) + Math.Pow(ex.y - sampleY, 2));
                                         if ((dis >= locatorRadius) && (dis <= (2 * locatorRadius)))
-                                            cp++;
+                                            twoHopMatched++;
                                     }
                                     // A two-hop sample must be within locatorRadius of every
                                     // one-hop anchor and inside the ring from locatorRadius to 2 ×
                                     // locatorRadius of every two-hop anchor. A sample that fails
-                                    // only some two-hop rings, meaning cp is above 0 but below the
+                                    // only some two-hop rings, meaning twoHopMatched is above 0 but below the
                                     // count, is discarded by both branches.
-                                    if (cp == S.two_hop_apkts.Count && countex == S.apkts_sec.Count && countex != 0 && cp != 0)
+                                    if (twoHopMatched == S.two_hop_apkts.Count && oneHopMatched == S.apkts_sec.Count && oneHopMatched != 0 && twoHopMatched != 0)
                                     {
-                                        twoHopSumX += xpos22;
-                                        twoHopSumY += ypos22;
+                                        twoHopSumX += sampleX;
+                                        twoHopSumY += sampleY;
                                         twoHopCount++;
-                                        twoHopSampling += xpos22 + c + ypos22 + "\n";
+                                        twoHopSampling += sampleX + c + sampleY + "\n";
                                     }
-                                    else if (countex == S.apkts_sec.Count && countex != 0 && cp == 0)
+                                    else if (oneHopMatched == S.apkts_sec.Count && oneHopMatched != 0 && twoHopMatched == 0)
                                     {
-                                        oneHopSumX += xpos22;
-                                        oneHopSumY += ypos22;
+                                        oneHopSumX += sampleX;
+                                        oneHopSumY += sampleY;
                                         oneHopCount++;
-                                        oneHopSampling += xpos22 + c + ypos22 + "\n";
+                                        oneHopSampling += sampleX + c + sampleY + "\n";
                                     }
 
                                     cx++;
@@ -248,20 +248,20 @@ namespace Secure_MP
                                     if (cx > t)
                                         break;
                                 }
-                                using (System.IO.FileStream fs = new System.IO.FileStream(path + "\\samples_of_sensor_" + count + "." + countable, System.IO.FileMode.Create))
+                                using (System.IO.FileStream fs = new System.IO.FileStream(path + "\\samples_of_sensor_" + count + "." + extension, System.IO.FileMode.Create))
                                 using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                 {
                                     sw.WriteLine(sampling);
                                 }
                                 // Two-hop samples take priority. The sampling file and the
                                 // estimate file are only written when some sample was accepted. If
-                                // none was, the sensor gets no row, num is not incremented, and
+                                // none was, the sensor gets no row, localizedCount is not incremented, and
                                 // the estimate stays 0,0.
                                 if (twoHopCount != 0)
                                 {
                                     estx = twoHopSumX / twoHopCount;
                                     esty = twoHopSumY / twoHopCount;
-                                    s00 = estx + c + esty + c + twoHopCount;
+                                    estimateLine = estx + c + esty + c + twoHopCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
@@ -270,7 +270,7 @@ namespace Secure_MP
                                     // sector data exists yet.
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + twoHopCount + c + "2-hop anchor\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
@@ -279,21 +279,21 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                                 else if (oneHopCount != 0)
                                 {
                                     estx = oneHopSumX / oneHopCount;
                                     esty = oneHopSumY / oneHopCount;
-                                    s00 = estx + c + esty + c + oneHopCount;
+                                    estimateLine = estx + c + esty + c + oneHopCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
                                     susamplingno += oneHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + oneHopCount + c + "1-hop anchor\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
@@ -302,7 +302,7 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                             }
@@ -310,19 +310,19 @@ namespace Secure_MP
                             {
                                 // With no anchor heard, the estimate is the mean of 40 seeded
                                 // random points in the range 0 to 549, roughly the centre of that
-                                // area. This node still counts towards num and the averages.
+                                // area. This node still counts towards localizedCount and the averages.
                                 for (int kk = 0; kk < 40; kk++)
                                 {
-                                    Random improving = new Random(kk + 1000 * S.ID);
-                                    xpos22 = improving.Next(0, 550);
-                                    ypos22 = improving.Next(0, 550);
-                                    oneHopSumX += xpos22;
-                                    oneHopSumY += ypos22;
-                                    sampling += xpos22 + c + ypos22 + "\n";
+                                    Random random = new Random(kk + 1000 * S.ID);
+                                    sampleX = random.Next(0, 550);
+                                    sampleY = random.Next(0, 550);
+                                    oneHopSumX += sampleX;
+                                    oneHopSumY += sampleY;
+                                    sampling += sampleX + c + sampleY + "\n";
                                 }
                                 estx = oneHopSumX / 40;
                                 esty = oneHopSumY / 40;
-                                s00 = estx + c + esty + c + 40;
+                                estimateLine = estx + c + esty + c + 40;
                                 tmp_err_x = Math.Abs(estx - (float)S.x);
                                 tmp_err_y = Math.Abs(esty - (float)S.y);
                                 // 40 samples are counted and reported in the samples column.
@@ -332,7 +332,7 @@ namespace Secure_MP
                                 // node writes no sector file for slot 0.
                                 ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + 40 + c + "No anchors heard\n";
                                 errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                num++;
+                                localizedCount++;
                                 using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                 using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                 {
@@ -341,7 +341,7 @@ namespace Secure_MP
                                 using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                 using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                 {
-                                    sw.WriteLine(s00);
+                                    sw.WriteLine(estimateLine);
                                 }
                             }
                             // Sectors are only built from accepted samples. The slot-0 sampling
@@ -493,10 +493,10 @@ namespace Secure_MP
                             double st = 0;
                             if (S.apkts_sec.Count > 0) st = 0.4;
                             else st = 0;
-                            sm.DecrProcessingEnergy(S, st, computationpower);
+                            battery.DecrProcessingEnergy(S, st, computationpower);
                             // The trace time is offset by 3 × rcvtime. The estimate is truncated
                             // to an integer both in the trace and on the sensor.
-                            s.Localize_Trace(path1, "L", counter + 3 * S.rcvtime, "S" + S.ID, S.x, S.y, (int)estx, (int)esty, S.ResidualEnergy);
+                            trace.Localize_Trace(path1, "L", counter + 3 * S.rcvtime, "S" + S.ID, S.x, S.y, (int)estx, (int)esty, S.ResidualEnergy);
                             S.estx = (int)estx;
                             S.esty = (int)esty;
                         }
@@ -511,9 +511,9 @@ namespace Secure_MP
                 if (counter > 0)
                 {
 
-                    for (int ve = 0; ve < asensor.Count; ve++)
+                    for (int i = 0; i < asensor.Count; i++)
                     {
-                        AnchorMobility.WirelessSensor S = (AnchorMobility.WirelessSensor)asensor[ve];
+                        AnchorMobility.WirelessSensor S = (AnchorMobility.WirelessSensor)asensor[i];
                         if (S.ResidualEnergy > 0)
                         {
                             // radii_pkt is rebuilt every slot. A neighbour whose file is missing
@@ -522,7 +522,7 @@ namespace Secure_MP
                             S.radii_pkt = new ArrayList();
                             foreach (AnchorMobility.SensorPacket Node1 in S.spkts)
                             {
-                                string distributionfile1 = path + "\\slot" + ((counter / slot_duration) - 1) + "_sectors_of_sensor" + Node1.ID + "." + countable;
+                                string distributionfile1 = path + "\\slot" + ((counter / slot_duration) - 1) + "_sectors_of_sensor" + Node1.ID + "." + extension;
                                 float r1 = 0, r2 = 0, r3 = 0, r4 = 0, r5 = 0, r6 = 0, r7 = 0, r8 = 0, r9 = 0, r10 = 0;
                                 try
                                 {
@@ -573,19 +573,19 @@ namespace Secure_MP
                             // Every sensor with energy left is processed in this branch. Dead
                             // sensors skip it but are still charged energy, traced and counted in
                             // the lines after the block.
-                            string samplingfile = path + "\\slot_" + (counter / slot_duration) + "_sensor" + count + "." + countable;
-                            string estimatedlocationfile = path + "\\sensor" + count + "." + countable;
+                            string samplingfile = path + "\\slot_" + (counter / slot_duration) + "_sensor" + count + "." + extension;
+                            string estimatedlocationfile = path + "\\sensor" + count + "." + extension;
                             string gridSampling = "";
                             string twoHopSampling = "";
                             string oneHopSampling = "";
-                            string s00 = "";
-                            string secmdc = "";
+                            string estimateLine = "";
+                            string partialSampling = "";
                             // These are the sector files from two slots back and from one slot
                             // back. Their stored estimates give the sensor's recent heading. On
                             // slot 1 the older file does not exist, so the heading step falls back
                             // to its defaults.
-                            string distributionfile = path + "\\slot" + ((counter / slot_duration) - 2) + "_sectors_of_sensor" + count + "." + countable;
-                            string distributionfile1 = path + "\\slot" + ((counter / slot_duration) - 1) + "_sectors_of_sensor" + count + "." + countable;
+                            string distributionfile = path + "\\slot" + ((counter / slot_duration) - 2) + "_sectors_of_sensor" + count + "." + extension;
+                            string distributionfile1 = path + "\\slot" + ((counter / slot_duration) - 1) + "_sectors_of_sensor" + count + "." + extension;
                             int oneHopCount = 0;
                             int twoHopCount = 0;
                             float oneHopSumX = 0;
@@ -632,7 +632,7 @@ namespace Secure_MP
                                 if (gridX < 20)
                                     gridX = 20;
 
-                                for (int t12 = 0; t12 < 10; t12++)
+                                for (int col = 0; col < 10; col++)
                                 {
                                     // At most t grid points are accepted. Points after the budget
                                     // is reached are skipped, but the grid position still
@@ -712,31 +712,31 @@ namespace Secure_MP
                                             float lxpos = (float)est[q, 0];
                                             float lypos = (float)est[q, 1];
 
-                                            int countxx = 0;
-                                            int countloc1 = 0;
+                                            int oneHopMatched = 0;
+                                            int twoHopMatched = 0;
                                             foreach (AnchorMobility.AnchorPacket p1 in S.apkts_sec)
                                             {
                                                 float dist = (float)Math.Sqrt(Math.Pow(p1.x - lxpos, 2) + Math.Pow(p1.y - lypos, 2));
 
                                                 if (dist <= locatorRadius)
-                                                    countxx++;
+                                                    oneHopMatched++;
                                             }
                                             foreach (AnchorMobility.two_hop_apkts p1 in S.two_hop_apkts)
                                             {
                                                 float dist = (float)Math.Sqrt(Math.Pow(p1.x - lxpos, 2) + Math.Pow(p1.y - lypos, 2));
                                                 if ((dist >= locatorRadius) && (dist <= (2 * locatorRadius)))
-                                                    countloc1++;
+                                                    twoHopMatched++;
                                             }
                                             // These are the same anchor tests as on slot 0,
                                             // applied to the grid points.
-                                            if (countloc1 == S.two_hop_apkts.Count && countxx == S.apkts_sec.Count && countxx != 0 && countloc1 != 0)
+                                            if (twoHopMatched == S.two_hop_apkts.Count && oneHopMatched == S.apkts_sec.Count && oneHopMatched != 0 && twoHopMatched != 0)
                                             {
                                                 twoHopSumX += lxpos;
                                                 twoHopSumY += lypos;
                                                 twoHopCount++;
                                                 twoHopSampling += lxpos + c + lypos + "\n";
                                             }
-                                            else if (countxx == S.apkts_sec.Count && countxx != 0 && countloc1 == 0)
+                                            else if (oneHopMatched == S.apkts_sec.Count && oneHopMatched != 0 && twoHopMatched == 0)
                                             {
                                                 oneHopSumX += lxpos;
                                                 oneHopSumY += lypos;
@@ -866,7 +866,7 @@ namespace Secure_MP
                                 float fullSumY = 0;
                                 string fullSampling = "";
                                 Matrix est = new Matrix(twoHopCount, 2);
-                                secmdc = "";
+                                partialSampling = "";
                                 int partialCount = 0;
                                 float partialSumX = 0;
                                 float partialSumY = 0;
@@ -1030,7 +1030,7 @@ namespace Secure_MP
                                             partialSumX += xpos2;
                                             partialSumY += ypos2;
                                             partialCount++;
-                                            secmdc += xpos2 + c + ypos2 + "\n";
+                                            partialSampling += xpos2 + c + ypos2 + "\n";
                                         }
                                     }
                                 }
@@ -1038,7 +1038,7 @@ namespace Secure_MP
                                 {
                                     estx = fullSumX / fullCount;
                                     esty = fullSumY / fullCount;
-                                    s00 = estx + c + esty + c + fullCount;
+                                    estimateLine = estx + c + esty + c + fullCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     // Communication cost adds the neighbour packets only when
@@ -1047,7 +1047,7 @@ namespace Secure_MP
                                     susamplingno += fullCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + fullCount + c + "1-hop 2-hop and neighbors mdc" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
@@ -1056,30 +1056,30 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                                 else if (partialCount != 0)
                                 {
                                     estx = partialSumX / partialCount;
                                     esty = partialSumY / partialCount;
-                                    s00 = estx + c + esty + c + partialCount;
+                                    estimateLine = estx + c + esty + c + partialCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
                                     susamplingno += partialCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + partialCount + c + "1-hop 2-hop anchors and neighbors" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(secmdc);
+                                        sw.WriteLine(partialSampling);
                                     }
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                                 else
@@ -1092,12 +1092,12 @@ namespace Secure_MP
                                     susamplingno += twoHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + twoHopCount + c + "1-hop and 2-hop anchors" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
-                                    s00 = estx + c + esty + c + twoHopCount;
+                                    localizedCount++;
+                                    estimateLine = estx + c + esty + c + twoHopCount;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                             }
@@ -1206,7 +1206,7 @@ namespace Secure_MP
                                 float fullSumY = 0;
                                 string fullSampling = "";
                                 Matrix est = new Matrix(oneHopCount, 2);
-                                secmdc = "";
+                                partialSampling = "";
                                 int partialCount = 0;
                                 float partialSumX = 0;
                                 float partialSumY = 0;
@@ -1355,7 +1355,7 @@ namespace Secure_MP
                                             partialSumX += xpos2;
                                             partialSumY += ypos2;
                                             partialCount++;
-                                            secmdc += xpos2 + c + ypos2 + "\n";
+                                            partialSampling += xpos2 + c + ypos2 + "\n";
                                         }
                                     }
                                 }
@@ -1363,14 +1363,14 @@ namespace Secure_MP
                                 {
                                     estx = fullSumX / fullCount;
                                     esty = fullSumY / fullCount;
-                                    s00 = estx + c + esty + c + fullCount;
+                                    estimateLine = estx + c + esty + c + fullCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
                                     susamplingno += fullCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + fullCount + c + "1-hop 2-hop and neighbors mdc" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
@@ -1379,30 +1379,30 @@ namespace Secure_MP
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                                 else if (partialCount != 0)
                                 {
                                     estx = partialSumX / partialCount;
                                     esty = partialSumY / partialCount;
-                                    s00 = estx + c + esty + c + partialCount;
+                                    estimateLine = estx + c + esty + c + partialCount;
                                     tmp_err_x = Math.Abs(estx - (float)S.x);
                                     tmp_err_y = Math.Abs(esty - (float)S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
                                     susamplingno += partialCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + partialCount + c + "1-hop anchors and neighbors" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
+                                    localizedCount++;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(samplingfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(secmdc);
+                                        sw.WriteLine(partialSampling);
                                     }
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                                 else
@@ -1415,12 +1415,12 @@ namespace Secure_MP
                                     susamplingno += oneHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + oneHopCount + c + "1-hop anchors" + c + "\n";
                                     errorSum += (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y);
-                                    num++;
-                                    s00 = estx + c + esty + c + oneHopCount;
+                                    localizedCount++;
+                                    estimateLine = estx + c + esty + c + oneHopCount;
                                     using (System.IO.FileStream fs = new System.IO.FileStream(estimatedlocationfile, System.IO.FileMode.Create))
                                     using (System.IO.StreamWriter sw = new System.IO.StreamWriter(fs, Encoding.UTF8))
                                     {
-                                        sw.WriteLine(s00);
+                                        sw.WriteLine(estimateLine);
                                     }
                                 }
                             }
@@ -1430,7 +1430,7 @@ namespace Secure_MP
                             if (!(oneHopCount == 0 && twoHopCount == 0))
                             {
                                 string sectors = "";
-                                string distributionfilec = path + "\\slot" + (counter / slot_duration) + "_sectors_of_sensor" + count + "." + countable;
+                                string distributionfilec = path + "\\slot" + (counter / slot_duration) + "_sectors_of_sensor" + count + "." + extension;
                                 rad1 = 0;
                                 rad2 = 0;
                                 rad3 = 0;
@@ -1560,8 +1560,8 @@ namespace Secure_MP
                         double st = 0;
                         if (S.apkts_sec.Count > 0) st = 0.4;
                         else st = 0;
-                        sm.DecrProcessingEnergy(S, st, computationpower);
-                        s.Localize_Trace(path1, "L", counter + 3 * S.rcvtime, "S" + S.ID, S.x, S.y, (int)estx, (int)esty, S.ResidualEnergy);
+                        battery.DecrProcessingEnergy(S, st, computationpower);
+                        trace.Localize_Trace(path1, "L", counter + 3 * S.rcvtime, "S" + S.ID, S.x, S.y, (int)estx, (int)esty, S.ResidualEnergy);
                         S.estx = (int)estx;
                         S.esty = (int)esty;
                         count++;
@@ -1570,56 +1570,56 @@ namespace Secure_MP
                 }
 
                 //plot
-                s.Percent_Residual_Energy(path1, asensor, counter / slot_duration, initialenergy);
+                trace.Percent_Residual_Energy(path1, asensor, counter / slot_duration, initialenergy);
 
-                // Integer division truncates both averages. With num 0 they stay 0.
-                if (num != 0)
+                // Integer division truncates both averages. With localizedCount 0 they stay 0.
+                if (localizedCount != 0)
                 {
-                    avgError = errorSum / num;
-                    avgSamples = susamplingno / num;
+                    avgError = errorSum / localizedCount;
+                    avgSamples = susamplingno / localizedCount;
                 }
 
-                // The localized share is num over all sensors, dead ones included on later slots
+                // The localized share is localizedCount over all sensors, dead ones included on later slots
                 // but only live ones on slot 0. For example, 45 localized out of 50 gives 90%.
-                if (count != 0 && num != 0)
+                if (count != 0 && localizedCount != 0)
                 {
-                    Per = ((float)num / (float)count) * 100;
+                    Per = ((float)localizedCount / count) * 100;
                 }
 
-                using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_of_slot" + (counter / slot_duration) + "." + countable, System.IO.FileMode.Create))
-                using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
+                using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_of_slot" + (counter / slot_duration) + "." + extension, System.IO.FileMode.Create))
+                using (System.IO.StreamWriter sw = new System.IO.StreamWriter(f, Encoding.UTF8))
                 {
                     // Percent error is the average error divided by sensorRadius, a float. A zero
                     // sensorRadius prints Infinity or NaN.
-                    r3.WriteLine(ResultOS + "\n\n\nAverage" + c + "error = " + c + avgError + c + "m\nPercent" + c + " error = " + c + avgError / sensorRadius + c + "R\nCommunication" + c + "cost = " + c + sensoroperation + c + "packet\nAvg.Number of" + c + "samples = " + c + avgSamples + c + "sample\nLocalized" + c + "sensors =" + c + Per + c + "%");
+                    sw.WriteLine(ResultOS + "\n\n\nAverage" + c + "error = " + c + avgError + c + "m\nPercent" + c + " error = " + c + avgError / sensorRadius + c + "R\nCommunication" + c + "cost = " + c + sensoroperation + c + "packet\nAvg.Number of" + c + "samples = " + c + avgSamples + c + "sample\nLocalized" + c + "sensors =" + c + Per + c + "%");
                 }
 
                 // The text layout pads with extra tabs so the values sit under their headers.
                 if (delimiter == 1)
-                    sensor += counter / slot_duration + c + avgError / sensorRadius + c + c + c + sensoroperation + c + c + c + avgSamples + c + c + Per;
+                    totalsRow += counter / slot_duration + c + avgError / sensorRadius + c + c + c + sensoroperation + c + c + c + avgSamples + c + c + Per;
                 else
-                    sensor += counter / slot_duration + c + avgError / sensorRadius + c + sensoroperation + c + avgSamples + c + Per;
+                    totalsRow += counter / slot_duration + c + avgError / sensorRadius + c + sensoroperation + c + avgSamples + c + Per;
 
                 // The total-results file is recreated on slot 0, which also writes the header.
                 // Every later slot appends one row. Running a later slot first leaves the file
                 // without a header.
                 if (counter == 0)
                 {
-                    using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + countable, System.IO.FileMode.Create))
-                    using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
+                    using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + extension, System.IO.FileMode.Create))
+                    using (System.IO.StreamWriter sw = new System.IO.StreamWriter(f, Encoding.UTF8))
                     {
                         if (delimiter == 1)
-                            r3.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n===================================================================\n" + sensor);
+                            sw.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n===================================================================\n" + totalsRow);
                         else
-                            r3.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n" + sensor);
+                            sw.WriteLine("Slot" + c + "Localization" + c + "Communication" + c + "Number of" + c + "Localized\nNo." + c + "Error \"R\"" + c + "Cost \"packet\"" + c + "samples \"sample\"" + c + "Sensors \"%\"\n" + totalsRow);
                     }
                 }
                 else
                 {
-                    using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + countable, System.IO.FileMode.Append))
-                    using (System.IO.StreamWriter r3 = new System.IO.StreamWriter(f, Encoding.UTF8))
+                    using (System.IO.FileStream f = new System.IO.FileStream(path + "\\Secure_MCL_MP_total_results." + extension, System.IO.FileMode.Append))
+                    using (System.IO.StreamWriter sw = new System.IO.StreamWriter(f, Encoding.UTF8))
                     {
-                        r3.WriteLine(sensor);
+                        sw.WriteLine(totalsRow);
                     }
                 }
 
