@@ -300,7 +300,7 @@ namespace MCL
 							int countUseableRegion = 0;
 							int countUnUseableRegion = 0;
 							int x1=0,y1=0,xs,ys;
-							float xUseAbelRegion=0,tx=0,ty=0,px=0,errx,erry;
+							float px=0,tx=0,ty=0,py=0,errx,erry;
 							float txUseAbelRegion=0,tyUseAbelRegion=0,txUnUseAbelRegion=0,tyUnUseAbelRegion=0;
 							//read txt file of each node
 							try
@@ -318,60 +318,60 @@ namespace MCL
 									while(true)
 									{
 										// Each saved line "x,y" from the previous cycle becomes
-										// the corner of a new 10 by 10 grid. px starts from the
-										// saved y minus sensorRadius, and xUseAbelRegion from the
+										// the corner of a new 10 by 10 grid. py starts from the
+										// saved y minus sensorRadius, and px from the
 										// saved x minus sensorRadius.
 										tx = float.Parse(buffer.Substring(i,buffer.IndexOf(deli,i)-i));
 										ty = float.Parse(buffer.Substring(buffer.IndexOf(deli,i)+1,buffer.IndexOf("\n",i)-buffer.IndexOf(deli,i)));
-										// px is the y coordinate of the candidate point, reset for
+										// py is the y coordinate of the candidate point, reset for
 										// each saved sample.
-										px = (float)(ty - (int)sensorRadius);
+										py = ty - (int)sensorRadius;
 										/*
 										 * if node have at least one hint from each group of sensor's abstract it is localized
 										 */
 										for(int y = 1; y<11; y++)
 										{
-											xUseAbelRegion = (float)(tx - (int)sensorRadius);
+											px = tx - (int)sensorRadius;
 											for(int j = 1; j < 11; j++)
 											{
 												// Unlike the first-cycle grid, this test is strict
 												// (> 20), so points lying exactly on 20 are skipped
 												// here.
-												if(xUseAbelRegion > 20 && px > 20)	//entry is valid
+												if(px > 20 && py > 20)	//entry is valid
 												{						
 													numberOfAnchorsInsideUseableRegion = 0;				//number of apkts
 													numberOfAnchorsInsideUnuseableRegion = 0;				//number of two_hop_apkts								
 													foreach(networkdll.AnchorMobility.AnchorPacket p in s.apkts)
 													{
-														float radius1 = (float)Math.Sqrt(Math.Pow((double)(p.x-xUseAbelRegion),2)+Math.Pow((double)(p.y-px),2));
+														float radius1 = (float)Math.Sqrt(Math.Pow((double)(p.x-px),2)+Math.Pow((double)(p.y-py),2));
 														if(radius1 <= locatorRadius)
 															numberOfAnchorsInsideUseableRegion++;
 													}
 													foreach(networkdll.AnchorMobility.two_hop_apkts p in s.two_hop_apkts)
 													{
-														float radius2 = (float)Math.Sqrt(Math.Pow((double)(p.x-xUseAbelRegion),2)+Math.Pow((double)(p.y-px),2));
+														float radius2 = (float)Math.Sqrt(Math.Pow((double)(p.x-px),2)+Math.Pow((double)(p.y-py),2));
 														if(radius2 >= locatorRadius && radius2 <=2*locatorRadius)
 															numberOfAnchorsInsideUnuseableRegion++;												
 													}
 													if(numberOfAnchorsInsideUnuseableRegion == s.two_hop_apkts.Count && numberOfAnchorsInsideUseableRegion == s.apkts.Count && numberOfAnchorsInsideUseableRegion != 0 && numberOfAnchorsInsideUnuseableRegion != 0)
 													{
-														txUseAbelRegion+=xUseAbelRegion;
-														tyUseAbelRegion+=px;
+														txUseAbelRegion+=px;
+														tyUseAbelRegion+=py;
 														countUseableRegion++;
-														samplesBoth = samplesBoth + xUseAbelRegion + deli + px+"\n";
+														samplesBoth = samplesBoth + px + deli + py+"\n";
 													}
 													else
 														if(numberOfAnchorsInsideUseableRegion == s.apkts.Count && numberOfAnchorsInsideUseableRegion != 0 && numberOfAnchorsInsideUnuseableRegion == 0)
 													{
-														txUnUseAbelRegion+=xUseAbelRegion;
-														tyUnUseAbelRegion+=px;
+														txUnUseAbelRegion+=px;
+														tyUnUseAbelRegion+=py;
 														countUnUseableRegion++;
-														samplesOneHop = samplesOneHop + xUseAbelRegion + deli + px+"\n";
+														samplesOneHop = samplesOneHop + px + deli + py+"\n";
 													}
 												}
-												xUseAbelRegion+=10;
+												px+=10;
 											}
-											px+=10;
+											py+=10;
 										}
 										if(countUseableRegion != 0)
 										{
