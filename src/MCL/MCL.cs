@@ -64,7 +64,7 @@ namespace MCL
 			long TimeDif;
 			int MC = 0;										//node's iterator
 			int er = 0;										//sum of errors of localized nodes
-			int n = 0;										//average error of localized nodes
+			int averageError = 0;										//average error of localized nodes
 			int PacketEnergy = 0;							//sum of packets of all nodes
 			float percentLocalized = 0;						//percentage of localized nodes
 			int samples = 0;								//sum of numbers of samples of all nodes
@@ -124,7 +124,7 @@ namespace MCL
 				}
 
 				er = 0;
-				n = 0;
+				averageError = 0;
 				foreach(networkdll.AnchorMobility.WirelessSensor s in asensor)
 				{						
 					// Nodes whose ResidualEnergy is zero or below are skipped. They are neither
@@ -225,7 +225,7 @@ namespace MCL
 								samples += (int)(1.5*td);
 								Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
 								// The per-node error is truncated to an int before it is summed,
-								// so the average n is an integer division over localized nodes.
+								// so averageError is an integer division over localized nodes.
 								er += (int)Math.Sqrt(errx*errx+erry*erry);	//add the distance between estimated location with real location to the sum of errors
 								countLocalized++;			//node is localized
 								//make output files
@@ -690,7 +690,7 @@ namespace MCL
 				//calculation of average error and number of samples
 				if(countLocalized != 0)
 				{
-					n = er/countLocalized;
+					averageError = er/countLocalized;
 					// The average number of samples per localized node uses integer division.
 					av_no_samples = samples/countLocalized;
 
@@ -700,9 +700,9 @@ namespace MCL
 					percentLocalized = ((float)countLocalized/(float)MC)*(float)100;
 				//set output according to user select
 				if(delimiter == 1)
-					totalResults = totalResults+counter/slot_duration+deli+n/sensorRadius+deli+deli+deli+PacketEnergy+deli+deli+deli+av_no_samples+deli+deli+percentLocalized;
+					totalResults = totalResults+counter/slot_duration+deli+averageError/sensorRadius+deli+deli+deli+PacketEnergy+deli+deli+deli+av_no_samples+deli+deli+percentLocalized;
 				else
-					totalResults = totalResults+counter/slot_duration+deli+n/sensorRadius+deli+PacketEnergy+deli+av_no_samples+deli+percentLocalized;
+					totalResults = totalResults+counter/slot_duration+deli+averageError/sensorRadius+deli+PacketEnergy+deli+av_no_samples+deli+percentLocalized;
 				//output result of current run to the MCL_total_results file
 				if(counter == 0)		//create file and save
 				{
