@@ -65,7 +65,7 @@ namespace MCL
 			int MC = 0;										//node's iterator
 			int er = 0;										//sum of errors of localized nodes
 			int averageError = 0;										//average error of localized nodes
-			int PacketEnergy = 0;							//sum of packets of all nodes
+			int communicationCost = 0;							//sum of packets of all nodes
 			float percentLocalized = 0;						//percentage of localized nodes
 			int samples = 0;								//sum of numbers of samples of all nodes
 			int av_no_samples = 0;
@@ -219,7 +219,7 @@ namespace MCL
 								erry = Math.Abs(ly-s.y);
 								// Packet cost is 1.7 per one-hop anchor packet, truncated to int
 								// for each node. For example, 3 packets add 5.
-								PacketEnergy += (int)(1.7*s.apkts.Count);
+								communicationCost += (int)(1.7*s.apkts.Count);
 								// In the first cycle, samples add 1.5 times the accepted count,
 								// truncated. Later cycles add 3 times the accepted count.
 								samples += (int)(1.5*td);
@@ -255,7 +255,7 @@ namespace MCL
 								lx = rx/t;ly=ry/t;
 								errx = Math.Abs(lx-s.x);
 								erry = Math.Abs(ly-s.y);
-								PacketEnergy += (int)(1.7*s.apkts.Count);
+								communicationCost += (int)(1.7*s.apkts.Count);
 								samples += (int)(1.5*t);
 								Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
 								er += (int)Math.Sqrt(errx*errx+erry*erry);	//add the distance between estimated location with real location to the sum of errors
@@ -377,7 +377,7 @@ namespace MCL
 										{
 											lx = txUseAbelRegion/countUseableRegion;
 											ly = tyUseAbelRegion/countUseableRegion;
-											PacketEnergy += (int)(1.7*s.apkts.Count);
+											communicationCost += (int)(1.7*s.apkts.Count);
 											samples += 3*countUseableRegion;
 											Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
 											errx = Math.Abs(lx-s.x);
@@ -406,7 +406,7 @@ namespace MCL
 										{
 											lx = txUnUseAbelRegion/countUnUseableRegion;
 											ly = tyUnUseAbelRegion/countUnUseableRegion;
-											PacketEnergy += (int)(1.7*s.apkts.Count);
+											communicationCost += (int)(1.7*s.apkts.Count);
 											samples += 3*countUnUseableRegion;
 											Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
 											errx = Math.Abs(lx-s.x);
@@ -500,7 +500,7 @@ namespace MCL
 										{
 											lx = txUseAbelRegion/countUseableRegion;
 											ly = tyUseAbelRegion/countUseableRegion;
-											PacketEnergy += (int)(1.7*s.apkts.Count);
+											communicationCost += (int)(1.7*s.apkts.Count);
 											samples += 3*countUseableRegion;
 											errx = Math.Abs(lx-s.x);
 											erry = Math.Abs(ly-s.y);
@@ -525,7 +525,7 @@ namespace MCL
 										{
 											lx = txUnUseAbelRegion/countUnUseableRegion;
 											ly = tyUnUseAbelRegion/countUnUseableRegion;
-											PacketEnergy += (int)(1.7*s.apkts.Count);
+											communicationCost += (int)(1.7*s.apkts.Count);
 											samples += 3*countUnUseableRegion;
 											errx = Math.Abs(lx-s.x);
 											erry = Math.Abs(ly-s.y);
@@ -621,7 +621,7 @@ namespace MCL
 								{
 									lx = txUseAbelRegion/countUseableRegion;
 									ly = tyUseAbelRegion/countUseableRegion;
-									PacketEnergy += (int)(1.7*s.apkts.Count);
+									communicationCost += (int)(1.7*s.apkts.Count);
 									samples += 3*countUseableRegion;
 									errx = Math.Abs(lx-s.x);
 									erry = Math.Abs(ly-s.y);
@@ -646,7 +646,7 @@ namespace MCL
 								{
 									lx = txUnUseAbelRegion/countUnUseableRegion;
 									ly = tyUnUseAbelRegion/countUnUseableRegion;
-									PacketEnergy += (int)(1.7*s.apkts.Count);
+									communicationCost += (int)(1.7*s.apkts.Count);
 									samples += 3*countUnUseableRegion;
 									errx = Math.Abs(lx-s.x);
 									erry = Math.Abs(ly-s.y);
@@ -700,9 +700,9 @@ namespace MCL
 					percentLocalized = ((float)countLocalized/(float)MC)*(float)100;
 				//set output according to user select
 				if(delimiter == 1)
-					totalResults = totalResults+counter/slot_duration+deli+averageError/sensorRadius+deli+deli+deli+PacketEnergy+deli+deli+deli+av_no_samples+deli+deli+percentLocalized;
+					totalResults = totalResults+counter/slot_duration+deli+averageError/sensorRadius+deli+deli+deli+communicationCost+deli+deli+deli+av_no_samples+deli+deli+percentLocalized;
 				else
-					totalResults = totalResults+counter/slot_duration+deli+averageError/sensorRadius+deli+PacketEnergy+deli+av_no_samples+deli+percentLocalized;
+					totalResults = totalResults+counter/slot_duration+deli+averageError/sensorRadius+deli+communicationCost+deli+av_no_samples+deli+percentLocalized;
 				//output result of current run to the MCL_total_results file
 				if(counter == 0)		//create file and save
 				{
