@@ -74,7 +74,7 @@ namespace MCL
 			string results1 = "";							//This string contains results of each node.
 			string totalResults = "";						//This string contains results of each cycle.
 			float lx,ly;									//final prediction of location
-			double PcktSize = 0.1;					//packet size in bytes
+			double processingTime = 0.1;					//processing time charged at PwrTx
 			double PwrTx = 0.029;							//the power consumption in Tx mode(in wats)
 			
 			//select the file extobtion (xls if the files is for Excel) and the delimiter (\t or , )
@@ -277,8 +277,8 @@ namespace MCL
 								}
 							}
 							//computing energy consumption for processing
-							if(s.apkts.Count>0)PcktSize = 0.1;else PcktSize = 0;
-							batt.DecrProcessingEnergy(s,PcktSize,PwrTx);
+							if(s.apkts.Count>0)processingTime = 0.1;else processingTime = 0;
+							batt.DecrProcessingEnergy(s,processingTime,PwrTx);
 						}
 						else
 							if(counter > 0)
@@ -668,8 +668,8 @@ namespace MCL
 								}
 							}
 							//computing energy consumption for processing
-							if(s.apkts.Count>0)PcktSize = 0.1;else PcktSize = 0;
-							batt.DecrProcessingEnergy(s,PcktSize,PwrTx);
+							if(s.apkts.Count>0)processingTime = 0.1;else processingTime = 0;
+							batt.DecrProcessingEnergy(s,processingTime,PwrTx);
 						}
 						//update estimated location
 						s.estx = (int)lx;
