@@ -104,11 +104,11 @@ namespace MCL
 			// everywhere is counter/slot_duration.
 			if(counter%slot_duration == 0)
 			{
-				string ff = "";
+				string anchorLine = "";
 				int anchorNo = 0;
 				foreach(networkdll.AnchorMobility.Locator l in alocator)
 				{
-					ff= counter/slot_duration + "," + l.x + "," + l.y;
+					anchorLine= counter/slot_duration + "," + l.x + "," + l.y;
 					// Each anchor appends one line per slot to its own file, numbered by its
 					// position in alocator. The header is written only when counter is 0.
 					using(System.IO.FileStream fs = new System.IO.FileStream(path+"\\anchor_"+anchorNo+".xls", System.IO.FileMode.Append))
@@ -117,7 +117,7 @@ namespace MCL
 						{
 							if(counter == 0)
 								sw.WriteLine("slot,X,Y\n");
-							sw.WriteLine(ff);
+							sw.WriteLine(anchorLine);
 						}
 					}
 					anchorNo++;
