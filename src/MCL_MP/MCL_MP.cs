@@ -48,10 +48,10 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 		networkdll.AnchorMobility.Battery energy = new networkdll.AnchorMobility.Battery(); 
 		double n=MP_range;
 		int p=0;
-		int q=0;
-		int avg_distanceError=0;
+		int localized=0;
+		int distanceErrorSum=0;
 		int avg_error=0;
-		int avg_communicationCost=0;
+		int communicationCost=0;
 		float avg_sample=0;
 		int total_samples=0;
 		int avg_samples=0;
@@ -81,7 +81,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
   // written or charged, not even the results row.
   if ((counter%slot_duration)==0)
   {
-		avg_distanceError = 0;
+		distanceErrorSum = 0;
 		avg_error = 0;
 
 		// estimates for the first two slots, taken from the anchor grid
@@ -113,12 +113,12 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						{
 						estX = sumX[selected] / samples[selected];
 						estY = sumY[selected] / samples[selected];
-						if (scheme==1) avg_communicationCost += wsensor.two_hop_apkts.Count/2;
-						else avg_communicationCost += wsensor.two_hop_apkts.Count;
+						if (scheme==1) communicationCost += wsensor.two_hop_apkts.Count/2;
+						else communicationCost += wsensor.two_hop_apkts.Count;
 						// Only group 1 samples are counted here, scaled by 1.5, even when group 0
 						// supplied the estimate.
 						total_samples += (int)(1.5 * samples[1]);
-						SaveEstimate(wsensor, estX, estY, points[selected], sensorFile, estimatedpoints, windows_comma, ref avg_distanceError, ref q);
+						SaveEstimate(wsensor, estX, estY, points[selected], sensorFile, estimatedpoints, windows_comma, ref distanceErrorSum, ref localized);
 
 						string allpointspertime = ReadText(sensorFile);
 						// The sample file just written is read back so the sector radii are
@@ -380,10 +380,10 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 
 						if (selected >= 0)
 							AcceptEstimate(wsensor, sumX[selected], sumY[selected], samples[selected], points[selected], sensorFile, estimatedpoints, windows_comma,
-								ref estX, ref estY, ref avg_communicationCost, ref total_samples, ref avg_distanceError, ref q);
+								ref estX, ref estY, ref communicationCost, ref total_samples, ref distanceErrorSum, ref localized);
 						else
 							GridEstimate(wsensor, locatorRadius, windows_comma, sensorFile, estimatedpoints,
-								ref estX, ref estY, ref avg_communicationCost, ref total_samples, ref avg_distanceError, ref q);
+								ref estX, ref estY, ref communicationCost, ref total_samples, ref distanceErrorSum, ref localized);
 						}
 
 					// The file is reread after the accept step so the estimate taken below is the
@@ -409,7 +409,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					{
 					// Any failure in reading or parsing falls back to the anchor-grid estimate.
 					GridEstimate(wsensor, locatorRadius, windows_comma, sensorFile, estimatedpoints,
-						ref estX, ref estY, ref avg_communicationCost, ref total_samples, ref avg_distanceError, ref q);
+						ref estX, ref estY, ref communicationCost, ref total_samples, ref distanceErrorSum, ref localized);
 					}
 
                 if (wsensor.apkts.Count > 0) RSI = 0.2; else RSI = 0;
@@ -423,19 +423,19 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 
 		// slot summary
 	    trace.Percent_Residual_Energy(path1, asensor, counter/slot_duration, initialenergy);
-	    // q counts localized sensors; with none, error and samples stay 0.
-	    if (q != 0) {
-			avg_error = avg_distanceError/q;	
-			avg_samples = total_samples/q;
+	    // localized counts the localized sensors; with none, error and samples stay 0.
+	    if (localized != 0) {
+			avg_error = distanceErrorSum/localized;	
+			avg_samples = total_samples/localized;
 	    }
 	    // The localized percentage divides by all sensors p, including those out of energy.
-	    if (p!=0 && q!=0)
-	      avg_sample = ((float)q/p)*100f;
+	    if (p!=0 && localized!=0)
+	      avg_sample = ((float)localized/p)*100f;
 	    if (delimiter==1)
-	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma+windows_comma+windows_comma+avg_communicationCost+windows_comma+windows_comma+windows_comma+avg_samples+windows_comma+windows_comma+avg_sample;
+	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma+windows_comma+windows_comma+communicationCost+windows_comma+windows_comma+windows_comma+avg_samples+windows_comma+windows_comma+avg_sample;
 		else
 	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma
-	       +avg_communicationCost+windows_comma+avg_samples+windows_comma
+	       +communicationCost+windows_comma+avg_samples+windows_comma
 	       +avg_sample;
 
 	    // Slot 0 creates the results file with a header; later slots append one row each.
