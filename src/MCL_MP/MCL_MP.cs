@@ -52,7 +52,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 		int distanceErrorSum=0;
 		int avg_error=0;
 		int communicationCost=0;
-		float avg_sample=0;
+		float percentLocalized=0;
 		int total_samples=0;
 		int avg_samples=0;
 		string windows_comma="";
@@ -430,13 +430,13 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 	    }
 	    // The localized percentage divides by all sensors p, including those out of energy.
 	    if (p!=0 && localized!=0)
-	      avg_sample = ((float)localized/p)*100f;
+	      percentLocalized = ((float)localized/p)*100f;
 	    if (delimiter==1)
-	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma+windows_comma+windows_comma+communicationCost+windows_comma+windows_comma+windows_comma+avg_samples+windows_comma+windows_comma+avg_sample;
+	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma+windows_comma+windows_comma+communicationCost+windows_comma+windows_comma+windows_comma+avg_samples+windows_comma+windows_comma+percentLocalized;
 		else
 	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma
 	       +communicationCost+windows_comma+avg_samples+windows_comma
-	       +avg_sample;
+	       +percentLocalized;
 
 	    // Slot 0 creates the results file with a header; later slots append one row each.
 	    if (counter == 0)
