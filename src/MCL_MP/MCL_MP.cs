@@ -58,8 +58,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 		string windows_comma="";
 		string windows_ext="";
 		string display="";
-	    Double RSI=0;
-	    double LecCost=0.029;
+	    Double processingTime=0;
+	    double processingPower=0.029;
 
 		if (delimiter==0)
 			{
@@ -73,9 +73,9 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 			}
 
              if (SensorModel==0)
-                 LecCost=0.029;
+                 processingPower=0.029;
              else if (SensorModel==1)
-                 LecCost=0.038;		
+                 processingPower=0.038;		
 
   // The whole localization pass runs only on slot boundaries; between them nothing is read,
   // written or charged, not even the results row.
@@ -126,8 +126,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						WriteText(sectorsFile, FileMode.Create, SectorsText(SectorRadii(allpointspertime, estX, estY, windows_comma), estX, estY, windows_comma));
 						}
 
-                    if (wsensor.apkts.Count > 0) RSI = 0.2; else RSI = 0;
-     		        energy.DecrProcessingEnergy(wsensor, RSI, LecCost);
+                    if (wsensor.apkts.Count > 0) processingTime = 0.2; else processingTime = 0;
+     		        energy.DecrProcessingEnergy(wsensor, processingTime, processingPower);
                     wsensor.estx=(int)estX;
                     wsensor.esty=(int)estY;
 					}
@@ -412,8 +412,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						ref estX, ref estY, ref communicationCost, ref total_samples, ref distanceErrorSum, ref localized);
 					}
 
-                if (wsensor.apkts.Count > 0) RSI = 0.2; else RSI = 0;
-     		    energy.DecrProcessingEnergy(wsensor, RSI, LecCost);
+                if (wsensor.apkts.Count > 0) processingTime = 0.2; else processingTime = 0;
+     		    energy.DecrProcessingEnergy(wsensor, processingTime, processingPower);
 				wsensor.estx=(int)estX;
 				wsensor.esty=(int)estY;
 				}
