@@ -46,7 +46,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 		{		
 		networkdll.AnchorMobility.Trace trace = new networkdll.AnchorMobility.Trace();	
 		networkdll.AnchorMobility.Battery energy = new networkdll.AnchorMobility.Battery(); 
-		double n=MP_range;
+		double range=MP_range;
 		int p=0;
 		int localized=0;
 		int distanceErrorSum=0;
@@ -176,8 +176,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					double locatorArea = 4f*locatorRadius*locatorRadius;
 					if (area >= locatorArea)
 						maxSamples = 50;
-					else {maxSamples = Math.Ceiling(50*(area/locatorArea)); n = distance;}
-					if (maxSamples < 10) {maxSamples = 10; n = 10;}
+					else {maxSamples = Math.Ceiling(50*(area/locatorArea)); range = distance;}
+					if (maxSamples < 10) {maxSamples = 10; range = 10;}
 
 					int sumX=0;
 					int sumY=0;
@@ -199,10 +199,10 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 								// The y offset is measured after mirroring about 520.
 								double dy = Math.Abs(520-lastY)-Math.Abs(520-yy);
 								// Solves for the time at which motion with velocity (vx,vy)
-								// reaches range n of the offset point; a zero speed divides by
+								// reaches distance range of the offset point; a zero speed divides by
 								// zero and yields NaN or infinity, which the window test below
 								// rejects unless infinite.
-								double time = (-(vx*dx+vy*dy)+Math.Sqrt((vx*vx+vy*vy)*(n*n)-Math.Pow(vx*dy-dx*vy,2)))/(vx*vx+vy*vy);
+								double time = (-(vx*dx+vy*dy)+Math.Sqrt((vx*vx+vy*vy)*(range*range)-Math.Pow(vx*dy-dx*vy,2)))/(vx*vx+vy*vy);
 								// Only points reachable strictly after one slot and within three
 								// slots are kept.
 								if (time>slot_duration && time<=3*slot_duration)
