@@ -152,11 +152,11 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					string estimatedpoints = path+"\\slot" + slot + "_sensor" + p + "_estimated." + windows_ext;
 					string estimatedpoints1 = path+"\\slot" + (slot-2) + "_sensor" + p + "_estimated." + windows_ext;
 					string estimatedpoints2 = path+"\\slot" + (slot-1) + "_sensor" + p + "_estimated." + windows_ext;
-					string orearr = ReadText(estimatedpoints1);
+					string origin = ReadText(estimatedpoints1);
 					string dest = ReadText(estimatedpoints2);
 					// both earlier estimates have to be readable
-					double.Parse(FirstField(orearr, 0, windows_comma));
-					double.Parse(SecondField(orearr, 0, windows_comma));
+					double.Parse(FirstField(origin, 0, windows_comma));
+					double.Parse(SecondField(origin, 0, windows_comma));
 					double.Parse(FirstField(dest, 0, windows_comma));
 					double.Parse(SecondField(dest, 0, windows_comma));
 
@@ -250,17 +250,17 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					float[] values = new float[10];
 					try
 						{
-						string orearr = ReadText(filename);
+						string sectors = ReadText(filename);
 						int pp = 0;
-						if (orearr.IndexOf(windows_comma, pp) > pp)
+						if (sectors.IndexOf(windows_comma, pp) > pp)
 							{
 							// A sector file has five lines: four pairs of radii for sectors 0 to
 							// 7, then the neighbour's estimate, which becomes the last two values.
 							for (int line = 0; line < 5; line++)
 								{
-								if (line > 0) pp = orearr.IndexOf("\n", pp) + 1;
-								values[2*line] = float.Parse(FirstField(orearr, pp, windows_comma));
-								values[2*line+1] = float.Parse(SecondField(orearr, pp, windows_comma));
+								if (line > 0) pp = sectors.IndexOf("\n", pp) + 1;
+								values[2*line] = float.Parse(FirstField(sectors, pp, windows_comma));
+								values[2*line+1] = float.Parse(SecondField(sectors, pp, windows_comma));
 								}
 							}
 						// If the file has no separator the packet is still added with all radii
@@ -291,10 +291,10 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					{
 					try
 						{
-						string orearr = ReadText(estimatedpoints1);
+						string origin = ReadText(estimatedpoints1);
 						string dest = ReadText(estimatedpoints2);
-						double prevX = double.Parse(FirstField(orearr, 0, windows_comma));
-						double prevY = double.Parse(SecondField(orearr, 0, windows_comma));
+						double prevX = double.Parse(FirstField(origin, 0, windows_comma));
+						double prevY = double.Parse(SecondField(origin, 0, windows_comma));
 						lastX = double.Parse(FirstField(dest, 0, windows_comma));
 						lastY = double.Parse(SecondField(dest, 0, windows_comma));
 						double heading = Direction(prevX, prevY, lastX, lastY);
