@@ -64,8 +64,8 @@ namespace MCL
 			long TimeDif;
 			int MC = 0;										//node's iterator
 			int er = 0;										//sum of errors of localized nodes
-			int n = 0;										//average error of localized nodes
-			int PacketEnergy = 0;							//sum of packets of all nodes
+			int averageError = 0;										//average error of localized nodes
+			int communicationCost = 0;							//sum of packets of all nodes
 			float percentLocalized = 0;						//percentage of localized nodes
 			int samples = 0;								//sum of numbers of samples of all nodes
 			int av_no_samples = 0;
@@ -74,7 +74,7 @@ namespace MCL
 			string results1 = "";							//This string contains results of each node.
 			string totalResults = "";						//This string contains results of each cycle.
 			float lx,ly;									//final prediction of location
-			double PcktSize = 0.1;					//packet size in bytes
+			double processingTime = 0.1;					//processing time charged at PwrTx
 			double PwrTx = 0.029;							//the power consumption in Tx mode(in wats)
 			
 			//select the file extobtion (xls if the files is for Excel) and the delimiter (\t or , )
@@ -104,11 +104,11 @@ namespace MCL
 			// everywhere is counter/slot_duration.
 			if(counter%slot_duration == 0)
 			{
-				string ff = "";
+				string anchorLine = "";
 				int anchorNo = 0;
 				foreach(networkdll.AnchorMobility.Locator l in alocator)
 				{
-					ff= counter/slot_duration + "," + l.x + "," + l.y;
+					anchorLine= counter/slot_duration + "," + l.x + "," + l.y;
 					// Each anchor appends one line per slot to its own file, numbered by its
 					// position in alocator. The header is written only when counter is 0.
 					using(System.IO.FileStream fs = new System.IO.FileStream(path+"\\anchor_"+anchorNo+".xls", System.IO.FileMode.Append))
@@ -117,14 +117,14 @@ namespace MCL
 						{
 							if(counter == 0)
 								sw.WriteLine("slot,X,Y\n");
-							sw.WriteLine(ff);
+							sw.WriteLine(anchorLine);
 						}
 					}
 					anchorNo++;
 				}
 
 				er = 0;
-				n = 0;
+				averageError = 0;
 				foreach(networkdll.AnchorMobility.WirelessSensor s in asensor)
 				{						
 					// Nodes whose ResidualEnergy is zero or below are skipped. They are neither
@@ -219,13 +219,13 @@ namespace MCL
 								erry = Math.Abs(ly-s.y);
 								// Packet cost is 1.7 per one-hop anchor packet, truncated to int
 								// for each node. For example, 3 packets add 5.
-								PacketEnergy += (int)(1.7*s.apkts.Count);
+								communicationCost += (int)(1.7*s.apkts.Count);
 								// In the first cycle, samples add 1.5 times the accepted count,
 								// truncated. Later cycles add 3 times the accepted count.
 								samples += (int)(1.5*td);
 								Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
 								// The per-node error is truncated to an int before it is summed,
-								// so the average n is an integer division over localized nodes.
+								// so averageError is an integer division over localized nodes.
 								er += (int)Math.Sqrt(errx*errx+erry*erry);	//add the distance between estimated location with real location to the sum of errors
 								countLocalized++;			//node is localized
 								//make output files
@@ -255,7 +255,7 @@ namespace MCL
 								lx = rx/t;ly=ry/t;
 								errx = Math.Abs(lx-s.x);
 								erry = Math.Abs(ly-s.y);
-								PacketEnergy += (int)(1.7*s.apkts.Count);
+								communicationCost += (int)(1.7*s.apkts.Count);
 								samples += (int)(1.5*t);
 								Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
 								er += (int)Math.Sqrt(errx*errx+erry*erry);	//add the distance between estimated location with real location to the sum of errors
@@ -277,8 +277,8 @@ namespace MCL
 								}
 							}
 							//computing energy consumption for processing
-							if(s.apkts.Count>0)PcktSize = 0.1;else PcktSize = 0;
-							batt.DecrProcessingEnergy(s,PcktSize,PwrTx);
+							if(s.apkts.Count>0)processingTime = 0.1;else processingTime = 0;
+							batt.DecrProcessingEnergy(s,processingTime,PwrTx);
 						}
 						else
 							if(counter > 0)
@@ -300,7 +300,7 @@ namespace MCL
 							int countUseableRegion = 0;
 							int countUnUseableRegion = 0;
 							int x1=0,y1=0,xs,ys;
-							float xUseAbelRegion=0,tx=0,ty=0,px=0,errx,erry;
+							float px=0,tx=0,ty=0,py=0,errx,erry;
 							float txUseAbelRegion=0,tyUseAbelRegion=0,txUnUseAbelRegion=0,tyUnUseAbelRegion=0;
 							//read txt file of each node
 							try
@@ -318,66 +318,66 @@ namespace MCL
 									while(true)
 									{
 										// Each saved line "x,y" from the previous cycle becomes
-										// the corner of a new 10 by 10 grid. px starts from the
-										// saved y minus sensorRadius, and xUseAbelRegion from the
+										// the corner of a new 10 by 10 grid. py starts from the
+										// saved y minus sensorRadius, and px from the
 										// saved x minus sensorRadius.
 										tx = float.Parse(buffer.Substring(i,buffer.IndexOf(deli,i)-i));
 										ty = float.Parse(buffer.Substring(buffer.IndexOf(deli,i)+1,buffer.IndexOf("\n",i)-buffer.IndexOf(deli,i)));
-										// px is the y coordinate of the candidate point, reset for
+										// py is the y coordinate of the candidate point, reset for
 										// each saved sample.
-										px = (float)(ty - (int)sensorRadius);
+										py = ty - (int)sensorRadius;
 										/*
 										 * if node have at least one hint from each group of sensor's abstract it is localized
 										 */
 										for(int y = 1; y<11; y++)
 										{
-											xUseAbelRegion = (float)(tx - (int)sensorRadius);
+											px = tx - (int)sensorRadius;
 											for(int j = 1; j < 11; j++)
 											{
 												// Unlike the first-cycle grid, this test is strict
 												// (> 20), so points lying exactly on 20 are skipped
 												// here.
-												if(xUseAbelRegion > 20 && px > 20)	//entry is valid
+												if(px > 20 && py > 20)	//entry is valid
 												{						
 													numberOfAnchorsInsideUseableRegion = 0;				//number of apkts
 													numberOfAnchorsInsideUnuseableRegion = 0;				//number of two_hop_apkts								
 													foreach(networkdll.AnchorMobility.AnchorPacket p in s.apkts)
 													{
-														float radius1 = (float)Math.Sqrt(Math.Pow((double)(p.x-xUseAbelRegion),2)+Math.Pow((double)(p.y-px),2));
+														float radius1 = (float)Math.Sqrt(Math.Pow((double)(p.x-px),2)+Math.Pow((double)(p.y-py),2));
 														if(radius1 <= locatorRadius)
 															numberOfAnchorsInsideUseableRegion++;
 													}
 													foreach(networkdll.AnchorMobility.two_hop_apkts p in s.two_hop_apkts)
 													{
-														float radius2 = (float)Math.Sqrt(Math.Pow((double)(p.x-xUseAbelRegion),2)+Math.Pow((double)(p.y-px),2));
+														float radius2 = (float)Math.Sqrt(Math.Pow((double)(p.x-px),2)+Math.Pow((double)(p.y-py),2));
 														if(radius2 >= locatorRadius && radius2 <=2*locatorRadius)
 															numberOfAnchorsInsideUnuseableRegion++;												
 													}
 													if(numberOfAnchorsInsideUnuseableRegion == s.two_hop_apkts.Count && numberOfAnchorsInsideUseableRegion == s.apkts.Count && numberOfAnchorsInsideUseableRegion != 0 && numberOfAnchorsInsideUnuseableRegion != 0)
 													{
-														txUseAbelRegion+=xUseAbelRegion;
-														tyUseAbelRegion+=px;
+														txUseAbelRegion+=px;
+														tyUseAbelRegion+=py;
 														countUseableRegion++;
-														samplesBoth = samplesBoth + xUseAbelRegion + deli + px+"\n";
+														samplesBoth = samplesBoth + px + deli + py+"\n";
 													}
 													else
 														if(numberOfAnchorsInsideUseableRegion == s.apkts.Count && numberOfAnchorsInsideUseableRegion != 0 && numberOfAnchorsInsideUnuseableRegion == 0)
 													{
-														txUnUseAbelRegion+=xUseAbelRegion;
-														tyUnUseAbelRegion+=px;
+														txUnUseAbelRegion+=px;
+														tyUnUseAbelRegion+=py;
 														countUnUseableRegion++;
-														samplesOneHop = samplesOneHop + xUseAbelRegion + deli + px+"\n";
+														samplesOneHop = samplesOneHop + px + deli + py+"\n";
 													}
 												}
-												xUseAbelRegion+=10;
+												px+=10;
 											}
-											px+=10;
+											py+=10;
 										}
 										if(countUseableRegion != 0)
 										{
 											lx = txUseAbelRegion/countUseableRegion;
 											ly = tyUseAbelRegion/countUseableRegion;
-											PacketEnergy += (int)(1.7*s.apkts.Count);
+											communicationCost += (int)(1.7*s.apkts.Count);
 											samples += 3*countUseableRegion;
 											Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
 											errx = Math.Abs(lx-s.x);
@@ -406,7 +406,7 @@ namespace MCL
 										{
 											lx = txUnUseAbelRegion/countUnUseableRegion;
 											ly = tyUnUseAbelRegion/countUnUseableRegion;
-											PacketEnergy += (int)(1.7*s.apkts.Count);
+											communicationCost += (int)(1.7*s.apkts.Count);
 											samples += 3*countUnUseableRegion;
 											Out1 = lx+deli+ly+"\n"+s.x+deli+s.y;
 											errx = Math.Abs(lx-s.x);
@@ -500,7 +500,7 @@ namespace MCL
 										{
 											lx = txUseAbelRegion/countUseableRegion;
 											ly = tyUseAbelRegion/countUseableRegion;
-											PacketEnergy += (int)(1.7*s.apkts.Count);
+											communicationCost += (int)(1.7*s.apkts.Count);
 											samples += 3*countUseableRegion;
 											errx = Math.Abs(lx-s.x);
 											erry = Math.Abs(ly-s.y);
@@ -525,7 +525,7 @@ namespace MCL
 										{
 											lx = txUnUseAbelRegion/countUnUseableRegion;
 											ly = tyUnUseAbelRegion/countUnUseableRegion;
-											PacketEnergy += (int)(1.7*s.apkts.Count);
+											communicationCost += (int)(1.7*s.apkts.Count);
 											samples += 3*countUnUseableRegion;
 											errx = Math.Abs(lx-s.x);
 											erry = Math.Abs(ly-s.y);
@@ -621,7 +621,7 @@ namespace MCL
 								{
 									lx = txUseAbelRegion/countUseableRegion;
 									ly = tyUseAbelRegion/countUseableRegion;
-									PacketEnergy += (int)(1.7*s.apkts.Count);
+									communicationCost += (int)(1.7*s.apkts.Count);
 									samples += 3*countUseableRegion;
 									errx = Math.Abs(lx-s.x);
 									erry = Math.Abs(ly-s.y);
@@ -646,7 +646,7 @@ namespace MCL
 								{
 									lx = txUnUseAbelRegion/countUnUseableRegion;
 									ly = tyUnUseAbelRegion/countUnUseableRegion;
-									PacketEnergy += (int)(1.7*s.apkts.Count);
+									communicationCost += (int)(1.7*s.apkts.Count);
 									samples += 3*countUnUseableRegion;
 									errx = Math.Abs(lx-s.x);
 									erry = Math.Abs(ly-s.y);
@@ -668,8 +668,8 @@ namespace MCL
 								}
 							}
 							//computing energy consumption for processing
-							if(s.apkts.Count>0)PcktSize = 0.1;else PcktSize = 0;
-							batt.DecrProcessingEnergy(s,PcktSize,PwrTx);
+							if(s.apkts.Count>0)processingTime = 0.1;else processingTime = 0;
+							batt.DecrProcessingEnergy(s,processingTime,PwrTx);
 						}
 						//update estimated location
 						s.estx = (int)lx;
@@ -690,7 +690,7 @@ namespace MCL
 				//calculation of average error and number of samples
 				if(countLocalized != 0)
 				{
-					n = er/countLocalized;
+					averageError = er/countLocalized;
 					// The average number of samples per localized node uses integer division.
 					av_no_samples = samples/countLocalized;
 
@@ -700,9 +700,9 @@ namespace MCL
 					percentLocalized = ((float)countLocalized/(float)MC)*(float)100;
 				//set output according to user select
 				if(delimiter == 1)
-					totalResults = totalResults+counter/slot_duration+deli+n/sensorRadius+deli+deli+deli+PacketEnergy+deli+deli+deli+av_no_samples+deli+deli+percentLocalized;
+					totalResults = totalResults+counter/slot_duration+deli+averageError/sensorRadius+deli+deli+deli+communicationCost+deli+deli+deli+av_no_samples+deli+deli+percentLocalized;
 				else
-					totalResults = totalResults+counter/slot_duration+deli+n/sensorRadius+deli+PacketEnergy+deli+av_no_samples+deli+percentLocalized;
+					totalResults = totalResults+counter/slot_duration+deli+averageError/sensorRadius+deli+communicationCost+deli+av_no_samples+deli+percentLocalized;
 				//output result of current run to the MCL_total_results file
 				if(counter == 0)		//create file and save
 				{

@@ -46,20 +46,20 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 		{		
 		networkdll.AnchorMobility.Trace trace = new networkdll.AnchorMobility.Trace();	
 		networkdll.AnchorMobility.Battery energy = new networkdll.AnchorMobility.Battery(); 
-		double n=MP_range;
+		double range=MP_range;
 		int p=0;
-		int q=0;
-		int avg_distanceError=0;
+		int localized=0;
+		int distanceErrorSum=0;
 		int avg_error=0;
-		int avg_communicationCost=0;
-		float avg_sample=0;
+		int communicationCost=0;
+		float percentLocalized=0;
 		int total_samples=0;
 		int avg_samples=0;
 		string windows_comma="";
 		string windows_ext="";
 		string display="";
-	    Double RSI=0;
-	    double LecCost=0.029;
+	    Double processingTime=0;
+	    double processingPower=0.029;
 
 		if (delimiter==0)
 			{
@@ -73,15 +73,15 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 			}
 
              if (SensorModel==0)
-                 LecCost=0.029;
+                 processingPower=0.029;
              else if (SensorModel==1)
-                 LecCost=0.038;		
+                 processingPower=0.038;		
 
   // The whole localization pass runs only on slot boundaries; between them nothing is read,
   // written or charged, not even the results row.
   if ((counter%slot_duration)==0)
   {
-		avg_distanceError = 0;
+		distanceErrorSum = 0;
 		avg_error = 0;
 
 		// estimates for the first two slots, taken from the anchor grid
@@ -113,12 +113,12 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						{
 						estX = sumX[selected] / samples[selected];
 						estY = sumY[selected] / samples[selected];
-						if (scheme==1) avg_communicationCost += wsensor.two_hop_apkts.Count/2;
-						else avg_communicationCost += wsensor.two_hop_apkts.Count;
+						if (scheme==1) communicationCost += wsensor.two_hop_apkts.Count/2;
+						else communicationCost += wsensor.two_hop_apkts.Count;
 						// Only group 1 samples are counted here, scaled by 1.5, even when group 0
 						// supplied the estimate.
 						total_samples += (int)(1.5 * samples[1]);
-						SaveEstimate(wsensor, estX, estY, points[selected], sensorFile, estimatedpoints, windows_comma, ref avg_distanceError, ref q);
+						SaveEstimate(wsensor, estX, estY, points[selected], sensorFile, estimatedpoints, windows_comma, ref distanceErrorSum, ref localized);
 
 						string allpointspertime = ReadText(sensorFile);
 						// The sample file just written is read back so the sector radii are
@@ -126,8 +126,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						WriteText(sectorsFile, FileMode.Create, SectorsText(SectorRadii(allpointspertime, estX, estY, windows_comma), estX, estY, windows_comma));
 						}
 
-                    if (wsensor.apkts.Count > 0) RSI = 0.2; else RSI = 0;
-     		        energy.DecrProcessingEnergy(wsensor, RSI, LecCost);
+                    if (wsensor.apkts.Count > 0) processingTime = 0.2; else processingTime = 0;
+     		        energy.DecrProcessingEnergy(wsensor, processingTime, processingPower);
                     wsensor.estx=(int)estX;
                     wsensor.esty=(int)estY;
 					}
@@ -152,11 +152,11 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					string estimatedpoints = path+"\\slot" + slot + "_sensor" + p + "_estimated." + windows_ext;
 					string estimatedpoints1 = path+"\\slot" + (slot-2) + "_sensor" + p + "_estimated." + windows_ext;
 					string estimatedpoints2 = path+"\\slot" + (slot-1) + "_sensor" + p + "_estimated." + windows_ext;
-					string orearr = ReadText(estimatedpoints1);
+					string origin = ReadText(estimatedpoints1);
 					string dest = ReadText(estimatedpoints2);
 					// both earlier estimates have to be readable
-					double.Parse(FirstField(orearr, 0, windows_comma));
-					double.Parse(SecondField(orearr, 0, windows_comma));
+					double.Parse(FirstField(origin, 0, windows_comma));
+					double.Parse(SecondField(origin, 0, windows_comma));
 					double.Parse(FirstField(dest, 0, windows_comma));
 					double.Parse(SecondField(dest, 0, windows_comma));
 
@@ -176,8 +176,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					double locatorArea = 4f*locatorRadius*locatorRadius;
 					if (area >= locatorArea)
 						maxSamples = 50;
-					else {maxSamples = Math.Ceiling(50*(area/locatorArea)); n = distance;}
-					if (maxSamples < 10) {maxSamples = 10; n = 10;}
+					else {maxSamples = Math.Ceiling(50*(area/locatorArea)); range = distance;}
+					if (maxSamples < 10) {maxSamples = 10; range = 10;}
 
 					int sumX=0;
 					int sumY=0;
@@ -199,10 +199,10 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 								// The y offset is measured after mirroring about 520.
 								double dy = Math.Abs(520-lastY)-Math.Abs(520-yy);
 								// Solves for the time at which motion with velocity (vx,vy)
-								// reaches range n of the offset point; a zero speed divides by
+								// reaches distance range of the offset point; a zero speed divides by
 								// zero and yields NaN or infinity, which the window test below
 								// rejects unless infinite.
-								double time = (-(vx*dx+vy*dy)+Math.Sqrt((vx*vx+vy*vy)*(n*n)-Math.Pow(vx*dy-dx*vy,2)))/(vx*vx+vy*vy);
+								double time = (-(vx*dx+vy*dy)+Math.Sqrt((vx*vx+vy*vy)*(range*range)-Math.Pow(vx*dy-dx*vy,2)))/(vx*vx+vy*vy);
 								// Only points reachable strictly after one slot and within three
 								// slots are kept.
 								if (time>slot_duration && time<=3*slot_duration)
@@ -250,17 +250,17 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					float[] values = new float[10];
 					try
 						{
-						string orearr = ReadText(filename);
+						string sectors = ReadText(filename);
 						int pp = 0;
-						if (orearr.IndexOf(windows_comma, pp) > pp)
+						if (sectors.IndexOf(windows_comma, pp) > pp)
 							{
 							// A sector file has five lines: four pairs of radii for sectors 0 to
 							// 7, then the neighbour's estimate, which becomes the last two values.
 							for (int line = 0; line < 5; line++)
 								{
-								if (line > 0) pp = orearr.IndexOf("\n", pp) + 1;
-								values[2*line] = float.Parse(FirstField(orearr, pp, windows_comma));
-								values[2*line+1] = float.Parse(SecondField(orearr, pp, windows_comma));
+								if (line > 0) pp = sectors.IndexOf("\n", pp) + 1;
+								values[2*line] = float.Parse(FirstField(sectors, pp, windows_comma));
+								values[2*line+1] = float.Parse(SecondField(sectors, pp, windows_comma));
 								}
 							}
 						// If the file has no separator the packet is still added with all radii
@@ -291,10 +291,10 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					{
 					try
 						{
-						string orearr = ReadText(estimatedpoints1);
+						string origin = ReadText(estimatedpoints1);
 						string dest = ReadText(estimatedpoints2);
-						double prevX = double.Parse(FirstField(orearr, 0, windows_comma));
-						double prevY = double.Parse(SecondField(orearr, 0, windows_comma));
+						double prevX = double.Parse(FirstField(origin, 0, windows_comma));
+						double prevY = double.Parse(SecondField(origin, 0, windows_comma));
 						lastX = double.Parse(FirstField(dest, 0, windows_comma));
 						lastY = double.Parse(SecondField(dest, 0, windows_comma));
 						double heading = Direction(prevX, prevY, lastX, lastY);
@@ -380,10 +380,10 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 
 						if (selected >= 0)
 							AcceptEstimate(wsensor, sumX[selected], sumY[selected], samples[selected], points[selected], sensorFile, estimatedpoints, windows_comma,
-								ref estX, ref estY, ref avg_communicationCost, ref total_samples, ref avg_distanceError, ref q);
+								ref estX, ref estY, ref communicationCost, ref total_samples, ref distanceErrorSum, ref localized);
 						else
 							GridEstimate(wsensor, locatorRadius, windows_comma, sensorFile, estimatedpoints,
-								ref estX, ref estY, ref avg_communicationCost, ref total_samples, ref avg_distanceError, ref q);
+								ref estX, ref estY, ref communicationCost, ref total_samples, ref distanceErrorSum, ref localized);
 						}
 
 					// The file is reread after the accept step so the estimate taken below is the
@@ -409,11 +409,11 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					{
 					// Any failure in reading or parsing falls back to the anchor-grid estimate.
 					GridEstimate(wsensor, locatorRadius, windows_comma, sensorFile, estimatedpoints,
-						ref estX, ref estY, ref avg_communicationCost, ref total_samples, ref avg_distanceError, ref q);
+						ref estX, ref estY, ref communicationCost, ref total_samples, ref distanceErrorSum, ref localized);
 					}
 
-                if (wsensor.apkts.Count > 0) RSI = 0.2; else RSI = 0;
-     		    energy.DecrProcessingEnergy(wsensor, RSI, LecCost);
+                if (wsensor.apkts.Count > 0) processingTime = 0.2; else processingTime = 0;
+     		    energy.DecrProcessingEnergy(wsensor, processingTime, processingPower);
 				wsensor.estx=(int)estX;
 				wsensor.esty=(int)estY;
 				}
@@ -423,20 +423,20 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 
 		// slot summary
 	    trace.Percent_Residual_Energy(path1, asensor, counter/slot_duration, initialenergy);
-	    // q counts localized sensors; with none, error and samples stay 0.
-	    if (q != 0) {
-			avg_error = avg_distanceError/q;	
-			avg_samples = total_samples/q;
+	    // localized counts the localized sensors; with none, error and samples stay 0.
+	    if (localized != 0) {
+			avg_error = distanceErrorSum/localized;	
+			avg_samples = total_samples/localized;
 	    }
 	    // The localized percentage divides by all sensors p, including those out of energy.
-	    if (p!=0 && q!=0)
-	      avg_sample = ((float)q/p)*100f;
+	    if (p!=0 && localized!=0)
+	      percentLocalized = ((float)localized/p)*100f;
 	    if (delimiter==1)
-	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma+windows_comma+windows_comma+avg_communicationCost+windows_comma+windows_comma+windows_comma+avg_samples+windows_comma+windows_comma+avg_sample;
+	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma+windows_comma+windows_comma+communicationCost+windows_comma+windows_comma+windows_comma+avg_samples+windows_comma+windows_comma+percentLocalized;
 		else
 	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma
-	       +avg_communicationCost+windows_comma+avg_samples+windows_comma
-	       +avg_sample;
+	       +communicationCost+windows_comma+avg_samples+windows_comma
+	       +percentLocalized;
 
 	    // Slot 0 creates the results file with a header; later slots append one row each.
 	    if (counter == 0)
