@@ -55,21 +55,21 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 		float percentLocalized=0;
 		int total_samples=0;
 		int avg_samples=0;
-		string windows_comma="";
-		string windows_ext="";
+		string separator="";
+		string extension="";
 		string display="";
 	    Double processingTime=0;
 	    double processingPower=0.029;
 
 		if (delimiter==0)
 			{
-			windows_comma=",";
-			windows_ext="xls";
+			separator=",";
+			extension="xls";
 			}
 		else if (delimiter==1)
 			{
-			windows_comma="\t";
-			windows_ext="doc";
+			separator="\t";
+			extension="doc";
 			}
 
              if (SensorModel==0)
@@ -96,14 +96,14 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					float estX=0;
 					float estY=0;
 					int slot = counter/slot_duration;
-					string sensorFile=path+"\\slot" + slot + "_sensor" + p + "." + windows_ext;
-					string sectorsFile=path+"\\slot" + slot + "_sectors_of_sensor" + p + "." + windows_ext;
-					string estimatedpoints=path+"\\slot" + slot + "_sensor" + p + "_estimated." + windows_ext;
+					string sensorFile=path+"\\slot" + slot + "_sensor" + p + "." + extension;
+					string sectorsFile=path+"\\slot" + slot + "_sectors_of_sensor" + p + "." + extension;
+					string estimatedpoints=path+"\\slot" + slot + "_sensor" + p + "_estimated." + extension;
 					float[] sumX = new float[2];
 					float[] sumY = new float[2];
 					int[] samples = new int[2];
 					string[] points = { "", "" };
-					GridSamples(wsensor, locatorRadius, windows_comma, sumX, sumY, samples, points);
+					GridSamples(wsensor, locatorRadius, separator, sumX, sumY, samples, points);
 
 					int selected = -1;
 					if (samples[0] != 0) selected = 0;
@@ -118,12 +118,12 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						// Only group 1 samples are counted here, scaled by 1.5, even when group 0
 						// supplied the estimate.
 						total_samples += (int)(1.5 * samples[1]);
-						SaveEstimate(wsensor, estX, estY, points[selected], sensorFile, estimatedpoints, windows_comma, ref distanceErrorSum, ref localized);
+						SaveEstimate(wsensor, estX, estY, points[selected], sensorFile, estimatedpoints, separator, ref distanceErrorSum, ref localized);
 
 						string allpointspertime = ReadText(sensorFile);
 						// The sample file just written is read back so the sector radii are
 						// computed from the same text later slots parse.
-						WriteText(sectorsFile, FileMode.Create, SectorsText(SectorRadii(allpointspertime, estX, estY, windows_comma), estX, estY, windows_comma));
+						WriteText(sectorsFile, FileMode.Create, SectorsText(SectorRadii(allpointspertime, estX, estY, separator), estX, estY, separator));
 						}
 
                     if (wsensor.apkts.Count > 0) processingTime = 0.2; else processingTime = 0;
@@ -147,23 +147,23 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 				try
 					{
 					int slot = counter/slot_duration;
-					string beforeFilter = path+"\\BeforeFilter_slot" + slot + "_sensor" + p + "." + windows_ext;
-					string sensorFile = path+"\\slot" + slot + "_sensor" + p + "." + windows_ext;
-					string estimatedpoints = path+"\\slot" + slot + "_sensor" + p + "_estimated." + windows_ext;
-					string estimatedpoints1 = path+"\\slot" + (slot-2) + "_sensor" + p + "_estimated." + windows_ext;
-					string estimatedpoints2 = path+"\\slot" + (slot-1) + "_sensor" + p + "_estimated." + windows_ext;
+					string beforeFilter = path+"\\BeforeFilter_slot" + slot + "_sensor" + p + "." + extension;
+					string sensorFile = path+"\\slot" + slot + "_sensor" + p + "." + extension;
+					string estimatedpoints = path+"\\slot" + slot + "_sensor" + p + "_estimated." + extension;
+					string estimatedpoints1 = path+"\\slot" + (slot-2) + "_sensor" + p + "_estimated." + extension;
+					string estimatedpoints2 = path+"\\slot" + (slot-1) + "_sensor" + p + "_estimated." + extension;
 					string origin = ReadText(estimatedpoints1);
 					string dest = ReadText(estimatedpoints2);
 					// both earlier estimates have to be readable
-					double.Parse(FirstField(origin, 0, windows_comma));
-					double.Parse(SecondField(origin, 0, windows_comma));
-					double.Parse(FirstField(dest, 0, windows_comma));
-					double.Parse(SecondField(dest, 0, windows_comma));
+					double.Parse(FirstField(origin, 0, separator));
+					double.Parse(SecondField(origin, 0, separator));
+					double.Parse(FirstField(dest, 0, separator));
+					double.Parse(SecondField(dest, 0, separator));
 
 					double speed = wsensor.speed;
 					double heading = wsensor.direction;
-					double lastX = double.Parse(FirstField(dest, 0, windows_comma));
-					double lastY = double.Parse(SecondField(dest, 0, windows_comma));
+					double lastX = double.Parse(FirstField(dest, 0, separator));
+					double lastY = double.Parse(SecondField(dest, 0, separator));
 					double vx = speed*Math.Cos(heading*Math.PI/180);
 					double vy = speed*Math.Sin(heading*Math.PI/180);
 					double distance = speed*slot_duration;
@@ -210,7 +210,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 									samples++;
 									sumX+=xx;
 									sumY+=yy;
-									windows_apnts=windows_apnts+xx+windows_comma+yy+"\n";
+									windows_apnts=windows_apnts+xx+separator+yy+"\n";
 									}
 								}
 							xx=xx+10;
@@ -222,8 +222,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						{
 						// Integer division truncates the mean, so written estimates are whole
 						// numbers.
-						string others = (sumX/samples) + windows_comma + (sumY/samples) + "\n" + wsensor.x + windows_comma + wsensor.y;
-						WriteText(estimatedpoints, FileMode.Create, (sumX/samples) + windows_comma + (sumY/samples));
+						string others = (sumX/samples) + separator + (sumY/samples) + "\n" + wsensor.x + separator + wsensor.y;
+						WriteText(estimatedpoints, FileMode.Create, (sumX/samples) + separator + (sumY/samples));
 						WriteText(sensorFile, FileMode.Create, windows_apnts + "\n" + others);
 						WriteText(beforeFilter, FileMode.Create, windows_apnts + "\n" + others + "\nDistance = " + distance + "\nNo. Samples = " + maxSamples);
 						}
@@ -246,21 +246,21 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					{
 					// Neighbour radii come from the sector file each neighbour wrote in the
 					// previous slot, named by packet ID.
-					string filename=path+"\\slot"+(counter/slot_duration-1)+"_sectors_of_sensor"+packet.ID+"."+windows_ext;
+					string filename=path+"\\slot"+(counter/slot_duration-1)+"_sectors_of_sensor"+packet.ID+"."+extension;
 					float[] values = new float[10];
 					try
 						{
 						string sectors = ReadText(filename);
 						int pp = 0;
-						if (sectors.IndexOf(windows_comma, pp) > pp)
+						if (sectors.IndexOf(separator, pp) > pp)
 							{
 							// A sector file has five lines: four pairs of radii for sectors 0 to
 							// 7, then the neighbour's estimate, which becomes the last two values.
 							for (int line = 0; line < 5; line++)
 								{
 								if (line > 0) pp = sectors.IndexOf("\n", pp) + 1;
-								values[2*line] = float.Parse(FirstField(sectors, pp, windows_comma));
-								values[2*line+1] = float.Parse(SecondField(sectors, pp, windows_comma));
+								values[2*line] = float.Parse(FirstField(sectors, pp, separator));
+								values[2*line+1] = float.Parse(SecondField(sectors, pp, separator));
 								}
 							}
 						// If the file has no separator the packet is still added with all radii
@@ -283,9 +283,9 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 				double lastY=0;
 				double lowerBound=0;
 				double upperBound=0;
-				string estimatedpoints = path+"\\slot" + slot + "_sensor" + p + "_estimated." + windows_ext;
-				string estimatedpoints1 = path+"\\slot" + (slot-2) + "_sensor" + p + "_estimated." + windows_ext;
-				string estimatedpoints2 = path+"\\slot" + (slot-1) + "_sensor" + p + "_estimated." + windows_ext;
+				string estimatedpoints = path+"\\slot" + slot + "_sensor" + p + "_estimated." + extension;
+				string estimatedpoints1 = path+"\\slot" + (slot-2) + "_sensor" + p + "_estimated." + extension;
+				string estimatedpoints2 = path+"\\slot" + (slot-1) + "_sensor" + p + "_estimated." + extension;
 				// Always true here since this block only runs from the third slot on.
 				if (counter > slot_duration)
 					{
@@ -293,10 +293,10 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						{
 						string origin = ReadText(estimatedpoints1);
 						string dest = ReadText(estimatedpoints2);
-						double prevX = double.Parse(FirstField(origin, 0, windows_comma));
-						double prevY = double.Parse(SecondField(origin, 0, windows_comma));
-						lastX = double.Parse(FirstField(dest, 0, windows_comma));
-						lastY = double.Parse(SecondField(dest, 0, windows_comma));
+						double prevX = double.Parse(FirstField(origin, 0, separator));
+						double prevY = double.Parse(SecondField(origin, 0, separator));
+						lastX = double.Parse(FirstField(dest, 0, separator));
+						lastY = double.Parse(SecondField(dest, 0, separator));
 						double heading = Direction(prevX, prevY, lastX, lastY);
 						// A NaN heading, from two identical earlier estimates, is taken as 0.
 						if (double.IsNaN(heading)) heading = 0;
@@ -311,8 +311,8 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					}
 
 				// The samples filtered here are the ones predicted for the previous slot.
-				string sensorFile = path+"\\slot" + (slot-1) + "_sensor" + p + "." + windows_ext;
-				string sectorsFile = path+"\\slot" + slot + "_sectors_of_sensor" + p + "." + windows_ext;
+				string sensorFile = path+"\\slot" + (slot-1) + "_sensor" + p + "." + extension;
+				string sectorsFile = path+"\\slot" + slot + "_sectors_of_sensor" + p + "." + extension;
 				float estX=0;
 				float estY=0;
 				try
@@ -323,12 +323,12 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					string[] points = { "", "", "", "", "", "", "", "" };
 					string allpointspertime = ReadText(sensorFile);
 					int index = 0;
-					if (allpointspertime.IndexOf(windows_comma, index) > index)
+					if (allpointspertime.IndexOf(separator, index) > index)
 						{
 						while (true)
 							{
-							float px = float.Parse(FirstField(allpointspertime, index, windows_comma));
-							float py = float.Parse(SecondField(allpointspertime, index, windows_comma));
+							float px = float.Parse(FirstField(allpointspertime, index, separator));
+							float py = float.Parse(SecondField(allpointspertime, index, separator));
 							int radiiHits = RadiiHits(wsensor, px, py);
 							int oneHop = OneHopCount(wsensor, px, py, locatorRadius);
 							int twoHop = TwoHopCount(wsensor, px, py, locatorRadius);
@@ -365,7 +365,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 								sumX[sampleGroup] += px;
 								sumY[sampleGroup] += py;
 								samples[sampleGroup]++;
-								points[sampleGroup] = points[sampleGroup] + px + windows_comma + py + "\n";
+								points[sampleGroup] = points[sampleGroup] + px + separator + py + "\n";
 								}
 							index = allpointspertime.IndexOf("\n", index) + 1;
 							// Two consecutive newlines end the sample list; this is the blank line
@@ -379,10 +379,10 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 							if (samples[g] != 0) selected = g;
 
 						if (selected >= 0)
-							AcceptEstimate(wsensor, sumX[selected], sumY[selected], samples[selected], points[selected], sensorFile, estimatedpoints, windows_comma,
+							AcceptEstimate(wsensor, sumX[selected], sumY[selected], samples[selected], points[selected], sensorFile, estimatedpoints, separator,
 								ref estX, ref estY, ref communicationCost, ref total_samples, ref distanceErrorSum, ref localized);
 						else
-							GridEstimate(wsensor, locatorRadius, windows_comma, sensorFile, estimatedpoints,
+							GridEstimate(wsensor, locatorRadius, separator, sensorFile, estimatedpoints,
 								ref estX, ref estY, ref communicationCost, ref total_samples, ref distanceErrorSum, ref localized);
 						}
 
@@ -390,7 +390,7 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 					// one just stored.
 					allpointspertime = ReadText(sensorFile);
 					index = 0;
-					if (allpointspertime.IndexOf(windows_comma, index) > index)
+					if (allpointspertime.IndexOf(separator, index) > index)
 						{
 						while (true)
 							{
@@ -400,15 +400,15 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 						// After the blank line the next line holds the estimate; skipping one
 						// character passes the newline.
 						index++;
-						estX = float.Parse(FirstField(allpointspertime, index, windows_comma));
-						estY = float.Parse(SecondField(allpointspertime, index, windows_comma));
+						estX = float.Parse(FirstField(allpointspertime, index, separator));
+						estY = float.Parse(SecondField(allpointspertime, index, separator));
 						}
-					WriteText(sectorsFile, FileMode.Create, SectorsText(SectorRadii(allpointspertime, estX, estY, windows_comma), estX, estY, windows_comma));
+					WriteText(sectorsFile, FileMode.Create, SectorsText(SectorRadii(allpointspertime, estX, estY, separator), estX, estY, separator));
 					}
 				catch
 					{
 					// Any failure in reading or parsing falls back to the anchor-grid estimate.
-					GridEstimate(wsensor, locatorRadius, windows_comma, sensorFile, estimatedpoints,
+					GridEstimate(wsensor, locatorRadius, separator, sensorFile, estimatedpoints,
 						ref estX, ref estY, ref communicationCost, ref total_samples, ref distanceErrorSum, ref localized);
 					}
 
@@ -432,23 +432,23 @@ public void localize(ArrayList asensor, float locatorRadius, string path, string
 	    if (p!=0 && localized!=0)
 	      percentLocalized = ((float)localized/p)*100f;
 	    if (delimiter==1)
-	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma+windows_comma+windows_comma+communicationCost+windows_comma+windows_comma+windows_comma+avg_samples+windows_comma+windows_comma+percentLocalized;
+	      display = display + (counter/slot_duration)+separator+(avg_error/sensorRadius)+separator+separator+separator+communicationCost+separator+separator+separator+avg_samples+separator+separator+percentLocalized;
 		else
-	      display = display + (counter/slot_duration)+windows_comma+(avg_error/sensorRadius)+windows_comma
-	       +communicationCost+windows_comma+avg_samples+windows_comma
+	      display = display + (counter/slot_duration)+separator+(avg_error/sensorRadius)+separator
+	       +communicationCost+separator+avg_samples+separator
 	       +percentLocalized;
 
 	    // Slot 0 creates the results file with a header; later slots append one row each.
 	    if (counter == 0)
 		    {
 		    if (delimiter==1)
-               WriteText(path + "\\MCL_MP_total_results." + windows_ext, FileMode.Create, "Slot"+windows_comma+"Localization"+windows_comma+"Communication"+windows_comma+"Number of"+windows_comma+"Localized\nNo."+windows_comma+"Error \"R\""+windows_comma+windows_comma+"Cost \"packet\""+windows_comma+"samples \"sample\""+windows_comma+
+               WriteText(path + "\\MCL_MP_total_results." + extension, FileMode.Create, "Slot"+separator+"Localization"+separator+"Communication"+separator+"Number of"+separator+"Localized\nNo."+separator+"Error \"R\""+separator+separator+"Cost \"packet\""+separator+"samples \"sample\""+separator+
 		   "Sensors \"%\"\n===================================================================\n"+display);
 			else
-		       WriteText(path + "\\MCL_MP_total_results." + windows_ext, FileMode.Create, "Slot"+windows_comma+"Localization"+windows_comma+"Communication"+windows_comma+"Number of"+windows_comma+"Localized\nNo."+windows_comma+"Error \"R\""+windows_comma+"Cost \"packet\""+windows_comma+"samples \"sample\""+windows_comma+
+		       WriteText(path + "\\MCL_MP_total_results." + extension, FileMode.Create, "Slot"+separator+"Localization"+separator+"Communication"+separator+"Number of"+separator+"Localized\nNo."+separator+"Error \"R\""+separator+"Cost \"packet\""+separator+"samples \"sample\""+separator+
 		   "Sensors \"%\"\n"+display);
 			} else {
-		    WriteText(path + "\\MCL_MP_total_results." + windows_ext, FileMode.Append, display);
+		    WriteText(path + "\\MCL_MP_total_results." + extension, FileMode.Append, display);
 			}
   }
 		}
