@@ -56,12 +56,6 @@ namespace MCL
 			int countLocalized = 0;						//number of localized nodes at each cycle			
 			networkdll.AnchorMobility.Trace T = new networkdll.AnchorMobility.Trace();
 			networkdll.AnchorMobility.Battery batt = new networkdll.AnchorMobility.Battery();
-			string timer = "";
-			// The start time is taken before the slot check, so the reported time includes the
-			// anchor file writes.
-			long TimeStart = System.DateTime.Now.Ticks;		//used in computing execution time
-			long TimeStop;
-			long TimeDif;
 			int MC = 0;										//node's iterator
 			int er = 0;										//sum of errors of localized nodes
 			int averageError = 0;										//average error of localized nodes
@@ -680,12 +674,6 @@ namespace MCL
 					// taken over all nodes.
 					MC ++;
 				}
-				TimeStop = System.DateTime.Now.Ticks;
-				
-				TimeDif = TimeStop-TimeStart;
-				// The elapsed ticks are divided by 10000 to give milliseconds, since a tick is 100
-				// ns. This is integer division before the cast, so any fraction is dropped.
-				timer = " "+(double)(TimeDif/10000);
 				T.Percent_Residual_Energy(path1,asensor,counter/slot_duration,initialenergy);
 				//calculation of average error and number of samples
 				if(countLocalized != 0)
