@@ -436,8 +436,8 @@ namespace DIL
                             float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (-1 / (n1))));
                             float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (-1 / (n2))));
 
-                            float tana1 = 0; float b1 = 0; float includinga1 = 0; float excludinga2 = 0;
-                            float tanb1 = 0; float c1 = 0; float includingb1 = 0; float c2 = 0; float excludingb2 = 0;
+                            float angle1 = 0; float b1 = 0; float includinga1 = 0; float excludinga2 = 0;
+                            float angle2 = 0; float c1 = 0; float includingb1 = 0; float c2 = 0; float excludingb2 = 0;
                             // ca1 and ca2 are distances from the shared locator, index 0, to each
                             // beacon. A beacon placed on the locator gives 0 here, and the angles
                             // below become NaN.
@@ -474,26 +474,26 @@ namespace DIL
                                     // quadrants 1 and 4 the y axis is flipped to turn screen
                                     // coordinates, which grow downward, into math coordinates. The
                                     // resulting y values are negated back before use.
-                                    tana1 = (float)(-(angles[0] + 5) * Math.PI / 180);
+                                    angle1 = (float)(-(angles[0] + 5) * Math.PI / 180);
                                     // b1 is the intercept of the beam line y = tan·x + b1 passing
                                     // through the locator.
-                                    b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(tana1);
+                                    b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
                                     // Substituting the line into the circle of radius distd1
                                     // around the beacon gives a quadratic a·x² - c·x + includinga1
                                     // = 0, with a = tan² + 1 (excludinga2) and c = c1. These three
                                     // lines build those coefficients.
                                     includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                    excludinga2 = (float)Math.Pow(Math.Tan(tana1), 2) + 1;
-                                    c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(tana1) - 2 * b1 * (float)Math.Tan(tana1);
+                                    excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                    c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
                                     // The two roots give the two points where the beam meets the
                                     // circle. A negative discriminant means the line misses the
                                     // circle. Sqrt then yields NaN, and casting NaN to int gives
                                     // an unspecified value, so the > 0 checks below are the only
                                     // guard. Casting to int truncates each coordinate toward zero.
                                     xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                    ybea1a = (int)((xbea1a * (Math.Tan(tana1))) + b1);
+                                    ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
                                     xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                    ybea1b = (int)((xbea1b * (Math.Tan(tana1))) + b1);
+                                    ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                 }
                                 // Same construction for beacon 2, reusing c1 as that line's
@@ -503,15 +503,15 @@ namespace DIL
                                 {
                                       
 
-                                        tanb1 = (float)(-(angles[0] + 5) * Math.PI / 180);
-                                        c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(tanb1);
+                                        angle2 = (float)(-(angles[0] + 5) * Math.PI / 180);
+                                        c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
                                         includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                        excludingb2 = (float)Math.Pow(Math.Tan(tanb1), 2) + 1;
-                                        c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(tanb1) - 2 * c1 * (float)Math.Tan(tanb1);
+                                        excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                        c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
                                         xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                        ybea2a = (int)((xbea2a * (Math.Tan(tanb1))) + c1);
+                                        ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
                                         xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                        ybea2b = (int)((xbea2b * (Math.Tan(tanb1))) + c1);
+                                        ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                 }
 
@@ -612,28 +612,28 @@ namespace DIL
                                    // Quadrants 2 and 3 keep screen y without flipping, so the line
                                    // runs through (lx, ly) with the direct angle, and the
                                    // quadratic's sign terms differ from quadrant 1.
-                                   tana1 = (float)((angles[0] + 5) * Math.PI / 180);
-                                   b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(tana1);
+                                   angle1 = (float)((angles[0] + 5) * Math.PI / 180);
+                                   b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
                                    includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                   excludinga2 = (float)Math.Pow(Math.Tan(tana1), 2) + 1;
-                                   c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(tana1) - 2 * b1 * (float)Math.Tan(tana1);
+                                   excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                   c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
                                    xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                   ybea1a = (int)((xbea1a * (Math.Tan(tana1))) + b1);
+                                   ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
                                    xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                   ybea1b = (int)((xbea1b * (Math.Tan(tana1))) + b1);
+                                   ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                }
                                if (angles[0] >= 180 - (ab2 + cae2) && angles[0] <= (180 - (ab2 - cae2)))
                                {
-                                       tanb1 = (float)((angles[0] + 5) * Math.PI / 180);
-                                       c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(tanb1);
+                                       angle2 = (float)((angles[0] + 5) * Math.PI / 180);
+                                       c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
                                        includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                       excludingb2 = (float)Math.Pow(Math.Tan(tanb1), 2) + 1;
-                                       c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(tanb1) - 2 * c1 * (float)Math.Tan(tanb1);
+                                       excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                       c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
                                        xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                       ybea2a = (int)((xbea2a * (Math.Tan(tanb1))) + c1);
+                                       ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
                                        xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                       ybea2b = (int)((xbea2b * (Math.Tan(tanb1))) + c1);
+                                       ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                }
 
@@ -715,29 +715,29 @@ namespace DIL
                                       // Shifted down by 180 degrees. The line through the locator
                                       // is the same one either way, and tan stays in its usual
                                       // range.
-                                      tana1 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
-                                      b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(tana1);
+                                      angle1 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
+                                      b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
                                       includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                      excludinga2 = (float)Math.Pow(Math.Tan(tana1), 2) + 1;
-                                      c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(tana1) - 2 * b1 * (float)Math.Tan(tana1);
+                                      excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                      c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
                                       xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                      ybea1a = (int)((xbea1a * (Math.Tan(tana1))) + b1);
+                                      ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
                                       xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                      ybea1b = (int)((xbea1b * (Math.Tan(tana1))) + b1);
+                                      ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                   }
                                   if (angles[0] >= 180 + (ab2 - cae2) && angles[0] <= 180 + (ab2 + cae2))
                                   {
 
-                                          tanb1 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
-                                          c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(tanb1);
+                                          angle2 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
+                                          c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
                                           includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                          excludingb2 = (float)Math.Pow(Math.Tan(tanb1), 2) + 1;
-                                          c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(tanb1) - 2 * c1 * (float)Math.Tan(tanb1);
+                                          excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                          c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
                                           xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                          ybea2a = (int)((xbea2a * (Math.Tan(tanb1))) + c1);
+                                          ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
                                           xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                          ybea2b = (int)((xbea2b * (Math.Tan(tanb1))) + c1);
+                                          ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                   }
 
@@ -818,29 +818,29 @@ namespace DIL
                                        // 360 - angle maps the bearing back to an acute angle.
                                        // Together with the flipped ly this produces the same line
                                        // form as quadrant 1.
-                                       tana1 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
-                                       b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(tana1);
+                                       angle1 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
+                                       b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
                                        includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                       excludinga2 = (float)Math.Pow(Math.Tan(tana1), 2) + 1;
-                                       c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(tana1) - 2 * b1 * (float)Math.Tan(tana1);
+                                       excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                       c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
                                        xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                       ybea1a = (int)((xbea1a * (Math.Tan(tana1))) + b1);
+                                       ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
                                        xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                       ybea1b = (int)((xbea1b * (Math.Tan(tana1))) + b1);
+                                       ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                    }
                                    if (angles[0] >= 360 - (ab2 + cae2) && angles[0] <= 360 - (ab2 - cae2))
                                    {
 
-                                           tanb1 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
-                                           c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(tanb1);
+                                           angle2 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
+                                           c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
                                            includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                           excludingb2 = (float)Math.Pow(Math.Tan(tanb1), 2) + 1;
-                                           c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(tanb1) - 2 * c1 * (float)Math.Tan(tanb1);
+                                           excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                           c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
                                            xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                           ybea2a = (int)((xbea2a * (Math.Tan(tanb1))) + c1);
+                                           ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
                                            xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                           ybea2b = (int)((xbea2b * (Math.Tan(tanb1))) + c1);
+                                           ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                    }
 
@@ -975,8 +975,8 @@ namespace DIL
                             float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (-1 / (n1))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
                             float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (-1 / (n2))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
 
-                            float tana1 = 0; float b1 = 0; float includinga1 = 0; float excludinga2 = 0;
-                            float tanb1 = 0; float c1 = 0; float includingb1 = 0; float c2 = 0; float excludingb2 = 0;
+                            float angle1 = 0; float b1 = 0; float includinga1 = 0; float excludinga2 = 0;
+                            float angle2 = 0; float c1 = 0; float includingb1 = 0; float c2 = 0; float excludingb2 = 0;
                             float ca1 = (float)Math.Sqrt((Math.Pow((lxarray[0] - bxarray[0]), 2) + Math.Pow((lyarray[0] - byarray[0]), 2)));
                             float ca2 = (float)Math.Sqrt((Math.Pow((lxarray[0] - bxarray[1]), 2) + Math.Pow((lyarray[0] - byarray[1]), 2)));
                             float ab1 = (float)Math.Floor(Math.Acos(Math.Abs(bxarray[0] - lxarray[0]) / (ca1)) * 57);
@@ -992,30 +992,30 @@ namespace DIL
                             {
                                 if (angles[0] >= ab1 - cae1 && angles[0] <= ab1 + cae1)
                                 {
-                                    tana1 = (float)(-(angles[0] + 5) * Math.PI / 180);
-                                    b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(tana1);
+                                    angle1 = (float)(-(angles[0] + 5) * Math.PI / 180);
+                                    b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
                                     includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                    excludinga2 = (float)Math.Pow(Math.Tan(tana1), 2) + 1;
-                                    c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(tana1) - 2 * b1 * (float)Math.Tan(tana1);
+                                    excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                    c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
                                     xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                    ybea1a = (int)((xbea1a * (Math.Tan(tana1))) + b1);
+                                    ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
                                     xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                    ybea1b = (int)((xbea1b * (Math.Tan(tana1))) + b1);
+                                    ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                 }
                                 if(angles[0] >= ab2 - cae2 && angles[0] <= ab2 + cae2)
                                 {
                                        
 
-                                        tanb1 = (float)(-(angles[0] + 5) * Math.PI / 180);
-                                        c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(tanb1);
+                                        angle2 = (float)(-(angles[0] + 5) * Math.PI / 180);
+                                        c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
                                         includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                        excludingb2 = (float)Math.Pow(Math.Tan(tanb1), 2) + 1;
-                                        c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(tanb1) - 2 * c1 * (float)Math.Tan(tanb1);
+                                        excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                        c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
                                         xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                        ybea2a = (int)((xbea2a * (Math.Tan(tanb1))) + c1);
+                                        ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
                                         xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                        ybea2b = (int)((xbea2b * (Math.Tan(tanb1))) + c1);
+                                        ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                 }
 
@@ -1090,28 +1090,28 @@ namespace DIL
                             {
                                if (angles[0] >= 180 - (ab1 + cae1) && angles[0] <= (180 - (ab1 - cae1)))
                                {
-                                   tana1 = (float)((angles[0] + 5) * Math.PI / 180);
-                                   b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(tana1);
+                                   angle1 = (float)((angles[0] + 5) * Math.PI / 180);
+                                   b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
                                    includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                   excludinga2 = (float)Math.Pow(Math.Tan(tana1), 2) + 1;
-                                   c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(tana1) - 2 * b1 * (float)Math.Tan(tana1);
+                                   excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                   c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
                                    xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                   ybea1a = (int)((xbea1a * (Math.Tan(tana1))) + b1);
+                                   ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
                                    xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                   ybea1b = (int)((xbea1b * (Math.Tan(tana1))) + b1);
+                                   ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                }
                                if (angles[0] >= 180 - (ab2 + cae2) && angles[0] <= (180 - (ab2 - cae2)))
                                {
-                                       tanb1 = (float)((angles[0] + 5) * Math.PI / 180);
-                                       c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(tanb1);
+                                       angle2 = (float)((angles[0] + 5) * Math.PI / 180);
+                                       c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
                                        includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                       excludingb2 = (float)Math.Pow(Math.Tan(tanb1), 2) + 1;
-                                       c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(tanb1) - 2 * c1 * (float)Math.Tan(tanb1);
+                                       excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                       c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
                                        xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                       ybea2a = (int)((xbea2a * (Math.Tan(tanb1))) + c1);
+                                       ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
                                        xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                       ybea2b = (int)((xbea2b * (Math.Tan(tanb1))) + c1);
+                                       ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                }
 
@@ -1188,29 +1188,29 @@ namespace DIL
                             {
                                   if (angles[0] >= 180 + (ab1 - cae1) && angles[0] <= 180 + (ab1 + cae1))
                                   {
-                                      tana1 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
-                                      b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(tana1);
+                                      angle1 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
+                                      b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
                                       includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                      excludinga2 = (float)Math.Pow(Math.Tan(tana1), 2) + 1;
-                                      c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(tana1) - 2 * b1 * (float)Math.Tan(tana1);
+                                      excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                      c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
                                       xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                      ybea1a = (int)((xbea1a * (Math.Tan(tana1))) + b1);
+                                      ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
                                       xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                      ybea1b = (int)((xbea1b * (Math.Tan(tana1))) + b1);
+                                      ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                   }
                                   if (angles[0] >= 180 + (ab2 - cae2) && angles[0] <= 180 + (ab2 + cae2))
                                   {
 
-                                          tanb1 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
-                                          c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(tanb1);
+                                          angle2 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
+                                          c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
                                           includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                          excludingb2 = (float)Math.Pow(Math.Tan(tanb1), 2) + 1;
-                                          c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(tanb1) - 2 * c1 * (float)Math.Tan(tanb1);
+                                          excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                          c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
                                           xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                          ybea2a = (int)((xbea2a * (Math.Tan(tanb1))) + c1);
+                                          ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
                                           xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                          ybea2b = (int)((xbea2b * (Math.Tan(tanb1))) + c1);
+                                          ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                   }
 
@@ -1290,29 +1290,29 @@ namespace DIL
                                    if (angles[0] >= 360 - (ab1 + cae1) && angles[0] <= 360 - (ab1 - cae1))
                                    {
 
-                                       tana1 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
-                                       b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(tana1);
+                                       angle1 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
+                                       b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
                                        includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                       excludinga2 = (float)Math.Pow(Math.Tan(tana1), 2) + 1;
-                                       c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(tana1) - 2 * b1 * (float)Math.Tan(tana1);
+                                       excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                       c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
                                        xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                       ybea1a = (int)((xbea1a * (Math.Tan(tana1))) + b1);
+                                       ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
                                        xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
-                                       ybea1b = (int)((xbea1b * (Math.Tan(tana1))) + b1);
+                                       ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                    }
                                    if (angles[0] >= 360 - (ab2 + cae2) && angles[0] <= 360 - (ab2 - cae2))
                                    {
 
-                                           tanb1 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
-                                           c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(tanb1);
+                                           angle2 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
+                                           c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
                                            includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                           excludingb2 = (float)Math.Pow(Math.Tan(tanb1), 2) + 1;
-                                           c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(tanb1) - 2 * c1 * (float)Math.Tan(tanb1);
+                                           excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                           c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
                                            xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                           ybea2a = (int)((xbea2a * (Math.Tan(tanb1))) + c1);
+                                           ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
                                            xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
-                                           ybea2b = (int)((xbea2b * (Math.Tan(tanb1))) + c1);
+                                           ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                    }
 
