@@ -436,8 +436,8 @@ namespace DIL
                             float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (-1 / (n1))));
                             float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (-1 / (n2))));
 
-                            float angle1 = 0; float b1 = 0; float includinga1 = 0; float excludinga2 = 0;
-                            float angle2 = 0; float c1 = 0; float includingb1 = 0; float c2 = 0; float excludingb2 = 0;
+                            float angle1 = 0; float b1 = 0; float const1 = 0; float a1 = 0;
+                            float angle2 = 0; float c1 = 0; float const2 = 0; float c2 = 0; float a2 = 0;
                             // ca1 and ca2 are distances from the shared locator, index 0, to each
                             // beacon. A beacon placed on the locator gives 0 here, and the angles
                             // below become NaN.
@@ -479,20 +479,20 @@ namespace DIL
                                     // through the locator.
                                     b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
                                     // Substituting the line into the circle of radius distd1
-                                    // around the beacon gives a quadratic a·x² - c·x + includinga1
-                                    // = 0, with a = tan² + 1 (excludinga2) and c = c1. These three
+                                    // around the beacon gives a quadratic a1·x² - c1·x + const1
+                                    // = 0, with a1 = tan² + 1. These three
                                     // lines build those coefficients.
-                                    includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                    excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                    const1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
+                                    a1 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
                                     c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
                                     // The two roots give the two points where the beam meets the
                                     // circle. A negative discriminant means the line misses the
                                     // circle. Sqrt then yields NaN, and casting NaN to int gives
                                     // an unspecified value, so the > 0 checks below are the only
                                     // guard. Casting to int truncates each coordinate toward zero.
-                                    xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                    xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                     ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
-                                    xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                    xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                     ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                 }
@@ -505,12 +505,12 @@ namespace DIL
 
                                         angle2 = (float)(-(angles[0] + 5) * Math.PI / 180);
                                         c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
-                                        includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                        excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                        const2 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
+                                        a2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
                                         c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
-                                        xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                        xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                         ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
-                                        xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                        xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                         ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                 }
@@ -614,12 +614,12 @@ namespace DIL
                                    // quadratic's sign terms differ from quadrant 1.
                                    angle1 = (float)((angles[0] + 5) * Math.PI / 180);
                                    b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
-                                   includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                   excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                   const1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
+                                   a1 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
                                    c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
-                                   xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                   xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                    ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
-                                   xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                   xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                    ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                }
@@ -627,12 +627,12 @@ namespace DIL
                                {
                                        angle2 = (float)((angles[0] + 5) * Math.PI / 180);
                                        c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
-                                       includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                       excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                       const2 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
+                                       a2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
                                        c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
-                                       xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                       xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                        ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
-                                       xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                       xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                        ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                }
@@ -717,12 +717,12 @@ namespace DIL
                                       // range.
                                       angle1 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
                                       b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
-                                      includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                      excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                      const1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
+                                      a1 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
                                       c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
-                                      xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                      xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                       ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
-                                      xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                      xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                       ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                   }
@@ -731,12 +731,12 @@ namespace DIL
 
                                           angle2 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
                                           c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
-                                          includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                          excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                          const2 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
+                                          a2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
                                           c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
-                                          xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                          xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                           ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
-                                          xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                          xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                           ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                   }
@@ -820,12 +820,12 @@ namespace DIL
                                        // form as quadrant 1.
                                        angle1 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
                                        b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
-                                       includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                       excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                       const1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
+                                       a1 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
                                        c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
-                                       xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                       xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                        ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
-                                       xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                       xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                        ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                    }
@@ -834,12 +834,12 @@ namespace DIL
 
                                            angle2 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
                                            c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
-                                           includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                           excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                           const2 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
+                                           a2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
                                            c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
-                                           xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                           xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                            ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
-                                           xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                           xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                            ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                    }
@@ -975,8 +975,8 @@ namespace DIL
                             float distd1 = (float)(1 * Math.Pow((pr1 / pt1), (-1 / (n1))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
                             float distd2 = (float)(1 * Math.Pow((pr2 / pt2), (-1 / (n2))) * Math.Pow(Math.E, -variance / (2 * scale * scale * n1 * n1)));
 
-                            float angle1 = 0; float b1 = 0; float includinga1 = 0; float excludinga2 = 0;
-                            float angle2 = 0; float c1 = 0; float includingb1 = 0; float c2 = 0; float excludingb2 = 0;
+                            float angle1 = 0; float b1 = 0; float const1 = 0; float a1 = 0;
+                            float angle2 = 0; float c1 = 0; float const2 = 0; float c2 = 0; float a2 = 0;
                             float ca1 = (float)Math.Sqrt((Math.Pow((lxarray[0] - bxarray[0]), 2) + Math.Pow((lyarray[0] - byarray[0]), 2)));
                             float ca2 = (float)Math.Sqrt((Math.Pow((lxarray[0] - bxarray[1]), 2) + Math.Pow((lyarray[0] - byarray[1]), 2)));
                             float ab1 = (float)Math.Floor(Math.Acos(Math.Abs(bxarray[0] - lxarray[0]) / (ca1)) * 57);
@@ -994,12 +994,12 @@ namespace DIL
                                 {
                                     angle1 = (float)(-(angles[0] + 5) * Math.PI / 180);
                                     b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
-                                    includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                    excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                    const1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
+                                    a1 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
                                     c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
-                                    xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                    xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                     ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
-                                    xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                    xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                     ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                 }
@@ -1009,12 +1009,12 @@ namespace DIL
 
                                         angle2 = (float)(-(angles[0] + 5) * Math.PI / 180);
                                         c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
-                                        includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                        excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                        const2 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
+                                        a2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
                                         c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
-                                        xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                        xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                         ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
-                                        xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                        xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                         ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                 }
@@ -1092,12 +1092,12 @@ namespace DIL
                                {
                                    angle1 = (float)((angles[0] + 5) * Math.PI / 180);
                                    b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
-                                   includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                   excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                   const1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
+                                   a1 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
                                    c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
-                                   xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                   xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                    ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
-                                   xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                   xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                    ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                }
@@ -1105,12 +1105,12 @@ namespace DIL
                                {
                                        angle2 = (float)((angles[0] + 5) * Math.PI / 180);
                                        c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
-                                       includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                       excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                       const2 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
+                                       a2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
                                        c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
-                                       xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                       xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                        ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
-                                       xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                       xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                        ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                }
@@ -1190,12 +1190,12 @@ namespace DIL
                                   {
                                       angle1 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
                                       b1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
-                                      includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                      excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                      const1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) - 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
+                                      a1 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
                                       c1 = 2 * bxarray[0] + 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
-                                      xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                      xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                       ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
-                                      xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                      xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                       ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                   }
@@ -1204,12 +1204,12 @@ namespace DIL
 
                                           angle2 = (float)((angles[0] + 5 - 180) * Math.PI / 180);
                                           c1 = lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
-                                          includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                          excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                          const2 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) - 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
+                                          a2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
                                           c2 = 2 * bxarray[1] + 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
-                                          xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                          xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                           ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
-                                          xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                          xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                           ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                   }
@@ -1292,12 +1292,12 @@ namespace DIL
 
                                        angle1 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
                                        b1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle1);
-                                       includinga1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
-                                       excludinga2 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
+                                       const1 = (float)(Math.Pow(bxarray[0], 2) + Math.Pow(b1, 2) + 2 * b1 * byarray[0] + Math.Pow(byarray[0], 2) - Math.Pow(distd1, 2));
+                                       a1 = (float)Math.Pow(Math.Tan(angle1), 2) + 1;
                                        c1 = 2 * bxarray[0] - 2 * byarray[0] * (float)Math.Tan(angle1) - 2 * b1 * (float)Math.Tan(angle1);
-                                       xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                       xbea1a = (int)((c1 + (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                        ybea1a = (int)((xbea1a * (Math.Tan(angle1))) + b1);
-                                       xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * excludinga2 * includinga1))) / (2 * excludinga2));
+                                       xbea1b = (int)((c1 - (Math.Sqrt(Math.Pow(c1, 2) - 4 * a1 * const1))) / (2 * a1));
                                        ybea1b = (int)((xbea1b * (Math.Tan(angle1))) + b1);
 
                                    }
@@ -1306,12 +1306,12 @@ namespace DIL
 
                                            angle2 = (float)((360 - (angles[0] + 5)) * Math.PI / 180);
                                            c1 = -lyarray[0] - lxarray[0] * (float)Math.Tan(angle2);
-                                           includingb1 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
-                                           excludingb2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
+                                           const2 = (float)(Math.Pow(bxarray[1], 2) + Math.Pow(c1, 2) + 2 * c1 * byarray[1] + Math.Pow(byarray[1], 2) - Math.Pow(distd2, 2));
+                                           a2 = (float)Math.Pow(Math.Tan(angle2), 2) + 1;
                                            c2 = 2 * bxarray[1] - 2 * byarray[1] * (float)Math.Tan(angle2) - 2 * c1 * (float)Math.Tan(angle2);
-                                           xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                           xbea2a = (int)((c2 + (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                            ybea2a = (int)((xbea2a * (Math.Tan(angle2))) + c1);
-                                           xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * excludingb2 * includingb1))) / (2 * excludingb2));
+                                           xbea2b = (int)((c2 - (Math.Sqrt(Math.Pow(c2, 2) - 4 * a2 * const2))) / (2 * a2));
                                            ybea2b = (int)((xbea2b * (Math.Tan(angle2))) + c1);
 
                                    }
