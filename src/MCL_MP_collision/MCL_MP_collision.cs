@@ -509,8 +509,8 @@ namespace MCL_MP_collision
                         {
                             Estx = twoHopGridX / twoHopGridCount;
                             Esty = twoHopGridY / twoHopGridCount;
-                            float xdiff = (float)Math.Abs(Estx - sensor.x);
-                            float ydiff = (float)Math.Abs(Esty - sensor.y);
+                            float xdiff = Math.Abs(Estx - sensor.x);
+                            float ydiff = Math.Abs(Esty - sensor.y);
                             // Only the integer part of the error distance is written and summed.
                             line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                             totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
@@ -548,8 +548,8 @@ namespace MCL_MP_collision
                             {
                                 Estx = oneHopGridX / oneHopGridCount;
                                 Esty = oneHopGridY / oneHopGridCount;
-                                float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                float xdiff = Math.Abs(Estx - sensor.x);
+                                float ydiff = Math.Abs(Esty - sensor.y);
                                 line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                 totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
                                 totalsampsum += oneHopGridCount;
@@ -1227,8 +1227,8 @@ namespace MCL_MP_collision
                                 {
                                     Estx = fullMdcX / fullMdcCount;
                                     Esty = fullMdcY / fullMdcCount;
-                                    float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                    float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                    float xdiff = Math.Abs(Estx - sensor.x);
+                                    float ydiff = Math.Abs(Esty - sensor.y);
                                     line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                     // Communication cost adds one packet per neighbour's radii for
                                     // the neighbour categories, but not for the anchor-only ones
@@ -1255,8 +1255,8 @@ namespace MCL_MP_collision
                                 {
                                     Estx = fullX / fullCount;
                                     Esty = fullY / fullCount;
-                                    float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                    float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                    float xdiff = Math.Abs(Estx - sensor.x);
+                                    float ydiff = Math.Abs(Esty - sensor.y);
                                     line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                     totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count + sensor.radii_pkt.Count;
                                     totalsampsum += fullCount;
@@ -1278,8 +1278,8 @@ namespace MCL_MP_collision
                                 {
                                     Estx = nbTwoHopMdcX / nbTwoHopMdcCount;
                                     Esty = nbTwoHopMdcY / nbTwoHopMdcCount;
-                                    float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                    float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                    float xdiff = Math.Abs(Estx - sensor.x);
+                                    float ydiff = Math.Abs(Esty - sensor.y);
                                     line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                     totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count + sensor.radii_pkt.Count;
                                     totalsampsum += nbTwoHopMdcCount;
@@ -1301,8 +1301,8 @@ namespace MCL_MP_collision
                                 {
                                     Estx = nbTwoHopX / nbTwoHopCount;
                                     Esty = nbTwoHopY / nbTwoHopCount;
-                                    float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                    float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                    float xdiff = Math.Abs(Estx - sensor.x);
+                                    float ydiff = Math.Abs(Esty - sensor.y);
                                     line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                     totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count + sensor.radii_pkt.Count;
                                     totalsampsum += nbTwoHopCount;
@@ -1324,8 +1324,8 @@ namespace MCL_MP_collision
                                 {
                                     Estx = nbOneHopMdcX / nbOneHopMdcCount;
                                     Esty = nbOneHopMdcY / nbOneHopMdcCount;
-                                    float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                    float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                    float xdiff = Math.Abs(Estx - sensor.x);
+                                    float ydiff = Math.Abs(Esty - sensor.y);
                                     line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                     totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count + sensor.radii_pkt.Count;
                                     totalsampsum += nbOneHopMdcCount;
@@ -1347,8 +1347,8 @@ namespace MCL_MP_collision
                                 {
                                     Estx = nbOneHopX / nbOneHopCount;
                                     Esty = nbOneHopY / nbOneHopCount;
-                                    float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                    float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                    float xdiff = Math.Abs(Estx - sensor.x);
+                                    float ydiff = Math.Abs(Esty - sensor.y);
                                     line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                     totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count + sensor.radii_pkt.Count;
                                     totalsampsum += nbOneHopCount;
@@ -1370,8 +1370,8 @@ namespace MCL_MP_collision
                                 {
                                     Estx = anchorsX / anchorsCount;
                                     Esty = anchorsY / anchorsCount;
-                                    float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                    float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                    float xdiff = Math.Abs(Estx - sensor.x);
+                                    float ydiff = Math.Abs(Esty - sensor.y);
                                     line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                     totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
                                     totalsampsum += anchorsCount;
@@ -1393,8 +1393,8 @@ namespace MCL_MP_collision
                                 {
                                     Estx = oneHopX / oneHopCount;
                                     Esty = oneHopY / oneHopCount;
-                                    float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                    float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                    float xdiff = Math.Abs(Estx - sensor.x);
+                                    float ydiff = Math.Abs(Esty - sensor.y);
                                     line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                     totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
                                     totalsampsum += oneHopCount;
@@ -1467,8 +1467,8 @@ namespace MCL_MP_collision
                                     {
                                         Estx = twoHopGridX / twoHopGridCount;
                                         Esty = twoHopGridY / twoHopGridCount;
-                                        float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                        float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                        float xdiff = Math.Abs(Estx - sensor.x);
+                                        float ydiff = Math.Abs(Esty - sensor.y);
                                         line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                         totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
                                         totalsampsum += twoHopGridCount;
@@ -1490,8 +1490,8 @@ namespace MCL_MP_collision
                                     {
                                         Estx = oneHopGridX / oneHopGridCount;
                                         Esty = oneHopGridY / oneHopGridCount;
-                                        float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                        float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                        float xdiff = Math.Abs(Estx - sensor.x);
+                                        float ydiff = Math.Abs(Esty - sensor.y);
                                         line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                         totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
                                         totalsampsum += oneHopGridCount;
@@ -1689,8 +1689,8 @@ namespace MCL_MP_collision
                             {
                                 Estx = twoHopGridX / twoHopGridCount;
                                 Esty = twoHopGridY / twoHopGridCount;
-                                float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                float xdiff = Math.Abs(Estx - sensor.x);
+                                float ydiff = Math.Abs(Esty - sensor.y);
                                 line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                 totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
                                 totalsampsum += twoHopGridCount;
@@ -1712,8 +1712,8 @@ namespace MCL_MP_collision
                             {
                                 Estx = oneHopGridX / oneHopGridCount;
                                 Esty = oneHopGridY / oneHopGridCount;
-                                float xdiff = (float)Math.Abs(Estx - sensor.x);
-                                float ydiff = (float)Math.Abs(Esty - sensor.y);
+                                float xdiff = Math.Abs(Estx - sensor.x);
+                                float ydiff = Math.Abs(Esty - sensor.y);
                                 line = Estx + file_delim + Esty + "\n" + sensor.x + file_delim + sensor.y;
                                 totalpktcost += sensor.apkts.Count + sensor.two_hop_apkts.Count;
                                 totalsampsum += oneHopGridCount;
