@@ -608,7 +608,6 @@ namespace Kalman_Filter_Secure
                     data1 = s.ID + "." + nonce + ";" + ArrLH + "(" + ls.sLocator.x + "," + ls.sLocator.y + ")" + ls.sLocator.id + "'";
                     byte[] decryptePKT2 = System.Text.Encoding.UTF8.GetBytes(data1);
                     byte[] EncPKT2 = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT2);
-                    string Encrypted2 = System.Text.Encoding.UTF8.GetString(EncPKT2);
                     ls.sLocator.enc_pkt_LHs.Add(new EncryptedLocatorPacket(EncPKT2, privatekey.PublicKey, privateSendKey));
                 
                  
@@ -648,7 +647,6 @@ namespace Kalman_Filter_Secure
                         data1 = wsc.sLocator.id + "," + wsc.sLocator.x + ";" + wsc.sLocator.y + ":" + nonce + ".";
                         byte[] decryptePKT = System.Text.Encoding.UTF8.GetBytes(data1);
                         byte[] EncPKT = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT);
-                        string Encrypted = System.Text.Encoding.UTF8.GetString(EncPKT);
                         s.enc_apkts.Add(new EncryptedPacket(EncPKT, privatekey.PublicKey, privateSendKey));
 
                     }
@@ -666,7 +664,6 @@ namespace Kalman_Filter_Secure
                         data1 = wsc.sLocator.id + "," + wsc.sLocator.x + ";" + wsc.sLocator.y + ":" + nonce + ".";
                         byte[] decryptePKT = System.Text.Encoding.UTF8.GetBytes(data1);
                         byte[] EncPKT = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT);
-                        string Encrypted = System.Text.Encoding.UTF8.GetString(EncPKT);
                         s.enc_apkts.Add(new EncryptedPacket(EncPKT, privatekey.PublicKey, privateSendKey));
                     }
                 }
@@ -697,7 +694,6 @@ namespace Kalman_Filter_Secure
                         data1 = wsc.sLocator.id + "," + (wsc.sLocator.x + randomx) + ";" + (wsc.sLocator.y + randomy) + ":" + nonce + ".";
                         byte[] decryptePKT = System.Text.Encoding.UTF8.GetBytes(data1);
                         byte[] EncPKT = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT);
-                        string Encrypted = System.Text.Encoding.UTF8.GetString(EncPKT);
                         s.enc_apkts.Add(new EncryptedPacket(EncPKT, privatekey.PublicKey, privateSendKey));
                     }
                 }
@@ -715,7 +711,6 @@ namespace Kalman_Filter_Secure
                         data1 = wsc.sLocator.id + "," + randomx + ";" + randomy + ":" + nonce + ".";
                         byte[] decryptePKT = System.Text.Encoding.UTF8.GetBytes(data1);
                         byte[] EncPKT = Elliptic_Curve_Cryptography.Encrypt(privatekey, privateSendKey.PublicKey, decryptePKT);
-                        string Encrypted = System.Text.Encoding.UTF8.GetString(EncPKT);
                         s.enc_apkts.Add(new EncryptedPacket(EncPKT, privatekey.PublicKey, privateSendKey));
 
                     }
@@ -953,8 +948,6 @@ namespace Kalman_Filter_Secure
         public void localize(object sender, PaintEventArgs e, ArrayList asensor, float locatorRadius, string path, int delimiter, double q, double r_x, double r_y, double r_vx, double r_vy, double ax_noise, double ay_noise)
         {
             Font FontType = new Font("Times New Roman", 7);//font for printing id of sensor
-            StringFormat sf = new StringFormat();
-            sf.Alignment = StringAlignment.Center;
 
 
             Graphics g = e.Graphics;
