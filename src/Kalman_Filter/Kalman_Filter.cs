@@ -52,13 +52,9 @@ namespace Kalman_Filter
             networkdll.AnchorMobility.Trace PRE = new networkdll.AnchorMobility.Trace();
             networkdll.AnchorMobility.Battery energy = new networkdll.AnchorMobility.Battery();
 
-            string timeForComputation = "";
-            long t1 = DateTime.Now.Ticks;
-            long delta_ms;
             int id = 0;
             int moving_nodes = 0;
             int sum = 0, avg = 0, comm_cost = 0;
-            float det_moving_nodes = 0;
             string delimiter_name = "";
             string delimiter_char = "";
             string header = "", Line = "";
@@ -193,19 +189,12 @@ namespace Kalman_Filter
                     // positions.
                     ++id;
                 }
-                long t2 = DateTime.Now.Ticks;
-                delta_ms = t2 - t1;
-                // One tick is 100 ns, so dividing by 10000 gives milliseconds. For example,
-                // 12,345,678 ticks is 1234.5678 ms.
-                timeForComputation = " " + delta_ms / 10000.0;
                 // This runs after every sensor has been charged, so the residual energy includes
                 // this slot.
                 PRE.Percent_Residual_Energy(path1, asensor, (counter / slot_duration), initialenergy);
                 // This is integer division. With no updated sensors, avg stays 0.
                 if (moving_nodes != 0)
                     avg = sum / moving_nodes;
-                if (id != 0 && moving_nodes != 0)
-                    det_moving_nodes = (float)moving_nodes / id * 100;
 
                 using (System.IO.StreamWriter sw = new System.IO.StreamWriter(path + "\\Kalman_Filter_slot" + counter / slot_duration + "." + delimiter_name, false, Encoding.UTF8))
                 {
