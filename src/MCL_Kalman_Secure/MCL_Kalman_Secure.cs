@@ -51,7 +51,7 @@ namespace MCL_Kalman_Secure
 			int                                i = 0, rcv = 0, rmatch = 0;
 			int                                error_sum = 0, err = 0;
 			int                                tpacket = 0;
-			int                                mis = 0;
+			int                                oneHopGridCount = 0;
 			string                             seperator="", file_format="", resAll="";
 			string                             site1="",site2="", Final="", path2="";
 			float              s_estx = 0, s_esty = 0, nodeEstX = 0, nodeEstY = 0;
@@ -126,7 +126,7 @@ namespace MCL_Kalman_Secure
 							// dead ones included, so the index stays tied to list position.
 							path2 = path + "\\sensor" + i + "." + file_format;
 							
-							mis = 0; rmatch = 0;
+							oneHopGridCount = 0; rmatch = 0;
 							es_x = 0; es_y = 0; es_x2 = 0; es_y2 = 0;
 							anchorX = 0; anchorY = 0;
 							
@@ -178,7 +178,7 @@ namespace MCL_Kalman_Secure
 										{
 											es_x = es_x + gridX;
 											es_y = es_y + gridY;
-											mis++;
+											oneHopGridCount++;
 											site1 = site1 + gridX + seperator + gridY + "\n";
 										}
 										
@@ -206,10 +206,10 @@ namespace MCL_Kalman_Secure
 									sw.WriteLine(site2 + "\n" + Final);
 								}
 							}
-							else if (mis != 0)
+							else if (oneHopGridCount != 0)
 							{
-								s_estx = (es_x / mis);
-								s_esty = (es_y / mis);
+								s_estx = (es_x / oneHopGridCount);
+								s_esty = (es_y / oneHopGridCount);
 								tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 								Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
 								ff = new System.IO.FileStream(path2, System.IO.FileMode.Create);
@@ -226,7 +226,7 @@ namespace MCL_Kalman_Secure
 							s_estx = 0; s_esty = 0;
 							path2=path + "\\sensor" + i + "." + file_format;
 							content = "";
-							mis = 0; rmatch = 0;
+							oneHopGridCount = 0; rmatch = 0;
 							es_x = 0; es_y = 0; es_x2 = 0; es_y2 = 0;
 							// Later slots reseed the grid from the previous slot's candidate
 							// points. A missing or unparsable file drops into the catch below.
@@ -281,7 +281,7 @@ namespace MCL_Kalman_Secure
 													{
 														es_x = es_x + estX;
 														es_y = es_y + estY;
-														mis = mis + 1;
+														oneHopGridCount = oneHopGridCount + 1;
 														site1 = site1 + estX + seperator + estY + "\n";
 													}
 												}
@@ -304,11 +304,11 @@ namespace MCL_Kalman_Secure
 											// the remaining seeds are not tried.
 											break;
 										}
-										else if (mis != 0)
+										else if (oneHopGridCount != 0)
 										{
 
-											s_estx = es_x / mis;
-											s_esty = es_y / mis;
+											s_estx = es_x / oneHopGridCount;
+											s_esty = es_y / oneHopGridCount;
 											tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 											Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
 											ff = new System.IO.FileStream(path2, System.IO.FileMode.Create);
@@ -332,13 +332,13 @@ namespace MCL_Kalman_Secure
 
 									// None of the stored seeds matched, so the search falls back
 									// to the anchor-centred grid used in the first slot.
-									if (mis == 0 && rmatch == 0)
+									if (oneHopGridCount == 0 && rmatch == 0)
 									{
 										
 										
 										site1 = "";
 										site2 = "";
-										mis = 0; rmatch = 0;
+										oneHopGridCount = 0; rmatch = 0;
 										es_x = 0; es_y = 0; es_x2 = 0; es_y2 = 0;
 										anchorX = 0; anchorY = 0;
 										
@@ -381,7 +381,7 @@ namespace MCL_Kalman_Secure
 													{
 														es_x = es_x + gridX;
 														es_y = es_y + gridY;
-														mis = mis + 1;
+														oneHopGridCount = oneHopGridCount + 1;
 														site1 = site1 + gridX + seperator + gridY + "\n";
 													}
 												}
@@ -401,11 +401,11 @@ namespace MCL_Kalman_Secure
 												sw.WriteLine(site2 + "\n" + Final);
 											}
 										}
-										else if (mis != 0)
+										else if (oneHopGridCount != 0)
 										{
 											
-											s_estx = es_x / mis;
-											s_esty = es_y / mis;
+											s_estx = es_x / oneHopGridCount;
+											s_esty = es_y / oneHopGridCount;
 											tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 											
 											Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
@@ -422,7 +422,7 @@ namespace MCL_Kalman_Secure
 							{
 								site1 = "";
 								site2 = "";
-								mis = 0; rmatch = 0;
+								oneHopGridCount = 0; rmatch = 0;
 								es_x = 0; es_y = 0; es_x2 = 0; es_y2 = 0;
 								anchorX = 0; anchorY = 0;
 								foreach (networkdll.AnchorMobility.AnchorPacket pp in s.apkts_sec)
@@ -464,7 +464,7 @@ namespace MCL_Kalman_Secure
 											{
 												es_x = es_x + gridX;
 												es_y = es_y + gridY;
-												mis = mis + 1;
+												oneHopGridCount = oneHopGridCount + 1;
 												site1 = site1 + gridX + seperator + gridY + "\n";
 											}
 										}
@@ -485,11 +485,11 @@ namespace MCL_Kalman_Secure
 										sw.WriteLine(site2 + "\n" + Final);
 									}
 								}
-								else if (mis != 0)
+								else if (oneHopGridCount != 0)
 								{
 									
-									s_estx = es_x / mis;
-									s_esty = es_y / mis;
+									s_estx = es_x / oneHopGridCount;
+									s_esty = es_y / oneHopGridCount;
 									tpacket = tpacket + (int)(1.7 * s.apkts.Count);
 									Final = s_estx + seperator + s_esty + "\n" + s.x + seperator + s.y;
 									ff = new System.IO.FileStream(path2, System.IO.FileMode.Create);
