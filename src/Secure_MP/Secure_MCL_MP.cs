@@ -262,8 +262,8 @@ namespace Secure_MP
                                     estx = twoHopSumX / twoHopCount;
                                     esty = twoHopSumY / twoHopCount;
                                     estimateLine = estx + c + esty + c + twoHopCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
                                     susamplingno += twoHopCount;
                                     // The neighbour column is "--" on slot 0, because no neighbour
@@ -287,8 +287,8 @@ namespace Secure_MP
                                     estx = oneHopSumX / oneHopCount;
                                     esty = oneHopSumY / oneHopCount;
                                     estimateLine = estx + c + esty + c + oneHopCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
                                     susamplingno += oneHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + oneHopCount + c + "1-hop anchor\n";
@@ -323,8 +323,8 @@ namespace Secure_MP
                                 estx = oneHopSumX / 40;
                                 esty = oneHopSumY / 40;
                                 estimateLine = estx + c + esty + c + 40;
-                                tmp_err_x = Math.Abs(estx - (float)S.x);
-                                tmp_err_y = Math.Abs(esty - (float)S.y);
+                                tmp_err_x = Math.Abs(estx - S.x);
+                                tmp_err_y = Math.Abs(esty - S.y);
                                 // 40 samples are counted and reported in the samples column.
                                 susamplingno += 40;
                                 // The sampling file written here can still be read below, but the
@@ -1039,8 +1039,8 @@ namespace Secure_MP
                                     estx = fullSumX / fullCount;
                                     esty = fullSumY / fullCount;
                                     estimateLine = estx + c + esty + c + fullCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     // Communication cost adds the neighbour packets only when
                                     // neighbour constraints produced the estimate.
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
@@ -1064,8 +1064,8 @@ namespace Secure_MP
                                     estx = partialSumX / partialCount;
                                     esty = partialSumY / partialCount;
                                     estimateLine = estx + c + esty + c + partialCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
                                     susamplingno += partialCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + partialCount + c + "1-hop 2-hop anchors and neighbors" + c + "\n";
@@ -1086,8 +1086,8 @@ namespace Secure_MP
                                 {
                                     estx = twoHopSumX / twoHopCount;
                                     esty = twoHopSumY / twoHopCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
                                     susamplingno += twoHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + twoHopCount + c + "1-hop and 2-hop anchors" + c + "\n";
@@ -1364,8 +1364,8 @@ namespace Secure_MP
                                     estx = fullSumX / fullCount;
                                     esty = fullSumY / fullCount;
                                     estimateLine = estx + c + esty + c + fullCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
                                     susamplingno += fullCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + fullCount + c + "1-hop 2-hop and neighbors mdc" + c + "\n";
@@ -1387,8 +1387,8 @@ namespace Secure_MP
                                     estx = partialSumX / partialCount;
                                     esty = partialSumY / partialCount;
                                     estimateLine = estx + c + esty + c + partialCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
                                     susamplingno += partialCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + partialCount + c + "1-hop anchors and neighbors" + c + "\n";
@@ -1409,8 +1409,8 @@ namespace Secure_MP
                                 {
                                     estx = oneHopSumX / oneHopCount;
                                     esty = oneHopSumY / oneHopCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
                                     susamplingno += oneHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + oneHopCount + c + "1-hop anchors" + c + "\n";
