@@ -935,78 +935,78 @@ namespace Secure_MP
                                         // stay below the count, so the sample is rejected.
                                         foreach (AnchorMobility.radii_pkt rpkt in S.radii_pkt)
                                         {
-                                            float p1 = 0;
+                                            float angle = 0;
                                             float distance = (float)Math.Sqrt(Math.Pow(rpkt.estx - xpos2, 2) + Math.Pow(rpkt.esty - ypos2, 2));
                                             //angle between neighbor and sample
                                             if (rpkt.estx == xpos2 && ypos2 > rpkt.esty)
-                                                p1 = 270;
+                                                angle = 270;
                                             else if (rpkt.estx == xpos2 && ypos2 < rpkt.esty)
-                                                p1 = 90;
+                                                angle = 90;
                                             else if (rpkt.esty == ypos2 && xpos2 < rpkt.estx)
-                                                p1 = 180;
+                                                angle = 180;
                                             else if (rpkt.esty == ypos2 && xpos2 > rpkt.estx)
-                                                p1 = 0;
+                                                angle = 0;
                                             else
-                                                p1 = (float)Math.Atan((rpkt.esty - ypos2) / (rpkt.estx - xpos2)) * (57);
+                                                angle = (float)Math.Atan((rpkt.esty - ypos2) / (rpkt.estx - xpos2)) * (57);
 
-                                            if (p1 < 0)
-                                                p1 = -1 * p1;
+                                            if (angle < 0)
+                                                angle = -1 * angle;
                                             //slope to degree in the same fraction
                                             if ((xpos2 > rpkt.estx) && (ypos2 < rpkt.esty)) // 0-90
                                             {
-                                                p1 = 1 * p1;
+                                                angle = 1 * angle;
                                             }
                                             else if ((xpos2 < rpkt.estx) && (ypos2 < rpkt.esty)) //90-180
                                             {
-                                                p1 = 180 - p1;
+                                                angle = 180 - angle;
                                             }
                                             else if ((xpos2 < rpkt.estx) && (ypos2 > rpkt.esty)) //180-270
                                             {
-                                                p1 = 180 + p1;
+                                                angle = 180 + angle;
                                             }
                                             else if ((xpos2 > rpkt.estx) && (ypos2 > rpkt.esty)) //270-360
                                             {
-                                                p1 = 360 - p1;
+                                                angle = 360 - angle;
                                             }
 
                                             // Samples at exactly 360° fall outside every sector
                                             // here, so they never match.
-                                            if (p1 >= 0 && p1 < 45)
+                                            if (angle >= 0 && angle < 45)
                                             {
                                                 if (distance >= rpkt.r1 && distance <= rpkt.r1 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 45 && p1 < 90)
+                                            else if (angle >= 45 && angle < 90)
                                             {
                                                 if (distance >= rpkt.r2 && distance <= rpkt.r2 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 90 && p1 < 135)
+                                            else if (angle >= 90 && angle < 135)
                                             {
                                                 if (distance >= rpkt.r3 && distance <= rpkt.r3 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 135 && p1 < 180)
+                                            else if (angle >= 135 && angle < 180)
                                             {
                                                 if (distance >= rpkt.r4 && distance <= rpkt.r4 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 180 && p1 < 225)
+                                            else if (angle >= 180 && angle < 225)
                                             {
                                                 if (distance >= rpkt.r5 && distance <= rpkt.r5 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 225 && p1 < 270)
+                                            else if (angle >= 225 && angle < 270)
                                             {
                                                 if (distance >= rpkt.r6 && distance <= rpkt.r6 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 270 && p1 < 315)
+                                            else if (angle >= 270 && angle < 315)
                                             {
                                                 if (distance >= rpkt.r7 && distance <= rpkt.r7 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 315 && p1 < 360)
+                                            else if (angle >= 315 && angle < 360)
                                             {
                                                 if (distance >= rpkt.r8 && distance <= rpkt.r8 + sensorRadius)
                                                     matched++;
@@ -1267,76 +1267,76 @@ namespace Secure_MP
 
                                         foreach (AnchorMobility.radii_pkt rpkt in S.radii_pkt)
                                         {
-                                            float p1 = 0;
+                                            float angle = 0;
                                             float distance = (float)Math.Sqrt(Math.Pow(rpkt.estx - xpos2, 2) + Math.Pow(rpkt.esty - ypos2, 2));
                                             //angle between neighbor and sample
                                             if (rpkt.estx == xpos2 && ypos2 > rpkt.esty)
-                                                p1 = 270;
+                                                angle = 270;
                                             else if (rpkt.estx == xpos2 && ypos2 < rpkt.esty)
-                                                p1 = 90;
+                                                angle = 90;
                                             else if (rpkt.esty == ypos2 && xpos2 < rpkt.estx)
-                                                p1 = 180;
+                                                angle = 180;
                                             else if (rpkt.esty == ypos2 && xpos2 > rpkt.estx)
-                                                p1 = 0;
+                                                angle = 0;
                                             else
-                                                p1 = (float)Math.Atan((rpkt.esty - ypos2) / (rpkt.estx - xpos2)) * (57);
+                                                angle = (float)Math.Atan((rpkt.esty - ypos2) / (rpkt.estx - xpos2)) * (57);
 
-                                            if (p1 < 0)
-                                                p1 = -1 * p1;
+                                            if (angle < 0)
+                                                angle = -1 * angle;
                                             //slope to degree in the same fraction
                                             if ((xpos2 > rpkt.estx) && (ypos2 < rpkt.esty)) // 0-90
                                             {
-                                                p1 = 1 * p1;
+                                                angle = 1 * angle;
                                             }
                                             else if ((xpos2 < rpkt.estx) && (ypos2 < rpkt.esty)) //90-180
                                             {
-                                                p1 = 180 - p1;
+                                                angle = 180 - angle;
                                             }
                                             else if ((xpos2 < rpkt.estx) && (ypos2 > rpkt.esty)) //180-270
                                             {
-                                                p1 = 180 + p1;
+                                                angle = 180 + angle;
                                             }
                                             else if ((xpos2 > rpkt.estx) && (ypos2 > rpkt.esty)) //270-360
                                             {
-                                                p1 = 360 - p1;
+                                                angle = 360 - angle;
                                             }
 
-                                            if (p1 >= 0 && p1 < 45)
+                                            if (angle >= 0 && angle < 45)
                                             {
                                                 if (distance >= rpkt.r1 && distance <= rpkt.r1 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 45 && p1 < 90)
+                                            else if (angle >= 45 && angle < 90)
                                             {
                                                 if (distance >= rpkt.r2 && distance <= rpkt.r2 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 90 && p1 < 135)
+                                            else if (angle >= 90 && angle < 135)
                                             {
                                                 if (distance >= rpkt.r3 && distance <= rpkt.r3 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 135 && p1 < 180)
+                                            else if (angle >= 135 && angle < 180)
                                             {
                                                 if (distance >= rpkt.r4 && distance <= rpkt.r4 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 180 && p1 < 225)
+                                            else if (angle >= 180 && angle < 225)
                                             {
                                                 if (distance >= rpkt.r5 && distance <= rpkt.r5 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 225 && p1 < 270)
+                                            else if (angle >= 225 && angle < 270)
                                             {
                                                 if (distance >= rpkt.r6 && distance <= rpkt.r6 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 270 && p1 < 315)
+                                            else if (angle >= 270 && angle < 315)
                                             {
                                                 if (distance >= rpkt.r7 && distance <= rpkt.r7 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 315 && p1 < 360)
+                                            else if (angle >= 315 && angle < 360)
                                             {
                                                 if (distance >= rpkt.r8 && distance <= rpkt.r8 + sensorRadius)
                                                     matched++;
