@@ -357,25 +357,25 @@ namespace Secure_MP
                                 rad6 = 0;
                                 rad7 = 0;
                                 rad8 = 0;
-                                int cz = 0;
+                                int lineCount = 0;
                                 // The first pass counts lines. WriteLine appends a newline after a
-                                // text that already ends in "\n", so the last line is empty and cz
+                                // text that already ends in "\n", so the last line is empty and lineCount
                                 // - 1 is the number of data rows.
                                 using (StreamReader sr = new StreamReader(samplingfile))
                                 {
                                     do
                                     {
                                         sr.ReadLine();
-                                        cz++;
+                                        lineCount++;
                                     }
                                     while (!sr.EndOfStream);
                                 }
                                 // Mapack Matrix stores the parsed pairs. Only the row currently
                                 // being processed is actually used.
-                                Matrix est = new Matrix(cz - 1, 2);
+                                Matrix est = new Matrix(lineCount - 1, 2);
                                 using (StreamReader sr = new StreamReader(samplingfile))
                                 {
-                                    for (int q = 0; q < cz - 1; q++)
+                                    for (int q = 0; q < lineCount - 1; q++)
                                     {
                                         string line = sr.ReadLine();
                                         string[] split;
@@ -592,7 +592,7 @@ namespace Secure_MP
                             float oneHopSumY = 0;
                             float twoHopSumX = 0;
                             float twoHopSumY = 0;
-                            int countx = 0;
+                            int candidateLineCount = 0;
                             int gridX = 0;
                             int gridY = 20;
                             int generated = 0;
@@ -671,7 +671,7 @@ namespace Secure_MP
                                 }
                             }
                             // The line count uses the same rule as on slot 0: the trailing empty
-                            // line is not a data row. A missing file leaves countx at 0 and the
+                            // line is not a data row. A missing file leaves candidateLineCount at 0 and the
                             // catch ignores it.
                             try
                             {
@@ -680,7 +680,7 @@ namespace Secure_MP
                                     do
                                     {
                                         sr.ReadLine();
-                                        countx++;
+                                        candidateLineCount++;
                                     }
                                     while (!sr.EndOfStream);
                                 }
@@ -695,10 +695,10 @@ namespace Secure_MP
                             {
                                 try
                                 {
-                                    Matrix est = new Matrix(countx - 1, 2);
+                                    Matrix est = new Matrix(candidateLineCount - 1, 2);
                                     using (StreamReader sr = new StreamReader(samplingfile))
                                     {
-                                        for (int q = 0; q < countx - 1; q++)
+                                        for (int q = 0; q < candidateLineCount - 1; q++)
                                         {
                                             string line = sr.ReadLine();
                                             string[] split;
@@ -1439,20 +1439,20 @@ namespace Secure_MP
                                 rad6 = 0;
                                 rad7 = 0;
                                 rad8 = 0;
-                                int countz = 0;
+                                int lineCount = 0;
                                 using (StreamReader sr = new StreamReader(samplingfile))
                                 {
                                     do
                                     {
                                         sr.ReadLine();
-                                        countz++;
+                                        lineCount++;
                                     }
                                     while (!sr.EndOfStream);
                                 }
-                                Matrix est = new Matrix(countz - 1, 2);
+                                Matrix est = new Matrix(lineCount - 1, 2);
                                 using (StreamReader sr = new StreamReader(samplingfile))
                                 {
-                                    for (int q = 0; q < countz - 1; q++)
+                                    for (int q = 0; q < lineCount - 1; q++)
                                     {
                                         string line = sr.ReadLine();
                                         string[] split;
