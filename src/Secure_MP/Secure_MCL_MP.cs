@@ -262,8 +262,8 @@ namespace Secure_MP
                                     estx = twoHopSumX / twoHopCount;
                                     esty = twoHopSumY / twoHopCount;
                                     estimateLine = estx + c + esty + c + twoHopCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
                                     susamplingno += twoHopCount;
                                     // The neighbour column is "--" on slot 0, because no neighbour
@@ -287,8 +287,8 @@ namespace Secure_MP
                                     estx = oneHopSumX / oneHopCount;
                                     esty = oneHopSumY / oneHopCount;
                                     estimateLine = estx + c + esty + c + oneHopCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
                                     susamplingno += oneHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + oneHopCount + c + "1-hop anchor\n";
@@ -323,8 +323,8 @@ namespace Secure_MP
                                 estx = oneHopSumX / 40;
                                 esty = oneHopSumY / 40;
                                 estimateLine = estx + c + esty + c + 40;
-                                tmp_err_x = Math.Abs(estx - (float)S.x);
-                                tmp_err_y = Math.Abs(esty - (float)S.y);
+                                tmp_err_x = Math.Abs(estx - S.x);
+                                tmp_err_y = Math.Abs(esty - S.y);
                                 // 40 samples are counted and reported in the samples column.
                                 susamplingno += 40;
                                 // The sampling file written here can still be read below, but the
@@ -357,25 +357,25 @@ namespace Secure_MP
                                 rad6 = 0;
                                 rad7 = 0;
                                 rad8 = 0;
-                                int cz = 0;
+                                int lineCount = 0;
                                 // The first pass counts lines. WriteLine appends a newline after a
-                                // text that already ends in "\n", so the last line is empty and cz
+                                // text that already ends in "\n", so the last line is empty and lineCount
                                 // - 1 is the number of data rows.
                                 using (StreamReader sr = new StreamReader(samplingfile))
                                 {
                                     do
                                     {
                                         sr.ReadLine();
-                                        cz++;
+                                        lineCount++;
                                     }
                                     while (!sr.EndOfStream);
                                 }
                                 // Mapack Matrix stores the parsed pairs. Only the row currently
                                 // being processed is actually used.
-                                Matrix est = new Matrix(cz - 1, 2);
+                                Matrix est = new Matrix(lineCount - 1, 2);
                                 using (StreamReader sr = new StreamReader(samplingfile))
                                 {
-                                    for (int q = 0; q < cz - 1; q++)
+                                    for (int q = 0; q < lineCount - 1; q++)
                                     {
                                         string line = sr.ReadLine();
                                         string[] split;
@@ -592,7 +592,7 @@ namespace Secure_MP
                             float oneHopSumY = 0;
                             float twoHopSumX = 0;
                             float twoHopSumY = 0;
-                            int countx = 0;
+                            int candidateLineCount = 0;
                             int gridX = 0;
                             int gridY = 20;
                             int generated = 0;
@@ -671,7 +671,7 @@ namespace Secure_MP
                                 }
                             }
                             // The line count uses the same rule as on slot 0: the trailing empty
-                            // line is not a data row. A missing file leaves countx at 0 and the
+                            // line is not a data row. A missing file leaves candidateLineCount at 0 and the
                             // catch ignores it.
                             try
                             {
@@ -680,7 +680,7 @@ namespace Secure_MP
                                     do
                                     {
                                         sr.ReadLine();
-                                        countx++;
+                                        candidateLineCount++;
                                     }
                                     while (!sr.EndOfStream);
                                 }
@@ -695,10 +695,10 @@ namespace Secure_MP
                             {
                                 try
                                 {
-                                    Matrix est = new Matrix(countx - 1, 2);
+                                    Matrix est = new Matrix(candidateLineCount - 1, 2);
                                     using (StreamReader sr = new StreamReader(samplingfile))
                                     {
-                                        for (int q = 0; q < countx - 1; q++)
+                                        for (int q = 0; q < candidateLineCount - 1; q++)
                                         {
                                             string line = sr.ReadLine();
                                             string[] split;
@@ -935,78 +935,78 @@ namespace Secure_MP
                                         // stay below the count, so the sample is rejected.
                                         foreach (AnchorMobility.radii_pkt rpkt in S.radii_pkt)
                                         {
-                                            float p1 = 0;
+                                            float angle = 0;
                                             float distance = (float)Math.Sqrt(Math.Pow(rpkt.estx - xpos2, 2) + Math.Pow(rpkt.esty - ypos2, 2));
                                             //angle between neighbor and sample
                                             if (rpkt.estx == xpos2 && ypos2 > rpkt.esty)
-                                                p1 = 270;
+                                                angle = 270;
                                             else if (rpkt.estx == xpos2 && ypos2 < rpkt.esty)
-                                                p1 = 90;
+                                                angle = 90;
                                             else if (rpkt.esty == ypos2 && xpos2 < rpkt.estx)
-                                                p1 = 180;
+                                                angle = 180;
                                             else if (rpkt.esty == ypos2 && xpos2 > rpkt.estx)
-                                                p1 = 0;
+                                                angle = 0;
                                             else
-                                                p1 = (float)Math.Atan((rpkt.esty - ypos2) / (rpkt.estx - xpos2)) * (57);
+                                                angle = (float)Math.Atan((rpkt.esty - ypos2) / (rpkt.estx - xpos2)) * (57);
 
-                                            if (p1 < 0)
-                                                p1 = -1 * p1;
+                                            if (angle < 0)
+                                                angle = -1 * angle;
                                             //slope to degree in the same fraction
                                             if ((xpos2 > rpkt.estx) && (ypos2 < rpkt.esty)) // 0-90
                                             {
-                                                p1 = 1 * p1;
+                                                angle = 1 * angle;
                                             }
                                             else if ((xpos2 < rpkt.estx) && (ypos2 < rpkt.esty)) //90-180
                                             {
-                                                p1 = 180 - p1;
+                                                angle = 180 - angle;
                                             }
                                             else if ((xpos2 < rpkt.estx) && (ypos2 > rpkt.esty)) //180-270
                                             {
-                                                p1 = 180 + p1;
+                                                angle = 180 + angle;
                                             }
                                             else if ((xpos2 > rpkt.estx) && (ypos2 > rpkt.esty)) //270-360
                                             {
-                                                p1 = 360 - p1;
+                                                angle = 360 - angle;
                                             }
 
                                             // Samples at exactly 360° fall outside every sector
                                             // here, so they never match.
-                                            if (p1 >= 0 && p1 < 45)
+                                            if (angle >= 0 && angle < 45)
                                             {
                                                 if (distance >= rpkt.r1 && distance <= rpkt.r1 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 45 && p1 < 90)
+                                            else if (angle >= 45 && angle < 90)
                                             {
                                                 if (distance >= rpkt.r2 && distance <= rpkt.r2 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 90 && p1 < 135)
+                                            else if (angle >= 90 && angle < 135)
                                             {
                                                 if (distance >= rpkt.r3 && distance <= rpkt.r3 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 135 && p1 < 180)
+                                            else if (angle >= 135 && angle < 180)
                                             {
                                                 if (distance >= rpkt.r4 && distance <= rpkt.r4 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 180 && p1 < 225)
+                                            else if (angle >= 180 && angle < 225)
                                             {
                                                 if (distance >= rpkt.r5 && distance <= rpkt.r5 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 225 && p1 < 270)
+                                            else if (angle >= 225 && angle < 270)
                                             {
                                                 if (distance >= rpkt.r6 && distance <= rpkt.r6 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 270 && p1 < 315)
+                                            else if (angle >= 270 && angle < 315)
                                             {
                                                 if (distance >= rpkt.r7 && distance <= rpkt.r7 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 315 && p1 < 360)
+                                            else if (angle >= 315 && angle < 360)
                                             {
                                                 if (distance >= rpkt.r8 && distance <= rpkt.r8 + sensorRadius)
                                                     matched++;
@@ -1039,8 +1039,8 @@ namespace Secure_MP
                                     estx = fullSumX / fullCount;
                                     esty = fullSumY / fullCount;
                                     estimateLine = estx + c + esty + c + fullCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     // Communication cost adds the neighbour packets only when
                                     // neighbour constraints produced the estimate.
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
@@ -1064,8 +1064,8 @@ namespace Secure_MP
                                     estx = partialSumX / partialCount;
                                     esty = partialSumY / partialCount;
                                     estimateLine = estx + c + esty + c + partialCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
                                     susamplingno += partialCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + partialCount + c + "1-hop 2-hop anchors and neighbors" + c + "\n";
@@ -1086,8 +1086,8 @@ namespace Secure_MP
                                 {
                                     estx = twoHopSumX / twoHopCount;
                                     esty = twoHopSumY / twoHopCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
                                     susamplingno += twoHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + twoHopCount + c + "1-hop and 2-hop anchors" + c + "\n";
@@ -1267,76 +1267,76 @@ namespace Secure_MP
 
                                         foreach (AnchorMobility.radii_pkt rpkt in S.radii_pkt)
                                         {
-                                            float p1 = 0;
+                                            float angle = 0;
                                             float distance = (float)Math.Sqrt(Math.Pow(rpkt.estx - xpos2, 2) + Math.Pow(rpkt.esty - ypos2, 2));
                                             //angle between neighbor and sample
                                             if (rpkt.estx == xpos2 && ypos2 > rpkt.esty)
-                                                p1 = 270;
+                                                angle = 270;
                                             else if (rpkt.estx == xpos2 && ypos2 < rpkt.esty)
-                                                p1 = 90;
+                                                angle = 90;
                                             else if (rpkt.esty == ypos2 && xpos2 < rpkt.estx)
-                                                p1 = 180;
+                                                angle = 180;
                                             else if (rpkt.esty == ypos2 && xpos2 > rpkt.estx)
-                                                p1 = 0;
+                                                angle = 0;
                                             else
-                                                p1 = (float)Math.Atan((rpkt.esty - ypos2) / (rpkt.estx - xpos2)) * (57);
+                                                angle = (float)Math.Atan((rpkt.esty - ypos2) / (rpkt.estx - xpos2)) * (57);
 
-                                            if (p1 < 0)
-                                                p1 = -1 * p1;
+                                            if (angle < 0)
+                                                angle = -1 * angle;
                                             //slope to degree in the same fraction
                                             if ((xpos2 > rpkt.estx) && (ypos2 < rpkt.esty)) // 0-90
                                             {
-                                                p1 = 1 * p1;
+                                                angle = 1 * angle;
                                             }
                                             else if ((xpos2 < rpkt.estx) && (ypos2 < rpkt.esty)) //90-180
                                             {
-                                                p1 = 180 - p1;
+                                                angle = 180 - angle;
                                             }
                                             else if ((xpos2 < rpkt.estx) && (ypos2 > rpkt.esty)) //180-270
                                             {
-                                                p1 = 180 + p1;
+                                                angle = 180 + angle;
                                             }
                                             else if ((xpos2 > rpkt.estx) && (ypos2 > rpkt.esty)) //270-360
                                             {
-                                                p1 = 360 - p1;
+                                                angle = 360 - angle;
                                             }
 
-                                            if (p1 >= 0 && p1 < 45)
+                                            if (angle >= 0 && angle < 45)
                                             {
                                                 if (distance >= rpkt.r1 && distance <= rpkt.r1 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 45 && p1 < 90)
+                                            else if (angle >= 45 && angle < 90)
                                             {
                                                 if (distance >= rpkt.r2 && distance <= rpkt.r2 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 90 && p1 < 135)
+                                            else if (angle >= 90 && angle < 135)
                                             {
                                                 if (distance >= rpkt.r3 && distance <= rpkt.r3 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 135 && p1 < 180)
+                                            else if (angle >= 135 && angle < 180)
                                             {
                                                 if (distance >= rpkt.r4 && distance <= rpkt.r4 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 180 && p1 < 225)
+                                            else if (angle >= 180 && angle < 225)
                                             {
                                                 if (distance >= rpkt.r5 && distance <= rpkt.r5 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 225 && p1 < 270)
+                                            else if (angle >= 225 && angle < 270)
                                             {
                                                 if (distance >= rpkt.r6 && distance <= rpkt.r6 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 270 && p1 < 315)
+                                            else if (angle >= 270 && angle < 315)
                                             {
                                                 if (distance >= rpkt.r7 && distance <= rpkt.r7 + sensorRadius)
                                                     matched++;
                                             }
-                                            else if (p1 >= 315 && p1 < 360)
+                                            else if (angle >= 315 && angle < 360)
                                             {
                                                 if (distance >= rpkt.r8 && distance <= rpkt.r8 + sensorRadius)
                                                     matched++;
@@ -1364,8 +1364,8 @@ namespace Secure_MP
                                     estx = fullSumX / fullCount;
                                     esty = fullSumY / fullCount;
                                     estimateLine = estx + c + esty + c + fullCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
                                     susamplingno += fullCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + fullCount + c + "1-hop 2-hop and neighbors mdc" + c + "\n";
@@ -1387,8 +1387,8 @@ namespace Secure_MP
                                     estx = partialSumX / partialCount;
                                     esty = partialSumY / partialCount;
                                     estimateLine = estx + c + esty + c + partialCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count + S.spkts.Count;
                                     susamplingno += partialCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + S.spkts.Count + c + partialCount + c + "1-hop anchors and neighbors" + c + "\n";
@@ -1409,8 +1409,8 @@ namespace Secure_MP
                                 {
                                     estx = oneHopSumX / oneHopCount;
                                     esty = oneHopSumY / oneHopCount;
-                                    tmp_err_x = Math.Abs(estx - (float)S.x);
-                                    tmp_err_y = Math.Abs(esty - (float)S.y);
+                                    tmp_err_x = Math.Abs(estx - S.x);
+                                    tmp_err_y = Math.Abs(esty - S.y);
                                     sensoroperation += S.apkts_sec.Count + S.two_hop_apkts.Count;
                                     susamplingno += oneHopCount;
                                     ResultOS += count + c + estx + c + esty + c + S.x + c + S.y + c + (int)Math.Sqrt(tmp_err_x * tmp_err_x + tmp_err_y * tmp_err_y) + c + S.apkts_sec.Count + c + S.two_hop_apkts.Count + c + "--" + c + oneHopCount + c + "1-hop anchors" + c + "\n";
@@ -1439,20 +1439,20 @@ namespace Secure_MP
                                 rad6 = 0;
                                 rad7 = 0;
                                 rad8 = 0;
-                                int countz = 0;
+                                int lineCount = 0;
                                 using (StreamReader sr = new StreamReader(samplingfile))
                                 {
                                     do
                                     {
                                         sr.ReadLine();
-                                        countz++;
+                                        lineCount++;
                                     }
                                     while (!sr.EndOfStream);
                                 }
-                                Matrix est = new Matrix(countz - 1, 2);
+                                Matrix est = new Matrix(lineCount - 1, 2);
                                 using (StreamReader sr = new StreamReader(samplingfile))
                                 {
-                                    for (int q = 0; q < countz - 1; q++)
+                                    for (int q = 0; q < lineCount - 1; q++)
                                     {
                                         string line = sr.ReadLine();
                                         string[] split;
