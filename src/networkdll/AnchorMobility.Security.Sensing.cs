@@ -315,21 +315,21 @@ namespace networkdll
                             {
                                 byte[] DecryptedData = Routing.Elliptic_Curve_Cryptography.Decrypt(pkt_.sensor_private_key, pkt_.anchor_public_key, pkt_.Encrypted);
 
-                                string canonicalParts1 = Encoding.UTF8.GetString(DecryptedData);
+                                string s = Encoding.UTF8.GetString(DecryptedData);
 
-                                sensor.apkts_sec.Add(new AnchorPacket(Int32.Parse(canonicalParts1.Substring(0, canonicalParts1.IndexOf(','))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)))));
+                                sensor.apkts_sec.Add(new AnchorPacket(Int32.Parse(s.Substring(0, s.IndexOf(','))), Int32.Parse(s.Substring((s.IndexOf(',') + 1), (s.IndexOf(';')) - (s.IndexOf(',') + 1))), Int32.Parse(s.Substring((s.IndexOf(';') + 1), (s.IndexOf(':')) - (s.IndexOf(';') + 1)))));
 
-                                ew = ew + canonicalParts1.Substring(0, canonicalParts1.IndexOf(',')) + " (" + canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1)) + "," + canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)) + ")" + canonicalParts1.Substring((canonicalParts1.IndexOf(':') + 1), (canonicalParts1.IndexOf('.')) - (canonicalParts1.IndexOf(':') + 1)) + "\n";
+                                ew = ew + s.Substring(0, s.IndexOf(',')) + " (" + s.Substring((s.IndexOf(',') + 1), (s.IndexOf(';')) - (s.IndexOf(',') + 1)) + "," + s.Substring((s.IndexOf(';') + 1), (s.IndexOf(':')) - (s.IndexOf(';') + 1)) + ")" + s.Substring((s.IndexOf(':') + 1), (s.IndexOf('.')) - (s.IndexOf(':') + 1)) + "\n";
                             }
                             else if (sensor.AdvRepFEL.Count == 0)
                             {
                                 byte[] DecryptedData = Routing.Elliptic_Curve_Cryptography.Decrypt(pkt_.sensor_private_key, pkt_.anchor_public_key, pkt_.Encrypted);
 
-                                string canonicalParts1 = Encoding.UTF8.GetString(DecryptedData);
+                                string s = Encoding.UTF8.GetString(DecryptedData);
 
-                                sensor.apkts_sec.Add(new AnchorPacket(Int32.Parse(canonicalParts1.Substring(0, canonicalParts1.IndexOf(','))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)))));
+                                sensor.apkts_sec.Add(new AnchorPacket(Int32.Parse(s.Substring(0, s.IndexOf(','))), Int32.Parse(s.Substring((s.IndexOf(',') + 1), (s.IndexOf(';')) - (s.IndexOf(',') + 1))), Int32.Parse(s.Substring((s.IndexOf(';') + 1), (s.IndexOf(':')) - (s.IndexOf(';') + 1)))));
 
-                                ew = ew + canonicalParts1.Substring(0, canonicalParts1.IndexOf(',')) + " (" + canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1)) + "," + canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)) + ")" + canonicalParts1.Substring((canonicalParts1.IndexOf(':') + 1), (canonicalParts1.IndexOf('.')) - (canonicalParts1.IndexOf(':') + 1)) + "\n";
+                                ew = ew + s.Substring(0, s.IndexOf(',')) + " (" + s.Substring((s.IndexOf(',') + 1), (s.IndexOf(';')) - (s.IndexOf(',') + 1)) + "," + s.Substring((s.IndexOf(';') + 1), (s.IndexOf(':')) - (s.IndexOf(';') + 1)) + ")" + s.Substring((s.IndexOf(':') + 1), (s.IndexOf('.')) - (s.IndexOf(':') + 1)) + "\n";
                             }
 
                             q++;
@@ -347,21 +347,21 @@ namespace networkdll
                         {
                             byte[] DecryptedData = Routing.Elliptic_Curve_Cryptography.Decrypt(pkt_.sensor_private_key, pkt_.anchor_public_key, pkt_.Encrypted);
 
-                            string canonicalParts1 = Encoding.UTF8.GetString(DecryptedData);
+                            string s = Encoding.UTF8.GetString(DecryptedData);
 
-                            ew = ew + canonicalParts1.Substring(0, canonicalParts1.IndexOf(',')) + " (" + canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1)) + "," + canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)) + ")" + canonicalParts1.Substring((canonicalParts1.IndexOf(':') + 1), (canonicalParts1.IndexOf('.')) - (canonicalParts1.IndexOf(':') + 1)) + "\n";
+                            ew = ew + s.Substring(0, s.IndexOf(',')) + " (" + s.Substring((s.IndexOf(',') + 1), (s.IndexOf(';')) - (s.IndexOf(',') + 1)) + "," + s.Substring((s.IndexOf(';') + 1), (s.IndexOf(':')) - (s.IndexOf(';') + 1)) + ")" + s.Substring((s.IndexOf(':') + 1), (s.IndexOf('.')) - (s.IndexOf(':') + 1)) + "\n";
 
 
                             // With no spoof events for this sensor, every beacon is accepted
                             // without the distance test.
                             if (sensor.AdvSpoofFEL.Count == 0)
                             {
-                                sensor.apkts_sec.Add(new AnchorPacket(Int32.Parse(canonicalParts1.Substring(0, canonicalParts1.IndexOf(','))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)))));
+                                sensor.apkts_sec.Add(new AnchorPacket(Int32.Parse(s.Substring(0, s.IndexOf(','))), Int32.Parse(s.Substring((s.IndexOf(',') + 1), (s.IndexOf(';')) - (s.IndexOf(',') + 1))), Int32.Parse(s.Substring((s.IndexOf(';') + 1), (s.IndexOf(':')) - (s.IndexOf(';') + 1)))));
                             }
                             else
                             {
-                                int x = Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1)));
-                                int y = Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)));
+                                int x = Int32.Parse(s.Substring((s.IndexOf(',') + 1), (s.IndexOf(';')) - (s.IndexOf(',') + 1)));
+                                int y = Int32.Parse(s.Substring((s.IndexOf(';') + 1), (s.IndexOf(':')) - (s.IndexOf(';') + 1)));
 
                                 // A beacon is accepted only if every recorded spoof-check packet
                                 // for this sensor lies within 2 * locatorRadius of the claimed
@@ -375,13 +375,13 @@ namespace networkdll
                                 {
                                     byte[] DecryptedData_f = Routing.Elliptic_Curve_Cryptography.Decrypt(pkt_f.sensor_private_key, pkt_f.anchor_public_key, pkt_f.Encrypted);
 
-                                    string canonicalParts1_f = Encoding.UTF8.GetString(DecryptedData_f);
+                                    string s_f = Encoding.UTF8.GetString(DecryptedData_f);
 
                                     // These records come from apkts_spoof and use the form
                                     // "...(x,y)id'", not the beacon form, so the coordinates are
                                     // read between '(', ',' and ')'.
-                                    int f_x = Int32.Parse(canonicalParts1_f.Substring((canonicalParts1_f.IndexOf('(') + 1), (canonicalParts1_f.IndexOf(',')) - (canonicalParts1_f.IndexOf('(') + 1)));
-                                    int f_y = Int32.Parse(canonicalParts1_f.Substring((canonicalParts1_f.IndexOf(',') + 1), (canonicalParts1_f.IndexOf(')')) - (canonicalParts1_f.IndexOf(',') + 1)));
+                                    int f_x = Int32.Parse(s_f.Substring((s_f.IndexOf('(') + 1), (s_f.IndexOf(',')) - (s_f.IndexOf('(') + 1)));
+                                    int f_y = Int32.Parse(s_f.Substring((s_f.IndexOf(',') + 1), (s_f.IndexOf(')')) - (s_f.IndexOf(',') + 1)));
 
                                     float dist = (float)(Math.Sqrt(Math.Pow(x - f_x, 2) + Math.Pow(y - f_y, 2)));
 
@@ -395,14 +395,14 @@ namespace networkdll
 
                                     foreach (Event ev in sensor.FELs)
                                     {
-                                        if (Int32.Parse(canonicalParts1.Substring(0, canonicalParts1.IndexOf(','))) == ev.sLocator.id)
+                                        if (Int32.Parse(s.Substring(0, s.IndexOf(','))) == ev.sLocator.id)
                                             forg = true;
                                     }
                                 }
 
                                 if ((count_false_pkt == sensor.apkts_spoof.Count) && (forg == true))
                                 {
-                                    sensor.apkts_sec.Add(new AnchorPacket(Int32.Parse(canonicalParts1.Substring(0, canonicalParts1.IndexOf(','))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(',') + 1), (canonicalParts1.IndexOf(';')) - (canonicalParts1.IndexOf(',') + 1))), Int32.Parse(canonicalParts1.Substring((canonicalParts1.IndexOf(';') + 1), (canonicalParts1.IndexOf(':')) - (canonicalParts1.IndexOf(';') + 1)))));
+                                    sensor.apkts_sec.Add(new AnchorPacket(Int32.Parse(s.Substring(0, s.IndexOf(','))), Int32.Parse(s.Substring((s.IndexOf(',') + 1), (s.IndexOf(';')) - (s.IndexOf(',') + 1))), Int32.Parse(s.Substring((s.IndexOf(';') + 1), (s.IndexOf(':')) - (s.IndexOf(';') + 1)))));
                                 }
                             }
                         }
