@@ -356,7 +356,7 @@ namespace networkdll
                 bool generate_scenario, bool read_scenario,int simulation_duration)
             {
                 //This is the buffer that collects the anchors' updated locations and speeds, which is written to the scenario file
-                string buffer1 = "";
+                string network_anchor = "";
                 // The leader's step of this call, which its followers take too.
                 double step_dx = 0, step_dy = 0;
                 // Leader IDs are computed from aLocators.Count, not from the Noanchors used at
@@ -385,7 +385,7 @@ namespace networkdll
 
                             // l.distance is an int, so each step's length is truncated. A step of
                             // (3, 4) adds 5, but a step of (1, 1) adds only 1.
-                            string buffer2 = "";
+                            string anchor_inc = "";
                             //This calculates the total distance traveled by the leader of this group
                             l.distance+=(int)(Math.Sqrt(l.dx * l.dx +l.dy * l.dy));
                             //The group leader's speed is updated accordingly
@@ -393,7 +393,7 @@ namespace networkdll
                             // l.speed is distance / counter in integer arithmetic. counter must be
                             // at least 1: zero throws, and it is also used as counter - 1 on
                             // replay.
-                            buffer1 = buffer1 +
+                            network_anchor = network_anchor +
                                 "WSN at " + counter +" " + (char)34 + "anchor_(" + l.id + ") setdest " +
                                         l.x + " " + l.y + " " + l.speed + (char)34 + "\n";
 
@@ -412,12 +412,12 @@ namespace networkdll
 
                                 //This is the buffer string where all the change in directions and speeds
                                 //need to be saved
-                                buffer2 = l.dx + " "+l.dy;
+                                anchor_inc = l.dx + " "+l.dy;
                                 //The node/anchor speed and direction file is created afresh on the first step
                                 using (FileStream fs = new FileStream(location + "\\inc_anch_" + l.id + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                                 using (StreamWriter ts = new StreamWriter(fs, Encoding.UTF8))
                                 
-                                ts.WriteLine(buffer2);
+                                ts.WriteLine(anchor_inc);
                             }
                             //This is where the anchors speeds and direction would be used from a text file
                             else if (read_scenario)
@@ -521,7 +521,7 @@ namespace networkdll
                                      // Distance, speed and direction here use that step.
                                      lm.distance += (int)(Math.Sqrt(step_dx * step_dx + step_dy * step_dy));
                                      lm.speed = lm.distance / counter;
-                                     buffer1 = buffer1 +
+                                     network_anchor = network_anchor +
 
                                          "WSN at " + counter + " " + (char)34 + "anchor_(" + lm.id + ") setdest " +
                                          lm.x + " " + lm.y + " " + lm.speed + (char)34 + "\n";
@@ -565,7 +565,7 @@ namespace networkdll
                     }
 
                 }
-                // buffer1 holds one quoted setdest line per moved anchor. It is written once per
+                // network_anchor holds one quoted setdest line per moved anchor. It is written once per
                 // step, and WriteLine adds a blank line after its trailing "\n".
                 if (aLocators.Count != 0 && gen_scenario)
                 {
@@ -573,7 +573,7 @@ namespace networkdll
                     //the anchor nodes in an simulation counter step
                     using (FileStream fs = new FileStream(location + "\\RPGM_anchors.txt", FileMode.Append))
                     using (StreamWriter ts = new StreamWriter(fs, Encoding.UTF8))
-                        ts.WriteLine(buffer1);
+                        ts.WriteLine(network_anchor);
                 }
             }
 
@@ -585,7 +585,7 @@ namespace networkdll
                 // The same lane spacing as FW_deploy, so relocated anchors land on the deployed
                 // lanes.
                 int space_between_roads = 500/No_roads;
-                string buffer1 = "";
+                string network_anchor = "";
                 foreach (Locator l in aLocators)
                 {
                     if (l.ResidualEnergy > 0)
@@ -594,12 +594,12 @@ namespace networkdll
                         // lines, so replay indices drift only if energy differs between runs.
                         l.x += (int)(l.dx);
                         l.y += (int)(l.dy);
-                        string buffer2 = "";
+                        string anchor_inc = "";
                         l.distance+=(int)(Math.Sqrt(l.dx * l.dx +l.dy * l.dy));
                         // Integer division: distance 50 at counter 4 gives speed 12. counter must
                         // not be 0.
                         l.speed = l.distance/ counter;
-                        buffer1 = buffer1 +
+                        network_anchor = network_anchor +
 
                             "WSN at " + counter +" " + (char)34 + "anchor_(" + l.id + ") setdest " +
                                     l.x + " " + l.y + " " + l.speed + (char)34 + "\n";
@@ -627,11 +627,11 @@ namespace networkdll
                             // Unlike RPGM, the freeway record is "x dy": the lane x and the
                             // vertical speed, which replay restores together. The first step
                             // starts the file afresh.
-                            buffer2 = l.x + " " + l.dy;
+                            anchor_inc = l.x + " " + l.dy;
                             using (FileStream fs = new FileStream(location + "\\inc_anch_" + l.id + "_.txt", counter == 1 ? FileMode.Create : FileMode.Append))
                             using (StreamWriter ts = new StreamWriter(fs, Encoding.UTF8))
                             
-                            ts.WriteLine(buffer2);
+                            ts.WriteLine(anchor_inc);
                         }
                         else if (read_scenario)
                         {
@@ -713,7 +713,7 @@ namespace networkdll
                 {
                     using (FileStream fs = new FileStream(location + "\\Freeway_anchors.txt", FileMode.Append))
                     using (StreamWriter ts = new StreamWriter(fs, Encoding.UTF8))
-                        ts.WriteLine(buffer1);
+                        ts.WriteLine(network_anchor);
                 }
             }
         }
