@@ -420,7 +420,7 @@ namespace networkdll
                             // simulation_duration lines throws IndexOutOfRangeException. Missing
                             // rows read as 0.
                             int[,] dx_dy = new int[simulation_duration, 2];
-                            int[,] Ran = new int[simulation_duration, 2];
+                            int[,] prob = new int[simulation_duration, 2];
                             // Both files are re-read in full on every step for every anchor. The
                             // cost grows with the file length.
                             using (StreamReader sr1 = new StreamReader(location + "\\prob_anch_" + loc.id + "_.txt"))
@@ -435,7 +435,7 @@ namespace networkdll
                                     string[] sp1 = line1.Split(' ');
                                     for (int l = 0; l < 2; l++)
                                     {
-                                        Ran[cntr1, l] = int.Parse(sp1[l]);
+                                        prob[cntr1, l] = int.Parse(sp1[l]);
                                     }
                                     cntr1 += 1;
                                 }
@@ -456,8 +456,8 @@ namespace networkdll
                                 }
                             }
                             // Row counter - 1 holds the values recorded at step counter.
-                            Ran1 = Ran[counter - 1, 0];
-                            Ran2 = Ran[counter - 1, 1];
+                            Ran1 = prob[counter - 1, 0];
+                            Ran2 = prob[counter - 1, 1];
                             p = dx_dy[counter - 1, 0];
                             q = dx_dy[counter - 1, 1];
                             // The same crossing tests as in generation decide whether a turn
