@@ -83,10 +83,7 @@ namespace networkdll
             public void receive(ArrayList asensor, bool checkWormholeAttack, bool checkSybilAttack, bool checkReplayAttack, bool checkSpoofingAttack)
             {
                 //class object creation
-                Energy_Model em = new Energy_Model();
-                Error_Model err = new Error_Model();
                 Delay delay = new Delay();
-                Trace tr = new Trace();
                 Scheduler sch = new Scheduler();
 
                 // The label written to the trace names the corruption unit: packet, byte or bit.

@@ -245,7 +245,6 @@ namespace networkdll
             {
 
 
-                Trace trac = new Trace();
 
                 
                 string ew = "Decrypted\n";
@@ -559,7 +558,6 @@ double now, double initialenergy)
 
             public void generate_temp(ArrayList asensor, double now)
             {
-                Trace trac = new Trace();
                 foreach (WirelessSensor sensor in asensor)
                 {
                     // The seed mixes sensor ID and clock ticks, so generated values differ between
@@ -652,7 +650,6 @@ double now, double initialenergy)
 
             public void send_alarm(ArrayList aSensors)
             {
-                Trace trac = new Trace();
                 foreach (WirelessSensor sensor in aSensors)
                 {
                     foreach (Event e in sensor.BSS_FEL)         //for all event in the FEL					

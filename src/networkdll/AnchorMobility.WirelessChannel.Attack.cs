@@ -38,7 +38,6 @@ namespace networkdll
                         Delay delay = new Delay();
 
                         Trace tr = new Trace();
-                        Event evt = new Event();
                         Scheduler sch = new Scheduler();
                         // The lists are reset even when no attack flag is set, so a sensor with
                         // energy always ends up with empty attack lists unless an event is
