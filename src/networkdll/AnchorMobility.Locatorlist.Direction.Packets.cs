@@ -37,8 +37,8 @@ namespace networkdll
                         // The position moves by the increment chosen on the previous step before a
                         // new increment is picked, so a value chosen in this step only takes
                         // effect on the next call.
-                        l.x = (int)(l.x + (int)l.dx);
-                        l.y = (int)(l.y + (int)l.dy);
+                        l.x = l.x + (int)l.dx;
+                        l.y = l.y + (int)l.dy;
                         string anchor_inc = "";
                         // Each step adds the step length cut down to an int, so the total drifts
                         // below the true path length. For example, dx 3 and dy 4 adds 5, while dx
@@ -214,13 +214,13 @@ namespace networkdll
                                 l.direction = 180;
                         }
                         else if (l.dx > 0 && l.dy > 0)
-                            l.direction = 360 - (double)(((Math.Atan((double)(l.dy) / (double)(l.dx))) * 180) / Math.PI);
+                            l.direction = 360 - (double)(((Math.Atan(l.dy / l.dx)) * 180) / Math.PI);
                         else if (l.dx < 0 && l.dy < 0)
-                            l.direction = 180 - (double)(((Math.Atan((double)(l.dy) / (double)(l.dx))) * 180) / Math.PI);
+                            l.direction = 180 - (double)(((Math.Atan(l.dy / l.dx)) * 180) / Math.PI);
                         else if (l.dx < 0 && l.dy > 0)
-                            l.direction = 180 + (double)(((Math.Atan((double)(l.dy) / (-(double)(l.dx)))) * 180) / Math.PI);
+                            l.direction = 180 + (double)(((Math.Atan(l.dy / (-l.dx))) * 180) / Math.PI);
                         else if (l.dx > 0 && l.dy < 0)
-                            l.direction = -1 * (double)(((Math.Atan((double)(l.dy) / (double)(l.dx))) * 180) / Math.PI);
+                            l.direction = -1 * (double)(((Math.Atan(l.dy / l.dx)) * 180) / Math.PI);
                     }
                 }
                 // gen_scenario controls the setdest log, while generate_scenario controls the
@@ -259,8 +259,8 @@ namespace networkdll
                 {
                     if(l.ResidualEnergy>0)
                     {
-                        l.x = (int)(l.x + (int)l.dx);
-                        l.y = (int)(l.y + (int)l.dy);
+                        l.x = l.x + (int)l.dx;
+                        l.y = l.y + (int)l.dy;
                         string anchor_inc = "";
                         // Same truncated step length and average-speed rule as in the waypoint
                         // update. For example, dx 6 and dy 8 adds 10.
@@ -352,13 +352,13 @@ namespace networkdll
                                 l.direction = 180;		
                         }
                         else if(l.dx > 0 && l.dy > 0)
-                            l.direction = 360 - (double)(((Math.Atan((double)(l.dy)/(double)(l.dx)))*180)/Math.PI);
+                            l.direction = 360 - (double)(((Math.Atan(l.dy/l.dx))*180)/Math.PI);
                         else if(l.dx < 0 && l.dy < 0)
-                            l.direction = 180 - (double)(((Math.Atan((double)(l.dy)/(double)(l.dx)))*180)/Math.PI);
+                            l.direction = 180 - (double)(((Math.Atan(l.dy/l.dx))*180)/Math.PI);
                         else if(l.dx < 0 && l.dy > 0)
-                            l.direction = 180 + (double)(((Math.Atan((double)(l.dy)/(-(double)(l.dx))))*180)/Math.PI);
+                            l.direction = 180 + (double)(((Math.Atan(l.dy/(-l.dx)))*180)/Math.PI);
                         else if(l.dx > 0 && l.dy < 0)
-                            l.direction = -1 * (double)(((Math.Atan((double)(l.dy)/(double)(l.dx)))*180)/Math.PI);
+                            l.direction = -1 * (double)(((Math.Atan(l.dy/l.dx))*180)/Math.PI);
                     }
                 }
                 if ((aLocators.Count > 0) && gen_scenario)
@@ -395,8 +395,8 @@ namespace networkdll
                 {
                     if (l.ResidualEnergy > 0)
                     {
-                        l.x = (int)(l.x + (int)l.dx);
-                        l.y = (int)(l.y + (int)l.dy);
+                        l.x = l.x + (int)l.dx;
+                        l.y = l.y + (int)l.dy;
                         string anchor_inc = "";
                         l.distance += (int)Math.Sqrt((l.dx * l.dx) + (l.dy * l.dy));
                         l.speed = l.distance / counter;
@@ -511,13 +511,13 @@ namespace networkdll
                                 l.direction = 180;
                         }
                         else if (l.dx > 0 && l.dy > 0)
-                            l.direction = 360 - (double)(((Math.Atan((double)(l.dy) / (double)(l.dx))) * 180) / Math.PI);
+                            l.direction = 360 - (double)(((Math.Atan(l.dy / l.dx)) * 180) / Math.PI);
                         else if (l.dx < 0 && l.dy < 0)
-                            l.direction = 180 - (double)(((Math.Atan((double)(l.dy) / (double)(l.dx))) * 180) / Math.PI);
+                            l.direction = 180 - (double)(((Math.Atan(l.dy / l.dx)) * 180) / Math.PI);
                         else if (l.dx < 0 && l.dy > 0)
-                            l.direction = 180 + (double)(((Math.Atan((double)(l.dy) / (-(double)(l.dx)))) * 180) / Math.PI);
+                            l.direction = 180 + (double)(((Math.Atan(l.dy / (-l.dx))) * 180) / Math.PI);
                         else if (l.dx > 0 && l.dy < 0)
-                            l.direction = -1 * (double)(((Math.Atan((double)(l.dy) / (double)(l.dx))) * 180) / Math.PI);
+                            l.direction = -1 * (double)(((Math.Atan(l.dy / l.dx)) * 180) / Math.PI);
                     }
                 }
                 // Appends the whole step's setdest lines to the boundless log when gen_scenario is
