@@ -468,24 +468,24 @@ namespace networkdll
                             else if (l.dx > 0 && l.dy > 0)
                             {
                                 //If both dx and dy are greater than 0 then the direction is pointing down, right
-                                l.direction = 360-(Math.Atan((double)l.dy / l.dx) * 180 / Math.PI);
+                                l.direction = 360-(Math.Atan(l.dy / l.dx) * 180 / Math.PI);
                             }
                             else if (l.dx < 0 && l.dy < 0)
                             {
                                 //If both dx and dy are less than 0 then the direction is pointing up, left
-                                l.direction = 180 - (Math.Atan((double)l.dy / l.dx) * 180 / Math.PI);
+                                l.direction = 180 - (Math.Atan(l.dy / l.dx) * 180 / Math.PI);
                             }
                             else if (l.dx < 0 && l.dy > 0)
                             {
                                 //If dx is less than 0 while dy is greater than 0 the the direction is pointing 
                                 //down, left
-                                l.direction = 180 + (Math.Atan((double)l.dy / -(l.dx)) * 180 / Math.PI);
+                                l.direction = 180 + (Math.Atan(l.dy / -(l.dx)) * 180 / Math.PI);
                             }
                             else if (l.dx > 0 && l.dy < 0)
                             {
                                 //If dx is greater than 0 while dy is less than 0 the the direction is pointing 
                                 //up, right
-                                l.direction =-( Math.Atan((double)l.dy / l.dx) * 180 / Math.PI);
+                                l.direction =-( Math.Atan(l.dy / l.dx) * 180 / Math.PI);
                                 
                             }
 
@@ -688,19 +688,19 @@ namespace networkdll
                         }
                         else if (l.dx > 0 && l.dy > 0)
                         {
-                            l.direction = 360-(Math.Atan((double)l.dy / l.dx) * 180 / Math.PI);
+                            l.direction = 360-(Math.Atan(l.dy / l.dx) * 180 / Math.PI);
                         }
                         else if (l.dx < 0 && l.dy < 0)
                         {
-                            l.direction = 180 - (Math.Atan((double)l.dy / l.dx) * 180 / Math.PI);
+                            l.direction = 180 - (Math.Atan(l.dy / l.dx) * 180 / Math.PI);
                         }
                         else if (l.dx < 0 && l.dy > 0)
                         {
-                            l.direction = 180 + (Math.Atan((double)l.dy / -(l.dx)) * 180 / Math.PI);
+                            l.direction = 180 + (Math.Atan(l.dy / -(l.dx)) * 180 / Math.PI);
                         }
                         else if (l.dx > 0 && l.dy < 0)
                         {
-                            l.direction =-( Math.Atan((double)l.dy / l.dx) * 180 / Math.PI);
+                            l.direction =-( Math.Atan(l.dy / l.dx) * 180 / Math.PI);
 
                         }
                        
