@@ -837,27 +837,27 @@ namespace networkdll
                         //MCL Execution
                         if(check_MCL)
                         {
-                            MCL.MCL M_C_L = new MCL.MCL(activeSensors, activeLocators, counter, slot_duration, MCL_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, 
+                            MCL.MCL M_C_L = new MCL.MCL(activeSensors, activeLocators, counter, slot_duration, MCL_location, trace_location, LocatorRadius, sensorRadius, file_extention, 
                                 sensormodel, initialenergy,activeLocators.Count);
                         }else if(check_IMCL)
                         {
-                            IMCL.IMCL I_M_C_L = new IMCL.IMCL(activeSensors, activeLocators, counter, slot_duration, IMCL_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, 
+                            IMCL.IMCL I_M_C_L = new IMCL.IMCL(activeSensors, activeLocators, counter, slot_duration, IMCL_location, trace_location, LocatorRadius, sensorRadius, file_extention, 
                                 sensormodel, initialenergy, combo2,Check_DOI,DegreeOfIrregularity,activeLocators.Count);
                         }
                         else if(check_MP)
                         {
-                            MCL_MP.MCL_MP MP = new MCL_MP.MCL_MP(activeSensors, counter, slot_duration, MP_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, MP_range, sensormodel, initialenergy, 
+                            MCL_MP.MCL_MP MP = new MCL_MP.MCL_MP(activeSensors, counter, slot_duration, MP_location, trace_location, LocatorRadius, sensorRadius, file_extention, MP_range, sensormodel, initialenergy, 
                                 combo2,activeLocators.Count,Check_DOI, DegreeOfIrregularity);
                         }
                         else if(check_Unsec_kalman)
                         {
-                            Kalman_Filter.Kalman_Filter kalmanMCL = new Kalman_Filter.Kalman_Filter(activeSensors, counter, slot_duration, MCL_kalman_location, trace_location, (float)LocatorRadius, (float)sensorRadius,
+                            Kalman_Filter.Kalman_Filter kalmanMCL = new Kalman_Filter.Kalman_Filter(activeSensors, counter, slot_duration, MCL_kalman_location, trace_location, LocatorRadius, sensorRadius,
                                                                                         file_extention,
                                                                                         ProcessNoise, MeasurementNoiseX, MeasurementNoiseY, MeasurementNoiseVx, MeasurementNoiseVy, ax_noise, ay_noise,
                                                                                         sensormodel, initialenergy);
                         }else if(check_Sec_kalman)
                         {
-                            MCL_Kalman_Secure.MCL_Kalman_Secure kalmanMCL = new MCL_Kalman_Secure.MCL_Kalman_Secure(activeSensors, counter, slot_duration, MCL_kalman_secure_location, trace_location, (float)LocatorRadius, (float)sensorRadius,
+                            MCL_Kalman_Secure.MCL_Kalman_Secure kalmanMCL = new MCL_Kalman_Secure.MCL_Kalman_Secure(activeSensors, counter, slot_duration, MCL_kalman_secure_location, trace_location, LocatorRadius, sensorRadius,
                                                                                                                     file_extention,
                                                                                                                     ProcessNoise, MeasurementNoiseX, MeasurementNoiseY, MeasurementNoiseVx, MeasurementNoiseVy, ax_noise, ay_noise,
                                                                                                                     checkWormholeAttack, checkSybilAttack, checkReplyAttack, checkSpoofAttack, checkWormhole_Sybil_Defense,
@@ -866,7 +866,7 @@ namespace networkdll
                         }
                         else if(check_Sec_MP)
                         {
-                            Secure_MP.Secure_MCL_MP SMP = new Secure_MP.Secure_MCL_MP(activeSensors, counter, slot_duration, MP_location, trace_location, (float)LocatorRadius, (float)sensorRadius, file_extention, sensormodel, initialenergy);
+                            Secure_MP.Secure_MCL_MP SMP = new Secure_MP.Secure_MCL_MP(activeSensors, counter, slot_duration, MP_location, trace_location, LocatorRadius, sensorRadius, file_extention, sensormodel, initialenergy);
                         }
 
                         // Sensed data is collected from the same sensor list that the generator,
