@@ -616,7 +616,7 @@ namespace networkdll {
                 double tmp = 4.656612875E-10;
                 long val = next();
 
-                return (((double)val) * tmp);
+                return (val * tmp);
             }
 
             /// <summary>

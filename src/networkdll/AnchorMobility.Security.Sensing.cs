@@ -562,7 +562,7 @@ double now, double initialenergy)
                 {
                     // The seed mixes sensor ID and clock ticks, so generated values differ between
                     // runs and between sensors.
-                    Rand crng = new Rand((long)(sensor.ID + (int)DateTime.Now.Ticks), true);
+                    Rand crng = new Rand(sensor.ID + (int)DateTime.Now.Ticks, true);
                     double temp = crng.NextGuass_Double(avg_temp, std_dev);
                     // The absolute value keeps a Gaussian draw from yielding a negative
                     // temperature.

@@ -33,7 +33,7 @@ namespace networkdll
                         // Speed here is the average over all rounds so far, not the speed of this
                         // round. For example, 120 units after 10 rounds gives 12. The counter must
                         // not be zero or the integer division throws.
-                        ws.speed = (int)(ws.distance / counter);
+                        ws.speed = ws.distance / counter;
 
                         // save new position in movement credit file
                         m = m + "WSN at " + counter + " \"sensor_(" + ws.ID + ") setdest " + ws.x + " " + ws.y + " " + ws.speed + "\"\n";
@@ -234,7 +234,7 @@ namespace networkdll
 
                         // distance and speed calculation for this round
                         ws.distance = ws.distance + (int)Math.Sqrt(ws.dx * ws.dx + ws.dy * ws.dy);
-                        ws.speed = (int)(ws.distance / counter);
+                        ws.speed = ws.distance / counter;
 
                         // save new position in movement credit file
                         m = m + "WSN at " + counter + " \"sensor_(" + ws.ID + ") setdest " + ws.x + " " + ws.y + " " + ws.speed + "\"\n";
@@ -352,7 +352,7 @@ namespace networkdll
 
                         // distance and speed calculation for this round
                         ws.distance = ws.distance + (int)Math.Sqrt(ws.dx * ws.dx + ws.dy * ws.dy);
-                        ws.speed = (int)(ws.distance / counter);
+                        ws.speed = ws.distance / counter;
 
                         // save new position in movement credit file
                         m = m + "WSN at " + counter + " \"sensor_(" + ws.ID + ") setdest " + ws.x + " " + ws.y + " " + ws.speed + "\"\n";
