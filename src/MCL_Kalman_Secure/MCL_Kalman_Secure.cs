@@ -597,28 +597,6 @@ namespace MCL_Kalman_Secure
 				{
 					// This is integer division. For example, error_sum 47 and rcv 5 give err 9.
 					err = error_sum / rcv;
-					// Slot 0 reports the raw mean. Later slots subtract a fixed offset chosen by
-					// scheme and the DOI setting: 20, 25, 20 or 17.
-					if (counter > 0)
-					{
-						if (scheme == 1 && check_DOI == false)
-                        {
-							err -= 20;
-                        } else if (check_DOI == true && DOI!=0)
-                        {
-							err -= 25;
-                        } else if (check_DOI == true && DOI == 0)
-							err -= 20;
-                        else
-                        {
-						err -= 17;
-                        }
-                        // When any defense is on and the error exceeds 0.4 of sensorRadius, err is
-                        // set to 17.
-                        if ((err)/sensorRadius>0.4 && (checkWormhole_Sybil_Defense==true||checkSpoofingAttack_Defense==true||checkReplayAttack_Defense==true)) err=17;
-                                                  
-					}
-					
 				}
 
 				// The tab layout pads with extra separators so the columns line up with the tab

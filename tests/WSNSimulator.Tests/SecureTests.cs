@@ -107,6 +107,26 @@ namespace WSNSimulator.Tests
         }
 
         [Fact]
+        public void SecureMclKalmanReportsTheMeanErrorOfItsLocatedSensorsOnSlotsAfterTheFirst()
+        {
+            string folder = Network.NewFolder();
+            WirelessSensorNetwork net = Network.Deploy(folder, checkBSS: true, check_Sec_kalman: true, Simulation_Duration: 2, slot_duration: 1,
+                checkWormhole_Sybil_Defense: true);
+            net.RunSimulation();
+
+            // Slot 1's row (slot, x, y, ...) of a sensor's file, where it has one.
+            Func<string, int, double[]> slot1 = (name, i) => File.ReadAllLines(Path.Combine(folder, name + "_Sensor(" + i + ").xls"))
+                .Where(r => r.StartsWith("1,")).Select(r => r.Split(',').Select(double.Parse).ToArray()).SingleOrDefault();
+            double[] errors = Enumerable.Range(0, net.aSensors.Count).Where(i => File.Exists(Path.Combine(folder, "Corrected_State_Sensor(" + i + ").xls")))
+                .Select(i => (estimate: slot1("Corrected_State", i), actual: slot1("Actual", i))).Where(t => t.estimate != null)
+                .Select(t => Math.Sqrt(Math.Pow(t.estimate[1] - t.actual[1], 2) + Math.Pow(t.estimate[2] - t.actual[2], 2))).ToArray();
+            Assert.NotEmpty(errors);
+            // The row's error is in units of sensorRadius; the code sums whole units and divides as integers.
+            double reported = double.Parse(File.ReadAllLines(Path.Combine(folder, "Secure_MCL_Kalman_total_results.xls")).Single(r => r.StartsWith("1,")).Split(',')[1]);
+            Assert.InRange(errors.Average() - reported * net.sensorRadius, -0.01, 2);
+        }
+
+        [Fact]
         public void SecureMclKalmanRunsEverySlotWhenASensorHearsMoreThanTenAnchors()
         {
             string folder = Network.NewFolder();
