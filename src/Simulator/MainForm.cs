@@ -102,7 +102,8 @@ namespace Simulator
                 g.FillEllipse(Brushes.Orange, a.x - 4, a.y - 4, 8, 8);
             foreach (WirelessSensor s in sensors.ToArray())
                 g.FillEllipse(Brushes.Blue, s.x - 3, s.y - 3, 6, 6);
-            Localize(sender, e, sensors, anchors);
+            lock (network)
+                Localize(sender, e, sensors, anchors);
             network.bPainting = false;
         }
 

@@ -814,7 +814,8 @@ namespace networkdll
 
                     // Slot work runs only on ticks that are multiples of slot_duration, so ticks
                     // 0, s, 2s and so on. A slot_duration of 0 makes the modulo throw
-                    // DivideByZeroException.
+                    // DivideByZeroException. The window's paint localizer holds the same lock.
+                    lock (this)
                     if(counter%slot_duration== 0)
                     {
                         //Generate Temperature
