@@ -16,8 +16,7 @@ namespace MCL_Kalman_Secure
 		public double          DOI;
 		/// <summary>
 		/// Runs one full localization pass at construction: parameters are stored first, because
-		/// localize reads counter, slot_duration, sensorRadius, scheme and the DOI settings from
-		/// the fields.
+		/// localize reads counter, slot_duration and sensorRadius from the fields.
 		/// </summary>
 		public MCL_Kalman_Secure(System.Collections.ArrayList asensor,  int counter, int slot_duration, string path, string path1, float locatorRadius, float sensorRadius, int delimiter, double  q, double r_x, double r_y, double r_vx, double r_vy, double ax_noise, double ay_noise, bool checkWormholeAttack, bool checkSybilAttack, bool checkReplayAttack, bool checkSpoofingAttack, bool checkWormhole_Sybil_Defense, bool checkSpoofingAttack_Defense, bool checkReplayAttack_Defense, int SensorModel, double  initialenergy, int scheme, bool check_DOI, double DOI)
 		{
