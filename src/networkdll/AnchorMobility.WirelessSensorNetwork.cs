@@ -815,8 +815,8 @@ namespace networkdll
                     // Slot work runs only on ticks that are multiples of slot_duration, so ticks
                     // 0, s, 2s and so on. A slot_duration of 0 makes the modulo throw
                     // DivideByZeroException. The window's paint localizer holds the same lock.
-                    lock (this)
                     if(counter%slot_duration== 0)
+                    lock (this)
                     {
                         //Generate Temperature
                         if (check_application1 || check_application2)
